@@ -1,0 +1,10 @@
+namespace LANNOLOR.Mike1D.Generic
+{
+   /// <summary>
+   /// Network node, known by its ID.
+   /// </summary>
+   public interface INetworkNode
+   {
+      string ID { get; }
+   }
+}

@@ -1,0 +1,10 @@
+namespace LANNOLOR.Mike1D.Generic
+{
+   /// <summary>
+   /// Reads a value of type T on demand.
+   /// </summary>
+   public interface IValueGetter<T>
+   {
+      T GetValue();
+   }
+}

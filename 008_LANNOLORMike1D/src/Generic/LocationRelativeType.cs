@@ -1,0 +1,12 @@
+namespace LANNOLOR.Mike1D.Generic
+{
+   /// <summary>
+   /// Which reference a relative location is measured from.
+   /// </summary>
+   public enum LocationRelativeType
+   {
+      CenterOfFirstHSpan,
+
+      FirstHGridPoint
+   }
+}

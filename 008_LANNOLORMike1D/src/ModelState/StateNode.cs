@@ -1,0 +1,7 @@
+namespace LANNOLOR.Mike1D.ModelState
+{
+    public class StateNode
+    {
+        public string Id;
+    }
+}

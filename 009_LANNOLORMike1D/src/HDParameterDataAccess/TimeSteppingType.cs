@@ -1,0 +1,12 @@
+namespace LANNOLOR.Mike1D.HDParameterDataAccess
+{
+    /// <summary>
+    /// Values follow declaration order.
+    /// </summary>
+    public enum TimeSteppingType
+    {
+        Fixed,
+        Tabulated,
+        Adaptive
+    }
+}

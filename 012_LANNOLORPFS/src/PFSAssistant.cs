@@ -1,0 +1,7 @@
+using System;
+
+namespace LANNOLOR.PFS
+{
+	/// <summary> Callback receiving a native PFS node handle. </summary>
+	public delegate void pfsNodeCallback(IntPtr handle);
+}
