@@ -60,8 +60,10 @@ namespace LANNOLOR.VeltaVik
             string subKeyName = PrefixSubKey(subKey);
             // Machine-wide settings come from HKEY_LOCAL_MACHINE and per-user settings from
             // HKEY_CURRENT_USER, chosen once in the constructor. Any key opened earlier is
-            // replaced here without being closed.
-            _regKey = _bUserHive ? Registry.CurrentUser.OpenSubKey(subKeyName) : Registry.LocalMachine.OpenSubKey(subKeyName);
+            // replaced here without being closed. The key is opened writable, and created when
+            // bCreate is set.
+            var hive = _bUserHive ? Registry.CurrentUser : Registry.LocalMachine;
+            _regKey = bCreate ? hive.CreateSubKey(subKeyName) : hive.OpenSubKey(subKeyName, true);
             // A missing key gives false and leaves _regKey null, so every later Read, Write and
             // Delete returns false.
             return _regKey != null;
