@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using LANNOLOR.Math.Expression.Operations;
-using LANNOLOR.Math.Expression.Operations.BoolOp;
+using static LANNOLOR.Math.Expression.Operations.BoolOp;
 
 namespace LANNOLOR.Math.Expression
 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace LANNOLOR.Math.Expression
 {
@@ -20,5 +21,18 @@ namespace LANNOLOR.Math.Expression
         /// <param name="visitor">The visitor.</param>
         /// <returns>The result of the visit.</returns>
         T Accept<T>(IUserFunctionVisitor<T> visitor);
+    }
+
+    /// <summary>
+    /// The interface of a generic user function.
+    /// </summary>
+    public interface IUserFunction<T> : IUserFunction
+    {
+        /// <summary>
+        /// Evaluates the user function.
+        /// </summary>
+        /// <param name="arguments">The arguments.</param>
+        /// <returns>The result.</returns>
+        T Evaluate(IList<ITypedExpression> arguments);
     }
 }

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Text;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
-using LANNOLOR.Math.Expression.Operations.DoubleOp;
-using LANNOLOR.Math.Expression.Operations.LongOp;
+using static LANNOLOR.Math.Expression.Operations.DoubleOp;
+using static LANNOLOR.Math.Expression.Operations.LongOp;
 using LANNOLOR.Math.Expression.Parsers;
 
 namespace LANNOLOR.Math.Expression
@@ -449,12 +449,12 @@ namespace LANNOLOR.Math.Expression
          if (typeof(T) == typeof(double))
          {
             if (_evaluator.ResultType == typeof(int))
-               return (T)(object)Convert.ToDouble(((IExpression<int>)_evaluator).Evaluate());
+               return (T)(object)System.Convert.ToDouble(((IExpression<int>)_evaluator).Evaluate());
             if (_evaluator.ResultType == typeof(long))
-               return (T)(object)Convert.ToDouble(((IExpression<long>)_evaluator).Evaluate());
+               return (T)(object)System.Convert.ToDouble(((IExpression<long>)_evaluator).Evaluate());
          }
          if (typeof(T) == typeof(long) && _evaluator.ResultType == typeof(int))
-            return (T)(object)Convert.ToInt64(((IExpression<int>)_evaluator).Evaluate());
+            return (T)(object)System.Convert.ToInt64(((IExpression<int>)_evaluator).Evaluate());
 
          throw new Exception(String.Format("Expression return type mismatch: Expression has return type {0}, but a value of type {1} was requested", _evaluator.ResultType, typeof(T)));
       }
@@ -530,29 +530,6 @@ namespace LANNOLOR.Math.Expression
       }
 
       #endregion
-   }
-
-   /// <summary>
-   /// The order of the members matters: a higher value binds tighter, and NeedsBrackets compares
-   /// these values directly.
-   /// </summary>
-   enum Precedense
-   {
-      Conditional,    // ? :
-      LogicalOr,      // ||
-      LogicalAnd,     // &&
-      BitwiseOr,      // |
-      BitwiseXOr,     // ^
-      BitwiseAnd,     // &
-      Equality,       // == !=
-      Relational,     // < > <= >=
-      BitShift,       // << >>
-      Additive,       // + -
-      Multiplicative, // * / %
-      Unary,          // + - ~
-      Power,
-      Function,
-      Value
    }
 
    /// <summary>

@@ -452,7 +452,7 @@ namespace LANNOLOR.Math.Expression
         /// <summary>
         /// DateTimeFormatMillis
         /// </summary>
-        public const string DateTimeFormatMillis = "yyyy-MM-dd HH:mm:ss.sss";
+        public const string DateTimeFormatMillis = "yyyy-MM-dd HH:mm:ss.fff";
         /// <summary>
         /// DateTimeFormat
         /// </summary>

@@ -286,7 +286,7 @@ namespace LANNOLOR.Math.Expression
     /// <summary>
     /// UserFunctionBase.
     /// </summary>
-    public abstract class UserFunctionBase<TRes> : IUserFunction<TRes>
+    public abstract class UserFunctionBase<TRes> : IUserFunction<TRes>, IUserFunctionSpecification
     {
         /// <summary>
         /// Name of the function

@@ -10,7 +10,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// Represents the logical negation operation.
         /// </summary>
-        public class CNot : TypeOp.UnaryOperator<bool>, IExpression<bool>
+        public class CNot : TypeOp.UnaryOperator<bool>, IExpression<bool>, IUnaryOperator
         {
             /// <summary>
             /// The node stores its argument and evaluates it lazily, each time Evaluate is called.
@@ -49,7 +49,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// Represents the logical and operation.
         /// </summary>
-        public class CAnd : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>
+        public class CAnd : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>, IBinaryOperator
         {
             public CAnd(IExpression<bool> left, IExpression<bool> right) : base(BinaryOperatorType.And, left, right)
             {
@@ -78,7 +78,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// Represents the logical or operation.
         /// </summary>
-        public class COr : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>
+        public class COr : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>, IBinaryOperator
         {
             public COr(IExpression<bool> left, IExpression<bool> right) : base(BinaryOperatorType.Or, left, right)
             {
@@ -106,7 +106,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// Represents the logical equality operation.
         /// </summary>
-        public class CEqual : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>
+        public class CEqual : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>, IBinaryOperator
         {
             public CEqual(IExpression<bool> left, IExpression<bool> right) : base(BinaryOperatorType.Equal, left, right)
             {
@@ -135,7 +135,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// Represents the logical not equal operation.
         /// </summary>
-        public class CNotEqual : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>
+        public class CNotEqual : TypeOp.BinaryOperator<bool, bool>, IExpression<bool>, IBinaryOperator
         {
             public CNotEqual(IExpression<bool> left, IExpression<bool> right) : base(BinaryOperatorType.NotEqual, left, right)
             {

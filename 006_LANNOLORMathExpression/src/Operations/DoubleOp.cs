@@ -497,7 +497,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A negation expression
         /// </summary>
-        public class CNegate: TypeOp.UnaryOperator<double>, IExpression<double>
+        public class CNegate: TypeOp.UnaryOperator<double>, IExpression<double>, IUnaryOperator
         {
             /// <summary>
             /// Constructor
@@ -545,7 +545,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// An equality comparer expression
         /// </summary>
-        public class CEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -585,7 +585,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A lesser than comparer expression
         /// </summary>
-        public class CLesser : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CLesser : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -625,7 +625,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A greater than comparer expression
         /// </summary>
-        public class CGreater : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CGreater : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -663,7 +663,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A lesser than or equal comparer expression
         /// </summary>
-        public class CLesserOrEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CLesserOrEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -701,7 +701,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A greater than or equal comparer expression
         /// </summary>
-        public class CGreaterOrEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CGreaterOrEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -739,7 +739,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A not equal comparer expression
         /// </summary>
-        public class CNotEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>
+        public class CNotEqual : TypeOp.BinaryOperator<double, bool>, IExpression<bool>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -778,7 +778,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// An addition expression
         /// </summary>
-        public class CAdd : TypeOp.BinaryOperator<double, double>, IExpression<double>
+        public class CAdd : TypeOp.BinaryOperator<double, double>, IExpression<double>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -816,7 +816,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A subtraction expression
         /// </summary>
-        public class CSub : TypeOp.BinaryOperator<double, double>, IExpression<double>
+        public class CSub : TypeOp.BinaryOperator<double, double>, IExpression<double>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -854,7 +854,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A multiplication expression
         /// </summary>
-        public class CMul : TypeOp.BinaryOperator<double, double>, IExpression<double>
+        public class CMul : TypeOp.BinaryOperator<double, double>, IExpression<double>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -892,7 +892,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A division expression
         /// </summary>
-        public class CDiv : TypeOp.BinaryOperator<double, double>, IExpression<double>
+        public class CDiv : TypeOp.BinaryOperator<double, double>, IExpression<double>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -930,7 +930,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A remainder expression
         /// </summary>
-        public class CRemainder : TypeOp.BinaryOperator<double, double>, IExpression<double>
+        public class CRemainder : TypeOp.BinaryOperator<double, double>, IExpression<double>, IBinaryOperator
         {
             /// <summary>
             /// Constructor
@@ -968,7 +968,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A maximum expression
         /// </summary>
-        public class CMax : TypeOp.BinaryFuncBase<double>, IExpression<double>
+        public class CMax : TypeOp.BinaryFuncBase<double>, IExpression<double>, IBinaryFunction
         {
             /// <summary>
             /// Constructor
@@ -1007,7 +1007,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A minimum expression
         /// </summary>
-        public class CMin : TypeOp.BinaryFuncBase<double>, IExpression<double>
+        public class CMin : TypeOp.BinaryFuncBase<double>, IExpression<double>, IBinaryFunction
         {
             /// <summary>
             /// Constructor
@@ -1045,7 +1045,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A power expression
         /// </summary>
-        public class CPow : TypeOp.BinaryFuncBase<double>, IExpression<double>
+        public class CPow : TypeOp.BinaryFuncBase<double>, IExpression<double>, IBinaryFunction
         {
             /// <summary>
             /// Constructor
@@ -1083,7 +1083,7 @@ namespace LANNOLOR.Math.Expression.Operations
         /// <summary>
         /// A to int expression
         /// </summary>
-        public class CToInt : TypeOp.UnaryFuncBase<double,int>, IExpression<int>,IExpression<long>,IExpression<double>
+        public class CToInt : TypeOp.UnaryFuncBase<double,int>, IExpression<int>,IExpression<long>,IExpression<double>, IUnaryFunction
         {
             /// <summary>
             /// Constructor

@@ -197,7 +197,7 @@ namespace LANNOLOR.Math.Expression.Parsers
 
                 switch (context.op.Type)
                 {
-                    case MathExpressionParser.Equal:
+                    case MathExpressionParser.EQUAL:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.Equal, left, right);
@@ -208,8 +208,8 @@ namespace LANNOLOR.Math.Expression.Parsers
                             return default(T);
                         }
                     // Two distinct tokens map to the same not-equal operator.
-                    case MathExpressionParser.Unequal:
-                    case MathExpressionParser.NotEqual:
+                    case MathExpressionParser.NOTEQUAL2:
+                    case MathExpressionParser.NOTEQUAL:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.NotEqual, left, right);
@@ -235,7 +235,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                 var right = VisitShiftExpression(context.right);
                 switch (context.op.Type)
                 {
-                    case MathExpressionParser.Less:
+                    case MathExpressionParser.LESSER:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.Lesser, left, right);
@@ -245,7 +245,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             HandleError(context, "Error building lesser (<) expression", ex);
                             return default(T);
                         }
-                    case MathExpressionParser.LessEqual:
+                    case MathExpressionParser.LESSEROREQUAL:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.LesserOrEqual, left, right);
@@ -255,7 +255,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             HandleError(context, "Error building lesser-or-equal (<=) expression", ex);
                             return default(T);
                         }
-                    case MathExpressionParser.Greater:
+                    case MathExpressionParser.GREATER:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.Greater, left, right);
@@ -265,7 +265,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             HandleError(context, "Error building greater (>) expression", ex);
                             return default(T);
                         }
-                    case MathExpressionParser.GreaterEqual:
+                    case MathExpressionParser.GREATEROREQUAL:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.GreaterOrEqual, left, right);
@@ -291,7 +291,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                 var right = VisitAdditiveExpression(context.right);
                 switch (context.op.Type)
                 {
-                    case MathExpressionParser.ShiftLeft:
+                    case MathExpressionParser.LEFTSHIFT:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.LeftShift, left, right);
@@ -301,7 +301,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             HandleError(context, "Error building left-shift (<<) expression", ex);
                             return default(T);
                         }
-                    case MathExpressionParser.ShiftRight:
+                    case MathExpressionParser.RIGHTSHIFT:
                         try
                         {
                             return _factory.CreateBinaryExpression(BinaryOperatorType.RightShift, left, right);
@@ -332,7 +332,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                 var r = VisitMultiplicativeExpression(right);
                 switch (op.Type)
                 {
-                    case MathExpressionParser.Add:
+                    case MathExpressionParser.PLUS:
                         try
                         {
                             left = _factory.CreateBinaryExpression(BinaryOperatorType.Add, left, r);
@@ -348,7 +348,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             left = default(T);
                             break;
                         }
-                    case MathExpressionParser.Sub:
+                    case MathExpressionParser.MINUS:
                         try
                         {
                             left = _factory.CreateBinaryExpression(BinaryOperatorType.Sub, left, r);
@@ -379,7 +379,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                 var r = VisitUnaryExpression(right);
                 switch (op.Type)
                 {
-                    case MathExpressionParser.Mul:
+                    case MathExpressionParser.MUL:
                         try
                         {
                             left = _factory.CreateBinaryExpression(BinaryOperatorType.Mul, left, r);
@@ -391,7 +391,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             left = default(T);
                             break;
                         }
-                    case MathExpressionParser.Div:
+                    case MathExpressionParser.DIV:
                         try
                         {
                             left = _factory.CreateBinaryExpression(BinaryOperatorType.Div, left, r);
@@ -403,7 +403,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             left = default(T);
                             break;
                         }
-                    case MathExpressionParser.Rem:
+                    case MathExpressionParser.REM:
                         try
                         {
                             left = _factory.CreateBinaryExpression(BinaryOperatorType.Rem, left, r);
@@ -433,7 +433,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                 switch (context.op.Type)
                 {
 
-                    case MathExpressionParser.LogicalNot:
+                    case MathExpressionParser.NOT:
                     {
                         try
                         {
@@ -445,7 +445,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             return default(T);
                         }
                     }
-                    case MathExpressionParser.BitwiseNot:
+                    case MathExpressionParser.BITWISENOT:
                     {
                         try
                         {
@@ -457,7 +457,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                             return default(T);
                         }
                     }
-                    case MathExpressionParser.Sub:
+                    case MathExpressionParser.MINUS:
                     {
                         try
                         {
@@ -470,7 +470,7 @@ namespace LANNOLOR.Math.Expression.Parsers
                         }
                     }
                     // Unary plus leaves the operand unchanged and builds no node.
-                    case MathExpressionParser.Add:
+                    case MathExpressionParser.PLUS:
                     {
                         return result;
                     }
@@ -572,37 +572,37 @@ namespace LANNOLOR.Math.Expression.Parsers
             {
                 switch (context.val.Type)
                 {
-                    case MathExpressionParser.Integer:
+                    case MathExpressionParser.INTEGER:
                     {
                         errorHeader = "Error creating integer/long constant";
                         return _factory.CreateConstant(ParseInteger(context.INTEGER().GetText()));
                     }
-                    case MathExpressionParser.Float:
+                    case MathExpressionParser.FLOAT:
                     {
                         errorHeader = "Error creating double constant";
                         return _factory.CreateConstant(ParseFloat(context.FLOAT().GetText()));
                     }
-                    case MathExpressionParser.String:
+                    case MathExpressionParser.STRING:
                     {
                         errorHeader = "Error creating string constant";
                         return _factory.CreateConstant(UnescapeString(context.STRING().GetText(), true));
                     }
-                    case MathExpressionParser.DateTime:
+                    case MathExpressionParser.DATETIME:
                     {
                         errorHeader = "Error creating datetime constant";
                         return _factory.CreateConstant(ParseDateTime(context.DATETIME().GetText()));
                     }
-                    case MathExpressionParser.TimeSpan:
+                    case MathExpressionParser.TIMESPAN:
                     {
                         errorHeader = "Error creating timespan constant";
                         return _factory.CreateConstant(ParseTimeSpan(context.TIMESPAN().GetText()));
                     }
-                    case MathExpressionParser.True:
+                    case MathExpressionParser.TRUE:
                     {
                         errorHeader = "Error creating true constant";
                         return _factory.CreateConstant(true);
                     }
-                    case MathExpressionParser.False:
+                    case MathExpressionParser.FALSE:
                     {
                         errorHeader = "Error creating false constant";
                         return _factory.CreateConstant(false);
