@@ -1112,7 +1112,7 @@ namespace LANNOLOR.PFS
                     msg += ": " + error;
                     throw new PFSException(msg);
                 }
-                else if (ret == -1)
+                else if (ret == -2)
                 {
                     // Invalid handle
                     throw new PFSException("Handle is null");

@@ -9,6 +9,9 @@ namespace LANNOLOR.PFS
 		/// </summary>
 		pfs_OK = 0,
 
+		/// <summary> Same as pfs_OK. </summary>
+		OK = pfs_OK, pfs_ERR_NONE = pfs_OK,
+
 		/// <summary> Start of the error code range</summary>
 		pfs_ERR_START = 1000,
 
