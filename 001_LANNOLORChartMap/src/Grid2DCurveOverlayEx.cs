@@ -16,7 +16,7 @@ namespace LANNOLOR.Chart.Map
     private CMz2DCurveGridOverlayEx* _overlay;
     private Grid2DCurveData _data;
 
-    protected Grid2DCurveOverlayEx([MarshalAs(UnmanagedType.U1)] bool emtpy)
+    protected Grid2DCurveOverlayEx([MarshalAs(UnmanagedType.U1)] bool emtpy) : base(emtpy)
     {
       _mustDelete = true;
       _overlay = null;

@@ -12,7 +12,7 @@ namespace LANNOLOR.Chart.Map
     private CMz2DOrthoRotatedGridOverlay* _overlay;
     private Grid2DOrthoRotatedData _data;
 
-    protected Grid2DOrthoRotatedOverlay([MarshalAs(UnmanagedType.U1)] bool emtpy)
+    protected Grid2DOrthoRotatedOverlay([MarshalAs(UnmanagedType.U1)] bool emtpy) : base(emtpy)
     {
       _mustDelete = true;
       _overlay = null;

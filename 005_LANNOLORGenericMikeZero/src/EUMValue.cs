@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using LANNOLOR.Generic.MikeZero.EUM;
 
 namespace LANNOLOR.Generic.MikeZero {
     /// <summary>
@@ -279,15 +280,15 @@ namespace LANNOLOR.Generic.MikeZero {
             }
         }
         public double InSI() {
-            return eumUtil.ConvertToBase(_EumUnit, _UserValue);
+            return _EumUnit.ConvertToBase(_UserValue);
         }
         [Obsolete("Use instead eumUnit.ConvertFromBase or eumQuantity.ConvertFromBase")]
         public double SI2UserUnit(double SIValue) {
-            return eumUtil.ConvertFromBase(_EumUnit, SIValue);
+            return _EumUnit.ConvertFromBase(SIValue);
         }
         [Obsolete("Use instead eumUnit.ConvertToBase or eumQuantity.ConvertToBase")]
         public double UserUnit2SI(double UserValue) {
-            return eumUtil.ConvertToBase(_EumUnit, UserValue);
+            return _EumUnit.ConvertToBase(UserValue);
         }
        
         /// <summary>

@@ -1,0 +1,161 @@
+using System;
+
+namespace LANNOLOR.Chart.Map
+{
+    public partial class FemGridData
+    {
+        /// <summary>
+        /// Creates an empty finite-element grid data set owned by this object
+        /// </summary>
+        public FemGridData()
+        {
+            unsafe
+            {
+                _femData = NativeMethods.Create<CMzFemGridData>("FemGridData");
+            }
+            _mustDelete = true;
+        }
+
+        /// <summary>
+        /// Constructor used for certain virtual inheritance cases; the subclass hands in its native data
+        /// </summary>
+        protected FemGridData([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool empty)
+        {
+            unsafe
+            {
+                _femData = null;
+            }
+            _mustDelete = true;
+        }
+
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                if (_mustDelete && _femData != null)
+                    NativeMethods.Delete(_femData);
+                _femData = null;
+            }
+        }
+    }
+
+    public partial class FemVolGridData
+    {
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                if (_mustDelete && _femVolData != null)
+                    NativeMethods.Delete(_femVolData);
+                _femVolData = null;
+            }
+        }
+    }
+
+    public partial class FemVolVectorData
+    {
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                if (_mustDelete && _femVolVectorData != null)
+                    NativeMethods.Delete(_femVolVectorData);
+                _femVolVectorData = null;
+            }
+        }
+    }
+
+    public partial class FemGridOverlay
+    {
+        /// <summary>
+        /// Creates an overlay with its own, empty finite-element grid data (see GetData)
+        /// </summary>
+        public FemGridOverlay()
+        {
+            _data = new FemGridData();
+            unsafe
+            {
+                _overlay = NativeMethods.CreateOverlay<CMzFemGridOverlay>("FemGridOverlay", _data.CGetData());
+            }
+            _mustDelete = true;
+        }
+
+        /// <summary>
+        /// The grid data shown by this overlay
+        /// </summary>
+        public FemGridData GetData()
+        {
+            return _data;
+        }
+
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                if (_mustDelete && _overlay != null)
+                    NativeMethods.Delete(_overlay);
+                _overlay = null;
+            }
+            if (_mustDelete && _data != null)
+                _data.Dispose();
+            _data = null;
+        }
+    }
+
+    public partial class FemVolGridOverlay
+    {
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                // The native overlay is the one of the base class, which deletes it.
+                _fvolOverlay = null;
+            }
+        }
+    }
+
+    public partial class DfsuVolume2Layer
+    {
+        /// <summary>
+        /// Constructor; an empty object has no native extractor yet
+        /// </summary>
+        protected DfsuVolume2Layer([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool empty)
+        {
+            unsafe
+            {
+                _dfsuVolumeToLayer = empty ? null : NativeMethods.Create<CMzDfsuVolume2Layer>("DfsuVolume2Layer");
+                _noNodesPerElement = null;
+                _connectivity = null;
+            }
+            _connectivityArraysHaveBeenSetup = false;
+        }
+
+        /// <summary>
+        /// Release
+        /// </summary>
+        private void Release()
+        {
+            unsafe
+            {
+                if (_dfsuVolumeToLayer != null)
+                    NativeMethods.Delete(_dfsuVolumeToLayer);
+                _dfsuVolumeToLayer = null;
+            }
+        }
+    }
+}
