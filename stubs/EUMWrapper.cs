@@ -339,12 +339,12 @@ namespace LANNOLOR.Generic.MikeZero {
         }
 
         /// <summary>
-        /// True if the unit belongs to the item.
+        /// True if the unit belongs to the item. The undefined item takes any known unit.
         /// </summary>
         public static bool eumItemUnitEqv(int item, int unit) {
             ItemDef i = FindItem(item);
             UnitDef u = FindUnit(unit);
-            return i != null && u != null && i.Dimension == u.Dimension;
+            return i != null && u != null && (i.Dimension == u.Dimension || i.Code == (int)eumItem.eumIItemUndefined);
         }
 
         /// <summary>

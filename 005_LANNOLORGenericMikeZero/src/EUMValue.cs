@@ -38,6 +38,7 @@ namespace LANNOLOR.Generic.MikeZero {
             _EumType = (eumItem)eumType;
             _CheckItemUnitConsistency(true);
             _Name = Name;
+            _DbFieldName = DbFieldName;
             _UserValue = valueInUserUnit;
             _UserMaxValue = MaxAllowedInUserUnit;
             _UserMinValue = MinAllowedInUserUnit;
@@ -152,8 +153,8 @@ namespace LANNOLOR.Generic.MikeZero {
                 return _EumUnit;
             }
             set {
-                _CheckItemUnitConsistency(true);
                 _EumUnit = value;
+                _CheckItemUnitConsistency(true);
             }
         }
 
