@@ -240,8 +240,8 @@ namespace LANNOLOR.Mesh
             }
             else if (nnodes == 4)
             {
-                // A quad is tested as the two triangles (0,1,2) and (1,2,3). This covers the quad
-                // only when nodes 1 and 2 lie on its diagonal.
+                // A quad is tested as the two triangles (0,1,2) and (0,2,3), split along its diagonal
+                // from node 0 to node 2.
                 var xq = new double[3];
                 var yq = new double[3];
                 xq[0] = xe[0];
@@ -256,8 +256,8 @@ namespace LANNOLOR.Mesh
                 {
                     return true;
                 }
-                xq[0] = xe[1];
-                yq[0] = ye[1];
+                xq[0] = xe[0];
+                yq[0] = ye[0];
                 xq[1] = xe[2];
                 yq[1] = ye[2];
                 xq[2] = xe[3];

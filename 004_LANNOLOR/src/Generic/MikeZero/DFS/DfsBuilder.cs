@@ -600,7 +600,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// </summary>
         /// <param name="name">The name of the new custom block</param>
         /// <param name="data">Array containing the custom block data</param>
-        public void AddCustomBlock(string name, int[] data)
+        public void AddCustomBlock(string name, params int[] data)
         {
             if (String.IsNullOrEmpty(name))
             {
@@ -1148,12 +1148,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
             // Conversion calls are made only when a conversion is requested; NoConversion leaves
             // the native defaults in place.
-            if (itemInfo.ConversionType != Conversion.NoConversion)
+            if (itemInfo.ConversionType != UnitConversionType.NoConversion)
             {
                 DfsDLLWrapper.dfsSetItemUnitConversion(itemPointer, itemInfo.ConversionType, itemInfo.ConversionUnit);
             }
 
-            if (itemInfo.AxisConversionType != Conversion.NoConversion)
+            if (itemInfo.AxisConversionType != UnitConversionType.NoConversion)
             {
                 DfsDLLWrapper.dfsSetItemAxisUnitConversion(itemPointer, itemInfo.AxisConversionType, itemInfo.AxisConversionUnit);
             }

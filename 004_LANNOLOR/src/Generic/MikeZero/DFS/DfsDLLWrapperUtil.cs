@@ -561,7 +561,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     /// Like GetDfsType(Type), but it matches the exact runtime type of a one-dimensional array.
     /// Jagged and multi-dimensional arrays are not matched.
     /// </summary>
-    public static DfsSimpleType GetDfsType(Array array)
+    public static DfsSimpleType GetDfsType(this Array array)
     {
       if (array.GetType() == typeof(float[]))
       {

@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using LANNOLOR.Generic.MikeZero;
+using LANNOLOR.Generic.MikeZero.DFS;
+using LANNOLOR.Generic.MikeZero.DFS.Converters;
+using LANNOLOR.Generic.MikeZero.DFS.Diff;
+using LANNOLOR.Generic.MikeZero.DFS.dfs123;
+using LANNOLOR.Generic.MikeZero.DFS.dfsu;
+using LANNOLOR.Generic.MikeZero.DFS.mesh;
+using LANNOLOR.Mesh;
+using Xunit;
+
+namespace LANNOLOR.Tests
+{
+    public class Part004Tests : IDisposable
+    {
+        private const string Utm32 =
+            "PROJCS[\"WGS_1984_UTM_Zone_32N\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137.0,298.257223563]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",9.0],PARAMETER[\"Scale_Factor\",0.9996],PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]";
+
+        private readonly string _dir;
+
+        public Part004Tests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "part004_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        private string PathOf(string name) => Path.Combine(_dir, name);
+
+        // A dfs0 time series with a float water level (in feet) and a double discharge item.
+        private string CreateDfs0(string name, float[] levels, double[] flows, float deleteValue = -1e-35f)
+        {
+            var factory = new DfsFactory();
+            DfsBuilder builder = DfsBuilder.Create("Series", "Part004", 7);
+            builder.SetDataType(1);
+            builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+            builder.SetTemporalAxis(factory.CreateTemporalNonEqCalendarAxis(eumUnit.eumUsec, new DateTime(2020, 1, 2, 3, 4, 5)));
+            builder.DeleteValueFloat = deleteValue;
+
+            var item = builder.CreateDynamicItemBuilder();
+            item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUfeet), DfsSimpleType.Float);
+            item.SetValueType(DataValueType.Instantaneous);
+            item.SetAxis(factory.CreateAxisEqD0());
+            builder.AddDynamicItem(item.GetDynamicItemInfo());
+
+            item = builder.CreateDynamicItemBuilder();
+            item.Set("Flow", new eumQuantity(eumItem.eumIDischarge, eumUnit.eumUm3PerSec), DfsSimpleType.Double);
+            item.SetValueType(DataValueType.MeanStepBackward);
+            item.SetAxis(factory.CreateAxisEqD0());
+            builder.AddDynamicItem(item.GetDynamicItemInfo());
+
+            string path = PathOf(name);
+            builder.CreateFile(path);
+            DfsFile file = builder.GetFile();
+            for (int t = 0; t < levels.Length; t++)
+            {
+                file.WriteItemTimeStepNext(t * 1800.0, new[] { levels[t] });
+                file.WriteItemTimeStepNext(t * 1800.0, new[] { flows[t] });
+            }
+            file.Close();
+            return path;
+        }
+
+        [Fact]
+        public void Dfs0_WrittenWithBuilder_ReadsBackHeaderItemsTimesAndValues()
+        {
+            string path = CreateDfs0("a.dfs0", new[] { 1.5f, 2.5f, 3.5f }, new[] { 10.0, 20.0, 30.0 });
+
+            IDfsFile file = DfsFileFactory.DfsGenericOpen(path);
+            Assert.Equal("Series", file.FileInfo.FileTitle);
+            Assert.Equal("Part004", file.FileInfo.ApplicationTitle);
+            Assert.Equal(FileType.NeqtimeFixedspaceAllitems, file.FileInfo.FileType);
+            var axis = Assert.IsAssignableFrom<IDfsNonEqCalendarAxis>(file.FileInfo.TimeAxis);
+            Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), axis.StartDateTime);
+            Assert.Equal(3, axis.NumberOfTimeSteps);
+            Assert.Equal(3600.0, axis.TimeSpan);
+
+            Assert.Equal(2, file.ItemInfo.Count);
+            Assert.Equal("Flow", file.ItemInfo[1].Name);
+            Assert.Equal(eumUnit.eumUfeet, file.ItemInfo[0].Quantity.Unit);
+            Assert.Equal(DfsSimpleType.Double, file.ItemInfo[1].DataType);
+            Assert.Equal(DataValueType.MeanStepBackward, file.ItemInfo[1].ValueType);
+
+            IDfsItemData data = file.ReadItemTimeStep(2, 1);
+            Assert.Equal(1800.0, data.Time);
+            Assert.Equal(20.0, ((double[])data.Data)[0]);
+            IDfsItemData next = file.ReadItemTimeStepNext();
+            Assert.Equal(3.5f, ((float[])next.Data)[0]);
+            Assert.Equal(2, next.TimeStepIndex);
+            file.Close();
+        }
+
+        [Fact]
+        public void Dfs2_WrittenWithBuilder_ReadsBackGridStaticItemAndValues()
+        {
+            string path = PathOf("grid.dfs2");
+            var factory = new DfsFactory();
+            Dfs2Builder builder = Dfs2Builder.Create("Grid", "Part004", 1);
+            builder.SetDataType(0);
+            builder.SetGeographicalProjection(factory.CreateProjectionGeoOrigin(Utm32, 9.0, 55.0, 0));
+            builder.SetTemporalAxis(factory.CreateTemporalEqCalendarAxis(eumUnit.eumUsec, new DateTime(2021, 6, 1), 0, 60));
+            builder.SetSpatialAxis(factory.CreateAxisEqD2(eumUnit.eumUmeter, 3, 0, 100, 2, 0, 50));
+            builder.AddCustomBlock(Dfs2Util.CreateM21MiscCustomBlock(0, 0.1f, 1e-30f));
+            builder.AddDynamicItem("Depth", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float, DataValueType.Instantaneous);
+            builder.CreateFile(path);
+            builder.AddStaticItem("Bathymetry", new eumQuantity(eumItem.eumIBathymetry, eumUnit.eumUmeter), new float[] { -1, -2, -3, -4, -5, -6 });
+            Dfs2File file = builder.GetFile();
+            file.WriteItemTimeStepNext(0, new float[] { 0, 1, 2, 3, 4, 5 });
+            file.WriteItemTimeStepNext(0, new float[] { 10, 11, 12, 13, 14, 15 });
+            file.Close();
+
+            Dfs2File read = DfsFileFactory.Dfs2FileOpen(path);
+            var axis = Assert.IsAssignableFrom<IDfsAxisEqD2>(read.SpatialAxis);
+            Assert.Equal(3, axis.XCount);
+            Assert.Equal(2, axis.YCount);
+            Assert.Equal(50.0, axis.Dy);
+            Assert.Equal(Utm32, read.FileInfo.Projection.WKTString);
+            Assert.Equal(55.0, read.FileInfo.Projection.Latitude);
+            Assert.Equal(1e-30f, read.LandValue());
+            Assert.Equal(2, read.FileInfo.TimeAxis.NumberOfTimeSteps);
+
+            IDfsStaticItem bathymetry = read.ReadStaticItemNext();
+            Assert.Equal("Bathymetry", bathymetry.Name);
+            Assert.Equal(-6f, ((float[])bathymetry.Data)[5]);
+
+            IDfsItemData2D data = read.ReadItemTimeStep(1, 1);
+            Assert.Equal(60.0, data.Time);
+            Assert.Equal(14f, (float)data[1, 1]);
+            read.Close();
+        }
+
+        private static DfsuBuilder CreateDfsuBuilder()
+        {
+            DfsuBuilder builder = DfsuBuilder.Create(DfsuFileType.Dfsu2D);
+            builder.SetProjection(new DfsFactory().CreateProjection(Utm32));
+            builder.SetTimeInfo(new DateTime(2022, 3, 4), 3600);
+            builder.SetNodes(new double[] { 0, 10, 10, 0 }, new double[] { 0, 0, 10, 10 }, new float[] { -1, -2, -3, -4 }, new[] { 1, 0, 0, 1 });
+            builder.SetElements(new[] { new[] { 1, 2, 3 }, new[] { 1, 3, 4 } });
+            builder.AddDynamicItem("Speed", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter));
+            return builder;
+        }
+
+        [Fact]
+        public void Dfsu_WrittenWithBuilder_ReadsBackMeshAndValues()
+        {
+            string path = PathOf("mesh.dfsu");
+            DfsuFile file = CreateDfsuBuilder().CreateFile(path);
+            file.WriteItemTimeStepNext(0, new float[] { 0.5f, 0.25f });
+            file.WriteItemTimeStepNext(0, new float[] { 1.5f, 1.25f });
+            file.Close();
+
+            DfsuFile read = DfsFileFactory.DfsuFileOpen(path);
+            Assert.Equal(DfsuFileType.Dfsu2D, read.DfsuFileType);
+            Assert.Equal(4, read.NumberOfNodes);
+            Assert.Equal(new[] { 1, 3, 4 }, read.ElementTable[1]);
+            Assert.Equal(10.0, read.Y[2]);
+            Assert.Equal(-4f, read.Z[3]);
+            Assert.Equal(new DateTime(2022, 3, 4), read.StartDateTime);
+            Assert.Equal(3600.0, read.TimeStepInSeconds);
+            Assert.Equal("Speed", read.ItemInfo[0].Name);
+            Assert.Equal(1.25f, ((float[])read.ReadItemTimeStep(1, 1).Data)[1]);
+            read.Close();
+        }
+
+        [Fact]
+        public void Dfsu_ElementNodeOutOfRange_IsRejectedByValidation()
+        {
+            DfsuBuilder builder = CreateDfsuBuilder();
+            builder.SetElements(new[] { new[] { 1, 2, 5 } });
+            Assert.Throws<DfsException>(() => builder.CreateFile(PathOf("bad.dfsu")));
+        }
+
+        [Fact]
+        public void Converters_ToBaseUnitAndDeleteValues_ChangeValuesReadFromOpenFile()
+        {
+            string path = CreateDfs0("c.dfs0", new[] { 10f, -1e-35f }, new[] { 1.0, 2.0 });
+            IDfsFile file = DfsFileFactory.DfsGenericOpen(path);
+
+            var toBase = new DfsConvertToBaseUnit();
+            toBase.Initialize(file);
+            IDfsDynamicItemInfo converted = toBase.Convert(file.ItemInfo[0]);
+            Assert.Equal(eumUnit.eumUmeter, converted.Quantity.Unit);
+
+            var deleteValues = new DfsConvertDeleteValues(-999.0, -999f);
+            deleteValues.Initialize(file);
+            float[] first = (float[])deleteValues.Convert(file.ReadItemTimeStep(1, 0)).Data;
+            float[] second = (float[])deleteValues.Convert(file.ReadItemTimeStep(1, 1)).Data;
+            Assert.Equal(3.048f, first[0], 4);
+            Assert.Equal(-999f, second[0]);
+            file.Close();
+        }
+
+        [Fact]
+        public void DfsDiff_FilesDifferingInOneValue_ReportsThatValue()
+        {
+            string a = CreateDfs0("ref.dfs0", new[] { 1f, 2f, 3f }, new[] { 1.0, 2.0, 3.0 });
+            string b = CreateDfs0("new.dfs0", new[] { 1f, 2f, 3f }, new[] { 1.0, 2.5, 3.0 });
+            IDfsFile fileRef = DfsFileFactory.DfsGenericOpen(a);
+            IDfsFile fileNew = DfsFileFactory.DfsGenericOpen(b);
+
+            var diff = new DfsDiff(fileRef, fileNew);
+            Assert.True(diff.Compare());
+            Assert.Equal(0, diff.DynamicItemDiffs[0].NumberOfDiffValues);
+            DfsDiffData flow = diff.DynamicItemDiffs[1];
+            Assert.Equal(1, flow.NumberOfDiffValues);
+            Assert.Equal(0.5, flow.MaxDiff, 10);
+            Assert.Equal(1, flow.FirstDiffTimeStep);
+            Assert.Contains("FAILED", new DfsDiffTextReporter(diff).GetReport());
+
+            var same = new DfsDiff(fileRef, DfsFileFactory.DfsGenericOpen(a));
+            Assert.False(same.Compare());
+            fileRef.Close();
+            fileNew.Close();
+        }
+
+        [Fact]
+        public void Dfs2Reprojector_ShiftedTargetGrid_TakesValuesOfSourceCells()
+        {
+            string source = PathOf("src.dfs2");
+            var factory = new DfsFactory();
+            Dfs2Builder builder = Dfs2Builder.Create("Grid", "Part004", 1);
+            builder.SetDataType(0);
+            var projection = new LANNOLOR.Projections.MapProjection(Utm32, true);
+            projection.Proj2Geo(500000, 6000000, out double lon0, out double lat0);
+            builder.SetGeographicalProjection(factory.CreateProjectionGeoOrigin(Utm32, lon0, lat0, 0));
+            builder.SetTemporalAxis(factory.CreateTemporalEqTimeAxis(eumUnit.eumUsec, 0, 60));
+            builder.SetSpatialAxis(factory.CreateAxisEqD2(eumUnit.eumUmeter, 4, 0, 100, 3, 0, 100));
+            builder.AddDynamicItem("Value", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float, DataValueType.Instantaneous);
+            builder.CreateFile(source);
+            Dfs2File file = builder.GetFile();
+            var values = new float[12];
+            for (int i = 0; i < values.Length; i++)
+                values[i] = i;
+            file.WriteItemTimeStepNext(0, values);
+            file.Close();
+
+            string target = PathOf("target.dfs2");
+            Dfs2File src = DfsFileFactory.Dfs2FileOpen(source);
+            var reprojector = new Dfs2Reprojector(src, target);
+            reprojector.SetTarget(Utm32, lon0, lat0, 0, 3, 100, 100, 3, 0, 100);
+            reprojector.Process();
+            src.Close();
+
+            Dfs2File result = DfsFileFactory.Dfs2FileOpen(target);
+            Assert.Equal(100.0, ((IDfsAxisEqD2)result.SpatialAxis).X0, 6);
+            float[] data = (float[])result.ReadItemTimeStep(1, 0).Data;
+            Assert.Equal(new float[] { 1, 2, 3, 5, 6, 7, 9, 10, 11 }, data);
+            result.Close();
+        }
+
+        private static MeshQuadTree CreateTree(int[][] elements, double[] x, double[] y)
+        {
+            var meshBuilder = new DfsFactory().CreateMeshBuilder();
+            meshBuilder.SetProjection(Utm32);
+            meshBuilder.SetNodes(x, y, new double[x.Length], new int[x.Length]);
+            meshBuilder.SetElements(elements);
+            MeshFile mesh = meshBuilder.CreateMesh();
+            var extent = new RectangleExtent();
+            for (int i = 0; i < x.Length; i++)
+                extent.Include(x[i], y[i]);
+            var tree = new MeshQuadTree(extent, mesh);
+            for (int i = 0; i < elements.Length; i++)
+                tree.Insert(new ElementItem { ElementId = i });
+            return tree;
+        }
+
+        [Fact]
+        public void MeshQuadTree_FindsElementContainingPoint()
+        {
+            // Two triangles over the square [0,10]x[0,10], a third one to the right.
+            var tree = CreateTree(new[] { new[] { 1, 2, 3 }, new[] { 1, 3, 4 }, new[] { 2, 5, 3 } },
+                                  new double[] { 0, 10, 10, 0, 20 }, new double[] { 0, 0, 10, 10, 5 });
+            var found = tree.Query(new QueryPoint { X = 2, Y = 7 });
+            Assert.Single(found);
+            Assert.Equal(1, found[0].ElementId);
+            Assert.Empty(tree.Query(new QueryPoint { X = 25, Y = 5 }));
+        }
+
+        [Fact]
+        public void MeshQuadTree_QuadElement_CoversBothHalves()
+        {
+            var tree = CreateTree(new[] { new[] { 1, 2, 3, 4 } }, new double[] { 0, 10, 10, 0 }, new double[] { 0, 0, 10, 10 });
+            Assert.Single(tree.Query(new QueryPoint { X = 8, Y = 2 }));
+            Assert.Single(tree.Query(new QueryPoint { X = 1, Y = 7 }));
+        }
+
+        [Fact]
+        public void ErrorPaths_MissingFileWrongItemAndWrongDataType_Throw()
+        {
+            var ex = Assert.Throws<DfsException>(() => DfsFileFactory.DfsGenericOpen(PathOf("missing.dfs0")));
+            Assert.Contains("missing.dfs0", ex.Message);
+
+            string path = CreateDfs0("e.dfs0", new[] { 1f }, new[] { 1.0 });
+            IDfsFile file = DfsFileFactory.DfsGenericOpenEdit(path);
+            Assert.Throws<ArgumentOutOfRangeException>(() => file.ReadItemTimeStep(3, 0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => file.ReadItemTimeStep(1, 1));
+            Assert.Throws<ArgumentException>(() => file.WriteItemTimeStep(1, 0, 0, new double[] { 1 }));
+            Assert.Throws<ArgumentOutOfRangeException>(() => file.WriteItemTimeStep(2, 1, 0, new[] { 1.0 }));
+            file.Close();
+            Assert.Throws<IOException>(() => file.ReadItemTimeStepNext());
+        }
+
+        [Fact]
+        public void DfsBuilder_MissingTemporalAxis_FailsValidation()
+        {
+            DfsBuilder builder = DfsBuilder.Create("t", "a", 1);
+            builder.SetDataType(0);
+            builder.SetGeographicalProjection(new DfsFactory().CreateProjectionUndefined());
+            string[] errors = builder.Validate();
+            Assert.Contains("Temporal axis has not been set.", errors);
+            Assert.Throws<DfsException>(() => builder.CreateFile(PathOf("x.dfs0")));
+        }
+    }
+}
