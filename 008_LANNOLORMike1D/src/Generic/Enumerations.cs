@@ -497,7 +497,9 @@ namespace LANNOLOR.Mike1D.Generic
         ///<summary>Concentration (Continuous LTS)</summary>
         [EnumMember]ConcentrationLTSContinuous,
         ///<summary>Load (Continuous LTS)</summary>
-        [EnumMember]LoadLTSContinuous
+        [EnumMember]LoadLTSContinuous,
+        ///<summary>Time integral</summary>
+        [EnumMember]Integral
     }
 
     /// <summary>The predefined quantity. ST - Sediment Transport</summary>

@@ -6,5 +6,10 @@ namespace LANNOLOR.Mike1D.Generic
    public interface INetworkNode
    {
       string ID { get; }
+
+      /// <summary>
+      /// The reaches connected to the node
+      /// </summary>
+      System.Collections.Generic.IReadOnlyList<INetworkReachConnection> Reaches { get; }
    }
 }

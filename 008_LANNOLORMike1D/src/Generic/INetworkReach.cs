@@ -10,5 +10,10 @@ namespace LANNOLOR.Mike1D.Generic
       IReadOnlyList<INetworkGridPoint> GridPoints { get; }
 
       IXYZLocationSpan LocationSpan { get; }
+
+      /// <summary>
+      /// Maximum distance between grid points of the reach, negative if not defined
+      /// </summary>
+      double MaximumDx { get; }
    }
 }

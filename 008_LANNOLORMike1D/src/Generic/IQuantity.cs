@@ -31,10 +31,9 @@ namespace LANNOLOR.Mike1D.Generic
    /// <summary>
    /// COM-visible list of quantities. The new members hide inherited names for COM.
    /// </summary>
-   [Guid("76A14053-B8AE-45bd-B8B1-80D5071134E1")]
 	[InterfaceType(ComInterfaceType.InterfaceIsDual)]	
 	[ComVisible(true)]
-   public interface IQuantities : IEnumerable< IQuantity >
+   public partial interface IQuantities : IEnumerable< IQuantity >
    {
       void Add(IQuantity item);
       new IQuantity this[int index] { get; set; }

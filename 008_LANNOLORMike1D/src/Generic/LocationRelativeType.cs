@@ -7,6 +7,8 @@ namespace LANNOLOR.Mike1D.Generic
    {
       CenterOfFirstHSpan,
 
+      InLocationSpan,
+
       FirstHGridPoint
    }
 }

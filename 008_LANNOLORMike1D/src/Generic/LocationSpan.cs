@@ -386,7 +386,7 @@ namespace LANNOLOR.Mike1D.Generic
 		/// rejected even when minOverlap is 0.
 		/// </summary>
 		public static bool OverLaps(double startChainage1, double endChainage1, double startChainage2, double endChainage2,
-			double minOverlap)
+			double minOverlap = 0.0)
 		{
 			double aStartChainage = Math.Min(endChainage1, startChainage1);
 			double aEndChainage = Math.Max(endChainage1, startChainage1);

@@ -6,7 +6,7 @@ namespace LANNOLOR.Mike1D.Generic
     /// <summary>
     /// A list of network data for several quantities; quantity indices match positions in Data.
     /// </summary>
-    public class NetworkDataSetDouble : INetworkDataSetDouble
+    public class NetworkDataSetDouble : INetworkDataSetDouble, INetworkDataSet<double>
     {
         public IList<INetworkDataDouble> Data
         {

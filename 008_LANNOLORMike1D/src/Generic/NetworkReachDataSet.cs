@@ -8,7 +8,7 @@ namespace LANNOLOR.Mike1D.Generic
     /// points and spans kept sorted by start chainage and then direction.
     /// </summary>
     [DataContract(Namespace = "LANNOLOR.Mike1D")]
-    public class NetworkReachDataSet<T> : IReachDataInterpolator<T>
+    public class NetworkReachDataSet<T> : IReachDataInterpolator<T>, INetworkReachData<T>
     {
         internal NetworkData<T> _networkData;
         [DataMember(Name = "ReachId")]

@@ -10,17 +10,8 @@ namespace LANNOLOR.Mike1D.Generic
     /// Interface for a list of quantities (needed for MikeZero generated loader..)
     /// </summary>
     [Guid("5B81C2AA-40E7-4d41-A58C-427DA36FBA62"), Description(@"Quantities are class types that each describe and identify a specific numerical value e.g. water elevation or ammonia. For each quantity is an accompanied Unit, though in a restricted set that Unit may vary based on user settings.")]
-    public interface IQuantities: IList<IQuantity>
+    public partial interface IQuantities: IList<IQuantity>
     {
-        ///<summary>
-        /// Gets first element or defaultValue if collection is empty.
-        ///</summary>
-        IQuantity Find(Predicate<IQuantity> match);
-
-        /// <summary>
-        /// Converts collection to array.
-        /// </summary>
-        IQuantity[] ToArray();
     }
 
     /// <summary>

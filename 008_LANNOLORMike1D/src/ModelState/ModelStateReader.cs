@@ -126,7 +126,7 @@ namespace LANNOLOR.Mike1D.ModelState
         return;
       }
 
-      if (_readMode == StateReadMode.Undefined || _readMode == StateReadMode.OldFile)
+      if (_readMode == StateReadMode.Exact || _readMode == StateReadMode.OldFile)
       {
         throw new Exception($"State mismatch: Expected {tokenType}");
       }
@@ -177,7 +177,7 @@ namespace LANNOLOR.Mike1D.ModelState
       if (TokenName == tokenName)
         return true;
 
-      if (_readMode == StateReadMode.Undefined)
+      if (_readMode == StateReadMode.Exact)
       {
         throw new Exception($"Expected {tokenName} ({StateToken.Object})");
       }

@@ -1,16 +1,6 @@
 namespace BraleNex.Numerics
 {
     /// <summary>
-    /// Store indicator of when to transpose "normal but do transpose" or do not transpose "normal but do not tranpose".
-    /// </summary>
-    public enum BlasTranspose { Normal, Transpose, ConjugateTranspose };
-
-    /// <summary>
-    /// Upper or Lower. Might be used in context of triangular loops.
-    /// </summary>
-    public enum BlasUplo { Upper, Lower }
-
-    /// <summary>
     /// Level 3 Blas static class that handles Matrix-matrix operations.
     /// </summary>
     public static class BLAS
@@ -70,8 +60,8 @@ namespace BraleNex.Numerics
         /// </remarks>
         public static void dgemv(BlasTranspose trans, int m, int n, double alpha, double[] a, int lda, double[] x, int incx, double beta, double[] y, int incy)
         {
-            // Here the enum is cast straight to a byte (0, 1 or 2), not mapped through ToByte to
-            // 'N', 'T' or 'C'; any change to these calls must keep the native side consistent.
+            // Here the enum is cast straight to a byte; each BlasTranspose member holds the ASCII
+            // code of its letter, so this gives 'N', 'T' or 'C' as ToByte does.
             BLASDllAccess.dgemv((byte)trans, m, n, alpha, a, lda, x, incx, beta, y, incy);
         }
 

@@ -19,7 +19,7 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
     public enum TsLoadState
     {
         /// <summary>Non loaded</summary>
-        NonLoaded = 0,
+        NotLoaded = 0,
         /// <summary>Header loaded</summary>
         HeaderLoaded = 1,
         /// <summary>Data loaded</summary>

@@ -126,6 +126,7 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
         /// M
         /// </summary>
         M = (int)Ordinates.M,
+        Z = (int)Ordinates.Z,
         /// <summary>
         /// X, Y, M
         /// </summary>
