@@ -27,6 +27,11 @@ namespace LANNOLOR.Mike1D.Generic
     IDiagnosticItem SourceDescription { get; set; }
 
     /// <summary>
+    /// Short name of these diagnostics
+    /// </summary>
+    string Name { get; set; }
+
+    /// <summary>
     /// Errors in this diagnostics (not including children)
     /// </summary>
     IList<IDiagnosticItem> Errors { get; }
@@ -97,6 +102,11 @@ namespace LANNOLOR.Mike1D.Generic
     void RuntimeError(string id, params object[] values);
 
     /// <summary>
+    /// Add an error caused by an exception and stop by throwing a <see cref="Mike1DException"/> holding that exception.
+    /// </summary>
+    void RuntimeError(IDiagnosticItem item, Exception exception);
+
+    /// <summary>
     /// Add all items and children of <paramref name="other"/> to this diagnostics.
     /// </summary>
     void Append(IDiagnostics other);
@@ -138,6 +148,8 @@ namespace LANNOLOR.Mike1D.Generic
     }
 
     public IDiagnosticItem SourceDescription { get; set; }
+
+    public string Name { get; set; }
 
     public IList<IDiagnosticItem> Errors => _errors;
 
@@ -211,6 +223,12 @@ namespace LANNOLOR.Mike1D.Generic
     public void RuntimeError(string id, params object[] values)
     {
       RuntimeError(new DiagnosticItemID(id, values));
+    }
+
+    public void RuntimeError(IDiagnosticItem item, Exception exception)
+    {
+      Error(item);
+      throw new Mike1DException(item.Message, exception);
     }
 
     public void Append(IDiagnostics other)

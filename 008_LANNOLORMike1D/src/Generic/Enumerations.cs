@@ -54,6 +54,16 @@ namespace LANNOLOR.Mike1D.Generic
         [EnumMember]ColebrookWhite,
         /// <summary>Hazen-Williams's number</summary>
         [EnumMember]HazenWilliams,
+        /// <summary>Two parameter formulation</summary>
+        [EnumMember]Two_parameter,
+        /// <summary>Manning-Strickler's number</summary>
+        [EnumMember]ManningStrickler,
+        /// <summary>Modified Manning's number</summary>
+        [EnumMember]ManningModified,
+        /// <summary>Manning's number with indication</summary>
+        [EnumMember]ManningIndica,
+        /// <summary>River formulation with Colebrook-White's number</summary>
+        [EnumMember]RiverFormulationColebrookWhite,
     }
 
     /// <summary>
@@ -409,7 +419,69 @@ namespace LANNOLOR.Mike1D.Generic
         /// <summary>Structure head loss mode</summary>
         [EnumMember]StructureHeadLossMode,
         /// <summary>Discharge Energy equation - Rating Curve result</summary>
-        [EnumMember]DischargeEnergyEquation
+        [EnumMember]DischargeEnergyEquation,
+        ///<summary>Absolute mass error</summary>
+        [EnumMember]AbsoluteMassError,
+        ///<summary>Accumulated mass error</summary>
+        [EnumMember]AccumulatedMassError,
+        ///<summary>Accumulated model discharge</summary>
+        [EnumMember]AccumulatedModelDischarge,
+        ///<summary>Accumulated model discharge as cubic meter</summary>
+        [EnumMember]AccumulatedModelDischargeAsCubicMeter,
+        ///<summary>Chezy number</summary>
+        [EnumMember]ChezyNumber,
+        ///<summary>Control setting array index</summary>
+        [EnumMember]ControlSettingArrayIndex,
+        ///<summary>Control setting array index at structures</summary>
+        [EnumMember]ControlSettingArrayIndexAtStructures,
+        ///<summary>Conveyance channel</summary>
+        [EnumMember]ConveyanceChannel,
+        ///<summary>Discharge at h points</summary>
+        [EnumMember]DischargeAtHPoints,
+        ///<summary>Discharge at structures</summary>
+        [EnumMember]DischargeAtStructures,
+        ///<summary>Flow area at structures</summary>
+        [EnumMember]FlowAreaAtStructures,
+        ///<summary>Froude number</summary>
+        [EnumMember]FroudeNumber,
+        ///<summary>Infiltration inflow discharge</summary>
+        [EnumMember]InfiltrationInflowDischarge,
+        ///<summary>Inflow discharge</summary>
+        [EnumMember]InflowDischarge,
+        ///<summary>Lateral discharge</summary>
+        [EnumMember]LateralDischarge,
+        ///<summary>Manning number</summary>
+        [EnumMember]ManningNumber,
+        ///<summary>Mass error abs accumulated as cubic meter</summary>
+        [EnumMember]MassErrorAbsAccumulatedAsCubicMeter,
+        ///<summary>Mass error accumulated as cubic meter</summary>
+        [EnumMember]MassErrorAccumulatedAsCubicMeter,
+        ///<summary>Model total boundary discharge</summary>
+        [EnumMember]ModelTotalBoundaryDischarge,
+        ///<summary>Outflow discharge</summary>
+        [EnumMember]OutflowDischarge,
+        ///<summary>Rcd flow at q full capac</summary>
+        [EnumMember]RCD_FlowAtQFullCapac,
+        ///<summary>Retention volume</summary>
+        [EnumMember]RetentionVolume,
+        ///<summary>Retention volume above ground</summary>
+        [EnumMember]RetentionVolumeAboveGround,
+        ///<summary>Reverse flow formulation indication at structures</summary>
+        [EnumMember]ReverseFlowFormulationIndicationAtStructures,
+        ///<summary>Spill</summary>
+        [EnumMember]Spill,
+        ///<summary>Surcharge</summary>
+        [EnumMember]Surcharge,
+        ///<summary>Total boundary discharge</summary>
+        [EnumMember]TotalBoundaryDischarge,
+        ///<summary>Total shear stress</summary>
+        [EnumMember]TotalShearStress,
+        ///<summary>Velocity</summary>
+        [EnumMember]Velocity,
+        ///<summary>Velocity at structures</summary>
+        [EnumMember]VelocityAtStructures,
+        ///<summary>Volume retained in max inflow</summary>
+        [EnumMember]VolumeRetainedInMaxInflow,
     }
 
     /// <summary>The predefined quantity. AD - ADvection Diffusion</summary>
@@ -499,7 +571,53 @@ namespace LANNOLOR.Mike1D.Generic
         ///<summary>Load (Continuous LTS)</summary>
         [EnumMember]LoadLTSContinuous,
         ///<summary>Time integral</summary>
-        [EnumMember]Integral
+        [EnumMember]Integral,
+        ///<summary>Boundary transport</summary>
+        [EnumMember]BoundaryTransport,
+        ///<summary>Boundary transport accumulated</summary>
+        [EnumMember]BoundaryTransportAccumulated,
+        ///<summary>Catchment transport</summary>
+        [EnumMember]CatchmentTransport,
+        ///<summary>Catchment transport accumulated</summary>
+        [EnumMember]CatchmentTransportAccumulated,
+        ///<summary>Decay loss</summary>
+        [EnumMember]DecayLoss,
+        ///<summary>Decay loss accumulated</summary>
+        [EnumMember]DecayLossAccumulated,
+        ///<summary>Face transport</summary>
+        [EnumMember]FaceTransport,
+        ///<summary>Face transport accumulated</summary>
+        [EnumMember]FaceTransportAccumulated,
+        ///<summary>Mass balance</summary>
+        [EnumMember]MassBalance,
+        ///<summary>Mass balance accumulated</summary>
+        [EnumMember]MassBalanceAccumulated,
+        ///<summary>Mass balance total</summary>
+        [EnumMember]MassBalanceTotal,
+        ///<summary>Mass error acc checksum</summary>
+        [EnumMember]MassErrorAccChecksum,
+        ///<summary>Mass error total acc checksum</summary>
+        [EnumMember]MassErrorTotalAccChecksum,
+        ///<summary>Max over branches</summary>
+        [EnumMember]MaxOverBranches,
+        ///<summary>Missing mass</summary>
+        [EnumMember]MissingMass,
+        ///<summary>Missing mass sum</summary>
+        [EnumMember]MissingMassSum,
+        ///<summary>New mass</summary>
+        [EnumMember]NewMass,
+        ///<summary>New mass sum</summary>
+        [EnumMember]NewMassSum,
+        ///<summary>Old mass</summary>
+        [EnumMember]OldMass,
+        ///<summary>Old mass sum</summary>
+        [EnumMember]OldMassSum,
+        ///<summary>Theoretical decay</summary>
+        [EnumMember]TheoreticalDecay,
+        ///<summary>Theoretical decay accumulated</summary>
+        [EnumMember]TheoreticalDecayAccumulated,
+        ///<summary>Total mass</summary>
+        [EnumMember]TotalMass,
     }
 
     /// <summary>The predefined quantity. ST - Sediment Transport</summary>
@@ -597,7 +715,33 @@ namespace LANNOLOR.Mike1D.Generic
         ///<summary>Mass transport, Mass transported between reaches total</summary>
         [EnumMember]MassTransportTotal,
         ///<summary>Mass transport accumulated total</summary>
-        [EnumMember]MassTransportAccumulatedTotal
+        [EnumMember]MassTransportAccumulatedTotal,
+        ///<summary>Active layer thickness iof</summary>
+        [EnumMember]ActiveLayerThicknessIOF,
+        ///<summary>Bed load iof</summary>
+        [EnumMember]BedLoadIOF,
+        ///<summary>Bed load removal cumulative iof</summary>
+        [EnumMember]BedLoadRemovalCumulativeIOF,
+        ///<summary>Bed load removal iof</summary>
+        [EnumMember]BedLoadRemovalIOF,
+        ///<summary>Concentration iof</summary>
+        [EnumMember]ConcentrationIOF,
+        ///<summary>Mass transport iof accumulated</summary>
+        [EnumMember]MassTransportIOFAccumulated,
+        ///<summary>Passive layer thickness iof</summary>
+        [EnumMember]PassiveLayerThicknessIOF,
+        ///<summary>Susp load iof</summary>
+        [EnumMember]SuspLoadIOF,
+        ///<summary>Total layer thickness iof</summary>
+        [EnumMember]TotalLayerThicknessIOF,
+        ///<summary>Total load iof</summary>
+        [EnumMember]TotalLoadIOF,
+        ///<summary>Total load iof accumulated</summary>
+        [EnumMember]TotalLoadIOFAccumulated,
+        ///<summary>d50 component</summary>
+        [EnumMember]d50Component,
+        ///<summary>d90 component</summary>
+        [EnumMember]d90Component,
     }
 
     /// <summary>The variable time series type</summary>

@@ -148,6 +148,37 @@ namespace LANNOLOR.Mike1D.Generic
       Add(PredefinedQuantity.StructureHeadLoss, "StructureHeadLoss", "Structure head loss", eumItem.eumIHeadLoss, TimeValueType.Instantaneous);
       Add(PredefinedQuantity.StructureHeadLossMode, "StructureHeadLossMode", "Structure head loss mode", eumItem.eumIHeadLoss, TimeValueType.Instantaneous);
       Add(PredefinedQuantity.DischargeEnergyEquation, "DischargeEnergyEquation", "Discharge Energy equation - Rating Curve result", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.AbsoluteMassError, "AbsoluteMassError", "Absolute mass error", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.AccumulatedMassError, "AccumulatedMassError", "Accumulated mass error", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantity.AccumulatedModelDischarge, "AccumulatedModelDischarge", "Accumulated model discharge", eumItem.eumIDischarge, TimeValueType.Accumulated);
+      Add(PredefinedQuantity.AccumulatedModelDischargeAsCubicMeter, "AccumulatedModelDischargeAsCubicMeter", "Accumulated model discharge as cubic meter", eumItem.eumIDischarge, TimeValueType.Accumulated);
+      Add(PredefinedQuantity.ChezyNumber, "ChezyNumber", "Chezy number", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.ControlSettingArrayIndex, "ControlSettingArrayIndex", "Control setting array index", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.ControlSettingArrayIndexAtStructures, "ControlSettingArrayIndexAtStructures", "Control setting array index at structures", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.ConveyanceChannel, "ConveyanceChannel", "Conveyance channel", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.DischargeAtHPoints, "DischargeAtHPoints", "Discharge at h points", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.DischargeAtStructures, "DischargeAtStructures", "Discharge at structures", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.FlowAreaAtStructures, "FlowAreaAtStructures", "Flow area at structures", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.FroudeNumber, "FroudeNumber", "Froude number", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.InfiltrationInflowDischarge, "InfiltrationInflowDischarge", "Infiltration inflow discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.InflowDischarge, "InflowDischarge", "Inflow discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.LateralDischarge, "LateralDischarge", "Lateral discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.ManningNumber, "ManningNumber", "Manning number", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.MassErrorAbsAccumulatedAsCubicMeter, "MassErrorAbsAccumulatedAsCubicMeter", "Mass error abs accumulated as cubic meter", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantity.MassErrorAccumulatedAsCubicMeter, "MassErrorAccumulatedAsCubicMeter", "Mass error accumulated as cubic meter", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantity.ModelTotalBoundaryDischarge, "ModelTotalBoundaryDischarge", "Model total boundary discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.OutflowDischarge, "OutflowDischarge", "Outflow discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.RCD_FlowAtQFullCapac, "RCD_FlowAtQFullCapac", "Rcd flow at q full capac", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.RetentionVolume, "RetentionVolume", "Retention volume", eumItem.eumIWaterVolume, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.RetentionVolumeAboveGround, "RetentionVolumeAboveGround", "Retention volume above ground", eumItem.eumIWaterVolume, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.ReverseFlowFormulationIndicationAtStructures, "ReverseFlowFormulationIndicationAtStructures", "Reverse flow formulation indication at structures", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.Spill, "Spill", "Spill", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.Surcharge, "Surcharge", "Surcharge", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.TotalBoundaryDischarge, "TotalBoundaryDischarge", "Total boundary discharge", eumItem.eumIDischarge, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.TotalShearStress, "TotalShearStress", "Total shear stress", eumItem.eumIShearStress, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.Velocity, "Velocity", "Velocity", eumItem.eumIFlowVelocity, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.VelocityAtStructures, "VelocityAtStructures", "Velocity at structures", eumItem.eumIFlowVelocity, TimeValueType.Instantaneous);
+      Add(PredefinedQuantity.VolumeRetainedInMaxInflow, "VolumeRetainedInMaxInflow", "Volume retained in max inflow", eumItem.eumIWaterVolume, TimeValueType.Instantaneous);
     }
 
     private void Add(PredefinedQuantity predefinedQuantity, string id, string description, eumItem item, TimeValueType timeValueType)
@@ -225,8 +256,31 @@ namespace LANNOLOR.Mike1D.Generic
       Add(PredefinedQuantityAD.LoadFraction, "LoadFraction", "Load fraction", eumItem.eumILoadFraction, TimeValueType.Instantaneous);
       Add(PredefinedQuantityAD.SourcesInflow, "SourcesInflow", "Sources Inflow", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
       Add(PredefinedQuantityAD.ConcentrationLTSContinuous, "ConcentrationLTSContinuous", "Concentration (Continuous LTS)", eumItem.eumIConcentration, TimeValueType.Instantaneous);
-      Add(PredefinedQuantityAD.Integral, "Integral", "Time integral", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
       Add(PredefinedQuantityAD.LoadLTSContinuous, "LoadLTSContinuous", "Load (Continuous LTS)", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.Integral, "Integral", "Time integral", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.BoundaryTransport, "BoundaryTransport", "Boundary transport", eumItem.eumIMassTransport, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.BoundaryTransportAccumulated, "BoundaryTransportAccumulated", "Boundary transport accumulated", eumItem.eumIMassTransport, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.CatchmentTransport, "CatchmentTransport", "Catchment transport", eumItem.eumIMassTransport, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.CatchmentTransportAccumulated, "CatchmentTransportAccumulated", "Catchment transport accumulated", eumItem.eumIMassTransport, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.DecayLoss, "DecayLoss", "Decay loss", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.DecayLossAccumulated, "DecayLossAccumulated", "Decay loss accumulated", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.FaceTransport, "FaceTransport", "Face transport", eumItem.eumIMassTransport, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.FaceTransportAccumulated, "FaceTransportAccumulated", "Face transport accumulated", eumItem.eumIMassTransport, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.MassBalance, "MassBalance", "Mass balance", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MassBalanceAccumulated, "MassBalanceAccumulated", "Mass balance accumulated", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.MassBalanceTotal, "MassBalanceTotal", "Mass balance total", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MassErrorAccChecksum, "MassErrorAccChecksum", "Mass error acc checksum", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MassErrorTotalAccChecksum, "MassErrorTotalAccChecksum", "Mass error total acc checksum", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MaxOverBranches, "MaxOverBranches", "Max over branches", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MissingMass, "MissingMass", "Missing mass", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.MissingMassSum, "MissingMassSum", "Missing mass sum", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.NewMass, "NewMass", "New mass", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.NewMassSum, "NewMassSum", "New mass sum", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.OldMass, "OldMass", "Old mass", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.OldMassSum, "OldMassSum", "Old mass sum", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.TheoreticalDecay, "TheoreticalDecay", "Theoretical decay", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
+      Add(PredefinedQuantityAD.TheoreticalDecayAccumulated, "TheoreticalDecayAccumulated", "Theoretical decay accumulated", eumItem.eumIItemUndefined, TimeValueType.Accumulated);
+      Add(PredefinedQuantityAD.TotalMass, "TotalMass", "Total mass", eumItem.eumIItemUndefined, TimeValueType.Instantaneous);
     }
 
     private void Add(PredefinedQuantityAD predefinedQuantity, string id, string description, eumItem item, TimeValueType timeValueType)

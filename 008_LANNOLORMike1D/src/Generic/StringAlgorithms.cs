@@ -71,11 +71,11 @@ namespace LANNOLOR.Mike1D.Generic
     /// and doubled quote characters inside quotes are one quote character. An empty string gives
     /// an empty list.
     /// </summary>
-    public static IList<string> SplitQuoted(string str, char separator, char quote, StringSplitOptions options)
+    public static string[] SplitQuoted(string str, char separator, char quote, StringSplitOptions options)
     {
       var result = new List<string>();
       if (string.IsNullOrEmpty(str))
-        return result;
+        return result.ToArray();
 
       var current = new StringBuilder();
       bool inQuotes = false;
@@ -108,7 +108,7 @@ namespace LANNOLOR.Mike1D.Generic
           current.Append(c);
       }
       Add(result, current, options);
-      return result;
+      return result.ToArray();
     }
 
     private static void Add(List<string> result, StringBuilder current, StringSplitOptions options)

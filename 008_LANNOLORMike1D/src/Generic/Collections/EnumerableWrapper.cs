@@ -99,3 +99,67 @@ namespace LANNOLOR.Mike1D.Generic.Collections
     }
   }
 }
+
+namespace LANNOLOR.Mike1D.Generic.Collections
+{
+  /// <summary>
+  /// Enumerable over elements of a derived type, giving them as a base type.
+  /// </summary>
+  public class EnumerableBaseWrapper<TDerived, TBase> : IEnumerable<TBase> where TDerived : TBase
+  {
+    private readonly IEnumerable<TDerived> _enumerable;
+
+    public EnumerableBaseWrapper(IEnumerable<TDerived> enumerable)
+    {
+      _enumerable = enumerable;
+    }
+
+    public IEnumerator<TBase> GetEnumerator()
+    {
+      return new EnumeratorBaseWrapper<TDerived, TBase>(_enumerable.GetEnumerator());
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+      return GetEnumerator();
+    }
+  }
+
+  /// <summary>
+  /// Enumerator giving one element
+  /// </summary>
+  public class SingleEnumerator<T> : IEnumerator<T>
+  {
+    private readonly T _element;
+    private int _position = -1;
+
+    public SingleEnumerator(T element)
+    {
+      _element = element;
+    }
+
+    public T Current => _position == 0 ? _element : default(T);
+
+    object IEnumerator.Current => Current;
+
+    public bool MoveNext()
+    {
+      if (_position >= 0)
+      {
+        _position = 1;
+        return false;
+      }
+      _position = 0;
+      return true;
+    }
+
+    public void Reset()
+    {
+      _position = -1;
+    }
+
+    public void Dispose()
+    {
+    }
+  }
+}

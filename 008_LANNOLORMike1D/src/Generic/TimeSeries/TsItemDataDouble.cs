@@ -39,6 +39,14 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
     }
 
     /// <summary>
+    /// Create empty item data for the item, with its value type and the time axis of its collection.
+    /// </summary>
+    public static TsItemDataDouble Create(TsItem item)
+    {
+      return new TsItemDataDouble(item.ValueType, item.Collection?.Time, new double[0]);
+    }
+
+    /// <summary>
     /// Value at time step index
     /// </summary>
     public double this[int timeStepIndex]
@@ -47,7 +55,23 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
       set { _data[timeStepIndex] = value; }
     }
 
-    public IList<double> Data => _data;
+    /// <summary>
+    /// The values. Setting copies the values.
+    /// </summary>
+    public IList<double> Data
+    {
+      get { return _data; }
+      set
+      {
+        _data = new double[value.Count];
+        value.CopyTo(_data, 0);
+      }
+    }
+
+    /// <summary>
+    /// Value marking a missing value
+    /// </summary>
+    public double DeleteValue { get; set; }
 
     /// <summary>
     /// The values as an array. Setting converts the elements of any numeric array to double.

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using BraleNex.Numerics;
+using LANNOLOR.Generic.MikeZero;
+using LANNOLOR.Generic.MikeZero.DFS;
+using LANNOLOR.Mike1D.Generic;
+using LANNOLOR.Mike1D.Generic.Spatial;
+using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
+using LANNOLOR.Mike1D.Generic.TimeSeries;
+using LANNOLOR.Mike1D.ModelState;
+using Xunit;
+
+namespace LANNOLOR.Tests
+{
+  public class Part008Tests
+  {
+    private static string TempFile(string extension, string content = null)
+    {
+      string path = Path.Combine(Path.GetTempPath(), "p008_" + Guid.NewGuid().ToString("N") + extension);
+      if (content != null)
+        File.WriteAllText(path, content);
+      return path;
+    }
+
+    // ---------------------------------------------------------------- numerics
+
+    [Fact]
+    public void LevenbergMarquardtFitsExponentialCurve()
+    {
+      // Data from y = 2 exp(-0.5 t), fit y = a exp(b t) starting at a=1, b=0
+      double[] t = { 0, 1, 2, 3, 4, 5 };
+      double[] y = new double[t.Length];
+      for (int i = 0; i < t.Length; i++) y[i] = 2 * System.Math.Exp(-0.5 * t[i]);
+
+      var lm = new LevenbergMarquardt(2, t.Length, (x, f) =>
+      {
+        for (int i = 0; i < t.Length; i++) f[i] = x[0] * System.Math.Exp(x[1] * t[i]) - y[i];
+      });
+      var p = new double[] { 1, 0 };
+      lm.Solve(p);
+
+      Assert.Equal(2.0, p[0], 4);
+      Assert.Equal(-0.5, p[1], 4);
+    }
+
+    [Fact]
+    public void SteepestDescentMinimisesQuadratic()
+    {
+      var sd = new SteepestDescent(x => (x[0] - 1) * (x[0] - 1) + 2 * (x[1] + 2) * (x[1] + 2));
+      var p = new double[] { 4, 3 };
+      sd.Search(p);
+
+      Assert.Equal(1.0, p[0], 1);
+      Assert.Equal(-2.0, p[1], 1);
+    }
+
+    [Fact]
+    public void BlasSolvesAndFactorsThroughNativeLibrary()
+    {
+      // Column-major 2x2 [[4,1],[1,3]]
+      var a = new double[] { 4, 1, 1, 3 };
+      var b = new double[] { 1, 2 };
+      Assert.Equal(0, BLAS.dgesv(2, 1, (double[])a.Clone(), 2, new int[2], b, 2));
+      Assert.Equal(1.0 / 11, b[0], 10);
+      Assert.Equal(7.0 / 11, b[1], 10);
+
+      // y = A' x uses the transpose letter marshalled to the native side
+      var nonSym = new double[] { 1, 3, 2, 4 }; // [[1,2],[3,4]]
+      var y = new double[2];
+      BLAS.dgemv(BlasTranspose.Transpose, 2, 2, 1.0, nonSym, 2, new double[] { 1, 1 }, 1, 0.0, y, 1);
+      Assert.Equal(new[] { 4.0, 6.0 }, y);
+
+      // Cholesky of a non positive definite matrix reports the failing column
+      Assert.Equal(2, BLAS.dpotrf(BlasUplo.Upper, 2, new double[] { 1, 2, 2, 1 }, 2));
+    }
+
+    // ---------------------------------------------------------------- ini file
+
+    [Fact]
+    public void IniFileReadsKeysOfSections()
+    {
+      string path = TempFile(".ini", "[General]\nName = Model A\nSteps=12\nDt=0.5\nEnabled=on\n[Other]\nX=1\n");
+      var ini = new IniFile(path);
+      IniFileSection section = ini.GetSection("general");
+
+      Assert.Equal("Model A", section.GetString("Name", null));
+      Assert.Equal(12, section.GetInteger("Steps", 0));
+      Assert.Equal(0.5, section.GetDouble("dt", 0));
+      Assert.True(section.GetBoolean("Enabled", false));
+      Assert.Equal(7, section.GetInteger("Missing", 7));
+    }
+
+    [Fact]
+    public void IniFileErrorPaths()
+    {
+      Assert.Throws<Mike1DException>(() => new IniFile(TempFile(".ini")));
+
+      var ini = new IniFile(TempFile(".ini", "[A]\nk=v\n"));
+      Assert.Throws<Mike1DException>(() => ini.GetSection("B"));
+
+      // A missing section gives a warning with the given message id and an empty section
+      var diagnostics = new Diagnostics();
+      IniFileSection section = IniFileSection.GetIniFileSection(ini, "B", diagnostics, "GE_ERR_NonMonotonicDataInXYTable");
+      Assert.Single(diagnostics.Warnings);
+      Assert.Equal("x", section.GetString("k", "x"));
+    }
+
+    // ---------------------------------------------------------------- time series
+
+    [Fact]
+    public void EquidistantAndNonEquidistantTimeSeriesGiveValuesBack()
+    {
+      var start = new DateTime(2020, 1, 1);
+      ITsTime eq = TsFactory.CreateEqCalendarAxis(start, 3600, 3);
+      TsItemDataDouble eqData = TsFactory.CreateItemData(TsItemValueType.Instantaneous, eq, new double[] { 0, 10, 40 });
+      Assert.Equal(5, eqData.GetValue(start.AddMinutes(30)), 10);
+      Assert.Equal(25, eqData.GetValue(start.AddMinutes(90)), 10);
+      Assert.Equal(40, eqData.GetValue(start.AddHours(5)), 10);
+
+      TsTime neq = TsFactory.CreateNonEqCalendarAxis(new[] { start, start.AddHours(1), start.AddHours(4) });
+      TsItemDataDouble neqData = TsFactory.CreateItemData(TsItemValueType.BackwardStep, neq, new double[] { 1, 2, 3 });
+      Assert.Equal(3, neqData.GetValue(start.AddHours(2)));
+      Assert.Equal(2, neqData.GetValue(start.AddHours(1)));
+      // 1 hour of 2 and 3 hours of 3 (per second)
+      Assert.Equal((2 * 3600 + 3 * 3 * 3600) / 4.0 / 3600, neqData.GetMeanValue(start, start.AddHours(4)), 10);
+    }
+
+    [Fact]
+    public void TimeSeriesReadThroughDfs0File()
+    {
+      string path = TempFile(".dfs0");
+      var factory = new DfsFactory();
+      DfsBuilder builder = DfsBuilder.Create("Series", "Part008", 1);
+      builder.SetDataType(1);
+      builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+      builder.SetTemporalAxis(factory.CreateTemporalEqCalendarAxis(eumUnit.eumUsec, new DateTime(2020, 1, 1), 0, 60));
+      var item = builder.CreateDynamicItemBuilder();
+      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float);
+      item.SetValueType(DataValueType.Instantaneous);
+      item.SetAxis(factory.CreateAxisEqD0());
+      builder.AddDynamicItem(item.GetDynamicItemInfo());
+      builder.CreateFile(path);
+      DfsFile file = builder.GetFile();
+      foreach (float v in new[] { 1f, 3f, -1e-35f })
+        file.WriteItemTimeStepNext(0, new[] { v });
+      file.Close();
+
+      var buffer = new TsBuffer();
+      var diagnostics = new Diagnostics();
+      TsCollection tsc = buffer.RegisterTS(new FilePath(path), 0, diagnostics);
+      buffer.LoadAll(diagnostics);
+
+      TsItem tsItem = tsc.GetItem(0);
+      Assert.Equal("Level", tsItem.Name);
+      Assert.Equal(2.0, tsItem.Data.GetValue(new DateTime(2020, 1, 1, 0, 0, 30)), 6);
+      // The delete value in the last step is replaced by zero, with a warning
+      Assert.Equal(0.0, tsItem.Data[2]);
+      Assert.Single(diagnostics.Warnings);
+
+      buffer.RegisterTS(new FilePath(TempFile(".dfs0")), diagnostics);
+      Assert.Equal(1, diagnostics.ErrorCountRecursive);
+    }
+
+    // ---------------------------------------------------------------- network data
+
+    [Fact]
+    public void NetworkDataInterpolatesOnReach()
+    {
+      var data = NetworkDataInterp<double>.CreateDouble();
+      data.ExtrapolationDistance = 1;
+      Assert.True(data.AddValue(new Location("R1", 100), 1.0));
+      Assert.True(data.AddValue(new Location("R1", 200), 3.0));
+      Assert.False(data.AddValue(new Location("R1", 200), 4.0));
+      data.AddGlobalReachValue("R2", 7.0);
+      data.AddValue("N1", 9.0);
+
+      double v;
+      Assert.True(data.GetValue(new Location("R1", 150), out v));
+      Assert.Equal(2.0, v, 10);
+      Assert.True(data.GetValue(new Location("R1", 99.5), out v));
+      Assert.Equal(1.0, v);
+      Assert.False(data.GetValue(new Location("R1", 250), out v));
+      Assert.True(data.GetValue(new Location("R2", 5), out v));
+      Assert.Equal(7.0, v);
+      Assert.True(data.GetValue("N1", out v));
+      Assert.Equal(9.0, v);
+
+      data.GlobalValue = -1;
+      Assert.True(data.GetValue(new Location("R9", 0), out v));
+      Assert.Equal(-1, v);
+    }
+
+    [Fact]
+    public void NetworkDataSpansAndNonInterpolatedValues()
+    {
+      var data = new NetworkDataDouble();
+      Assert.True(data.AddValue(new LocationSpan("R1", 0, 50), 1.0));
+      Assert.False(data.AddValue(new LocationSpan("R1", 40, 60), 2.0));
+      Assert.True(data.AddValue(new Location("R1", 100), 5.0));
+
+      double v;
+      Assert.True(data.GetValue(new Location("R1", 30), out v));
+      Assert.Equal(1.0, v);
+      // Not interpolating: between span end and point there is no value
+      Assert.False(data.GetValue(new Location("R1", 75), out v));
+
+      data.AddGlobalReachValue("R1", 3.0);
+      Assert.False(data.AddValue(new Location("R1", 10), 1.0));
+    }
+
+    // ---------------------------------------------------------------- model state
+
+    [Fact]
+    public void ModelStateWrittenToXmlReadsBack()
+    {
+      string path = TempFile(".xml");
+      var time = new DateTime(2021, 5, 6, 7, 8, 9);
+      var writer = new ModelStateWriter(time);
+      writer.Open(path);
+      writer.WriteStartObject("Reach");
+      writer.WriteValue("Name", "R;1");
+      writer.WriteValue("Count", 3);
+      writer.WriteValue("Levels", new double[] { 1.5, -2.25 });
+      writer.WriteValue("Ids", new[] { "a;b", "c\"d", "e" });
+      writer.WriteValue("Time", time);
+      writer.WriteEndObject();
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Reach"));
+      Assert.Equal("R;1", reader.ReadString("Name"));
+      Assert.Equal(3, reader.ReadInt("Count"));
+      Assert.Equal(new[] { 1.5, -2.25 }, reader.ReadDoubles("Levels"));
+      Assert.True(reader.ReadStartObject("Ids"));
+      Assert.Equal(new[] { "a;b", "c\"d", "e" }, reader.ReadStrings());
+      Assert.Equal(time, reader.ReadDateTime("Time"));
+      reader.Close();
+    }
+
+    [Fact]
+    public void ModelStateReaderExactModeRejectsUnexpectedObject()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("A", 1);
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      reader.ReadStartObject("Mike1DState");
+      Assert.Throws<Exception>(() => reader.ReadStartObject("B"));
+      reader.Close();
+    }
+
+    // ---------------------------------------------------------------- units
+
+    [Fact]
+    public void UserUnitProviderConvertsToUserUnit()
+    {
+      var provider = new UserUnitProvider();
+      provider.Add(eumItem.eumIWaterLevel, eumUnit.eumUfeet);
+      // A leading star gives a StartsWith pattern
+      provider.Add("*Pipe", eumItem.eumIDischarge, eumUnit.eumUliterPerSec);
+
+      Assert.Equal(eumUnit.eumUfeet, provider.GetUserUnit(eumItem.eumIWaterLevel));
+      Assert.Equal(10 / 0.3048, provider.ValueInUserUnit(eumItem.eumIWaterLevel, 10), 6);
+      Assert.Equal(eumUnit.eumUliterPerSec, provider.GetUserUnit("PipeFlow", eumItem.eumIDischarge));
+      // No user unit: value passes unchanged
+      Assert.Equal(2.5, provider.ValueInUserUnit(eumItem.eumIDischarge, 2.5));
+    }
+
+    // ---------------------------------------------------------------- spatial
+
+    [Fact]
+    public void CoordinatesTransformToLocalSystemAndBack()
+    {
+      var origin = Coordinate.CreateXY(10, 20);
+      var axis = new Vector(0, 1); // local x along global y
+      Coordinate local = CoordinateTransform.ConvertToLocalSystem(origin, axis, Coordinate.CreateXY(10, 25));
+      Assert.Equal(5, local.X, 10);
+      Assert.Equal(0, local.Y, 10);
+      Coordinate back = CoordinateTransform.ConvertFromLocalSystem(origin, axis, local);
+      Assert.Equal(10, back.X, 10);
+      Assert.Equal(25, back.Y, 10);
+
+      // Maps segment (0,0)-(1,0) onto (1,1)-(1,3): rotation by 90 degrees, scale 2
+      AffineTransform t = AffineTransform.VectorToVectorTransform(Coordinate.CreateXY(0, 0), Coordinate.CreateXY(1, 0),
+        Coordinate.CreateXY(1, 1), Coordinate.CreateXY(1, 3));
+      Coordinate c = t.Transform(Coordinate.CreateXY(0.5, 0));
+      Assert.Equal(1, c.X, 10);
+      Assert.Equal(2, c.Y, 10);
+    }
+
+    // ---------------------------------------------------------------- licence
+
+    [Fact]
+    public void LicenceRequestIsRefusedWithMessage()
+    {
+      var checker = new LicenseChecker();
+      checker.SelectLicense("M11HD");
+      int rc = checker.RequestLicense(0);
+      Assert.NotEqual(0, rc);
+      IDiagnosticItem item = checker.GetLicenseErrorDiagnosticsItem(rc);
+      Assert.Equal("The license has no access to the requested module.", item.Message);
+
+      Assert.Equal(-1, new LicenseChecker().RequestLicense(0));
+      Assert.Throws<Mike1DException>(() => checker.SelectLicense("Other"));
+    }
+
+    // ---------------------------------------------------------------- diagnostics
+
+    [Fact]
+    public void DiagnosticsCountErrorsOfChildrenAndRuntimeErrorStops()
+    {
+      var parent = new Diagnostics("parent");
+      var child = new Diagnostics("child");
+      parent.AddChild(child);
+      child.Error("EN_ERR_LicenseInUse");
+      child.Warning("any text");
+      parent.Error(new DiagnosticItem("own"));
+
+      Assert.Equal(2, parent.ErrorCountRecursive);
+      Assert.Equal(3, parent.IssueCountRecursive);
+      Assert.Equal("License is already in use.", child.Errors[0].Message);
+      var e = Assert.Throws<Mike1DException>(() => parent.RuntimeError("EN_ERR_LicenseUnknownType", 12));
+      Assert.Equal(3, parent.ErrorCountRecursive);
+    }
+  }
+}
