@@ -71,6 +71,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         }
 
         /// <summary>Start date of a calendar axis; <see cref="DateTime.MinValue"/> for other axes.</summary>
+        public static DateTime StartDateTime(this IDfsTemporalAxis timeAxis)
+        {
+            return timeAxis.StartTime();
+        }
+
+        /// <summary>Start date of a calendar axis; <see cref="DateTime.MinValue"/> for other axes.</summary>
         public static DateTime StartTime(this IDfsTemporalAxis timeAxis)
         {
             var eq = timeAxis as IDfsEqCalendarAxis;
@@ -112,6 +118,22 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         public static DateTime EndDateTime(this IDfsNonEqCalendarAxis timeAxis)
         {
             return timeAxis.StartDateTime.AddSeconds(timeAxis.ToSeconds(timeAxis.StartTimeOffset + timeAxis.TimeSpan));
+        }
+
+        /// <summary>Time from the first to the last time step.</summary>
+        public static TimeSpan TimeSpanAsTimeSpan(this IDfsTemporalAxis timeAxis)
+        {
+            return TimeSpan.FromSeconds(timeAxis.TimeSpanInSeconds());
+        }
+
+        /// <summary>
+        /// The year with the fraction of it passed at the date, e.g. 2023.5 at noon on 2 July 2023.
+        /// </summary>
+        public static double TotalYear(this DateTime dateTime)
+        {
+            var startOfYear = new DateTime(dateTime.Year, 1, 1);
+            double ticksInYear = startOfYear.AddYears(1).Ticks - startOfYear.Ticks;
+            return dateTime.Year + (dateTime.Ticks - startOfYear.Ticks) / ticksInYear;
         }
 
         /// <summary>Time from the first to the last time step, in seconds.</summary>

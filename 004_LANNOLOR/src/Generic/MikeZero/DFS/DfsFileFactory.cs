@@ -29,6 +29,15 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             return DfsFile.Create(filename, header, file, DfsFileMode.Read, false, parameters);
         }
 
+        /// <summary>Opens a dfs stream for reading.</summary>
+        public static IDfsFile DfsGenericOpen(System.IO.Stream stream, IDfsParameters parameters)
+        {
+            IntPtr header, file;
+            var buffer = new DfsStreamBufferReader(stream);
+            DfsDLLWrapper.dfsStreamRead(buffer, out header, out file);
+            return DfsFile.Create(buffer, header, file, DfsFileMode.Read, false, parameters);
+        }
+
         /// <summary>Opens a dfs file for reading and writing.</summary>
         public static IDfsFile DfsGenericOpenEdit(string filename)
         {
