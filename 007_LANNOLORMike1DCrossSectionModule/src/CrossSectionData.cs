@@ -651,7 +651,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // The Processed mode assumes both neighbours are CrossSectionLocated; anything else
             // reaches the interpolator as null.
-            if(_xsInterpolationType == XSInterpolationTypes.Processed)
+            if(_xsInterpolationType == XSInterpolationTypes.ProcessedTopDown)
             {
                 interpolatedCS = InterpolateXSProcessed.Interpolate(location, csBelow as CrossSectionLocated,
                     csAbove as CrossSectionLocated, _runtimeDiagnostics);

@@ -49,7 +49,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			// Only Manning and Chezy are handled here, and any other processed formulation throws.
 			// The stored factor is multiplied directly, so for Manning it is M (the reciprocal of
 			// n), and K = M * A * R^(2/3).
-			if (xsBase.ModifiedFormulation == ResistanceFormulation.Manning)
+			if (xsBase.ModifiedFormulation == ResistanceFormulation.Manning_M)
 			{
 				var n = xsBase.ModifiedResistanceFactors[processedLevel];
 				var r = xsBase.GetHydraulicRadius(processedLevel);
@@ -112,14 +112,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		/// <param name="hydraulicRadius"></param>
 		/// <param name="slope">if negative, the kinematic approximation is used</param>
 		/// <returns></returns>
-		public static double CalculateSpecificConveyance(ResistanceFormulation resistanceType, double resistanceNumber, double hydraulicRadius, HDParameterData hdParams, double slope = -1)
+		public static double CalculateSpecificConveyance(this ResistanceFormulation resistanceType, double resistanceNumber, double hydraulicRadius, HDParameterData hdParams, double slope = -1)
 		{
 			// The result is conveyance per unit flow area (velocity per sqrt of slope); the caller
 			// multiplies it by the area.
 			double conveyance;
 			switch (resistanceType)
 			{
-				case ResistanceFormulation.Manning:
+				case ResistanceFormulation.Manning_M:
 					conveyance = resistanceNumber * Math.Pow(hydraulicRadius, 2.0 / 3.0);
 					break;
 				case ResistanceFormulation.ManningIndica:

@@ -135,7 +135,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // The distribution is set on the default FlowResistance of the new polygon. A later
             // SetFlowResistance replaces that object and this setting with it.
-            xsBaseRaw.FlowResistance.ResistanceDistribution = ResistanceDistribution.DepthVariationInDiscreteLevels;
+            xsBaseRaw.FlowResistance.ResistanceDistribution = ResistanceDistribution.Uniform;
             _isSetFlowResistance = true;
             
             // The four corners run left top, left bottom, right bottom, right top. For width 4 and
@@ -156,7 +156,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // Points must be added first, because the levels are derived from their Z range, here
             // 0 to height.
             SetEquidistantProcessingLevelSpecs( xsBaseRaw, nLevels );
-            xsBaseRaw.RadiusType = RadiusType.HydraulicRadius;
+            xsBaseRaw.RadiusType = RadiusType.HydraulicRadiusTotalArea;
             _isSetRadiusType = true;
         }
 
@@ -586,7 +586,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             xsBaseRaw.ProcessingLevelsSpecs.UserDefLevels = levels;
             // UserDefined makes the explicit level array above the one used for processing.
-            xsBaseRaw.ProcessingLevelsSpecs.Option = ProcessingOption.UserDefined;
+            xsBaseRaw.ProcessingLevelsSpecs.Option = ProcessingOption.UserDefinedLevels;
         }
     }
 }

@@ -355,14 +355,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 var hydraulicRadius = GetHydraulicRadius(waterLevel);
                 var area = GetFlowArea(waterLevel);
                 // E.g. factor 30, area 10, radius 1.0 gives 300.
-                return resistanceFactor * area * Math.Pow(hydraulicRadius, 2.0 / 3);
+                return resistanceFactor * area * Math.Pow(hydraulicRadius, 0.5);
             }
-            if (ResistanceFormulation == ResistanceFormulation.Manning)
+            if (ResistanceFormulation == ResistanceFormulation.Manning_M)
             {
                 var resistanceFactor = GetResistanceFactor(waterLevel);
                 var hydraulicRadius = GetHydraulicRadius(waterLevel);
                 var area = GetFlowArea(waterLevel);
-                return resistanceFactor * area * Math.Pow(hydraulicRadius, 0.5);
+                return resistanceFactor * area * Math.Pow(hydraulicRadius, 2.0 / 3);
             }
             else
                 throw new Mike1DException("Can not calculate conveyance for resistance formulation " + ResistanceFormulation.ToString());
@@ -605,7 +605,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             clone._applyCoords = _applyCoords;
             if (_coords != null)
-                clone.Coordinates = CoordinateList.Create(CoordinateType.XYMencoded, _coords);
+                clone.Coordinates = CoordinateList.Create(CoordinateType.XYM, _coords);
 
             if (_ZLocation != null)
                 clone._ZLocation = (ZLocation)_ZLocation.Clone();

@@ -59,14 +59,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 for (int i = 0; i < count; i++)
                 {
                     z += list[arrIndex[i]].Z;
-                    if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.DistributedSpecification)
+                    if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.Distributed)
                     {
                         resistance += GetResistance((XSBaseRaw)owner, list[arrIndex[i]], list);
                     }
                     veg += list[arrIndex[i]].VegetationHeight;
                 }
                 p = new CrossSectionPoint(x, z / count);
-                if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.DistributedSpecification)
+                if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.Distributed)
                 {
                     p.DistributedResistance = resistance / count;
                 }
@@ -115,7 +115,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // The zone and the resistance come from the right-hand side, while Z and vegetation
             // are interpolated.
             p.Zone = pointRight.Zone;
-            if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.DistributedSpecification)
+            if (owner is XSBaseRaw && owner.FlowResistance.ResistanceDistribution == ResistanceDistribution.Distributed)
             {
                 p.DistributedResistance = list[indexRight].DistributedResistance;
             }

@@ -336,7 +336,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             if (waterLevel < _crossSectionBottomLevel)
 				return 0.0;
 
-			if (ResistanceFormulation == ResistanceFormulation.Manning)
+			if (ResistanceFormulation == ResistanceFormulation.Manning_M)
 			{
 				var n = GetResistanceFactor(waterLevel);
 				var r = GetHydraulicRadius(waterLevel);
@@ -1143,7 +1143,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             TopSlotType topSlotType;
             // Automatic picks the top slot type per cross-section type from the solver settings.
-            if (hdParam.SolverSettings.TopSlotType == TopSlotType.Automatic)
+            if (hdParam.SolverSettings.TopSlotType == TopSlotType.InferFromCrossSectionType)
                 topSlotType = hdParam.SolverSettings.TopSlotTypeForCrossSectionTypes[crossSection.BaseCrossSection.CrossSectionType];
             else
                 topSlotType = hdParam.SolverSettings.TopSlotType;
@@ -1153,7 +1153,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             var newXs = new CrossSectionSlotDecorator(hdParam.SolverSettings.BottomSlotType, hdParam.SolverSettings.Delh, topSlotType, crossSection.ZMax - crossSection.ZMin, crossSection);
             var topSlotAngle = newXs.TopSlot as TopSlotAngle;
             if (topSlotAngle != null)
-                topSlotAngle.Angle = hdParam.SolverSettings.TopSlotAngle.GetValue(crossSection.Location, 0.0);
+                topSlotAngle.Angle = hdParam.SolverSettings.TopSlotAngle.GetValue(crossSection.Location, out var angle) ? angle : 0.0;
 
             double width;
             // A location-specific width takes precedence over the global value, and only

@@ -320,11 +320,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 nSel = 0;
                 switch (xsCircPreproc.CoefficientsType)
                 {
-                    case StandardCrossSectionType.Circular:
+                    case StandardCrossSectionType.CircularMU:
                         return XfsCrossSectionType.CircularPreprocessed;
-                    case StandardCrossSectionType.Eggshape:
+                    case StandardCrossSectionType.EggShaped:
                         return XfsCrossSectionType.EggShapedPreprocessed;
-                    case StandardCrossSectionType.OShape:
+                    case StandardCrossSectionType.OShaped:
                         return XfsCrossSectionType.OShapedPreprocessed;
                     default:
                         // Only the circular, egg-shaped and O-shaped coefficient types have a file
@@ -361,11 +361,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 case XfsCrossSectionType.CircularPreprocessed:
                     // The diameter starts at zero and is filled from the raw x value by
                     // GetCircularPreprocFromXfs.
-                    return new XSCircularPreprocessed(0, StandardCrossSectionType.Circular);
+                    return new XSCircularPreprocessed(0, StandardCrossSectionType.CircularMU);
                 case XfsCrossSectionType.OShapedPreprocessed:
-                    return new XSCircularPreprocessed(0, StandardCrossSectionType.OShape);
+                    return new XSCircularPreprocessed(0, StandardCrossSectionType.OShaped);
                 case XfsCrossSectionType.EggShapedPreprocessed:
-                    return new XSCircularPreprocessed(0, StandardCrossSectionType.Eggshape);
+                    return new XSCircularPreprocessed(0, StandardCrossSectionType.EggShaped);
 
             }
             throw new InvalidOperationException("Unknown geometry type in xns11 file");
@@ -656,7 +656,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // A file holding resistance options with no formulation is treated as the
             // two-parameter formulation. This mirrors the writer, which stores Two_parameter as
             // formulation 0 with option 2.
-            if (currXSec.daUs.ResistanceOptions > 0 && res == ResistanceFormulation.FormulationNone)
+            if (currXSec.daUs.ResistanceOptions > 0 && res == ResistanceFormulation.Relative)
             {
                 res = ResistanceFormulation.Two_parameter;
             }
@@ -670,7 +670,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // For the exponential-of-depth distribution, the left-high-flow and low-flow slots
             // hold the top value and the exponent instead of bank resistances; the right slot is
             // unused.
-            if (xsBase.FlowResistance.ResistanceDistribution == ResistanceDistribution.ExpOfDepth)
+            if (xsBase.FlowResistance.ResistanceDistribution == ResistanceDistribution.ExponentVarying)
             {
                 xsBase.FlowResistance.ResistanceTopValue = currXSec.daD.LeftHighFlow;
                 xsBase.FlowResistance.ExpDepExponent = currXSec.daD.LowFlow;
@@ -766,7 +766,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             currXSec.daD.Vegetation = xsBase.FlowResistance.ResistanceVegetationValue;
 
 
-            if (xsBase.FlowResistance.ResistanceDistribution == ResistanceDistribution.ExpOfDepth)
+            if (xsBase.FlowResistance.ResistanceDistribution == ResistanceDistribution.ExponentVarying)
             {
                 currXSec.daD.LeftHighFlow = xsBase.FlowResistance.ResistanceTopValue;
                 currXSec.daD.LowFlow = xsBase.FlowResistance.ExpDepExponent;
@@ -933,7 +933,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                         var userMarker = iUserMarker[i];
                         // Marker values up to RightCoordinate are represented by the marker
                         // properties, so only higher user markers are kept on the point.
-                        if (userMarker > (int) Marker.RightCoordinate)
+                        if (userMarker > (int)PreDefinedMarker.RightCoordinateMarker)
                         {
                             p.UserMarker = userMarker;
                         }
@@ -1024,7 +1024,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 // nRaw-1.
                 foreach (var ixsPoint in xsRaw.Points)
                 {
-                    if (ixsPoint.UserMarker > (int)Marker.RightCoordinate)
+                    if (ixsPoint.UserMarker > (int)PreDefinedMarker.RightCoordinateMarker)
                     {
                         iUserMarker[ixsPoint.Index] = (short) ixsPoint.UserMarker;
                     }

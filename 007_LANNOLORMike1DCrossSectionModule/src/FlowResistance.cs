@@ -85,8 +85,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     case Generic.ResistanceDistribution.Constant:
                         _resistanceDepthDependence = Generic.ResistanceDepthDependence.Constant;
                         break;
-                    case Generic.ResistanceDistribution.ConstantExponent:
-                        _resistanceDepthDependence = Generic.ResistanceDepthDependence.ConstantExponent;
+                    case Generic.ResistanceDistribution.ExponentVarying:
+                        _resistanceDepthDependence = Generic.ResistanceDepthDependence.Exponent;
                         break;
                     default:
                         if ((int)_resistanceDistribution < 0 || (int)_resistanceDistribution > 2)
@@ -170,7 +170,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             {
                 return _resistanceValue;
             }
-            if (_resistanceDepthDependence == Generic.ResistanceDepthDependence.ConstantExponent)
+            if (_resistanceDepthDependence == Generic.ResistanceDepthDependence.Exponent)
             {
                 if (depth > height)
                 {
@@ -191,7 +191,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             {
                 return 0;
             }
-            if (_resistanceDepthDependence == Generic.ResistanceDepthDependence.ConstantExponent)
+            if (_resistanceDepthDependence == Generic.ResistanceDepthDependence.Exponent)
             {
                 return _resistanceExpDepExponent / height * (_resistanceTopValue - _resistanceValue) * Math.Pow(depth / height, _resistanceExpDepExponent - 1);
             }
@@ -202,9 +202,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Only formulation is checked, and only for Constant and ConstantExponent
             // distributions. Tabulated distributions pass with any formulation.
-            if (_resistanceDistribution == Generic.ResistanceDistribution.ConstantExponent || _resistanceDistribution == Generic.ResistanceDistribution.Constant)
+            if (_resistanceDistribution == Generic.ResistanceDistribution.ExponentVarying || _resistanceDistribution == Generic.ResistanceDistribution.Constant)
             {
-                if (_resistanceFormulation != Generic.ResistanceFormulation.Manning &&
+                if (_resistanceFormulation != Generic.ResistanceFormulation.Manning_M &&
                     _resistanceFormulation != Generic.ResistanceFormulation.Chezy)
                 {
                     throw new Generic.Mike1DException("A resistance with constant or exponent depth dependence must be Mannings M or Chezy. Not supported for: " +
@@ -303,9 +303,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 ret.ResistanceDistribution = before.ResistanceDistribution;
             }
             else if ((before.ResistanceDistribution == Generic.ResistanceDistribution.Constant)
-                && (after.ResistanceDistribution == Generic.ResistanceDistribution.ConstantExponent))
+                && (after.ResistanceDistribution == Generic.ResistanceDistribution.ExponentVarying))
             {
-                ret.ResistanceDistribution = Generic.ResistanceDistribution.ConstantExponent;
+                ret.ResistanceDistribution = Generic.ResistanceDistribution.ExponentVarying;
                 // A Constant section is treated as exponent 1 with top equal to bottom. Its depth
                 // and height of 0 are fine because the Constant branch returns before dividing.
                 var bottomValue = before.GetNonTabulatedResistanceValue(0, 0);
@@ -315,9 +315,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                                  afterRatio * after.ResistanceTopValue;
             }
             else if ((after.ResistanceDistribution == Generic.ResistanceDistribution.Constant)
-                && (before.ResistanceDistribution == Generic.ResistanceDistribution.ConstantExponent))
+                && (before.ResistanceDistribution == Generic.ResistanceDistribution.ExponentVarying))
             {
-                ret.ResistanceDistribution = Generic.ResistanceDistribution.ConstantExponent;
+                ret.ResistanceDistribution = Generic.ResistanceDistribution.ExponentVarying;
                 var bottomValue = after.GetNonTabulatedResistanceValue(0, 0);
                 ret.ExpDepExponent = (1 - afterRatio) * before.ExpDepExponent +
                                  afterRatio * 1;
@@ -352,9 +352,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // hands back the input array itself, not a copy.
             newFormulation = currentFormulation;
 
-            if (currentFormulation == Generic.ResistanceFormulation.Manningsn)
+            if (currentFormulation == Generic.ResistanceFormulation.Manning_n)
             {
-                newFormulation = Generic.ResistanceFormulation.Manning;
+                newFormulation = Generic.ResistanceFormulation.Manning_M;
             }
 
             /*
@@ -396,7 +396,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             int lResistances = currentResistances.Length;
 
             // Converting from Manning's n to M (or Manning)
-            if (currentFormulation == Generic.ResistanceFormulation.Manningsn && newFormulation == Generic.ResistanceFormulation.Manning)
+            if (currentFormulation == Generic.ResistanceFormulation.Manning_n && newFormulation == Generic.ResistanceFormulation.Manning_M)
             {
                 for (int i = 0; i < lResistances; i++)
                 {

@@ -110,7 +110,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			}
 			else
 			{
-				xsInterp.MorphologicalDivisionType = MorphologicalDivisionType.Default;
+				xsInterp.MorphologicalDivisionType = MorphologicalDivisionType.None;
 			}
 			xsInterp.MorphologicalDivision = invFraction * xsBefore.BaseCrossSection.MorphologicalDivision + fraction * xsAfter.BaseCrossSection.MorphologicalDivision;
 			result.BaseCrossSection = xsInterp;

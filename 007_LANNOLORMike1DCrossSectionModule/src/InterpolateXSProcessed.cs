@@ -133,7 +133,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                         newProcessed.FlowResistance = FlowResistance.Interp(xsBefore.BaseCrossSection.FlowResistance, xsAfter.BaseCrossSection.FlowResistance, ratioToAfter);
                     }
 
-                    newProcessed.FlowResistance.ResistanceDistribution = ResistanceDistribution.Tabulated;
+                    newProcessed.FlowResistance.ResistanceDistribution = ResistanceDistribution.Uniform;
                     newProcessed.FlowResistance.Formulation = formulationBefore;
                     newProcessed.ModifiedFormulation = CrossSectionExtensions.ToProcessedFormulation(formulationBefore);
                     isInterpolation = true;
@@ -236,7 +236,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // Marks the interpolated tables as needing recalculation, so the all-zero conveyance
             // is not taken as final.
-            newProcessed.ProcessedDataStatus = ProcessedDataStatus.RecalculationNeeded;
+            newProcessed.ProcessedDataStatus = ProcessedDataStatus.NotUpdated;
             newProcessed.Height = ratioToBefore * xsBefore.BaseCrossSection.Height + ratioToAfter * xsAfter.BaseCrossSection.Height;
             return interpolated;
         }

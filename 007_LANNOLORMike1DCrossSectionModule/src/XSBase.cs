@@ -12,6 +12,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         #region Private and protected variables
 
         /// <summary>
+        /// Square root of the gravity acceleration 9.81 m/s², the factor of the critical flow
+        /// relation Q = B * sqrt(g) * y^(3/2) of a rectangular section.
+        /// </summary>
+        protected const double PHISquonMetric = 3.1320919526731650;
+
+        /// <summary>
         /// Determines whether an automatic processing should be performed when u setting any of the fields.
         /// If false an automatic reprocessing will be performed when e.g getting the Area attribute
         /// </summary>
@@ -20,7 +26,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// <summary>
         /// Indicates the status of the processed data
         /// </summary>
-        protected ProcessedDataStatus _processedDataStatus = ProcessedDataStatus.NotProcessedYet;
+        protected ProcessedDataStatus _processedDataStatus = ProcessedDataStatus.NotUpdated;
 
         protected bool _isInitialized;
         protected bool _isPrepared;
@@ -277,7 +283,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// </summary>
         public bool IsOpen
         {
-            get { return _crossSectionType == CrossSectionType.XSBranded; }
+            get { return _crossSectionType == CrossSectionType.Open; }
         }
 
         /// <summary>
@@ -424,11 +430,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             if (this is XSBaseRaw xsRaw)
             {
-                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.EqualToSingleSection)
+                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.None)
                     return Level(NumberOfProcessedLevels - 1);
-                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.IndependentOfLevel)
+                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.Level)
                     return this.MorphologicalDivision;
-                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.MinimumlevelLowLFC)
+                if (xsRaw.MorphologicalDivisionType == MorphologicalDivisionType.LowFlowMarkers)
                 {
                     var level = Level(NumberOfProcessedLevels - 1);
                     if (xsRaw.LeftLowFlowBank != null && xsRaw.LeftLowFlowBank.Z < level)
@@ -439,7 +445,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
             }
 
-            if (MorphologicalDivisionType == MorphologicalDivisionType.EqualToSingleSection)
+            if (MorphologicalDivisionType == MorphologicalDivisionType.None)
                 return this.Level(this.NumberOfProcessedLevels - 1);
             return this.MorphologicalDivision;
         }
@@ -646,7 +652,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             if (_procLevelsSpecs.TopExtension != TopExtensionType.None)
             {
                 if (this is XSBaseRaw xsRaw && xsRaw.CrossSectionType == CrossSectionType.XSPolygonSlotted
-                    && this._procLevelsSpecs.TopExtension == TopExtensionType.Slot)
+                    && this._procLevelsSpecs.TopExtension == TopExtensionType.ClosedNarrowing)
                 {
                     var poly = new XSPolygonProcessedTopSlotter(xsRaw);
                     poly.Process();
@@ -697,7 +703,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // Status Updated with no levels is treated as unprocessed, so an emptied cross section
             // is processed again.
             if (!HasProcessedData && _processedDataStatus == ProcessedDataStatus.Updated)
-                _processedDataStatus = ProcessedDataStatus.NotProcessedYet;
+                _processedDataStatus = ProcessedDataStatus.NotUpdated;
 
             // Processing runs only when the data is not protected, is not already up to date, and
             // auto-processing is on.
@@ -823,17 +829,17 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Absolute formulations are left alone, so calling this a second time after a
             // conversion does nothing.
-            if (_flowResistance.Formulation != ResistanceFormulation.RelativeToManning &&
-                _flowResistance.Formulation != ResistanceFormulation.RelativeToKs)
+            if (_flowResistance.Formulation != ResistanceFormulation.Relative &&
+                _flowResistance.Formulation != ResistanceFormulation.Manning_MRelative)
                 return;
 
             switch (absoluteFormulation)
             {
-                case ResistanceFormulation.RelativeToManning:
+                case ResistanceFormulation.Relative:
                     throw new Mike1DException("Can not convert to relative, must be an absolute resistance formulation");
                 // A relative Manning value scales the factors, giving absolute n = value × factor.
                 // The formulation is switched as well, so a second conversion is skipped.
-                case ResistanceFormulation.Manning:
+                case ResistanceFormulation.Manning_n:
                     if (_flowResistance.IsTabulated())
                         MultiplyByResistanceFactors(absoluteValue);
                     else
@@ -845,8 +851,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     break;
                 // Strickler Ks is the reciprocal of Manning n. The non-tabulated value is
                 // therefore value ÷ relative factor, yet the tabulated factors are multiplied.
-                case ResistanceFormulation.StricklerKs:
-                case ResistanceFormulation.RelativeToKs:
+                case ResistanceFormulation.Manning_M:
+                case ResistanceFormulation.Manning_MRelative:
                     if (_flowResistance.IsTabulated())
                         MultiplyByResistanceFactors(absoluteValue);
                     else
@@ -887,7 +893,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         public void ConvertRelativeResistanceMultiZones(double[] depths, double[] resistanceValues,
                                                         ResistanceFormulation absoluteFormulation)
         {
-            if (_flowResistance.Formulation != ResistanceFormulation.RelativeToManning)
+            if (_flowResistance.Formulation != ResistanceFormulation.Relative)
                 return;
 
             if (!_flowResistance.IsTabulated())
@@ -897,12 +903,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             switch (absoluteFormulation)
             {
-                case ResistanceFormulation.RelativeToManning:
+                case ResistanceFormulation.Relative:
                     throw new Mike1DException("Can not convert to relative, must be an absolute resistance formulation");
-                case ResistanceFormulation.Manning:
+                case ResistanceFormulation.Manning_n:
                     multiply = true;
                     break;
-                case ResistanceFormulation.StricklerKs:
+                case ResistanceFormulation.Manning_M:
                 case ResistanceFormulation.Chezy:
                     multiply = false;
                     break;
@@ -1548,14 +1554,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             //Default values for levels specification
             if (CalculatedProcessedDataCheck())
             {
-                if (_procLevelsSpecs.Option == ProcessingOption.UserDefined ||
-                    _procLevelsSpecs.Option == ProcessingOption.EvenlyDistributedByDistance)
+                if (_procLevelsSpecs.Option == ProcessingOption.UserDefinedLevels ||
+                    _procLevelsSpecs.Option == ProcessingOption.EquidistantLevels)
                 {
                     if (_procLevelsSpecs.NoOfLevels < 2)
                         diag.Error("XS_ERR_ProcLevelTooSmall", _procLevelsSpecs.NoOfLevels);
                 }
 
-                if (_procLevelsSpecs.Option == ProcessingOption.UserDefined)
+                if (_procLevelsSpecs.Option == ProcessingOption.UserDefinedLevels)
                 {
                     if (_procLevelsSpecs.UserDefLevels == null)
                         diag.Error("XS_ERR_UserDefinedLevelsNotDefined");
@@ -1633,7 +1639,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             if (!_flowResistance.IsTabulated())
             {
-                if (_flowResistance.Formulation == ResistanceFormulation.RelativeToManning)
+                if (_flowResistance.Formulation == ResistanceFormulation.Relative)
                     diag.Error("XS_ERR_RelativeResistanceNonTabulated");
             }
 
@@ -1745,12 +1751,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             _isPrepared = true;
 
-            if (this.FlowResistance.Formulation == ResistanceFormulation.RelativeToKs)
+            if (this.FlowResistance.Formulation == ResistanceFormulation.Manning_MRelative)
             {
                 double k = FlowResistance.ResistanceValue;
-                ConvertRelativeResistance(k, ResistanceFormulation.StricklerKs);
+                ConvertRelativeResistance(k, ResistanceFormulation.Manning_M);
             }
-            else if (this.FlowResistance.Formulation == ResistanceFormulation.RelativeToManning)
+            else if (this.FlowResistance.Formulation == ResistanceFormulation.Relative)
             {
                 // The bottom level is shifted by the location's Z, where the location provides
                 // one, to look up bed resistance at an absolute level.

@@ -62,7 +62,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // enum value of RadiusType.
             if (!isOpen)
             {
-                RadiusType = RadiusType.Hydraulic;
+                RadiusType = RadiusType.HydraulicRadiusTotalArea;
             }
         }
 
@@ -147,7 +147,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // For a closed section without points, the processed tables are restored from the
             // saved original first and then saved again. This way the top slot is applied to the
             // original data and not stacked on a slot added earlier.
-            if (!IsOpen && (ProcessingLevelsSpecs.TopExtension == TopExtensionType.SlotToLeftAndRight))
+            if (!IsOpen && (ProcessingLevelsSpecs.TopExtension == TopExtensionType.ClosedProcessedNarrowing))
             {
                 // user defined parameters not allowed for closed cross sections, since slot is not saved in topofile
                 if (Points.Count == 0)
@@ -249,7 +249,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Per-point DistributedResistance is only used for depth-dependent resistance. In
             // every other case, each segment is weighted by 1.
-            bool B_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.DepthDependent;
+            bool B_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
             double defaultResistance = 1;
             double euler = 1;
             if (_applyAngle)
@@ -261,11 +261,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // The exponent 5/3 follows from the velocity depth^(2/3) times the depth. 3/2 follows
             // from sqrt(depth) times the depth. These match the exponents used in
             // GetLocalVelocity.
-            if (ModifiedFormulation == ResistanceFormulation.Manning)
+            if (ModifiedFormulation == ResistanceFormulation.Manning_M)
             {
                 formulationExponent = 5.0 / 3.0;
             }
-            else if (ModifiedFormulation == ResistanceFormulation.StricklerManning)
+            else if (ModifiedFormulation == ResistanceFormulation.Chezy)
             {
                 formulationExponent = 3.0 / 2.0;
             } 
@@ -359,7 +359,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // The result is q times resistance times a power of the local depth. It is not divided
             // by the integral here. The caller must pass q already scaled as needed.
-            bool b_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.DepthDependent;
+            bool b_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
             double leftOuterX = (_leftLeveeBank != null) ? _leftLeveeBank.X : _points[0].X;
             double rightOuterX = (_rightLeveeBank != null) ? _rightLeveeBank.X : _points[_points.Count - 1].X;
 
@@ -430,11 +430,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             double res = b_DISTRIBUTED_RESISTANCE ? _points[prevIndex].DistributedResistance : 1.0;
 
-            if (ModifiedFormulation == ResistanceFormulation.Manning)
+            if (ModifiedFormulation == ResistanceFormulation.Manning_M)
             {
                 return q * res * Math.Pow(waterlevel, 2.0 / 3.0);
             }
-            else if (ModifiedFormulation == ResistanceFormulation.StricklerManning)
+            else if (ModifiedFormulation == ResistanceFormulation.Chezy)
             {
                 return q * res * Math.Sqrt(waterlevel);
             } 
@@ -494,7 +494,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 if (waterLevel > p0.Z || waterLevel > p1.Z)
                 {
                     var limitedCoordinates = CrossSectionExtensions.LimitCoordinatesToLevel(p0.X, p0.Z, p1.X, p1.Z, waterLevel);
-                    double dx = Math.Sqrt(Math.Pow(limitedCoordinates.X0 - limitedCoordinates.X1, 2) + Math.Pow(limitedCoordinates.Z0 - limitedCoordinates.Z1, 2));
+                    double dx = Math.Sqrt(Math.Pow(limitedCoordinates.x1New - limitedCoordinates.x2New, 2) + Math.Pow(limitedCoordinates.z1New - limitedCoordinates.z2New, 2));
                     sum += dx;
                 }
                 p0 = p1;
@@ -521,7 +521,6 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             cs._bInterpolated = _bInterpolated;
             cs._procLevelsSpecs = (ProcessingLevelsSpecs)_procLevelsSpecs.Clone();
             cs._numberOfProcessedLevels = _numberOfProcessedLevels;
-            cs.o = o;
 
             if (_processedLevels != null)
                 cs._processedLevels = (double[])_processedLevels.Clone();
@@ -798,7 +797,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // markers on the points. -1 means not found.
             switch ((PreDefinedMarker)marker)
             {
-                case PreDefinedMarker.None:
+                case PreDefinedMarker.NoMarker:
                     return -1;
                 case PreDefinedMarker.LeftLeveeBank:
                     return (_leftLeveeBank != null) ? _leftLeveeBank.Index : -1;
@@ -859,12 +858,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // These distributions set no per-point values here. Whatever the points already hold
             // is kept.
-            if ((_flowResistance.ResistanceDistribution == ResistanceDistribution.FifthRepresentation) || (_flowResistance.ResistanceDistribution == ResistanceDistribution.PerimeterBased) || (_flowResistance.ResistanceDistribution == ResistanceDistribution.Scaled))
+            if (_flowResistance.ResistanceDistribution == ResistanceDistribution.Distributed)
             {
                 return;
             }
             // Closed sections always get one uniform resistance, whatever distribution is chosen.
-            if ((!IsOpen) || (_flowResistance.ResistanceDistribution == ResistanceDistribution.ConstantDistribution))
+            if ((!IsOpen) || (_flowResistance.ResistanceDistribution == ResistanceDistribution.Uniform))
             {
                 foreach (ICrossSectionPoint point in _points)
                 {
@@ -872,7 +871,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
                 return;
             }
-            if (_flowResistance.ResistanceDistribution == ResistanceDistribution.LevelBasedDistribution)
+            if (_flowResistance.ResistanceDistribution == ResistanceDistribution.Zones)
             {
                 // The points are split into consecutive bands. Up to and including the left
                 // low-flow bank they get the left high-flow value. Up to and including the right

@@ -574,7 +574,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 _coefficientsType = value;
                 switch (_coefficientsType)
                 {
-                    case StandardCrossSectionType.Circular:
+                    case StandardCrossSectionType.CircularMU:
                         SetPreProcessedDataArrays(ClosedXSCoefficients.CircularMU);
 
                         break;

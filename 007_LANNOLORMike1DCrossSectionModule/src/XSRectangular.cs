@@ -64,7 +64,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             Diagnostics retVal = new Diagnostics();
             retVal.Append(base.Validate());
             
-            if (_processedLevels != null && ProcessedDataStatus == ProcessedDataStatus.Raw)
+            if (_processedLevels != null && ProcessedDataStatus == ProcessedDataStatus.EditedByUser)
             {
                 // If the raw processed levels span less than the rectangle height, an error is
                 // recorded, because the table would not cover the full section.

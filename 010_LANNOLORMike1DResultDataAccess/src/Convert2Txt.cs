@@ -53,13 +53,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                         convert.ConsoleProgress = true;
                         break;
                     case "-si":
-                        p.UnitSystem = UnitSystem.Si;
+                        p.UnitSystem = UnitSystem.Default;
                         break;
                     case "-us":
-                        p.UnitSystem = UnitSystem.Us;
+                        p.UnitSystem = UnitSystem.US;
                         break;
                     case "-ubg":
-                        p.UnitSystem = UnitSystem.Ubg;
+                        p.UnitSystem = UnitSystem.UBG;
                         break;
                     case "-debug":
                         System.Diagnostics.Debugger.Launch();

@@ -98,7 +98,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 switch (blockType)
                 {
                         // Item description blocks
-                    case M11FfBlockReader.BlockType.ItemDescriptorBlock0:
+                    case M11FfBlockReader.BlockType.ItemBlock0:
                         mustSkipBlock = false;
                         var itemDescr = _blockReader.ReadBlock0ItemDescriptor();
                         _itemDescriptors.Add(itemDescr);

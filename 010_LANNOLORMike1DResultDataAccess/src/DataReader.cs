@@ -104,7 +104,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             _bridge.ReadData(diagnostics);
 
-            if (_resultData.Parameters.UnitSystem != UnitSystem.SkipConversion)
+            if (_resultData.Parameters.UnitSystem != UnitSystem.NoConversion)
             {
                 var unitConverter = new ResultDataUnitConverter(_resultData);
                 unitConverter.Convert();

@@ -578,7 +578,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// <summary>
         /// Defines the implicit a data vector item for a queue value.
         /// </summary>
-        public class TimeStepSingleDataLazyList : TimeStepDataLazyList<float>, ITimeData, IReadOnlyList<float>, INumericArray
+        public class TimeStepSingleDataLazyList : TimeStepDataLazyList<float>, ITimeData, IReadOnlyList<float>, INumericArray, IReadOnlyList<double>
         {
             /// <summary>
             /// Define an instance of a queue item with given listvalue and listvalue index.

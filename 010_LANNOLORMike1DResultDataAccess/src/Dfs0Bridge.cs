@@ -401,7 +401,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 foreach (DataItemInstance dataItemInstance in _dynamicItems)
                 {
                     // Each item has one element, so each write carries a one-value array.
-                    var arr = dataItemInstance.GetData(tIndex).CopyToFloatArray();
+                    var arr = Array.ConvertAll(dataItemInstance.GetData(tIndex), v => (float)v);
                     _dfsFile.WriteItemTimeStepNext(time, arr);
                 }
 
@@ -804,7 +804,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             
             var parameters = DfsFileFactory.CreateDefaultParameters();
-            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Custom);
+            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.User);
             _dfsFile = DfsFileFactory.DfsGenericOpen(_connection.FilePath.FullFilePath, parameters);
             // One cached read buffer is kept per item, and each buffer is created lazily on first
             // read.
@@ -854,7 +854,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             public double[] GetData(int timestepIndex)
             {
-                return new[] { _dataItem.GetValue(timestepIndex, _elementIndex) };
+                return new double[] { _dataItem.GetValue(timestepIndex, _elementIndex) };
             }
         }
     }

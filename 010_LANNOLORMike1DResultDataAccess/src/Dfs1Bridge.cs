@@ -181,7 +181,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 var axisType = axis.AxisType;
                 switch (axisType)
                 {
-                    case SpaceAxisType.DfsSpaceAxisTypeEqD1:
+                    case SpaceAxisType.EqD1:
                         {
                             var equidistAxis = (IDfsAxisEqD1)axis;
 
@@ -198,7 +198,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             digiPoints.Add(Coordinate.CreateXYM(x, 0, x));
                         }
                         break;
-                    case SpaceAxisType.DfsSpaceAxisTypeNeqD1:
+                    case SpaceAxisType.NeqD1:
                         {
                             var nonEquidisAxis = (IDfsAxisNeqD1)axis;
                             double chainage = 0;
@@ -290,7 +290,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 {
                     // The chosen unit is remembered in _userUnit so OpenDfsFile can reapply it
                     // each time the file is reopened.
-                    itemInfo.SetUnitConversion(UnitConversionType.A_plus_b_x, userUnit);
+                    itemInfo.SetUnitConversion(UnitConversionType.FreeConversion, userUnit);
                     dataItem.Quantity.EumQuantity.Unit = userUnit;
                     return userUnit;
                 }
@@ -409,7 +409,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             IDfsParameters parameters = DfsFileFactory.CreateDefaultParameters();
             // The unit provider is fetched on every open before the header is read, so
             // SetUserUnitConversion uses this value.
-            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Undefined);
+            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.User);
             _dfsFile = DfsFileFactory.DfsGenericOpen(_connection.FilePath.FullFilePath, parameters);
 
             // Preallocate for calls to ReadItemTimeStep().
@@ -423,7 +423,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 {
                     if (_userUnit[i] != eumUnit.eumUUnitUndefined)
                     {
-                        _dfsFile.ItemInfo[i].SetUnitConversion(UnitConversionType.A_plus_b_x, _userUnit[i]);
+                        _dfsFile.ItemInfo[i].SetUnitConversion(UnitConversionType.FreeConversion, _userUnit[i]);
                     }
                 }
             }

@@ -64,7 +64,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
                 // Split with a count of 2 swaps only around the first comma, so "a,b,c" becomes
                 // "b,c,a"; only quantity1 is swapped.
-                string swapQuantity1Id = String.Join(",", quantity1Id.Split(new[] { ',' }, 2).Reverse());
+                string swapQuantity1Id = String.Join(",", Enumerable.Reverse(quantity1Id.Split(new[] { ',' }, 2)));
                 score = Math.Max(score, QuantityIdMatch(swapQuantity1Id, quantity2Id));
             }
 

@@ -125,7 +125,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 var skipBlock = true;
                 switch (bt)
                 {
-                    case M11FfBlockReader.BlockType.ItemDescriptorBlock:
+                    case M11FfBlockReader.BlockType.ItemBlock0:
                         skipBlock = false;
                         var itemDescriptor = _blockReader.ReadBlock0ItemDescriptor();
                         _itemDescriptors.Add(itemDescriptor);

@@ -222,7 +222,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 throw new System.IO.FileNotFoundException("Res11Bridge could not find file \"" + _connection.FilePath.FullFilePath + "\"", _connection.FilePath.FullFilePath);
 
             var parameters = DfsFileFactory.CreateDefaultParameters();
-            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Mike1D);
+            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Engine);
             _dfsFile = DfsFileFactory.DfsGenericOpen(_connection.FilePath.FullFilePath, parameters);
             // Unit conversions chosen during an earlier header read are applied again, because a
             // freshly opened file handle has forgotten them. _userUnit is indexed like ItemInfo.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LANNOLOR.Generic.MikeZero;
 using LANNOLOR.Mike1D.Generic;
-using LANNOLOR.Mike1D.Generic.Quantity;
+using static LANNOLOR.Mike1D.Generic.Quantity;
 using LANNOLOR.Mike1D.Generic.Spatial;
 using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
 
@@ -88,7 +88,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// sections are treated as missing and widths come from the nearest real sections on both
         /// sides.
         /// </summary>
-        public static void GetLeftRightCoordinates(IRes1DReach reach, int gridpointIndex, out Coordinate leftCoords, out Coordinate rightCoords)
+        public static void GetLeftRightCoordinates(this IRes1DReach reach, int gridpointIndex, out Coordinate leftCoords, out Coordinate rightCoords)
         {
             var gp = reach.GridPoints[gridpointIndex];
             var hgp = reach.GridPoints[gridpointIndex] as IRes1DHGridPoint;

@@ -69,6 +69,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             return new Res1DOutlet();
         }
 
+        public IRes1DBasin CreateRes1DBasin()
+        {
+            return new Res1DBasin();
+        }
+
         public IRes1DSewerJunction CreateRes1DSewerJunction()
         {
             return new Res1DSewerJunction();

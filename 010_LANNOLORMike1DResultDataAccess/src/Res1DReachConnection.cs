@@ -14,10 +14,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             get
             {
-                // Every value other than eUpStream, including any added later, maps to downstream.
+                // Every value other than Start, including any added later, maps to downstream.
                 switch (ReachEnd)
                 {
-                    case Res1DReachEnd.eUpStream:
+                    case Res1DReachEnd.Start:
                         return NetworkReachEnd.eUpStream;
                     default:
                         return NetworkReachEnd.eDownStream;

@@ -281,7 +281,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             CreateFile(diagnostics);
         }
 
-        protected static void CreateResultDirectory(IDiagnostics diagnostics, FilePath filePath)
+        protected static void CreateResultDirectory(IDiagnostics diagnostics, IFilePath filePath)
         {
             if (!Util.CreateDirectoryIfNotExists(filePath.FullDirectoryName))
             {
@@ -458,7 +458,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             try
             {
                 if(_dfsFileStream != null)
+                {
+                    // A stream is written once from start to end, so no item statistics can be stored.
+                    builder.SetItemStatisticsType(StatType.NoStat);
                     builder.CreateStream(_dfsFileStream);
+                }
                 else
                     builder.CreateFile(_connection.FilePath.FullFilePath);
             }
@@ -1021,7 +1025,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             // Type checks go from the most specific down, and the order decides
                             // how a grid point implementing more than one interface is classed.
                             if (reach.GridPoints[gp] is IRes1DRoutingGridPoint)
-                                gridTypes[gp] = (int)GridPointTypes.QCPoint;
+                                gridTypes[gp] = (int)GridPointTypes.RoutingPoint;
                             else if (reach.GridPoints[gp] is IRes1DHGridPoint)
                                 gridTypes[gp] = (int)GridPointTypes.HPoint;
                             else if (reach.GridPoints[gp] is IRes1DStructureGridPoint)
@@ -2123,7 +2127,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             // The unit provider is set up only after the unit system has been read. Items read
             // before this point (Version, ResultInfo) get no unit conversion.
-            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Undefined);
+            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.User);
 
             // LTS simulation end time
             if (_resultData.ResultType == ResultTypes.LTSEvents)
@@ -2408,7 +2412,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
                         // Cross section items are present only when some grid point type carries
                         // the XZ point flag, which the H point types are assumed to do.
-                        if (ContainsValueWithBitSet(gpTypes, (int)GridPointTypes.XzPointFlag))
+                        if (ContainsValueWithBitSet(gpTypes, (int)GridPointTypes.PointWithCrossSectionFlag))
                         {
                             csIDs = GetStrings(ReadStaticItemNext("csIDs", diagnostics));
                             csTypes = ReadStaticItemNext("csTypes", diagnostics);
@@ -2518,7 +2522,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             gridPoint.X = GetDouble(gpXcoords, gp);
                             gridPoint.Y = GetDouble(gpYcoords, gp);
                             gridPoint.Z = GetFloat(gpZ, gp);
-                            if ((gridType & (int)GridPointTypes.XzPointFlag) == (int)GridPointTypes.XzPointFlag)
+                            if ((gridType & (int)GridPointTypes.PointWithCrossSectionFlag) == (int)GridPointTypes.PointWithCrossSectionFlag)
                             {
                                 IRes1DCrossSection cs = null;
                                 csTypesPtr++;

@@ -45,7 +45,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             doubleData.Data = data;
             tsItem.Data = doubleData;
             tsCollection.Add(tsItem);
-            tsCollection.LoadState = TsLoadState.Loaded;
+            tsCollection.LoadState = TsLoadState.DataLoaded;
 
             return tsCollection;
         }

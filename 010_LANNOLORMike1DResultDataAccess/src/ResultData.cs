@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.Generic.Collections;
-using LANNOLOR.Mike1D.ResultDataAccess.Plugin;
 using System.Runtime.Serialization;
 
 #pragma warning disable 618 // is needed for ResultData because the old API must keep working
@@ -645,7 +644,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 _resultSpec = value;
                 // For every-Nth-step storing, the interval comes from the step count, so no time
                 // span is taken from the specification.
-                if (_resultSpec.StoringFrequencyType != StoringFrequencyType.EveryNthTimeStep)
+                if (_resultSpec.StoringFrequencyType != StoringFrequencyUnitTypes.TimeSteps)
                 {
                     _timeBetweenUpdates = _resultSpec.GetStoringFrequencySpan();
                 }
@@ -773,7 +772,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 _timeOfNextUpdate = time;
 
 
-            if (_resultSpec.StoringFrequencyType == StoringFrequencyType.EveryNthTimeStep)
+            if (_resultSpec.StoringFrequencyType == StoringFrequencyUnitTypes.TimeSteps)
             {
                 // With N=3, the counted steps 1, 4, 7 and so on are stored. An N of 0 throws
                 // DivideByZeroException.

@@ -95,7 +95,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             return FindOrCreateResultDataSearchInternal(filePath, bridgeName, diagnostics);
         }
-        private IResultDataSearch FindOrCreateResultDataSearchInternal(FilePath filePath, string bridgeName, IDiagnostics diagnostics)
+        private IResultDataSearch FindOrCreateResultDataSearchInternal(IFilePath filePath, string bridgeName, IDiagnostics diagnostics)
         {
             string fullPath = filePath.FullFilePath;
 

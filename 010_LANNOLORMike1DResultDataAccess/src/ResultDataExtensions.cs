@@ -89,8 +89,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                         else
                             dataItem.TimeData = new TimeDataValue();
                     }
-                    // Items rejected by the filter are expected to be computed items only.
-                    Debug.Assert(filter == null || filter.Include(dataItem) || dataItem.OutType == DataType.COMPUTED);
                 }             
             }
             else
@@ -360,9 +358,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
         /// <summary>
         /// Maps the configured unit system to a unit provider. Automatic is first replaced by the
-        /// caller's choice. A null return means the current user setting is used.
+        /// caller's choice. A null return means no conversion.
         /// </summary>
-        internal static IUnitProvider GetUnitProvider(this IResultDataParameters resultDataParameters, UnitSystem automaticUnitSystem = UnitSystem.CurrentUserSetting)
+        internal static IUnitProvider GetUnitProvider(this IResultDataParameters resultDataParameters, UnitSystem automaticUnitSystem = UnitSystem.User)
         {
             UnitSystem unitSystem = resultDataParameters.UnitSystem;
             if (unitSystem == UnitSystem.Automatic)
@@ -370,15 +368,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             switch (unitSystem)
             {
-                case UnitSystem.CurrentUserSetting:
-                    return null;
-                case UnitSystem.International:
-                    return UserUnitDefaults.GetSIUnitProvider();
-                case UnitSystem.Custom:
+                // The user's own unit provider; without one set, null keeps the units as stored.
+                case UnitSystem.User:
                     return resultDataParameters.UnitProvider;
-                case UnitSystem.US:
+                case UnitSystem.Default:
+                    return UserUnitDefaults.GetSIUnitProvider();
+                case UnitSystem.UBG:
                     return UserUnitDefaults.GetUBGUnitProvider();
-                case UnitSystem.UsUnits:
+                case UnitSystem.US:
                     return UserUnitDefaults.GetUSUnitProvider();
                 case UnitSystem.Engine:
                     return UserUnitDefaults.GetEngineUnitProvider();

@@ -33,7 +33,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 {
                     Connection = connection
                 };
-                resultData.Parameters.UnitSystem = useSIBaseUnits ? UnitSystem.Engine : UnitSystem.CurrentUserSetting;
+                resultData.Parameters.UnitSystem = useSIBaseUnits ? UnitSystem.Engine : UnitSystem.User;
                 resultData.Load(diagnosticsFile);
             }
             else

@@ -35,7 +35,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             if (dataItem == null)
                 return null;
 
-            return dataItem.CreateTimeSeriesData();
+            return dataItem.CreateTimeSeriesData(0);
         }
         
         public float[] GetReachValues(string reachName, double chainage, string quantityId)
@@ -67,7 +67,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             if (dataItem == null)
                 return null;
 
-            return dataItem.CreateTimeSeriesData();
+            return dataItem.CreateTimeSeriesData(0);
         }
         
         /// <summary>
@@ -153,7 +153,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             if (dataItem == null)
                 return null;
 
-            return dataItem.CreateTimeSeriesData();
+            return dataItem.CreateTimeSeriesData(0);
         }
         
         public DateTime[] GetDateTimes()
@@ -218,7 +218,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             
             double fraction;
-            int interval = MathUtil.GetInterval(time, _resultData.TimesList, out fraction);
+            int interval = MathUtil.GetInterval(time, (IReadOnlyList<DateTime>)_resultData.TimesList, out fraction);
 
             if (interval == 0 || interval == _resultData.TimesList.Count)
                 return float.MinValue;

@@ -75,7 +75,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // null falls back to it.
             var caseInsensitive = ignoreCase ?? resultData.IgnoreCase;
             _stringComparer = caseInsensitive ? StringComparer.OrdinalIgnoreCase : StringComparer.Ordinal;
-            _nodes = new Dictionary<string, List<int>>();
+            _nodes = new Dictionary<string, List<int>>(_stringComparer);
             _reaches = new ReachSearcher<IRes1DReach>(caseInsensitive);
             _reachListIndex = new Dictionary<IRes1DReach, int>();
             _catchments = new Dictionary<string, DataSetContainer<IRes1DCatchment>>(_stringComparer);

@@ -20,7 +20,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             _resultData = resultData;
             // Uses the unit provider from the result data's parameters with the SI system.
-            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Si);
+            _unitProvider = _resultData.Parameters.GetUnitProvider(UnitSystem.Default);
         }
 
         /// <summary>

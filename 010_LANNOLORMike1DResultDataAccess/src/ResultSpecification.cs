@@ -1,6 +1,5 @@
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.Generic.Collections;
-using LANNOLOR.Mike1D.Generic.Xml;
 using System;
 using System.Collections.Generic;
 using System.Data;

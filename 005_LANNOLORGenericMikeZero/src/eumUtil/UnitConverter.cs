@@ -27,5 +27,15 @@ namespace LANNOLOR.Generic.MikeZero.eumUtil {
         public double Convert(double value) {
             return value * _factor + _offset;
         }
+
+        /// <summary>
+        /// Converts the values in place; values equal to the delete value are left as they are.
+        /// </summary>
+        public void Convert(double[] values, double deleteValue) {
+            for (int i = 0; i < values.Length; i++) {
+                if (values[i] != deleteValue)
+                    values[i] = Convert(values[i]);
+            }
+        }
     }
 }

@@ -162,10 +162,10 @@ namespace LANNOLOR.Mike1D.STDataAccess
                 diagnostics.Append(_stNonCohesiveData.Validate());
             }
 
-            // Zero-layer allows at most one non-cohesive fraction and no cohesive ones;
+            // Fully alluvial (zero layers) allows at most one non-cohesive fraction and no cohesive ones;
             // Active-Passive needs two or more fractions in total; any layout after ActivePassive
             // in the enum is rejected. Only the first of these rules that matches is reported.
-            if (BedLayerLayout == BedLayerLayout.ZeroLayer && (noOfNonCohesiveComps > 1 || nOfCohesiveComps > 0))
+            if (BedLayerLayout == BedLayerLayout.FullyAlluvial && (noOfNonCohesiveComps > 1 || nOfCohesiveComps > 0))
                 diagnostics.Error("STM_ERR_ZeroLayer");
             else if (BedLayerLayout == BedLayerLayout.ActivePassive && (nOfCohesiveComps + noOfNonCohesiveComps) < 2)
                 diagnostics.Error("STM_ERR_TwoLayers");

@@ -9,6 +9,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
     using LANNOLOR.Mike1D.Generic;
     using LANNOLOR.Generic.MikeZero.eumUtil;
     using LANNOLOR.Generic.MikeZero;
+    using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
 
     #endregion
 
@@ -151,7 +152,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _unitConvert = false;
             // Conversion applies only to SI result data that carries a "TargetUnitSystem" option.
             // Otherwise the converters keep whatever they were set to before.
-            if (_resultData.Parameters.UnitSystem == UnitSystem.Systeme_Internationale && _resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
+            if (_resultData.Parameters.UnitSystem == UnitSystem.Default && _resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
             {
                 _targetFlowUnitSystem = (int)_resultData.Connection.Options["TargetUnitSystem"];
 
@@ -306,7 +307,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         /// </summary>
         private DataItem EpanetItemToDataItem(EpanetResultFile.ItemType itemType, int indexInGroup)
         {
-            DataItem di = new DataItem(editable: false);
+            DataItem di = new DataItem(false);
             di.NumberWithinGroup = indexInGroup;
 
             switch (itemType)

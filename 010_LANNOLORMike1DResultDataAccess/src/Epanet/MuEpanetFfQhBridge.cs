@@ -169,7 +169,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _unitConvert = false;
 
             // No conversion unless a user defined target unit system is given
-            if (_resultData.Parameters.UnitSystem != UnitSystem.UserDefined || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem")) return;
+            if (_resultData.Parameters.UnitSystem != UnitSystem.User || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem")) return;
             
             _targetFlowUnitSystem = (int)_resultData.Connection.Options["TargetUnitSystem"];
             switch (_targetFlowUnitSystem)

@@ -62,7 +62,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _unitConvert = false;
 
             // No conversion unless a user defined target unit system is given
-            if (_resultData.Parameters.UnitSystem != UnitSystem.UserDefined || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem")) return;
+            if (_resultData.Parameters.UnitSystem != UnitSystem.User || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem")) return;
             
             // The option value is cast straight to int, so it must be stored as a boxed int; any
             // other type throws here.

@@ -8,8 +8,7 @@ using LANNOLOR.Generic.MikeZero.DFS;
 using LANNOLOR.Generic.MikeZero.eumUtil;
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.ResultDataAccess.Epanet;
-using LANNOLOR.Mike1D.ResultDataAccess.EpanetFileFormat.EpanetParameterTransform;
-using LANNOLOR.Mike1D.ResultDataAccess.EpanetFileFormat.Helper;
+using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
 
 namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 {
@@ -407,7 +406,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         internal void HandleUnitSystem()
         {
             _unitConvert = false;
-            if (_resultData.Parameters.UnitSystem != UnitSystem.Si || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
+            if (_resultData.Parameters.UnitSystem != UnitSystem.Default || !_resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
                 return;
 
             _targetFlowUnitSystem = (int)_resultData.Connection.Options["TargetUnitSystem"];
@@ -619,8 +618,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         /// <returns>IRes1DDataSet.</returns>
         private IRes1DDataSet createReachDataset(string pipeId)
         {
-            LANNOLOR.Mike1D.ResultDataAccess.Res1DTypedReach reach =
-                new LANNOLOR.Mike1D.ResultDataAccess.Res1DTypedReach(ResultDataAccess.TypeCode.Pipe)
+            Res1DTypedReach reach =
+                new Res1DTypedReach(TypeCode.Pipe)
                 {
                     Name = pipeId,
                     Id = pipeId,

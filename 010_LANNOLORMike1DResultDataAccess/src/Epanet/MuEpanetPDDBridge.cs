@@ -203,7 +203,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             // Conversion is considered only when the result data uses the SI unit system and the
             // connection carries a "TargetUnitSystem" option. In every other case values pass
             // through unchanged.
-            if (_resultData.Parameters.UnitSystem == UnitSystem.Si)
+            if (_resultData.Parameters.UnitSystem == UnitSystem.Default)
             {
                 if (_resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
                 {

@@ -202,7 +202,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _unitConvert = false;
             // Conversion is considered only for metric result data. For any other system,
             // _unitConvert stays false and the converters keep whatever they held before.
-            if (_resultData.Parameters.UnitSystem != UnitSystem.MetricUnits)
+            if (_resultData.Parameters.UnitSystem != UnitSystem.Default)
             {
                 return;
             }

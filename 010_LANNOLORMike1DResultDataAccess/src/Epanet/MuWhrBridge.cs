@@ -8,6 +8,7 @@ using LANNOLOR.Generic.MikeZero.eumUtil;
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
 using LANNOLOR.Mike1D.Generic.Spatial;
+using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
 
 namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 {

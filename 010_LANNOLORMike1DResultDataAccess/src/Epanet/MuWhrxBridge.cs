@@ -264,7 +264,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
             // Conversion is set up only for SI results with a TargetUnitSystem option; otherwise
             // values pass through unchanged.
-            if (_resultData.Parameters.UnitSystem == UnitSystem.SI && _resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
+            if (_resultData.Parameters.UnitSystem == UnitSystem.Default && _resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
             {
                 _targetFlowUnitSystem = (int)_resultData.Connection.Options["TargetUnitSystem"];
 

@@ -1,5 +1,7 @@
 namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 {
+    using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
+
     /// <summary>
     /// Pump reach that holds energy report figures; it always counts as a structure reach.
     /// </summary>

@@ -1,5 +1,7 @@
 namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 {
+    using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
+
     /// <summary>
     /// Reach with an EPANET link type code, a diameter and a length.
     /// </summary>

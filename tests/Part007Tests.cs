@@ -1,0 +1,231 @@
+using System;
+using System.IO;
+using System.Linq;
+using LANNOLOR.Mike1D.CrossSectionModule;
+using LANNOLOR.Mike1D.Generic;
+using LANNOLOR.Mike1D.HDParameterDataAccess;
+using Xunit;
+
+namespace LANNOLOR.Tests
+{
+    public class Part007Tests
+    {
+        private const double Tol = 1e-9;
+
+        /// <summary>Open trapezoid: bottom 2 wide at z 0, 6 wide at z 2 (side slopes 1:1).</summary>
+        private static CrossSectionLocated BuildOpen(string reach, double chainage, double scaleX = 1)
+        {
+            var factory = new CrossSectionFactory();
+            factory.BuildOpen(reach + " " + chainage);
+            var points = new CrossSectionPointList();
+            points.AddRange(new ICrossSectionPoint[]
+            {
+                new CrossSectionPoint(0, 2), new CrossSectionPoint(2 * scaleX, 0),
+                new CrossSectionPoint(4 * scaleX, 0), new CrossSectionPoint(6 * scaleX, 2)
+            });
+            factory.SetRawPoints(points);
+            factory.SetRadiusType(RadiusType.HydraulicRadiusTotalArea);
+            factory.SetFlowResistance(new FlowResistance
+            {
+                Formulation = ResistanceFormulation.Manning_M,
+                ResistanceDistribution = ResistanceDistribution.Uniform,
+                ResistanceValue = 30
+            });
+            factory.SetLocation(new ZLocation(reach, chainage) { Z = 10 });
+            var xs = factory.GetCrossSection();
+            xs.TopoID = "topo";
+            return xs;
+        }
+
+        private static CrossSectionLocated BuildClosed(Action<CrossSectionFactory> build)
+        {
+            var factory = new CrossSectionFactory();
+            build(factory);
+            factory.SetFlowResistance(new FlowResistance());
+            factory.SetLocation(new ZLocation("pipe", 0) { Z = 5 });
+            var xs = factory.GetCrossSection();
+            xs.Initialize();
+            return xs;
+        }
+
+        [Fact]
+        public void OpenSectionFromPointsIsProcessedIntoLevelTables()
+        {
+            var xs = BuildOpen("river", 100);
+            xs.Initialize();
+
+            Assert.Equal(ProcessedDataStatus.Updated, xs.BaseCrossSection.ProcessedDataStatus);
+            Assert.True(xs.IsOpen);
+            Assert.Equal(10, xs.ZMin, 9);
+            Assert.Equal(12, xs.ZMax, 9);
+            // Depth 1: surface width 2 + 2*1, area (2 + 4) / 2, wetted perimeter 2 + 2*sqrt(2).
+            Assert.Equal(4, xs.GetStorageWidth(11), 9);
+            Assert.Equal(3, xs.GetArea(11), 9);
+            Assert.Equal(3 / (2 + 2 * System.Math.Sqrt(2)), xs.GetHydraulicRadius(11), 9);
+        }
+
+        [Fact]
+        public void CircularSectionIsProcessedIntoLevelTables()
+        {
+            var xs = BuildClosed(f => f.BuildCircular(2));
+
+            Assert.False(xs.IsOpen);
+            // Half full pipe of diameter 2: area pi/2, surface width 2, radius D/4.
+            Assert.Equal(System.Math.PI / 2, xs.GetArea(6), 9);
+            Assert.Equal(2, xs.GetStorageWidth(6), 9);
+            Assert.Equal(0.5, xs.GetHydraulicRadius(6), 9);
+            Assert.Equal(System.Math.PI, xs.GetArea(7), 9);
+        }
+
+        [Fact]
+        public void RectangularSectionIsProcessedIntoLevelTables()
+        {
+            var xs = BuildClosed(f => f.BuildRectangular(2, 3));
+
+            Assert.Equal(2, xs.Height, 9);
+            Assert.Equal(1.5, xs.GetArea(5.5), 9);
+            Assert.Equal(3, xs.GetStorageWidth(5.5), 9);
+            Assert.Equal(1.5 / 4, xs.GetHydraulicRadius(5.5), 9);
+        }
+
+        [Fact]
+        public void FactoryRefusesIncompleteDefinitions()
+        {
+            var factory = new CrossSectionFactory();
+            Assert.Throws<Mike1DException>(() => factory.GetCrossSection());
+
+            factory.BuildOpen("no radius type");
+            factory.SetFlowResistance(new FlowResistance());
+            Assert.Equal("Radius type is not set", Assert.Throws<Mike1DException>(() => factory.GetCrossSection()).Message);
+
+            factory.BuildCircular(1);
+            Assert.Throws<NotSupportedException>(() => factory.SetRawPoints(new CrossSectionPointList()));
+            factory.CrossSectionNeedsLocation();
+            factory.SetFlowResistance(new FlowResistance());
+            Assert.Equal("Location is not set", Assert.Throws<Mike1DException>(() => factory.GetCrossSection()).Message);
+        }
+
+        [Fact]
+        public void ValidationReportsUserLevelsThatDoNotIncrease()
+        {
+            var xs = BuildOpen("river", 0);
+            var specs = xs.BaseCrossSection.ProcessingLevelsSpecs;
+            specs.Option = ProcessingOption.UserDefinedLevels;
+            specs.NoOfLevels = 3;
+            specs.UserDefLevels = new[] { 0.0, 1.0, 1.0 };
+
+            Assert.Equal(1, xs.BaseCrossSection.Validate().ErrorCountRecursive);
+            specs.UserDefLevels = new[] { 0.0, 1.0, 2.0 };
+            Assert.Equal(0, xs.BaseCrossSection.Validate().ErrorCountRecursive);
+        }
+
+        [Fact]
+        public void TopSlotContinuesTheSectionAboveItsTop()
+        {
+            var xs = BuildClosed(f => f.BuildRectangular(2, 3));
+            var slotted = new CrossSectionSlotDecorator(xs);
+            slotted.SetTopSlot(TopSlotType.Vertical, 2);
+
+            // Full rectangle 6 plus 0.5 m of a slot as wide as the top (3).
+            Assert.Equal(7.5, slotted.GetArea(7.5), 9);
+            Assert.Equal(3, slotted.GetStorageWidth(7.5), 9);
+            Assert.Equal(3, slotted.GetArea(6), 9);
+
+            Assert.Throws<ArgumentException>(() => slotted.SetTopSlot(TopSlotType.Angle, -1));
+            Assert.Throws<ArgumentException>(() => slotted.SetTopSlot(TopSlotType.Angle, 2.5));
+        }
+
+        [Fact]
+        public void RawSectionIsInterpolatedBetweenTwoSections()
+        {
+            var data = new CrossSectionData { XSInterpolationType = XSInterpolationTypes.Raw };
+            data.Add(BuildOpen("river", 0));
+            data.Add(BuildOpen("river", 100, scaleX: 2));
+
+            var xs = data.GetCrossSection(new ZLocation("river", 25), "topo");
+            xs.Initialize();
+
+            var raw = (XSBaseRaw)xs.BaseCrossSection;
+            Assert.True(raw.Interpolated);
+            Assert.Equal(25, xs.Location.Chainage, 9);
+            // A quarter of the way from the narrow to the wide section: x scaled by 1.25.
+            Assert.Equal(new[] { 0, 2.5, 5, 7.5 }, raw.Points.Select(p => System.Math.Round(p.X, 9)));
+            // Depth 1: bottom 2.5 wide, banks 1.25 out per metre, so 5 wide at the surface.
+            Assert.Equal(0.5 * (2.5 + 5), xs.GetArea(11), 9);
+        }
+
+        [Fact]
+        public void InterpolationRefusesMixedSectionKinds()
+        {
+            var data = new CrossSectionData { XSInterpolationType = XSInterpolationTypes.Raw };
+            data.Add(BuildOpen("river", 0));
+            var circle = BuildClosed(f => f.BuildCircular(2));
+            circle.Location = new ZLocation("river", 100);
+            circle.TopoID = "topo";
+            data.Add(circle);
+
+            Assert.Throws<Mike1DException>(() => data.GetCrossSection(new ZLocation("river", 50), "topo"));
+        }
+
+        [Fact]
+        public void CrossSectionFileIsWrittenAndReadBack()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "part007_" + Guid.NewGuid().ToString("N") + ".xns11");
+            try
+            {
+                var open = BuildOpen("river", 100);
+                open.Initialize();
+                var circle = BuildClosed(f => f.BuildCircular(2));
+                circle.Location = new ZLocation("pipe", 50) { Z = 5 };
+                var data = new CrossSectionData();
+                data.Add(open);
+                data.Add(circle);
+                data.Connection.FilePath = new FilePath(path);
+                data.Connection.BridgeName = "xns11";
+                CrossSectionDataFactory.Save(data);
+
+                var read = new CrossSectionDataFactory().Open(path, new Diagnostics());
+
+                Assert.Equal(2, read.Count);
+                var readOpen = read.FindCrossSection(new ZLocation("river", 100), "topo");
+                var raw = (XSBaseRaw)readOpen.BaseCrossSection;
+                Assert.Equal(new[] { 0.0, 2, 4, 6 }, raw.Points.Select(p => p.X));
+                Assert.Equal(new[] { 2.0, 0, 0, 2 }, raw.Points.Select(p => p.Z));
+                Assert.Equal(10, readOpen.Location.Z, 9);
+                Assert.Equal(open.BaseCrossSection.ProcessedLevels, readOpen.BaseCrossSection.ProcessedLevels);
+                Assert.Equal(3, readOpen.GetArea(11), 9);
+
+                var readCircle = read.FindCrossSection(new ZLocation("pipe", 50), "");
+                Assert.Equal(2, ((XSCircular)readCircle.BaseCrossSection).Diameter);
+                Assert.Equal(System.Math.PI / 2, readCircle.GetFlowArea(6), 9);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ReadingMissingOrForeignFilesFails()
+        {
+            var factory = new CrossSectionDataFactory();
+            var missing = Path.Combine(Path.GetTempPath(), "part007_missing_" + Guid.NewGuid().ToString("N") + ".xns11");
+            var diagnostics = new Diagnostics();
+            Assert.Throws<InvalidDataException>(() => factory.Open(missing, diagnostics));
+            Assert.Equal(1, diagnostics.ErrorCountRecursive);
+
+            var foreign = Path.Combine(Path.GetTempPath(), "part007_foreign_" + Guid.NewGuid().ToString("N") + ".xns11");
+            try
+            {
+                File.WriteAllText(foreign, "not a cross section file");
+                Assert.Throws<InvalidDataException>(() => factory.Open(foreign, new Diagnostics()));
+            }
+            finally
+            {
+                File.Delete(foreign);
+            }
+
+            Assert.Throws<Exception>(() => factory.Open(Path.ChangeExtension(foreign, ".txt"), null));
+        }
+    }
+}
