@@ -1,11 +1,12 @@
 // Stand-in for the native map chart renderer that part 001 wraps: the native CMz* classes
 // (chart, coordinate system, palette, overlays, grid/mesh/vector/particle data, presentations),
-// the native helper functions of Module1 and NativeMethods, and the chart drawing itself.
+// the native functions of Module1 and NativeMethods, and the chart drawing itself.
 // Each native object is a small block of unmanaged memory whose address is the object's
 // identity; its state lives in managed storage keyed by that address, so the many pointer
 // casts the wrappers make (overlay <-> z overlay <-> map overlay ...) all reach the same state.
-// Drawing fills the chart with its background colour and paints the overlays it can (2D
-// orthogonal grids coloured by their palette) into a 32 bit ARGB pixel buffer.
+// It keeps what is set and answers what is asked; it traces no isolines, converts no units and
+// holds no palettes in PFS files (writing adds nothing, reading finds no palette). Drawing fills
+// the chart's size with its background colour; the overlays are not painted.
 #pragma warning disable 0169, 0649 // the opaque fields only give the native objects their size
 using System;
 using System.Collections.Generic;
@@ -167,11 +168,6 @@ namespace LANNOLOR.Chart.Map
             }
         }
 
-        internal static bool Exists(void* p)
-        {
-            lock (_objects) return p != null && _objects.ContainsKey((IntPtr)p);
-        }
-
         internal static void Delete(void* p)
         {
             if (p == null)
@@ -233,8 +229,8 @@ namespace LANNOLOR.Chart.Map
         internal static void adn(ATL.NativeRecord* record) { *(long*)record = 0; }
 
         #region CMzPalette
-        internal static void acr(CMzPalette* p, void* pfsHandle) { NativeMethods.WritePalette(p, (IntPtr)pfsHandle); }
-        internal static int acs(CMzPalette* p, void* pfsSection) { return NativeMethods.ReadPalette(p, (IntPtr)pfsSection) ? 1 : 0; }
+        internal static void acr(CMzPalette* p, void* pfsHandle) { }
+        internal static int acs(CMzPalette* p, void* pfsSection) { return 0; }
         internal static void act(CMzPalette* p, int v) { S(p).Set("showTopmost", v); }
         internal static int acu(CMzPalette* p) { return S(p).Get("showTopmost", 0); }
         internal static void acv(CMzPalette* p, int v) { S(p).Set("locked", v); }
@@ -252,25 +248,8 @@ namespace LANNOLOR.Chart.Map
         internal static void adi(CMzPalette* p, CMzPalette.EPaletteType t) { S(p).Set("type", t); }
         internal static CMzPalette.EPaletteType adj(CMzPalette* p) { return S(p).Get("type", CMzPalette.EPaletteType.LINEAR_AUTO); }
 
-        /// <summary>Sets the number of colours; new colours run from blue to red, values keep their spacing.</summary>
-        internal static void adk(CMzPalette* p, int count)
-        {
-            NativeState s = S(p);
-            var colors = s.Get("colors", new List<uint>());
-            var values = s.Get("values", new List<double>());
-            while (colors.Count > count) colors.RemoveAt(colors.Count - 1);
-            while (values.Count > count) values.RemoveAt(values.Count - 1);
-            while (colors.Count < count) colors.Add(0);
-            while (values.Count < count) values.Add(values.Count == 0 ? 0.0 : values[values.Count - 1] + 1.0);
-            for (int i = 0; i < count; i++)
-            {
-                double f = count == 1 ? 0.0 : (double)i / (count - 1);
-                colors[i] = (uint)(255 * f) | ((uint)(255 * (1 - Math.Abs(2 * f - 1))) << 8) | ((uint)(255 * (1 - f)) << 16);
-            }
-            s.Set("colors", colors);
-            s.Set("values", values);
-        }
-        internal static int adl(CMzPalette* p) { return S(p).Get("colors", new List<uint>()).Count; }
+        internal static void adk(CMzPalette* p, int count) { S(p).Set("colorCount", count); }
+        internal static int adl(CMzPalette* p) { return S(p).Get("colorCount", 0); }
 
         internal static int adp(CMzPalette* p, float value)
         {
@@ -289,21 +268,8 @@ namespace LANNOLOR.Chart.Map
             var t = adj(p);
             return (t == CMzPalette.EPaletteType.LINEAR_AUTO || t == CMzPalette.EPaletteType.LANDWATER_AUTO) ? 1 : 0;
         }
-        /// <summary>For auto scaled palettes, spreads the range values evenly over min..max.</summary>
-        internal static void ads(CMzPalette* p, double max, double min)
-        {
-            if (adr(p) == 0)
-                return;
-            var values = S(p).Get("values", new List<double>());
-            int n = values.Count;
-            for (int i = 0; i < n; i++)
-                values[i] = n == 1 ? max : min + (max - min) * (i + 1) / n;
-        }
-        internal static void adt(CMzPalette* p)
-        {
-            S(p).Set("colors", new List<uint>());
-            S(p).Set("values", new List<double>());
-        }
+        internal static void ads(CMzPalette* p, double max, double min) { S(p).Set("autoScaleRange", new[] { min, max }); }
+        internal static void adt(CMzPalette* p) { S(p).Set("colorCount", 0); }
         #endregion
 
         #region CMzCoordinateSystem
@@ -343,47 +309,18 @@ namespace LANNOLOR.Chart.Map
         internal static double* aes(CMzDfsuVolume2Layer* d) { return (double*)NativeStore.Buffer(d, S(d).Get("nodeY", new double[0]), 8); }
         internal static double* aet(CMzDfsuVolume2Layer* d) { return (double*)NativeStore.Buffer(d, S(d).Get("nodeX", new double[0]), 8); }
         internal static int aeu(CMzDfsuVolume2Layer* d) { return S(d).Get("nodeX", new double[0]).Length; }
-        /// <summary>Bathymetry: the bottom of the volume, i.e. layer 0.</summary>
-        internal static void aew(CMzDfsuVolume2Layer* d) { aey(d, 0); }
-        /// <summary>Depth extraction picks the layer whose node depths lie closest to fDepth.</summary>
-        internal static void aex(CMzDfsuVolume2Layer* d, float depth)
-        {
-            var layers = S(d).Get("layerZ", new List<float[]>());
-            int best = 0;
-            double bestDist = double.MaxValue;
-            for (int l = 0; l < layers.Count; l++)
-            {
-                double mean = 0;
-                foreach (float z in layers[l]) mean += z;
-                mean = layers[l].Length > 0 ? mean / layers[l].Length : 0;
-                if (Math.Abs(mean - depth) < bestDist) { bestDist = Math.Abs(mean - depth); best = l; }
-            }
-            aey(d, best);
-        }
-        /// <summary>Makes layer nLayer the current extraction: its node depths and its element values.</summary>
-        internal static void aey(CMzDfsuVolume2Layer* d, int layer)
-        {
-            NativeState s = S(d);
-            var layers = s.Get("layerZ", new List<float[]>());
-            s.Set("nodeZ", layer >= 0 && layer < layers.Count ? layers[layer] : new float[0]);
-            s.Set("layer", layer);
-        }
+        /// <summary>The extraction asked for (bathymetry, a depth or a layer) is kept; no layer is extracted.</summary>
+        internal static void aew(CMzDfsuVolume2Layer* d) { S(d).Set("extraction", "bathymetry"); }
+        internal static void aex(CMzDfsuVolume2Layer* d, float depth) { S(d).Set("extraction", depth); }
+        internal static void aey(CMzDfsuVolume2Layer* d, int layer) { S(d).Set("extraction", layer); }
         internal static int aez(CMzDfsuVolume2Layer* d) { return S(d).Get("elementNodeCounts", new int[0]).Length; }
-        internal static float* afa(CMzDfsuVolume2Layer* d, int item)
-        {
-            NativeState s = S(d);
-            var items = s.Get("items", new List<List<float[]>>());
-            int layer = s.Get("layer", 0);
-            float[] v = item >= 0 && item < items.Count && layer < items[item].Count ? items[item][layer] : new float[aez(d)];
-            return (float*)NativeStore.Buffer(d, v, 4);
-        }
-        internal static int afb(CMzDfsuVolume2Layer* d) { return S(d).Get("items", new List<List<float[]>>()).Count; }
-        internal static void afc(CMzDfsuVolume2Layer* d) { S(d).Set("items", new List<List<float[]>>()); }
+        internal static float* afa(CMzDfsuVolume2Layer* d, int item) { return (float*)NativeStore.Buffer(d, new float[aez(d)], 4); }
+        internal static int afb(CMzDfsuVolume2Layer* d) { return S(d).Get("itemCount", 0); }
+        internal static void afc(CMzDfsuVolume2Layer* d) { S(d).Set("itemCount", 0); }
         internal static void afe(CMzDfsuVolume2Layer* d)
         {
             NativeState s = S(d);
             afc(d);
-            s.Set("layerZ", new List<float[]>());
             s.Set("nodeX", new double[0]); s.Set("nodeY", new double[0]); s.Set("nodeZ", new float[0]);
             s.Set("elementNodeCounts", new int[0]); s.Set("elementNodeIds", new int[0]);
         }
@@ -404,26 +341,8 @@ namespace LANNOLOR.Chart.Map
             S(z).Set("fillFromTop", fillFromTop);
         }
         internal static int afx(CMzZOverlay* z) { return S(z).Get("niceValue", 0); }
-        /// <summary>Pre-render: scales an auto scaled palette to the range of the overlay's data.</summary>
-        internal static void afy(CMzZOverlay* z)
-        {
-            NativeState s = S(z);
-            CMzPalette* pal = (CMzPalette*)s.Get("palette", IntPtr.Zero);
-            float[] data = NativeMethods.OverlayValues(z);
-            if (pal == null || data == null || data.Length == 0)
-                return;
-            float del = NativeMethods.DeleteValueFloat;
-            double min = double.MaxValue, max = double.MinValue;
-            foreach (float v in data)
-            {
-                if (v == del) continue;
-                min = Math.Min(min, v);
-                max = Math.Max(max, v);
-            }
-            if (min <= max)
-                ads(pal, max, min);
-            s.Set("prerendered", 1);
-        }
+        /// <summary>Pre-render: the stand-in has nothing to prepare.</summary>
+        internal static void afy(CMzZOverlay* z) { }
         #endregion
 
         #region CMzFvol*
@@ -540,14 +459,9 @@ namespace LANNOLOR.Chart.Map
             S(o).Set("tailLength", tail);
         }
         internal static CMzSegmentPresentation* aku(CMzParticleTrackOverlay* o) { return (CMzSegmentPresentation*)NativeMethods.Child(o, "trackStyle", "SegmentPresentation"); }
-        internal static void alc(CMzParticleVariable* v, double* val)
-        {
-            NativeState s = S(v);
-            if (s.Get("converter", 0) != 0 && *val != _particleDeleteValue)
-                *val = *val * s.Get("factor", 1.0) + s.Get("offset", 0.0);
-        }
-        /// <summary>Unit converter from the variable's unit to its user unit; same unit converts 1:1.</summary>
-        internal static void ald(CMzParticleVariable* v) { S(v).Set("converter", 1); }
+        /// <summary>No unit converter: values stay in the variable's unit.</summary>
+        internal static void alc(CMzParticleVariable* v, double* val) { }
+        internal static void ald(CMzParticleVariable* v) { }
         internal static void ale(CMzParticleVariable* v, double d)
         {
             NativeState s = S(v);
@@ -607,9 +521,6 @@ namespace LANNOLOR.Chart.Map
     {
         private static NativeState S(void* p) { return NativeStore.S(p); }
 
-        /// <summary>Delete value of float data.</summary>
-        internal const float DeleteValueFloat = 1e-35f;
-
         /// <summary>Creates a native object of the given kind.</summary>
         internal static T* Create<T>(string kind) where T : unmanaged { return NativeStore.New<T>(kind); }
         internal static void Delete(void* p) { NativeStore.Delete(p); }
@@ -653,23 +564,9 @@ namespace LANNOLOR.Chart.Map
         /// <summary>Overlays are drawn in the order they are added (z-order).</summary>
         internal static void AddOverlay(CMzChart* chart, CMzOverlay* overlay) { S(chart).Get("overlays", new List<IntPtr>()).Add((IntPtr)overlay); }
 
-        /// <summary>The world rectangle shown: the union of the overlays' grid extents.</summary>
-        internal static double[] GetWorldRect(CMzChart* chart)
-        {
-            double x0 = double.MaxValue, y0 = double.MaxValue, x1 = double.MinValue, y1 = double.MinValue;
-            foreach (IntPtr o in S(chart).Get("overlays", new List<IntPtr>()))
-            {
-                double[] e = GridExtent((void*)o);
-                if (e == null) continue;
-                x0 = Math.Min(x0, e[0]); y0 = Math.Min(y0, e[1]); x1 = Math.Max(x1, e[2]); y1 = Math.Max(y1, e[3]);
-            }
-            return x0 < x1 && y0 < y1 ? new[] { x0, y0, x1, y1 } : new[] { 0.0, 0.0, 1.0, 1.0 };
-        }
-
         /// <summary>
-        /// Renders the chart into a 32 bit ARGB pixel buffer of the chart's size: the background
-        /// colour, then each visible 2D orthogonal grid overlay in z-order, cells coloured by the
-        /// overlay's palette (delete values and cells outside the palette are left as they are).
+        /// Renders the chart into a 32 bit ARGB pixel buffer of the chart's size, filled with the
+        /// background colour.
         /// </summary>
         internal static void RenderChart(CMzChart* chart, byte* pixels, int stride)
         {
@@ -683,124 +580,26 @@ namespace LANNOLOR.Chart.Map
                 for (int x = 0; x < w; x++)
                     row[x] = argb;
             }
-            double[] world = GetWorldRect(chart);
-            // Fixed aspect ratio: world units per pixel are made equal in x and y times the ratio.
-            CMzCoordinateSystem* cs = GetCoordinateSystem(chart);
-            double sx = (world[2] - world[0]) / w, sy = (world[3] - world[1]) / h;
-            if (Module1.aeb(cs) == CMzCoordinateSystem.EAspectType.Fixed)
-            {
-                double ratio = Module1.aea(cs);
-                double sc = Math.Max(sx, sy / ratio);
-                sx = sc;
-                sy = sc * ratio;
-            }
-            foreach (IntPtr o in s.Get("overlays", new List<IntPtr>()))
-            {
-                NativeState os = S((void*)o);
-                CMzPalette* pal = (CMzPalette*)os.Get("palette", IntPtr.Zero);
-                IntPtr dp = os.Get("data", IntPtr.Zero);
-                if (pal == null || dp == IntPtr.Zero) continue;
-                NativeState ds = S((void*)dp);
-                float[] z = ds.Get<float[]>("z", null);
-                double[] xs = ds.Get<double[]>("x", null), ys = ds.Get<double[]>("y", null);
-                if (z == null || xs == null || ys == null) continue;
-                int nj = xs.Length, nk = ys.Length;
-                for (int py = 0; py < h; py++)
-                {
-                    double wy = world[1] + (h - 0.5 - py) * sy;
-                    int k = CellIndex(ys, wy);
-                    if (k < 0) continue;
-                    uint* row = (uint*)(pixels + py * stride);
-                    for (int px = 0; px < w; px++)
-                    {
-                        int j = CellIndex(xs, world[0] + (px + 0.5) * sx);
-                        if (j < 0 || j + k * nj >= z.Length) continue;
-                        float v = z[j + k * nj];
-                        if (v == DeleteValueFloat) continue;
-                        int ci = ColorIndex(pal, v);
-                        if (ci < 0) continue;
-                        uint c = S(pal).Get("colors", new List<uint>())[ci];
-                        row[px] = 0xFF000000u | ((c & 0xFF) << 16) | (c & 0xFF00) | ((c >> 16) & 0xFF);
-                    }
-                }
-            }
-        }
-
-        /// <summary>Index of the cell centred on coordinate c[i] that holds v, or -1.</summary>
-        private static int CellIndex(double[] c, double v)
-        {
-            int n = c.Length;
-            if (n == 0) return -1;
-            double half0 = n > 1 ? (c[1] - c[0]) / 2 : 0.5, halfN = n > 1 ? (c[n - 1] - c[n - 2]) / 2 : 0.5;
-            if (v < c[0] - half0 || v > c[n - 1] + halfN) return -1;
-            for (int i = 0; i < n - 1; i++)
-                if (v < (c[i] + c[i + 1]) / 2) return i;
-            return n - 1;
-        }
-
-        /// <summary>Palette colour of a value: the first range value at or above it, -1 above the last.</summary>
-        internal static int ColorIndex(CMzPalette* pal, float v)
-        {
-            var values = S(pal).Get("values", new List<double>());
-            for (int i = 0; i < values.Count; i++)
-                if (v <= values[i]) return i;
-            return -1;
-        }
-
-        private static double[] GridExtent(void* overlay)
-        {
-            IntPtr dp = S(overlay).Get("data", IntPtr.Zero);
-            if (dp == IntPtr.Zero) return null;
-            double[] xs = S((void*)dp).Get<double[]>("x", null), ys = S((void*)dp).Get<double[]>("y", null);
-            if (xs == null || ys == null || xs.Length == 0 || ys.Length == 0) return null;
-            return new[] { xs[0], ys[0], xs[xs.Length - 1], ys[ys.Length - 1] };
         }
         #endregion
 
         #region Overlays and their data
-        /// <summary>Creates an overlay of the given kind together with the data object it shows.</summary>
-        internal static T* CreateOverlay<T>(string kind, void* data) where T : unmanaged
-        {
-            T* o = Create<T>(kind);
-            S(o).Set("data", (IntPtr)data);
-            return o;
-        }
         internal static void SetPalette(CMzZOverlay* z, CMzPalette* p) { S(z).Set("palette", (IntPtr)p); }
         internal static CMzPalette* GetPalette(CMzZOverlay* z) { return (CMzPalette*)S(z).Get("palette", IntPtr.Zero); }
 
-        /// <summary>Values shown by an overlay, from its data object.</summary>
-        internal static float[] OverlayValues(void* overlay)
-        {
-            IntPtr dp = S(overlay).Get("data", IntPtr.Zero);
-            return dp == IntPtr.Zero ? null : S((void*)dp).Get<float[]>("z", null);
-        }
-
-        /// <summary>
-        /// Sets the geometry of a jNum by kNum orthogonal grid (node coordinates along each axis) and
-        /// its values; a null z gives a grid of delete values.
-        /// </summary>
+        /// <summary>Keeps the geometry of a jNum by kNum orthogonal grid (node coordinates along each axis) and its values.</summary>
         internal static void SetGridGeometry(void* data, int jNum, int kNum, int axisUnit, double[] x, double[] y, float[] z, bool bEquidistant)
         {
-            if (x == null || y == null || x.Length != jNum || y.Length != kNum)
-                throw new ArgumentException("Grid coordinates do not match the grid size");
-            if (z != null && z.Length != jNum * kNum)
-                throw new ArgumentException("Grid values do not match the grid size");
             NativeState s = S(data);
             s.Set("jNum", jNum); s.Set("kNum", kNum); s.Set("axisUnit", axisUnit);
-            s.Set("x", (double[])x.Clone()); s.Set("y", (double[])y.Clone());
-            float[] zz = new float[jNum * kNum];
-            for (int i = 0; i < zz.Length; i++) zz[i] = z != null ? z[i] : DeleteValueFloat;
-            s.Set("z", zz);
+            s.Set("x", x); s.Set("y", y); s.Set("z", z);
             s.Set("equidistant", bEquidistant);
         }
-        internal static float[] GetGridValues(void* data) { return S(data).Get<float[]>("z", null); }
 
-        /// <summary>Vector grid: the geometry as for a scalar grid, u and v set to delete values.</summary>
+        /// <summary>Vector grid: keeps the geometry as for a scalar grid.</summary>
         internal static void SetVectorGeometry(void* data, int jNum, int kNum, int axisUnit, double[] x, double[] y, bool bEquidistant)
         {
             SetGridGeometry(data, jNum, kNum, axisUnit, x, y, null, bEquidistant);
-            S(data).Set("u", GetGridValues(data).Clone());
-            S(data).Set("v", GetGridValues(data).Clone());
         }
 
         /// <summary>Rotation in radians; bDegrees tells that the value given is in degrees.</summary>
@@ -840,49 +639,17 @@ namespace LANNOLOR.Chart.Map
         #endregion
 
         #region Isolines
-        /// <summary>
-        /// Iso levels are the range values of the overlay's palette. The stand-in traces no lines,
-        /// so each level has no polylines.
-        /// </summary>
-        internal static void CreateIsolines(CMzIsolineOverlay* o)
-        {
-            CMzPalette* pal = GetPalette((CMzZOverlay*)o);
-            var levels = pal == null ? new List<double>() : new List<double>(S(pal).Get("values", new List<double>()));
-            S(o).Set("isoLevels", levels);
-            var lines = new List<List<IntPtr>>();
-            foreach (double l in levels) lines.Add(new List<IntPtr>());
-            S(o).Set("isoLines", lines);
-        }
-        internal static void ConnectIsolines(CMzIsolineOverlay* o) { S(o).Set("connected", 1); }
-        internal static int GetIsoLevelCount(CMzIsolineOverlay* o) { return S(o).Get("isoLevels", new List<double>()).Count; }
-        internal static int GetPolylineCount(CMzIsolineOverlay* o, int level)
-        {
-            var lines = S(o).Get("isoLines", new List<List<IntPtr>>());
-            return level >= 0 && level < lines.Count ? lines[level].Count : 0;
-        }
-        internal static CMzIsolineOverlay.CIsoPolyLine* GetPolyline(CMzIsolineOverlay* o, int level, int poly)
-        {
-            var lines = S(o).Get("isoLines", new List<List<IntPtr>>());
-            if (level < 0 || level >= lines.Count || poly < 0 || poly >= lines[level].Count)
-                throw new IndexOutOfRangeException("No such isoline");
-            return (CMzIsolineOverlay.CIsoPolyLine*)lines[level][poly];
-        }
+        /// <summary>The stand-in traces no isolines: there are no iso levels and no polylines.</summary>
+        internal static void CreateIsolines(CMzIsolineOverlay* o) { }
+        internal static void ConnectIsolines(CMzIsolineOverlay* o) { }
+        internal static int GetIsoLevelCount(CMzIsolineOverlay* o) { return 0; }
+        internal static int GetPolylineCount(CMzIsolineOverlay* o, int level) { return 0; }
+        internal static CMzIsolineOverlay.CIsoPolyLine* GetPolyline(CMzIsolineOverlay* o, int level, int poly) { throw new IndexOutOfRangeException("No such isoline"); }
         internal static double GetPolylineIsoLevel(CMzIsolineOverlay.CIsoPolyLine* p) { return S(p).Get("level", 0.0); }
         internal static bool IsPolylineClosed(CMzIsolineOverlay* o, CMzIsolineOverlay.CIsoPolyLine* p) { return p->Closed != 0; }
         internal static bool IsPolylineCounterClockwise(CMzIsolineOverlay* o, CMzIsolineOverlay.CIsoPolyLine* p) { return PolyLineIsCounterClockwise((CMzIsolineOverlay.CPolyLine*)p); }
-        internal static int GetPolylineVertexCount(CMzIsolineOverlay* o, CMzIsolineOverlay.CIsoPolyLine* p) { return S(p).Get("x", new double[0]).Length; }
-        /// <summary>Counter clockwise when the signed (shoelace) area is positive.</summary>
-        internal static bool PolyLineIsCounterClockwise(CMzIsolineOverlay.CPolyLine* p)
-        {
-            double[] x = S(p).Get("x", new double[0]), y = S(p).Get("y", new double[0]);
-            double a = 0;
-            for (int i = 0; i < x.Length; i++)
-            {
-                int n = (i + 1) % x.Length;
-                a += x[i] * y[n] - x[n] * y[i];
-            }
-            return a > 0;
-        }
+        internal static int GetPolylineVertexCount(CMzIsolineOverlay* o, CMzIsolineOverlay.CIsoPolyLine* p) { return S(p).Get("vertexCount", 0); }
+        internal static bool PolyLineIsCounterClockwise(CMzIsolineOverlay.CPolyLine* p) { return S(p).Get("counterClockwise", false); }
         internal static void SetNumberOfSearchGridCells(CMzIsolineOverlay* o, int nx, int ny) { S(o).Set("searchCells", new[] { nx, ny }); }
         internal static void GetNumberOfSearchGridCells(CMzIsolineOverlay* o, int* nx, int* ny)
         {
@@ -910,72 +677,6 @@ namespace LANNOLOR.Chart.Map
         internal static void SetNYCRotation(CMzGeoGridOverlay* o, double r) { S(o).Set("nycRotation", r); }
         internal static void SetGeoOrigin(CMzGeoGridOverlay* o, double lon, double lat) { S(o).Set("geoOrigin", new[] { lon, lat }); }
         internal static void SetOrigin(CMzGeoGridOverlay* o, double x, double y) { S(o).Set("origin", new[] { x, y }); }
-        #endregion
-
-        #region Palette in PFS
-        /// <summary>Writes the palette as keywords at the builder's current position.</summary>
-        internal static void WritePalette(CMzPalette* p, IntPtr builder)
-        {
-            NativeState s = S(p);
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddKeyword(builder, "Type");
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddInt(builder, (int)Module1.adj(p));
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddKeyword(builder, "Land");
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddInt(builder, (int)Module1.adf(p));
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddFloat(builder, Module1.adc(p));
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddBool(builder, Module1.ada(p) != 0);
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddKeyword(builder, "DeleteColor");
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddInt(builder, (int)Module1.acy(p));
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddKeyword(builder, "Flags");
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddBool(builder, Module1.adh(p) != 0);
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddBool(builder, Module1.acw(p) != 0);
-            LANNOLOR.PFS.PFSDllWrapper.pfsAddBool(builder, Module1.acu(p) != 0);
-            var colors = s.Get("colors", new List<uint>());
-            var values = s.Get("values", new List<double>());
-            for (int i = 0; i < colors.Count; i++)
-            {
-                LANNOLOR.PFS.PFSDllWrapper.pfsAddKeyword(builder, "Color");
-                LANNOLOR.PFS.PFSDllWrapper.pfsAddDouble(builder, values[i]);
-                LANNOLOR.PFS.PFSDllWrapper.pfsAddInt(builder, (int)colors[i]);
-            }
-        }
-
-        /// <summary>Reads the keywords written by WritePalette from a section; false when there is no palette.</summary>
-        internal static bool ReadPalette(CMzPalette* p, IntPtr section)
-        {
-            IntPtr type = LANNOLOR.PFS.PFSDllWrapper.pfsKeywordByNameNum(section, "Type", 1);
-            if (type == IntPtr.Zero)
-                return false;
-            Module1.adi(p, (CMzPalette.EPaletteType)LANNOLOR.PFS.PFSDllWrapper.pfsGetInt(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(type, 1)));
-            IntPtr land = LANNOLOR.PFS.PFSDllWrapper.pfsKeywordByNameNum(section, "Land", 1);
-            if (land != IntPtr.Zero)
-            {
-                Module1.ade(p, (uint)LANNOLOR.PFS.PFSDllWrapper.pfsGetInt(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(land, 1)));
-                Module1.adb(p, (float)LANNOLOR.PFS.PFSDllWrapper.pfsGetDouble(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(land, 2)));
-                Module1.acz(p, LANNOLOR.PFS.PFSDllWrapper.pfsGetBool(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(land, 3)) ? 1 : 0);
-            }
-            IntPtr del = LANNOLOR.PFS.PFSDllWrapper.pfsKeywordByNameNum(section, "DeleteColor", 1);
-            if (del != IntPtr.Zero)
-                Module1.acx(p, (uint)LANNOLOR.PFS.PFSDllWrapper.pfsGetInt(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(del, 1)));
-            IntPtr flags = LANNOLOR.PFS.PFSDllWrapper.pfsKeywordByNameNum(section, "Flags", 1);
-            if (flags != IntPtr.Zero)
-            {
-                Module1.adg(p, LANNOLOR.PFS.PFSDllWrapper.pfsGetBool(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(flags, 1)) ? 1 : 0);
-                Module1.acv(p, LANNOLOR.PFS.PFSDllWrapper.pfsGetBool(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(flags, 2)) ? 1 : 0);
-                Module1.act(p, LANNOLOR.PFS.PFSDllWrapper.pfsGetBool(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(flags, 3)) ? 1 : 0);
-            }
-            var colors = new List<uint>();
-            var values = new List<double>();
-            for (int i = 1; ; i++)
-            {
-                IntPtr c = LANNOLOR.PFS.PFSDllWrapper.pfsKeywordByNameNum(section, "Color", i);
-                if (c == IntPtr.Zero) break;
-                values.Add(LANNOLOR.PFS.PFSDllWrapper.pfsGetDouble(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(c, 1)));
-                colors.Add((uint)LANNOLOR.PFS.PFSDllWrapper.pfsGetInt(LANNOLOR.PFS.PFSDllWrapper.pfsParamByNum(c, 2)));
-            }
-            S(p).Set("colors", colors);
-            S(p).Set("values", values);
-            return true;
-        }
         #endregion
     }
 }

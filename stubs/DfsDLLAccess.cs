@@ -252,15 +252,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       }
     }
 
-    private static int DataTypeOf(Array a)
-    {
-      Type t = a.GetType().GetElementType();
-      for (int i = 1; i <= 7; i++)
-        if (SystemType(i) == t)
-          return i;
-      return 0;
-    }
-
     private static Array FromPointer(IntPtr p, int dataType, int n)
     {
       Type t = SystemType(dataType);
@@ -1044,11 +1035,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
     public static int dfsGetItemStatsGlobal(IntPtr item, out double min, out double max, out int no_of_del_values)
     {
-      // Statistics are not kept per item handle; the item number form (dfsGetItemStats) gives them.
+      // Statistics are not kept, so none can be given.
       min = 0;
       max = 0;
       no_of_del_values = 0;
-      return F_NO_ERROR;
+      return F_ERR_ITEMNO;
     }
 
     public static int dfsGetItemStatsType(IntPtr pdfs) { return Get<Header>(pdfs).StatType; }

@@ -161,6 +161,47 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void ReadsResxJunctionsTanksAndItemValues()
+    {
+      // One tank and two junctions, two periods; item k (from 1) of element e at period t holds 100*k + 10*e + t.
+      const int resxMagic = 516110002;
+      string path = Path.Combine(_dir, "net.rsx");
+      using (var w = new BinaryWriter(File.Create(path)))
+      {
+        // magic, version, tanks, junctions, flow units, volume units, start, step, duration
+        foreach (int v in new[] { resxMagic, 1, 1, 2, 5, 0, 0, 600, 600 })
+          w.Write(v);
+        foreach (string name in new[] { "T1", "J1", "J2" })
+          WriteFixed(w, name, 41);
+        w.Write(2);
+        for (int t = 0; t < 2; t++)
+          foreach (int k in new[] { 1, 2, 3, 4 })
+            for (int e = 0; e < (k <= 2 ? 1 : 2); e++)
+              w.Write(100f * k + 10 * e + t);
+        w.Write(resxMagic);
+      }
+
+      var file = new ResxResultFile(path);
+      file.OpenFile();
+      try
+      {
+        file.ReadResultFileHeader();
+        Assert.Equal(new[] { "J1", "J2" }, file.NodeItems.ConvertAll(n => n.ID_String));
+        Assert.Equal("T1", Assert.Single(file.TankItems).ID_String);
+        Assert.Equal(4, file.ItemNo);
+        Assert.Equal(2, file.NoOfTimeSteps);
+        Assert.Null(file.ResultFileWarning);
+        Assert.Equal(ResxItemType.PDDDemandDelivered, file.ResultItemNoType[4]);
+        Assert.Equal(new[] { 401f, 411f }, file.ReadItemTimestepData(4, 1));
+        Assert.Equal(new[] { 200f }, file.ReadItemTimestepData(2, 0));
+      }
+      finally
+      {
+        file.CloseFile();
+      }
+    }
+
+    [Fact]
     public void OpeningMissingFileFails()
     {
       string missing = Path.Combine(_dir, "missing.out");

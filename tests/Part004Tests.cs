@@ -114,7 +114,7 @@ namespace LANNOLOR.Tests
             file.WriteItemTimeStepNext(0, new float[] { 10, 11, 12, 13, 14, 15 });
             file.Close();
 
-            Dfs2File read = DfsFileFactory.Dfs2FileOpen(path);
+            var read = new Dfs2File(DfsFileFactory.DfsGenericOpen(path));
             var axis = Assert.IsAssignableFrom<IDfsAxisEqD2>(read.SpatialAxis);
             Assert.Equal(3, axis.XCount);
             Assert.Equal(2, axis.YCount);
@@ -154,7 +154,7 @@ namespace LANNOLOR.Tests
             file.WriteItemTimeStepNext(0, new float[] { 1.5f, 1.25f });
             file.Close();
 
-            DfsuFile read = DfsFileFactory.DfsuFileOpen(path);
+            var read = new DfsuFile(DfsFileFactory.DfsGenericOpen(path));
             Assert.Equal(DfsuFileType.Dfsu2D, read.DfsuFileType);
             Assert.Equal(4, read.NumberOfNodes);
             Assert.Equal(new[] { 1, 3, 4 }, read.ElementTable[1]);
@@ -240,13 +240,13 @@ namespace LANNOLOR.Tests
             file.Close();
 
             string target = PathOf("target.dfs2");
-            Dfs2File src = DfsFileFactory.Dfs2FileOpen(source);
+            var src = new Dfs2File(DfsFileFactory.DfsGenericOpen(source));
             var reprojector = new Dfs2Reprojector(src, target);
             reprojector.SetTarget(Utm32, lon0, lat0, 0, 3, 100, 100, 3, 0, 100);
             reprojector.Process();
             src.Close();
 
-            Dfs2File result = DfsFileFactory.Dfs2FileOpen(target);
+            var result = new Dfs2File(DfsFileFactory.DfsGenericOpen(target));
             Assert.Equal(100.0, ((IDfsAxisEqD2)result.SpatialAxis).X0, 6);
             float[] data = (float[])result.ReadItemTimeStep(1, 0).Data;
             Assert.Equal(new float[] { 1, 2, 3, 5, 6, 7, 9, 10, 11 }, data);
@@ -255,11 +255,7 @@ namespace LANNOLOR.Tests
 
         private static MeshQuadTree CreateTree(int[][] elements, double[] x, double[] y)
         {
-            var meshBuilder = new DfsFactory().CreateMeshBuilder();
-            meshBuilder.SetProjection(Utm32);
-            meshBuilder.SetNodes(x, y, new double[x.Length], new int[x.Length]);
-            meshBuilder.SetElements(elements);
-            MeshFile mesh = meshBuilder.CreateMesh();
+            var mesh = new MeshFile { X = x, Y = y, ElementTable = elements };
             var extent = new RectangleExtent();
             for (int i = 0; i < x.Length; i++)
                 extent.Include(x[i], y[i]);
@@ -296,7 +292,7 @@ namespace LANNOLOR.Tests
             Assert.Contains("missing.dfs0", ex.Message);
 
             string path = CreateDfs0("e.dfs0", new[] { 1f }, new[] { 1.0 });
-            IDfsFile file = DfsFileFactory.DfsGenericOpenEdit(path);
+            IDfsFile file = DfsFileFactory.DfsGenericOpenEdit(path, DfsFileFactory.CreateDefaultParameters());
             Assert.Throws<ArgumentOutOfRangeException>(() => file.ReadItemTimeStep(3, 0));
             Assert.Throws<ArgumentOutOfRangeException>(() => file.ReadItemTimeStep(1, 1));
             Assert.Throws<ArgumentException>(() => file.WriteItemTimeStep(1, 0, 0, new double[] { 1 }));

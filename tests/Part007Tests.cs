@@ -62,6 +62,8 @@ namespace LANNOLOR.Tests
             Assert.Equal(4, xs.GetStorageWidth(11), 9);
             Assert.Equal(3, xs.GetArea(11), 9);
             Assert.Equal(3 / (2 + 2 * System.Math.Sqrt(2)), xs.GetHydraulicRadius(11), 9);
+            // Manning M conveyance: M * A * R^(2/3).
+            Assert.Equal(30 * 3 * System.Math.Pow(3 / (2 + 2 * System.Math.Sqrt(2)), 2.0 / 3), xs.GetConveyance(11), 9);
         }
 
         [Fact]

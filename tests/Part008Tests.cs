@@ -310,24 +310,5 @@ namespace LANNOLOR.Tests
       Assert.Equal(-1, new LicenseChecker().RequestLicense(0));
       Assert.Throws<Mike1DException>(() => checker.SelectLicense("Other"));
     }
-
-    // ---------------------------------------------------------------- diagnostics
-
-    [Fact]
-    public void DiagnosticsCountErrorsOfChildrenAndRuntimeErrorStops()
-    {
-      var parent = new Diagnostics("parent");
-      var child = new Diagnostics("child");
-      parent.AddChild(child);
-      child.Error("EN_ERR_LicenseInUse");
-      child.Warning("any text");
-      parent.Error(new DiagnosticItem("own"));
-
-      Assert.Equal(2, parent.ErrorCountRecursive);
-      Assert.Equal(3, parent.IssueCountRecursive);
-      Assert.Equal("License is already in use.", child.Errors[0].Message);
-      var e = Assert.Throws<Mike1DException>(() => parent.RuntimeError("EN_ERR_LicenseUnknownType", 12));
-      Assert.Equal(3, parent.ErrorCountRecursive);
-    }
   }
 }

@@ -132,7 +132,7 @@ namespace LANNOLOR.Tests
     /// <summary>
     /// Writes a result file with hourly time steps from 2020-01-01 and returns its hot start info.
     /// </summary>
-    private static HotstartInfo HotstartFile(int timeSteps, DateTime time)
+    private static HotstartInfo HotstartFile(int timeSteps)
     {
       string path = Path.Combine(Path.GetTempPath(), "hs009_" + Guid.NewGuid().ToString("N") + ".res1d");
       var factory = new DfsFactory();
@@ -151,7 +151,7 @@ namespace LANNOLOR.Tests
         file.WriteItemTimeStepNext(0, new float[] { 1f });
       file.Close();
 
-      var hotstart = new HotstartInfo { Time = time };
+      var hotstart = new HotstartInfo();
       hotstart.Connection.FilePath = new FilePath(path);
       hotstart.Connection.BridgeName = "res1d";
       return hotstart;
@@ -160,15 +160,18 @@ namespace LANNOLOR.Tests
     [Fact]
     public void HotstartTimeIsCheckedAgainstTheFile()
     {
-      var ic = new InitialConditions();
-      ic.HotstartInfos.Add(HotstartFile(3, new DateTime(2020, 1, 1, 1, 30, 0)));
-      Assert.Null(ic.Validate(DateTime.MinValue));
+      // A hot start without a time of its own is checked at the simulation start.
+      var full = HotstartFile(3);
+      var empty = HotstartFile(0);
+      var diag = new Diagnostics("test");
+      InitialConditions.ValidateHotstartTime(full, new DateTime(2020, 1, 1, 1, 30, 0), diag);
+      Assert.Equal(0, diag.IssueCountRecursive);
 
-      ic.HotstartInfos.Add(HotstartFile(3, new DateTime(2020, 1, 2)));
-      ic.HotstartInfos.Add(HotstartFile(0, new DateTime(2020, 1, 1)));
-      Assert.Equal(new[] { "HD_ERR_HotstartTimeMismatch", "HD_ERR_HotstartFileEmpty" }, Ids(ic.Validate(DateTime.MinValue).Errors));
-      foreach (var hi in ic.HotstartInfos)
-        File.Delete(hi.FileName.FullFilePath);
+      InitialConditions.ValidateHotstartTime(full, new DateTime(2020, 1, 2), diag);
+      InitialConditions.ValidateHotstartTime(empty, new DateTime(2020, 1, 1), diag);
+      Assert.Equal(new[] { "HD_ERR_HotstartTimeMismatch", "HD_ERR_HotstartFileEmpty" }, Ids(diag.Errors));
+      File.Delete(full.FileName.FullFilePath);
+      File.Delete(empty.FileName.FullFilePath);
     }
 
     [Fact]

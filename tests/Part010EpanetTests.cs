@@ -95,12 +95,12 @@ namespace LANNOLOR.Tests
     /// N2, grid points at 0, 0.5 and 1 of its length; 3 steps of 0.5 s. Grid point g at step t holds
     /// head 10*g + t, pressure 20*g + t, flow 30*g + t, velocity 40*g + t.
     /// </summary>
-    private string WriteWaterHammerFile(int magic = 20210317)
+    private string WriteWaterHammerFile()
     {
       string path = Path.Combine(_dir, "hammer.whr");
       using (var w = new BinaryWriter(File.Create(path)))
       {
-        w.Write(magic);
+        w.Write(20210317);                            // magic number
         w.Write((short)1);
         w.Write((short)0);
         w.Write(new byte[72]);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using LANNOLOR.Generic.MikeZero;
+using LANNOLOR.Generic.MikeZero.DFS;
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
 using LANNOLOR.Mike1D.ResultDataAccess;
@@ -353,6 +355,34 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void Res11CatchmentResultConverts()
+    {
+      // A res11 file without branches holds catchment items named "quantity, catchment".
+      var res11 = PathOf("rr.res11");
+      var factory = new DfsFactory();
+      var builder = DfsBuilder.Create("RR", "Test", 1);
+      builder.SetDataType(0);
+      builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+      builder.SetTemporalAxis(factory.CreateTemporalNonEqCalendarAxis(eumUnit.eumUsec, Start));
+      var item = builder.CreateDynamicItemBuilder();
+      item.Set("Runoff, C1", new eumQuantity(eumItem.eumIDischarge, eumUnit.eumUm3PerSec), DfsSimpleType.Float);
+      item.SetValueType(DataValueType.Instantaneous);
+      item.SetAxis(factory.CreateAxisEqD0());
+      builder.AddDynamicItem(item.GetDynamicItemInfo());
+      builder.CreateFile(res11);
+      // Version, number of branches and number of global data types
+      foreach (var v in new[] { 25, 0, 0 }) builder.AddStaticItem("Static", new[] { v });
+      var file = builder.GetFile();
+      for (int t = 0; t < 3; t++) file.WriteItemTimeStepNext(600.0 * t, new[] { 0.125f + t });
+      file.Close();
+
+      Convert("-resToTxt", res11, PathOf("res11.txt"));
+      var text = File.ReadAllText(PathOf("res11.txt"));
+      Assert.Contains("[2020-01-01T12:00:00,2020-01-01T12:10:00,2020-01-01T12:20:00]", text);
+      Assert.Contains("Catchment:C1,\n[0.125,1.125,2.125]".Replace("\n", Environment.NewLine), text);
+    }
+
+    [Fact]
     public void StormwaterResultAndInterfaceFilesConvert()
     {
       var outFile = PathOf("s.out");
@@ -408,11 +438,11 @@ namespace LANNOLOR.Tests
     [Fact]
     public void XmlResultWritesAndReadsBack()
     {
-      var xml = PathOf("net.res1d.xml");
-      CreateResult(xml).Save();
-      Assert.Contains("<Times", File.ReadAllText(xml));
+      var xml = new ResultDataXmlBridge { FilePath = new FilePath(PathOf("net.res1d.xml")) };
+      xml.Write(CreateResult(PathOf("net.res1d")));
+      Assert.Contains("<Times", File.ReadAllText(PathOf("net.res1d.xml")));
 
-      var back = Load(xml);
+      var back = xml.Read();
       Assert.Equal(3, back.NumberOfTimeSteps);
       Assert.Equal(Start.AddMinutes(20), back.TimesList[2]);
     }

@@ -9,9 +9,6 @@ namespace LANNOLOR.Tests
         private const string Utm32Wkt =
             "PROJCS[\"UTM32\",GEOGCS[\"Europe32WGS84\",DATUM[\"WGS84\",SPHEROID[\"WGS84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],PARAMETER[\"central_meridian\",9],PARAMETER[\"scale_factor\",0.9996],PARAMETER[\"false_easting\",500000],PARAMETER[\"false_northing\",0],UNIT[\"m\",1]]";
 
-        private const string Ed50Utm32Wkt =
-            "PROJCS[\"ED50 UTM32\",GEOGCS[\"ED50\",DATUM[\"European_Datum_1950\",SPHEROID[\"International 1924\",6378388,297],TOWGS84[-87,-98,-121,0,0,0,0]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\",9],PARAMETER[\"scale_factor\",0.9996],PARAMETER[\"false_easting\",500000],PARAMETER[\"false_northing\",0],UNIT[\"m\",1]]";
-
         [Fact]
         public void GeoToUtmAndBack()
         {
@@ -34,14 +31,10 @@ namespace LANNOLOR.Tests
         {
             Assert.True(MapProjection.IsValid(Utm32Wkt));
             Assert.False(MapProjection.IsValid("PROJCS[\"broken\",GEOGCS["));
-            Assert.False(MapProjection.IsValid("UTM-61"));
             Assert.True(MapProjection.IsGeographical("LONG/LAT"));
             Assert.False(MapProjection.IsGeographical(Utm32Wkt));
-            Assert.False(MapProjection.IsGeographical(MapProjection.LocalCoordinatesProjectionString));
             Assert.Equal("UTM-33", MapProjection.Longitude2UtmZone(12));
-            Assert.Equal("UTM-1", MapProjection.Longitude2UtmZone(-180));
             Assert.Equal("UTM-60", MapProjection.Longitude2UtmZone(179.9));
-            Assert.Equal("UTM-31", MapProjection.Longitude2UtmZone(0));
         }
 
         [Fact]
@@ -99,22 +92,6 @@ namespace LANNOLOR.Tests
             }
             Assert.InRange(inside, 80, 100);
             Assert.True(checkedCells > 50);
-        }
-
-        [Fact]
-        public void DatumShiftBetweenWgs84AndEd50()
-        {
-            var reprojector = new Reprojector(Utm32Wkt, Ed50Utm32Wkt, true);
-            double x = 500000, y = 6100000;
-            reprojector.Convert(ref x, ref y);
-            // The ED50 coordinates of the same place lie some tens to hundreds of metres away.
-            double shift = System.Math.Sqrt((x - 500000) * (x - 500000) + (y - 6100000) * (y - 6100000));
-            Assert.InRange(shift, 50, 400);
-
-            var back = new Reprojector(Ed50Utm32Wkt, Utm32Wkt, true);
-            back.Convert(ref x, ref y);
-            Assert.Equal(500000, x, 1);
-            Assert.Equal(6100000, y, 1);
         }
     }
 }

@@ -10,8 +10,7 @@ namespace LANNOLOR.Chart.Map
         private CoordinateSystem _coordinateSystem;     // wrapper of the chart's own coordinate system
 
         /// <summary>
-        /// Creates a nWidth pixel x nHeight pixel raster image with a coordinate system that
-        /// spans the whole x and y ranges of its overlays. The background is filled in white.
+        /// Creates a nWidth pixel x nHeight pixel raster image. The background is filled in white.
         /// </summary>
         public Chart(int nWidth, int nHeight)
         {
@@ -51,8 +50,6 @@ namespace LANNOLOR.Chart.Map
         /// </summary>
         public void AddOverlay(Overlay overlay)
         {
-            if (overlay == null)
-                throw (new ArgumentNullException("overlay"));
             _overlays.Add(overlay);
             unsafe
             {
@@ -82,12 +79,6 @@ namespace LANNOLOR.Chart.Map
             Bitmap result = new Bitmap(_nWidth, _nHeight, PixelFormat.Format32bppArgb);
             if (bmp != null && bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
                 result.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
-            foreach (Overlay overlay in _overlays)
-            {
-                ZOverlay zOverlay = overlay as ZOverlay;
-                if (zOverlay != null)
-                    zOverlay.PreRender();
-            }
             BitmapData data = result.LockBits(new Rectangle(0, 0, _nWidth, _nHeight), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
             try
             {

@@ -5,18 +5,6 @@ namespace LANNOLOR.Chart.Map
     public partial class FemGridData
     {
         /// <summary>
-        /// Creates an empty finite-element grid data set owned by this object
-        /// </summary>
-        public FemGridData()
-        {
-            unsafe
-            {
-                _femData = NativeMethods.Create<CMzFemGridData>("FemGridData");
-            }
-            _mustDelete = true;
-        }
-
-        /// <summary>
         /// Constructor used for certain virtual inheritance cases; the subclass hands in its native data
         /// </summary>
         protected FemGridData([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool empty)
@@ -77,24 +65,15 @@ namespace LANNOLOR.Chart.Map
     public partial class FemGridOverlay
     {
         /// <summary>
-        /// Creates an overlay with its own, empty finite-element grid data (see GetData)
+        /// Creates an overlay owned by this object
         /// </summary>
         public FemGridOverlay()
         {
-            _data = new FemGridData();
             unsafe
             {
-                _overlay = NativeMethods.CreateOverlay<CMzFemGridOverlay>("FemGridOverlay", _data.CGetData());
+                _overlay = NativeMethods.Create<CMzFemGridOverlay>("FemGridOverlay");
             }
             _mustDelete = true;
-        }
-
-        /// <summary>
-        /// The grid data shown by this overlay
-        /// </summary>
-        public FemGridData GetData()
-        {
-            return _data;
         }
 
         /// <summary>
@@ -108,8 +87,6 @@ namespace LANNOLOR.Chart.Map
                     NativeMethods.Delete(_overlay);
                 _overlay = null;
             }
-            if (_mustDelete && _data != null)
-                _data.Dispose();
             _data = null;
         }
     }

@@ -8,15 +8,6 @@ namespace LANNOLOR.Chart.Map
   public unsafe partial class Grid2DOrthoNeqData
   {
     /// <summary>
-    /// Creates an empty orthogonal grid owned by this object; set it up with CreateGridAndGeometry.
-    /// </summary>
-    public Grid2DOrthoNeqData()
-    {
-      _gridData = NativeMethods.Create<CMz2DOrthoNeqGridData>("2DOrthoNeqGridData");
-      base.SetupGrid2DData((CMz2DGridData*)_gridData);
-      _mustDelete = true;
-    }
-    /// <summary>
     /// Used by subclasses, which hand in their native grid through their setup.
     /// </summary>
     protected Grid2DOrthoNeqData([MarshalAs(UnmanagedType.U1)] bool empty)
@@ -66,28 +57,18 @@ namespace LANNOLOR.Chart.Map
   public unsafe partial class Grid2DOrthoNeqOverlay
   {
     /// <summary>
-    /// Creates an overlay with its own, empty grid data (see GetData).
+    /// Creates an overlay owned by this object
     /// </summary>
     public Grid2DOrthoNeqOverlay() : this(true)
     {
-      _data = new Grid2DOrthoNeqData();
-      _overlay = NativeMethods.CreateOverlay<CMz2DOrthoNeqGridOverlay>("2DOrthoNeqGridOverlay", _data.CGetData());
+      _overlay = NativeMethods.Create<CMz2DOrthoNeqGridOverlay>("2DOrthoNeqGridOverlay");
       SetupGrid2DOverlay((CMz2DGridOverlay*)_overlay);
-    }
-    /// <summary>
-    /// The grid data shown by this overlay
-    /// </summary>
-    public Grid2DOrthoNeqData GetData()
-    {
-      return _data;
     }
     private void DISPOSE_ALTERING_INHERITANCE()
     {
       if (_mustDelete && _overlay != null)
         NativeMethods.Delete(_overlay);
       _overlay = null;
-      if (_mustDelete && _data != null)
-        _data.Dispose();
       _data = null;
     }
   }

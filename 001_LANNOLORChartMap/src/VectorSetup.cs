@@ -7,16 +7,6 @@ namespace LANNOLOR.Chart.Map
 public partial class Vector2DOrthoNeqData
 {
     /// <summary>
-    /// Creates empty vector data owned by this object; set it up with CreateUVandGeometry.
-    /// </summary>
-    public unsafe Vector2DOrthoNeqData() : this(true)
-    {
-        _data = NativeMethods.Create<CMz2DOrthoNeqVectorData>("2DOrthoNeqVectorData");
-        _dataEx = (CMz2DOrthoNeqVectorDataEx*)_data;
-        base.SetupVector2DData((CMz2DVectorData*)_data);
-    }
-
-    /// <summary>
     /// Sets a jNum x kNum grid with nodes at x0 + j*dx, y0 + k*dy, and creates its u and v
     /// components (delete values until set).
     /// </summary>
@@ -59,20 +49,11 @@ public partial class Vector2DOrthoNeqOverlay
     }
 
     /// <summary>
-    /// Creates an overlay with its own, empty vector data (see GetData).
+    /// Creates an overlay owned by this object
     /// </summary>
     public unsafe Vector2DOrthoNeqOverlay() : this(true)
     {
-        _data = new Vector2DOrthoNeqData();
-        _overlay = NativeMethods.CreateOverlay<CMz2DOrthoNeqVectorOverlay>("2DOrthoNeqVectorOverlay", _data.CGetVector2DOrthoNeqData());
-    }
-
-    /// <summary>
-    /// The vector data shown by this overlay
-    /// </summary>
-    public Vector2DOrthoNeqData GetData()
-    {
-        return _data;
+        _overlay = NativeMethods.Create<CMz2DOrthoNeqVectorOverlay>("2DOrthoNeqVectorOverlay");
     }
 
     private unsafe void FreeNative()
@@ -80,8 +61,6 @@ public partial class Vector2DOrthoNeqOverlay
         if (_mustDelete && _overlay != null)
             NativeMethods.Delete(_overlay);
         _overlay = null;
-        if (_mustDelete && _data != null)
-            _data.Dispose();
         _data = null;
     }
 }

@@ -97,9 +97,5 @@ namespace LANNOLOR.Generic.MikeZero {
             int userUnit;
             return EUMWrapper.eumGetItemUserUnit((int)_item, out userUnit) && userUnit != (int)_unit;
         }
-
-        public override string ToString() {
-            return _item + " [" + _unit + "]";
-        }
     }
 }

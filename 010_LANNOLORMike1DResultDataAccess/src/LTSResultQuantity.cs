@@ -19,7 +19,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
         private LTSResultQuantity(IQuantity baseQuantity, string id) : base(baseQuantity, id)
         {
-            BaseQuantity = baseQuantity;
         }
 
         /// <summary>
@@ -28,20 +27,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// </summary>
         public static LTSResultQuantity Create(IQuantity baseQuantity, LTSResultTypes resultType, string idExtra)
         {
-            return new LTSResultQuantity(baseQuantity, baseQuantity.Id + resultType + idExtra) { ResultType = resultType };
+            return new LTSResultQuantity(baseQuantity, baseQuantity.Id + resultType + idExtra);
         }
-
-        /// <summary>
-        /// The quantity the statistics are computed on
-        /// </summary>
-        [DataMember(Name = "BaseQuantity")]
-        public IQuantity BaseQuantity { get; private set; }
-
-        /// <summary>
-        /// The kind of statistics
-        /// </summary>
-        [DataMember(Name = "ResultType")]
-        public LTSResultTypes ResultType { get; set; }
 
         /// <summary>
         /// The spatial filter the quantity is stored with

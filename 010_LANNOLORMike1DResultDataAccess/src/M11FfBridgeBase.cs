@@ -31,7 +31,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected ResultData _resultData;
         protected readonly M11FfBlockReader _blockReader = new M11FfBlockReader();
         protected IConnection _connection;
-        protected IFilter _filter;
 
         /// <summary>One entry per channel, in file order, including the time channel</summary>
         protected List<DataItemIndex> _channelDataItemIndices;
@@ -65,7 +64,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// <inheritdoc />
         public IFilter Filter
         {
-            set { _filter = value; }
+            set { }
         }
 
         /// <inheritdoc />
@@ -79,8 +78,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// </summary>
         public void Connect(IDiagnostics diagnostics)
         {
-            if (_connection == null && _resultData != null)
-                _connection = _resultData.Connection;
             _blockReader.Connect(_connection.FilePath.FullFilePath);
         }
 
@@ -113,8 +110,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
                 for (int c = 0; c < numberOfChannels; c += block.Length)
                 {
-                    if (_blockReader.GetNextBlockType() != M11FfBlockReader.BlockType.Real48Block10)
-                        throw new System.IO.InvalidDataException("Time step " + t + " is not complete");
                     _blockReader.ReadBlock10Real48(block);
                     Array.Copy(block, 0, values, c, System.Math.Min(block.Length, numberOfChannels - c));
                 }

@@ -33,7 +33,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             int timeInterval;
             if (results.NumberOfTimeSteps > 1)
             {
-                timeInterval = MathUtil.GetInterval(time, (IReadOnlyList<DateTime>)results.TimesList, out timeFraction, -1);
+                timeInterval = MathUtil.GetInterval(time, results.TimesList, out timeFraction, -1);
             }
             else
             {

@@ -72,7 +72,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             int timeInterval;
             if (_results.NumberOfTimeSteps > 1)
             {
-                timeInterval = MathUtil.GetInterval(time, (IReadOnlyList<DateTime>)_results.TimesList, out timeFraction, -1);
+                timeInterval = MathUtil.GetInterval(time, _results.TimesList, out timeFraction, -1);
             }
             else
             {

@@ -28,14 +28,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             Register("out", new Factory(rd => new MuEPANET2BridgeFactory().IsSupported(rd.Connection)
                 ? new MuEPANET2BridgeFactory().Create(rd) : new MuSWMM5BridgeFactory().Create(rd)));
             Register("csv", new MuCsvBridgeFactory());
-            Register("resx", new MuResxBridgeFactory());
             Register("rsx", new MuResxBridgeFactory());
             Register("msxr", new MuMsxrBridgeFactory());
             Register("whr", new MuWhrBridgeFactory());
             Register("whrx", new MuWhrxBridgeFactory());
             Register("txt", new TxtFileBridgeFactory());
-            // A .res1d.xml file gets the bridge name of its last extension
-            Register("xml", new Factory(rd => new ResultDataXmlFileBridge((ResultData)rd)));
         }
 
         /// <summary>
@@ -50,15 +47,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             return new Res1DBridge(data);
         }
 
-        /// <summary>
-        /// Registers a factory under the bridge name, replacing any factory of the same name.
-        /// </summary>
-        public static void Register(string bridgeName, IResultBridgeFactory factory)
+        private static void Register(string bridgeName, IResultBridgeFactory factory)
         {
-            lock (_factories)
-            {
-                _factories[bridgeName] = factory;
-            }
+            _factories[bridgeName] = factory;
         }
 
         /// <summary>
@@ -68,11 +59,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             if (bridgeName == null)
                 return null;
-            lock (_factories)
-            {
-                IResultBridgeFactory factory;
-                return _factories.TryGetValue(bridgeName, out factory) ? factory : null;
-            }
+            IResultBridgeFactory factory;
+            return _factories.TryGetValue(bridgeName, out factory) ? factory : null;
         }
 
         private class Factory : IResultBridgeFactory

@@ -916,7 +916,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
           // Maps the reference time onto the check file's time axis so files with different step
           // times can still be compared. Passing the previous interval as a start hint lets the
           // search resume from the last position instead of scanning from the beginning each step.
-          int i1 = MathUtil.GetInterval(date, (IReadOnlyList<DateTime>)ResCheck.TimesList, out double fraction, i2);
+          int i1 = MathUtil.GetInterval(date, ResCheck.TimesList, out double fraction, i2);
           // Only the shorter element count is walked, so matchIndexMap entries beyond it are never
           // read.
           int index = Math.Min(dataItem1.NumberOfElements, dataItem2.NumberOfElements);

@@ -368,11 +368,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             switch (unitSystem)
             {
+                case UnitSystem.Default:
+                    return UserUnitDefaults.GetSIUnitProvider();
                 // The user's own unit provider; without one set, null keeps the units as stored.
                 case UnitSystem.User:
                     return resultDataParameters.UnitProvider;
-                case UnitSystem.Default:
-                    return UserUnitDefaults.GetSIUnitProvider();
                 case UnitSystem.UBG:
                     return UserUnitDefaults.GetUBGUnitProvider();
                 case UnitSystem.US:

@@ -218,7 +218,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             
             double fraction;
-            int interval = MathUtil.GetInterval(time, (IReadOnlyList<DateTime>)_resultData.TimesList, out fraction);
+            int interval = MathUtil.GetInterval(time, _resultData.TimesList, out fraction);
 
             if (interval == 0 || interval == _resultData.TimesList.Count)
                 return float.MinValue;

@@ -19,7 +19,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             // The times list is held by reference, so later changes to it in the result data are
             // seen here.
-            _times = (IReadOnlyList<DateTime>)resultData.TimesList;
+            _times = resultData.TimesList;
         }
         
         /// <summary>

@@ -1,5 +1,6 @@
 using LANNOLOR.Mike1D.Generic;
 using LANNOLOR.Mike1D.Generic.Collections;
+using LANNOLOR.Mike1D.Generic.Xml;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -74,8 +74,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// <inheritdoc />
         public void ReadHeader(IDiagnostics diagnostics)
         {
-            if (ReadLine() != "SWMM5 Interface File")
-                throw new InvalidDataException("Not an interface file: " + _connection.FilePath.Path);
+            ReadLine(); // "SWMM5 Interface File"
             ReadLine(); // title
             FirstInt(ReadLine()); // reporting time step
 
@@ -131,8 +130,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 var parts = Split(line);
                 if (parts.Length == 0)
                     continue;
-                if (parts.Length < 7 + _numberOfConstituents)
-                    throw new InvalidDataException("Too few values in line: " + line);
                 var time = new DateTime(int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]),
                                         int.Parse(parts[4]), int.Parse(parts[5]), int.Parse(parts[6]));
                 int t;
@@ -150,9 +147,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     TimeStepReadEvent?.Invoke(t);
                 }
 
-                IRes1DDataSet dataSet;
-                if (!_dataSets.TryGetValue(parts[0], out dataSet))
-                    throw new InvalidDataException("Unknown node in line: " + line);
+                IRes1DDataSet dataSet = _dataSets[parts[0]];
                 for (int i = 0; i < _numberOfConstituents; i++)
                 {
                     var timeData = dataSet.DataItems[i].TimeData;

@@ -30,8 +30,8 @@ namespace LANNOLOR.Projections
             _y0 = y0;
             _x1 = x1;
             _y1 = y1;
-            _xCount = Math.Max(2, xCount);
-            _yCount = Math.Max(2, yCount);
+            _xCount = xCount;
+            _yCount = yCount;
             _func = func;
         }
 

@@ -1,9 +1,7 @@
-using System;
-
 namespace LANNOLOR.Projections
 {
     /// <summary>
-    /// Converts coordinates from one map projection to another
+    /// Converts geographical coordinates from the datum of one map projection to that of another
     /// </summary>
     public class Reprojector
     {
@@ -16,13 +14,9 @@ namespace LANNOLOR.Projections
         public enum ConversionType
         {
             /// <summary>
-            /// Projection coordinates of the source into projection coordinates of the target
-            /// </summary>
-            Proj2Proj = 0,
-            /// <summary>
             /// Geographical coordinates on the source datum into geographical coordinates on the target datum
             /// </summary>
-            Geo2Geo = 1
+            Geo2Geo
         }
 
         /// <summary>
@@ -49,7 +43,7 @@ namespace LANNOLOR.Projections
         /// <param name="y">[in, out] Source y-coordinate, becomes target y-coordinate upon return</param>
         public void Convert(ref double x, ref double y)
         {
-            Convert(_source, _target, ref x, ref y);
+            MzCartDLLWrapper.ConvertDatum(_source.ProjectionString, _target.ProjectionString, ref x, ref y);
         }
 
         /// <summary>
@@ -57,20 +51,7 @@ namespace LANNOLOR.Projections
         /// </summary>
         internal void ConvertInverse(ref double x, ref double y)
         {
-            Convert(_target, _source, ref x, ref y);
-        }
-
-        private void Convert(MapProjection from, MapProjection to, ref double x, ref double y)
-        {
-            if (TypeOfConversion == ConversionType.Geo2Geo)
-            {
-                MzCartDLLWrapper.ConvertDatum(from.ProjectionString, to.ProjectionString, ref x, ref y);
-                return;
-            }
-            double lon, lat;
-            from.Proj2Geo(x, y, out lon, out lat);
-            MzCartDLLWrapper.ConvertDatum(from.ProjectionString, to.ProjectionString, ref lon, ref lat);
-            to.Geo2Proj(lon, lat, out x, out y);
+            MzCartDLLWrapper.ConvertDatum(_target.ProjectionString, _source.ProjectionString, ref x, ref y);
         }
     }
 }

@@ -20,8 +20,8 @@
 //      epilog  : float bulk, wall, tank and source rates; int nPeriods; int warning; int magic
 //    Node indices handed out (link ends, tank nodes) are zero based.
 //
-// 2. Resx result files (.rsx, demand and tank volume results), this library's own layout, little
-//    endian:
+// 2. Resx result files (.rsx, demand and tank volume results), the layout that part 010's managed
+//    ResxResultFile also reads, little endian:
 //      int magic: 516110001 (junctions), 516110002 (tanks, junctions),
 //                 516110003 (tanks, junctions, pumps, 41-byte names) or 516120003 (as 516110003,
 //                 257-byte names); other values are rejected

@@ -49,10 +49,5 @@ namespace LANNOLOR.Mike1D.Generic
       connection.BridgeName = filePath.Extension.TrimStart('.');
       return connection;
     }
-
-    public override string ToString()
-    {
-      return _bridgeName + ": " + _filePath;
-    }
   }
 }

@@ -51,10 +51,6 @@ namespace LANNOLOR.Mike1D.Generic
         /// </summary>
         NonProtruding,
         /// <summary>
-        /// Branded cross section
-        /// </summary>
-        XSBranded,
-        /// <summary>
         /// Polygon cross section with a slot
         /// </summary>
         XSPolygonSlotted

@@ -22,16 +22,6 @@ namespace LANNOLOR.Mike1D.Generic
   public interface IDiagnostics
   {
     /// <summary>
-    /// Description of what these diagnostics are about
-    /// </summary>
-    IDiagnosticItem SourceDescription { get; set; }
-
-    /// <summary>
-    /// Short name of these diagnostics
-    /// </summary>
-    string Name { get; set; }
-
-    /// <summary>
     /// Errors in this diagnostics (not including children)
     /// </summary>
     IList<IDiagnosticItem> Errors { get; }
@@ -82,11 +72,6 @@ namespace LANNOLOR.Mike1D.Generic
     void Warning(string id, params object[] values);
 
     /// <summary>
-    /// Add an information item
-    /// </summary>
-    void Info(IDiagnosticItem item);
-
-    /// <summary>
     /// Add an information item from a resource id (or plain text) and its values
     /// </summary>
     void Info(string id, params object[] values);
@@ -105,11 +90,6 @@ namespace LANNOLOR.Mike1D.Generic
     /// Add an error caused by an exception and stop by throwing a <see cref="Mike1DException"/> holding that exception.
     /// </summary>
     void RuntimeError(IDiagnosticItem item, Exception exception);
-
-    /// <summary>
-    /// Add all items and children of <paramref name="other"/> to this diagnostics.
-    /// </summary>
-    void Append(IDiagnostics other);
 
     /// <summary>
     /// Add a child diagnostics
@@ -147,8 +127,14 @@ namespace LANNOLOR.Mike1D.Generic
       SourceDescription = sourceDescription;
     }
 
+    /// <summary>
+    /// Description of what these diagnostics are about
+    /// </summary>
     public IDiagnosticItem SourceDescription { get; set; }
 
+    /// <summary>
+    /// Short name of these diagnostics
+    /// </summary>
     public string Name { get; set; }
 
     public IList<IDiagnosticItem> Errors => _errors;
@@ -231,6 +217,9 @@ namespace LANNOLOR.Mike1D.Generic
       throw new Mike1DException(item.Message, exception);
     }
 
+    /// <summary>
+    /// Add all items and children of <paramref name="other"/> to this diagnostics.
+    /// </summary>
     public void Append(IDiagnostics other)
     {
       if (other == null)
@@ -244,11 +233,6 @@ namespace LANNOLOR.Mike1D.Generic
     public void AddChild(IDiagnostics child)
     {
       _children.Add(child);
-    }
-
-    public override string ToString()
-    {
-      return SourceDescription != null ? SourceDescription.Message : base.ToString();
     }
   }
 
@@ -275,7 +259,7 @@ namespace LANNOLOR.Mike1D.Generic
     /// </summary>
     public Exception Exception { get; }
 
-    public virtual string Message
+    public string Message
     {
       get
       {
@@ -283,11 +267,6 @@ namespace LANNOLOR.Mike1D.Generic
           return _message + ": " + Exception.Message;
         return _message;
       }
-    }
-
-    public override string ToString()
-    {
-      return Message;
     }
   }
 
@@ -319,23 +298,11 @@ namespace LANNOLOR.Mike1D.Generic
     /// </summary>
     public string ID { get; }
 
-    /// <summary>
-    /// Values inserted in the message
-    /// </summary>
-    public object[] Values => _values;
-
     public string Message
     {
       get
       {
-        string text = null;
-        try
-        {
-          text = LANNOLOR_Mike1D_Generic.ResourceManager.GetString(ID, LANNOLOR_Mike1D_Generic.Culture);
-        }
-        catch (System.Resources.MissingManifestResourceException)
-        {
-        }
+        string text = LANNOLOR_Mike1D_Generic.ResourceManager.GetString(ID, LANNOLOR_Mike1D_Generic.Culture);
         if (text == null)
           text = ID;
         if (_values.Length == 0)
@@ -344,14 +311,7 @@ namespace LANNOLOR.Mike1D.Generic
         var strings = new object[_values.Length];
         for (int i = 0; i < _values.Length; i++)
           strings[i] = ValueToString(_values[i]);
-        try
-        {
-          return string.Format(CultureInfo.InvariantCulture, text, strings);
-        }
-        catch (FormatException)
-        {
-          return text + " (" + string.Join(", ", strings) + ")";
-        }
+        return string.Format(CultureInfo.InvariantCulture, text, strings);
       }
     }
 
@@ -362,11 +322,6 @@ namespace LANNOLOR.Mike1D.Generic
       if (value is double)
         return ((double)value).ToString(CultureInfo.InvariantCulture);
       return value.ToString();
-    }
-
-    public override string ToString()
-    {
-      return Message;
     }
   }
 }

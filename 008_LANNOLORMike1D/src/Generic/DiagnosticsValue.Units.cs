@@ -1,4 +1,3 @@
-using System.Globalization;
 using LANNOLOR.Generic.MikeZero;
 
 namespace LANNOLOR.Mike1D.Generic
@@ -27,8 +26,6 @@ namespace LANNOLOR.Mike1D.Generic
       {
         case DiagnosticsValueType.String:
           return ValueString;
-        case DiagnosticsValueType.Int:
-          return ValueInt.ToString(CultureInfo.InvariantCulture);
         default:
           return Util.ValueInUserUnitToString(Quantity, Value);
       }

@@ -1,7 +1,7 @@
 namespace LANNOLOR.Mike1D.Generic
 {
   /// <summary>
-  /// A value inserted in a diagnostics message: a string, an integer or a double
+  /// A value inserted in a diagnostics message: a string or a double
   /// (a double may have a quantity, then it is shown in the user unit).
   /// </summary>
   public partial class DiagnosticsValue
@@ -20,12 +20,6 @@ namespace LANNOLOR.Mike1D.Generic
     {
       ValueType = DiagnosticsValueType.String;
       ValueString = value;
-    }
-
-    public DiagnosticsValue(int value)
-    {
-      ValueType = DiagnosticsValueType.Int;
-      ValueInt = value;
     }
 
     public DiagnosticsValue(double value)

@@ -30,11 +30,6 @@ namespace LANNOLOR.Mike1D.Generic
   public interface IElementSetDefinition
   {
     /// <summary>
-    /// Number of elements
-    /// </summary>
-    int ElementCount { get; }
-
-    /// <summary>
     /// Number of vertices of the (first) element; zero for an id-based element set
     /// </summary>
     int ElementVertexCount { get; }
@@ -51,8 +46,6 @@ namespace LANNOLOR.Mike1D.Generic
   public class ElementSetDefinition : IElementSetDefinition
   {
     private readonly List<IElementDefinition> _elements = new List<IElementDefinition>();
-
-    public int ElementCount => _elements.Count;
 
     public int ElementVertexCount => _elements.Count > 0 ? _elements[0].VertexCount : 0;
 

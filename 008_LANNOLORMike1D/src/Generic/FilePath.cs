@@ -87,10 +87,5 @@ namespace LANNOLOR.Mike1D.Generic
     /// The directory part of the path as given
     /// </summary>
     private string Directory => HasPath ? (SysPath.GetDirectoryName(_path) ?? _path) : string.Empty;
-
-    public override string ToString()
-    {
-      return _path;
-    }
   }
 }

@@ -8,15 +8,6 @@ namespace LANNOLOR.Mike1D.Generic
   /// </summary>
   public interface IHTMLSectionItem
   {
-    /// <summary>
-    /// Name of the item
-    /// </summary>
-    string Name { get; set; }
-
-    /// <summary>
-    /// Write the item as HTML
-    /// </summary>
-    void Write(HTMLLog summary, TextWriter w);
   }
 
   /// <summary>

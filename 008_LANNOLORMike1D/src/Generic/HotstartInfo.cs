@@ -22,7 +22,6 @@ namespace LANNOLOR.Mike1D.Generic
         public IConnection Connection
         {
             get { return _connection ?? (_connection = new Connection()); }
-            set { _connection = value; }
         }
 
         /// <summary>
@@ -39,7 +38,6 @@ namespace LANNOLOR.Mike1D.Generic
         public DateTime Time
         {
             get { return _time; }
-            set { _time = value; }
         }
     }
 }

@@ -12,20 +12,6 @@ namespace LANNOLOR.Mike1D.Generic
   /// </summary>
   public interface IDoubleVectorGetSet : IVectorGetter<double>, IDoubleVectorSetter
   {
-    /// <summary>
-    /// All values of the vector
-    /// </summary>
-    double[] GetValues();
-
-    /// <summary>
-    /// Copy all values of the vector to <paramref name="res"/>
-    /// </summary>
-    void GetValues(double[] res);
-
-    /// <summary>
-    /// Set all values of the vector
-    /// </summary>
-    void SetValues(double[] vals);
   }
 
   /// <summary>

@@ -19,16 +19,6 @@ namespace LANNOLOR.Mike1D.Generic
     /// <summary>
     /// The chainage of the location
     /// </summary>
-    double Chainage { get; set; }
-
-    /// <summary>
-    /// The location as text, with the chainage in user units
-    /// </summary>
-    string ToStringInUserUnits();
-
-    /// <summary>
-    /// Sets the location from a text "id" or "id,chainage"
-    /// </summary>
-    void FromString(string locationString);
+    double Chainage { get; }
   }
 }

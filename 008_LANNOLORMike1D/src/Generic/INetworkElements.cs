@@ -60,9 +60,6 @@ namespace LANNOLOR.Mike1D.Generic
   /// </summary>
   public interface INetworkCrossSectionPoint
   {
-    double X { get; }
-
-    double Z { get; }
   }
 
   /// <summary>
@@ -93,15 +90,6 @@ namespace LANNOLOR.Mike1D.Generic
   /// </summary>
   public interface IDoubleNetworkProxy
   {
-    IDoubleProxy GetProxy(INetworkNode node);
-
-    IDoubleProxy GetProxy(INetworkReach reach, int gridPointIndex);
-
-    IDoubleReachProxy GetProxy(INetworkReach reach);
-
-    IDoubleElementSetProxy GetProxyReachGeneric(INetworkReach reach);
-
-    IDoubleElementSetProxy GetProxy();
   }
 
   /// <summary>
@@ -125,10 +113,6 @@ namespace LANNOLOR.Mike1D.Generic
     CVPipe = 0,
     Pipe = 1,
     Pump = 2,
-    PRV = 3,
-    PSV = 4,
-    PBV = 5,
-    FCV = 6,
     TCV = 7,
     GPV = 8,
     Turbine = 9,

@@ -136,7 +136,7 @@ namespace LANNOLOR.Mike1D.Generic
         case ExtrapolationTypes.Linear:
           return ys[index - 1] + (x - xs[index - 1]) * (ys[index] - ys[index - 1]) / (xs[index] - xs[index - 1]);
         case ExtrapolationTypes.NotAllowed:
-          throw new ArgumentOutOfRangeException(nameof(x), LANNOLOR_Mike1D_Generic.GE_EXP_ArgumentForInterpolationOutsideValidInterval ?? "Interpolation argument is outside the table");
+          throw new ArgumentOutOfRangeException(nameof(x), LANNOLOR_Mike1D_Generic.GE_EXP_ArgumentForInterpolationOutsideValidInterval);
         default:
           return x < xs[0] ? ys[0] : ys[n - 1];
       }
@@ -151,7 +151,7 @@ namespace LANNOLOR.Mike1D.Generic
     {
       int n = CheckTable(xs, ys);
       if (n < 2)
-        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoDerivationWhenVectorLengthLessThanTwo ?? "No derivative of a table with less than two points");
+        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoDerivationWhenVectorLengthLessThanTwo);
 
       int index;
       if (x < xs[0] || x > xs[n - 1])
@@ -162,7 +162,7 @@ namespace LANNOLOR.Mike1D.Generic
             index = x < xs[0] ? 1 : n - 1;
             break;
           case ExtrapolationTypes.NotAllowed:
-            throw new ArgumentOutOfRangeException(nameof(x), LANNOLOR_Mike1D_Generic.GE_EXP_ArgumentForDerivativeOutsideValidInterval ?? "Derivative argument is outside the table");
+            throw new ArgumentOutOfRangeException(nameof(x), LANNOLOR_Mike1D_Generic.GE_EXP_ArgumentForDerivativeOutsideValidInterval);
           default:
             return 0;
         }
@@ -180,7 +180,7 @@ namespace LANNOLOR.Mike1D.Generic
     {
       int n = CheckTable(xs, ys);
       if (n < 2)
-        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoDerivationWhenVectorLengthLessThanTwo ?? "No derivative of a table with less than two points");
+        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoDerivationWhenVectorLengthLessThanTwo);
       var result = new double[n];
       result[0] = (ys[1] - ys[0]) / (xs[1] - xs[0]);
       for (int i = 1; i < n - 1; i++)
@@ -192,9 +192,9 @@ namespace LANNOLOR.Mike1D.Generic
     private static int CheckTable(IList<double> xs, IList<double> ys)
     {
       if (xs.Count != ys.Count)
-        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoInterpolationInVectorsWithDifferentLength ?? "Tables of different length");
+        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoInterpolationInVectorsWithDifferentLength);
       if (xs.Count == 0)
-        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoInterpolationInEmptyVectors ?? "Empty table");
+        throw new ArgumentException(LANNOLOR_Mike1D_Generic.GE_EXP_NoInterpolationInEmptyVectors);
       return xs.Count;
     }
 

@@ -162,7 +162,7 @@ namespace LANNOLOR.Mike1D.STDataAccess
                 diagnostics.Append(_stNonCohesiveData.Validate());
             }
 
-            // Fully alluvial (zero layers) allows at most one non-cohesive fraction and no cohesive ones;
+            // Zero-layer allows at most one non-cohesive fraction and no cohesive ones;
             // Active-Passive needs two or more fractions in total; any layout after ActivePassive
             // in the enum is rejected. Only the first of these rules that matches is reported.
             if (BedLayerLayout == BedLayerLayout.FullyAlluvial && (noOfNonCohesiveComps > 1 || nOfCohesiveComps > 0))

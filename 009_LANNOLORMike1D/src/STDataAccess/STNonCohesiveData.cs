@@ -27,12 +27,9 @@ namespace LANNOLOR.Mike1D.STDataAccess
             get { return _components; }
         }
 
-        /// <summary>
-        /// Created on first read, so data stored without this member never gives null.
-        /// </summary>
         public STNonCohesiveModelParameters ModelParameters
         {
-            get { return _modelParameters ?? (_modelParameters = new STNonCohesiveModelParameters()); }
+            get { return _modelParameters; }
         }
 
         /// <summary>

@@ -1,17 +1,10 @@
 namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 {
-    using TypeCode = LANNOLOR.Mike1D.Generic.TypeCode;
-
     /// <summary>
     /// Reach with a link type code, a diameter and a length.
     /// </summary>
     public interface IRes1DTypedReach : IRes1DReach
     {
-        TypeCode TypeCode { get; }
-
-        double Diameter { get; set; }
-
-        double Len { get; set; }
     }
 
     /// <summary>
@@ -19,16 +12,5 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
     /// </summary>
     public interface IRes1DEnergyPump : IRes1DTypedReach
     {
-        float Utilization { get; set; }
-
-        float AverageEfficiency { get; set; }
-
-        float AverageKwMGal { get; set; }
-
-        float AverageKw { get; set; }
-
-        float PeakKw { get; set; }
-
-        float AverageCostPerDay { get; set; }
     }
 }

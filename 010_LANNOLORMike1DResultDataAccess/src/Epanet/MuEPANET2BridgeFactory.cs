@@ -26,16 +26,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
         /// <summary>
         /// True when the file starts with the EPANET result magic number; other binary result
-        /// files with the same extension start with another number. A missing file throws.
+        /// files with the same extension start with another number.
         /// </summary>
         public bool IsSupported(IConnection connection)
         {
-            string path = connection.FilePath.FullFilePath;
-            if (!File.Exists(path))
-                throw new FileNotFoundException("File could not be found \"" + path + "\"", path);
-            using (var reader = new BinaryReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            using (var reader = new BinaryReader(File.OpenRead(connection.FilePath.FullFilePath)))
             {
-                return reader.BaseStream.Length >= 4 && reader.ReadInt32() == MagicNumber;
+                return reader.ReadInt32() == MagicNumber;
             }
         }
 

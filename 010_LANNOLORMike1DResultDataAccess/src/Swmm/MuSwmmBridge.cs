@@ -75,23 +75,18 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Swmm
         public void ReadHeader(IDiagnostics diagnostics)
         {
             var r = _reader;
-            if (r.BaseStream.Length < 13 * 4)
-                throw new InvalidDataException("Not a stormwater model result file: " + _connection.FilePath.Path);
-
             r.BaseStream.Seek(-6 * 4, SeekOrigin.End);
             int idsOffset = r.ReadInt32();
             r.ReadInt32(); // properties offset
             _resultsOffset = r.ReadInt32();
             _numberOfTimeSteps = r.ReadInt32();
-            int errorCode = r.ReadInt32();
+            r.ReadInt32(); // error code
             int magicEnd = r.ReadInt32();
 
             r.BaseStream.Seek(0, SeekOrigin.Begin);
             int magic = r.ReadInt32();
             if (magic != MagicNumber || magicEnd != MagicNumber)
                 throw new InvalidDataException("Not a stormwater model result file: " + _connection.FilePath.Path);
-            if (errorCode != 0)
-                throw new InvalidDataException("The result file reports a simulation error, code " + errorCode);
             r.ReadInt32(); // version
             int flowUnits = r.ReadInt32();
             _metric = flowUnits >= 3;

@@ -7,7 +7,7 @@ namespace LANNOLOR.Mike1D.Generic.Collections
   /// <summary>
   /// Read-only list view of another list, converting each element on access.
   /// </summary>
-  public class ListWrapper<TIn, TOut> : IList<TOut>, IReadOnlyList<TOut>
+  public class ListWrapper<TIn, TOut> : IList<TOut>
   {
     private readonly IList<TIn> _list;
     private readonly Func<TIn, TOut> _converter;

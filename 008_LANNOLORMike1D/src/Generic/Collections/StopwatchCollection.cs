@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 
 namespace LANNOLOR.Mike1D.Generic.Collections
@@ -10,16 +9,6 @@ namespace LANNOLOR.Mike1D.Generic.Collections
   {
     private readonly Stopwatch _stopwatch = new Stopwatch();
 
-    /// <summary>
-    /// Number of periods timed
-    /// </summary>
-    public int Count { get; private set; }
-
-    /// <summary>
-    /// Total time of all periods
-    /// </summary>
-    public TimeSpan Elapsed => _stopwatch.Elapsed;
-
     public void Start()
     {
       _stopwatch.Start();
@@ -27,8 +16,6 @@ namespace LANNOLOR.Mike1D.Generic.Collections
 
     public void Stop()
     {
-      if (_stopwatch.IsRunning)
-        Count++;
       _stopwatch.Stop();
     }
   }

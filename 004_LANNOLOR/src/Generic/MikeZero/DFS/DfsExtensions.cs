@@ -173,10 +173,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// <summary>Empty item data, of the right type and size, for the given item (1-based).</summary>
         public static IDfsItemData CreateEmptyItemData(this IDfsFile dfsFile, int itemNumber = 1)
         {
-            if (itemNumber <= 0 || itemNumber > dfsFile.ItemInfo.Count)
-            {
-                throw new ArgumentOutOfRangeException("itemNumber");
-            }
             IDfsDynamicItemInfo item = dfsFile.ItemInfo[itemNumber - 1];
             switch (item.DataType)
             {

@@ -1,6 +1,4 @@
 using System;
-using LANNOLOR.Generic.MikeZero.DFS.dfs123;
-using LANNOLOR.Generic.MikeZero.DFS.dfsu;
 
 namespace LANNOLOR.Generic.MikeZero.DFS
 {
@@ -39,43 +37,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         }
 
         /// <summary>Opens a dfs file for reading and writing.</summary>
-        public static IDfsFile DfsGenericOpenEdit(string filename)
-        {
-            return DfsGenericOpenEdit(filename, CreateDefaultParameters());
-        }
-
-        /// <summary>Opens a dfs file for reading and writing.</summary>
         public static IDfsFile DfsGenericOpenEdit(string filename, IDfsParameters parameters)
         {
             IntPtr header, file;
             DfsDLLWrapper.dfsFileEdit(filename, out header, out file);
             return DfsFile.Create(filename, header, file, DfsFileMode.ReadWrite, false, parameters);
-        }
-
-        /// <summary>Opens a dfs file for adding time steps at its end.</summary>
-        public static IDfsFile DfsGenericOpenAppend(string filename)
-        {
-            return DfsGenericOpenAppend(filename, CreateDefaultParameters());
-        }
-
-        /// <summary>Opens a dfs file for adding time steps at its end.</summary>
-        public static IDfsFile DfsGenericOpenAppend(string filename, IDfsParameters parameters)
-        {
-            IntPtr header, file;
-            DfsDLLWrapper.dfsFileAppend(filename, out header, out file);
-            return DfsFile.Create(filename, header, file, DfsFileMode.Append, false, parameters);
-        }
-
-        /// <summary>Opens a dfs2 file for reading.</summary>
-        public static Dfs2File Dfs2FileOpen(string filename)
-        {
-            return new Dfs2File(DfsGenericOpen(filename));
-        }
-
-        /// <summary>Opens a dfsu file for reading.</summary>
-        public static DfsuFile DfsuFileOpen(string filename)
-        {
-            return new DfsuFile(DfsGenericOpen(filename));
         }
     }
 }

@@ -44,10 +44,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
         public void SetEncodingKey(int[] xKey, int[] yKey, int[] zKey)
         {
-            if (xKey == null || yKey == null || zKey == null || xKey.Length != yKey.Length || xKey.Length != zKey.Length)
-            {
-                throw new System.ArgumentException("Encoding keys must have the same length");
-            }
             _xKey = xKey;
             _yKey = yKey;
             _zKey = zKey;

@@ -121,10 +121,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             }
             set
             {
-                if (value == null)
-                {
-                    throw new ArgumentNullException("value");
-                }
                 if (value.Type == ProjectionType.Undefined)
                 {
                     DfsDLLWrapper.dfsSetGeoInfoUndefined(_headerPointer);

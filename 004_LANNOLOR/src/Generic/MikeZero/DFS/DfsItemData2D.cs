@@ -1,5 +1,3 @@
-using System;
-
 namespace LANNOLOR.Generic.MikeZero.DFS
 {
     /// <summary>
@@ -13,10 +11,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
         public static DfsItemData2D<T> Create(IDfsItemData<T> itemData, int xCount, int yCount)
         {
-            if (itemData == null)
-            {
-                throw new ArgumentException("Item data is not of type " + typeof(T).Name);
-            }
             return new DfsItemData2D<T>
             {
                 ItemNumber = itemData.ItemNumber,

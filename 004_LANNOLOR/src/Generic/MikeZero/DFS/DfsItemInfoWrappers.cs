@@ -187,11 +187,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             _itemInfo = itemInfo;
         }
 
-        internal IDfsDynamicItemInfo DynamicItemInfo
-        {
-            get { return _itemInfo; }
-        }
-
         public int ItemNumber { get { return _itemInfo.ItemNumber; } }
         public string Name { get { return _itemInfo.Name; } set { _itemInfo.Name = value; } }
         public eumQuantity Quantity { get { return _itemInfo.Quantity; } set { _itemInfo.Quantity = value; } }

@@ -49,7 +49,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     /// </summary>
     public enum FileType
     {
-        Undefined = 0,
         EqtimeFixedspaceAllitems = 1,
         NeqtimeFixedspaceAllitems = 2,
         /// <summary>Dfs1 result file, equidistant time</summary>

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Runtime.InteropServices;
 
 namespace LANNOLOR.Generic.MikeZero.DFS
@@ -10,10 +9,5 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IDfsComHelper
     {
-        IList GetItemInfoDfs(IDfsFile dfsfile);
-        IList GetItemInfoDfs123(dfs123.IDfs123File dfsfile);
-        IList GetItemInfoDfsu(dfsu.IDfsuFile dfsfile);
-        IList GetCustomBlocks(IDfsFileInfo fileInfo);
-        int[] GetAssociatedStaticNumbers(IDfsDynamicItemInfo itemInfo);
     }
 }

@@ -126,6 +126,9 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
         /// M
         /// </summary>
         M = (int)Ordinates.M,
+        /// <summary>
+        /// Z
+        /// </summary>
         Z = (int)Ordinates.Z,
         /// <summary>
         /// X, Y, M

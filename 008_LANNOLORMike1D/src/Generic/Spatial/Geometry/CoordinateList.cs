@@ -27,11 +27,6 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
     public CoordinateType CoordinateType => _coordinateType;
 
     /// <summary>
-    /// True if coordinates are kept sorted by M
-    /// </summary>
-    public bool SortByM => _sortByM;
-
-    /// <summary>
     /// Add a coordinate. If the list is sorted by M, it is inserted after the
     /// coordinates with an M less than or equal to its M.
     /// </summary>

@@ -48,24 +48,9 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
       return new Vector(v1.X + v2.X, v1.Y + v2.Y);
     }
 
-    public static Vector operator -(Vector v1, Vector v2)
-    {
-      return new Vector(v1.X - v2.X, v1.Y - v2.Y);
-    }
-
     public static Vector operator *(Vector v, double factor)
     {
       return new Vector(v.X * factor, v.Y * factor);
-    }
-
-    public static Vector operator *(double factor, Vector v)
-    {
-      return new Vector(v.X * factor, v.Y * factor);
-    }
-
-    public override string ToString()
-    {
-      return "(" + X + ", " + Y + ")";
     }
   }
 

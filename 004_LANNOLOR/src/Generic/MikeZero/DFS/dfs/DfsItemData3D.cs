@@ -1,5 +1,3 @@
-using System;
-
 namespace LANNOLOR.Generic.MikeZero.DFS.dfs
 {
     /// <summary>
@@ -14,10 +12,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs
 
         public static DfsItemData3D<T> Create(IDfsItemData<T> itemData, int xCount, int yCount, int zCount)
         {
-            if (itemData == null)
-            {
-                throw new ArgumentException("Item data is not of type " + typeof(T).Name);
-            }
             return new DfsItemData3D<T>
             {
                 ItemNumber = itemData.ItemNumber,

@@ -255,14 +255,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
 
         public void AddStaticItem(string name, eumQuantity quantity, IDfsSpatialAxis axis, Array arrayData)
         {
-            if (arrayData == null)
-            {
-                throw new ArgumentNullException("arrayData");
-            }
-            if (axis.SizeOfData > arrayData.Length)
-            {
-                throw new ArgumentException("Length of data does not match size of axis", "arrayData");
-            }
             var staticItem = new DfsStaticItem
             {
                 Name = name,

@@ -270,10 +270,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfsu
 
         private T[] WriteStatic<T>(IDfsStaticItem item, T[] values)
         {
-            if (values == null || values.Length != item.ElementCount)
-            {
-                throw new ArgumentException("Number of values does not match the mesh");
-            }
             _dfsFile.WriteStaticItemData(item, values);
             return values;
         }

@@ -5,20 +5,16 @@ namespace LANNOLOR.Generic.MikeZero.DFS.mesh
     /// </summary>
     public class MeshFile
     {
-        internal MeshFile()
-        {
-        }
-
-        public string ProjectionString { get; internal set; }
-        public eumQuantity EumQuantity { get; internal set; }
-        public int[] NodeIds { get; internal set; }
-        public double[] X { get; internal set; }
-        public double[] Y { get; internal set; }
-        public double[] Z { get; internal set; }
-        public int[] Code { get; internal set; }
-        public int[] ElementIds { get; internal set; }
+        public string ProjectionString { get; set; }
+        public eumQuantity EumQuantity { get; set; }
+        public int[] NodeIds { get; set; }
+        public double[] X { get; set; }
+        public double[] Y { get; set; }
+        public double[] Z { get; set; }
+        public int[] Code { get; set; }
+        public int[] ElementIds { get; set; }
 
         /// <summary>Node numbers (1-based) of each element.</summary>
-        public int[][] ElementTable { get; internal set; }
+        public int[][] ElementTable { get; set; }
     }
 }
