@@ -134,6 +134,59 @@ namespace LANNOLOR.Tests
             read.Close();
         }
 
+        [Fact]
+        public void Dfs1AndDfs3_WrittenWithBuilders_ReadBackAxesAndValues()
+        {
+            var factory = new DfsFactory();
+            Dfs1Builder builder1 = Dfs1Builder.Create("Line", "Part004", 1);
+            builder1.SetDataType(0);
+            builder1.SetGeographicalProjection(factory.CreateProjectionUndefined());
+            builder1.SetTemporalAxis(factory.CreateTemporalEqTimeAxis(eumUnit.eumUsec, 0, 30));
+            builder1.SetSpatialAxis(factory.CreateAxisEqD1(eumUnit.eumUmeter, 4, 10, 25));
+            builder1.AddDynamicItem("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float, DataValueType.Instantaneous);
+            builder1.CreateFile(PathOf("line.dfs1"));
+            Dfs1File file1 = builder1.GetFile();
+            file1.WriteItemTimeStepNext(0, new float[] { 1, 2, 3, 4 });
+            file1.WriteItemTimeStepNext(0, new float[] { 5, 6, 7, 8 });
+            file1.Close();
+
+            Dfs3Builder builder3 = Dfs3Builder.Create("Cube", "Part004", 1);
+            builder3.SetDataType(0);
+            builder3.SetGeographicalProjection(factory.CreateProjectionUndefined());
+            builder3.SetTemporalAxis(factory.CreateTemporalEqTimeAxis(eumUnit.eumUsec, 0, 30));
+            builder3.SetSpatialAxis(factory.CreateAxisEqD3(eumUnit.eumUmeter, 2, 0, 10, 3, 0, 20, 2, -5, 1));
+            builder3.AddDynamicItem("Temp", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float, DataValueType.Instantaneous);
+            builder3.CreateFile(PathOf("cube.dfs3"));
+            Dfs3File file3 = builder3.GetFile();
+            var values = new float[12];
+            for (int i = 0; i < values.Length; i++)
+                values[i] = i;
+            file3.WriteItemTimeStepNext(0, values);
+            file3.Close();
+
+            var read1 = new Dfs1File(DfsFileFactory.DfsGenericOpen(PathOf("line.dfs1")));
+            Assert.Equal("Line", read1.FileInfo.FileTitle);
+            var axis1 = Assert.IsAssignableFrom<IDfsAxisEqD1>(read1.SpatialAxis);
+            Assert.Equal(4, axis1.XCount);
+            Assert.Equal(25.0, axis1.Dx);
+            Assert.Equal(2, read1.FileInfo.TimeAxis.NumberOfTimeSteps);
+            IDfsItemData data1 = read1.ReadItemTimeStep(1, 1);
+            Assert.Equal(30.0, data1.Time);
+            Assert.Equal(new float[] { 5, 6, 7, 8 }, (float[])data1.Data);
+            read1.Close();
+
+            var read3 = new Dfs3File(DfsFileFactory.DfsGenericOpen(PathOf("cube.dfs3")));
+            Assert.Equal("Cube", read3.FileInfo.FileTitle);
+            var axis3 = Assert.IsAssignableFrom<IDfsAxisEqD3>(read3.SpatialAxis);
+            Assert.Equal(3, axis3.YCount);
+            Assert.Equal(-5.0, axis3.Z0);
+            Assert.Equal("Temp", read3.ItemInfo[0].Name);
+            IDfsItemData3D data3 = read3.ReadItemTimeStep(1, 0);
+            Assert.Equal(11f, (float)data3[1, 2, 1]);
+            Assert.Equal(7f, (float)data3[1, 0, 1]);
+            read3.Close();
+        }
+
         private static DfsuBuilder CreateDfsuBuilder()
         {
             DfsuBuilder builder = DfsuBuilder.Create(DfsuFileType.Dfsu2D);
@@ -192,6 +245,27 @@ namespace LANNOLOR.Tests
             float[] second = (float[])deleteValues.Convert(file.ReadItemTimeStep(1, 1)).Data;
             Assert.Equal(3.048f, first[0], 4);
             Assert.Equal(-999f, second[0]);
+            file.Close();
+        }
+
+        [Fact]
+        public void Converters_UbgAndFloatToDouble_ChangeItemsAndValuesReadFromOpenFile()
+        {
+            string path = CreateDfs0("d.dfs0", new[] { 10f, -1e-35f }, new[] { 1.0, 2.0 });
+            IDfsFile file = DfsFileFactory.DfsGenericOpen(path);
+
+            var ubg = new DfsConvertToUbg();
+            ubg.Initialize(file);
+            IDfsDynamicItemInfo converted = ubg.Convert(file.ItemInfo[0]);
+            Assert.Equal(eumUnit.eumUmeter, converted.Quantity.Unit);
+
+            var toDouble = new DfsConvertFloatToDouble();
+            toDouble.Initialize(file);
+            Assert.Equal(DfsSimpleType.Double, toDouble.Convert(converted).DataType);
+            double[] first = (double[])toDouble.Convert(file.ReadItemTimeStep(1, 0)).Data;
+            double[] second = (double[])toDouble.Convert(file.ReadItemTimeStep(1, 1)).Data;
+            Assert.Equal(3.048, first[0], 4);
+            Assert.Equal(file.FileInfo.DeleteValueDouble, second[0]);
             file.Close();
         }
 

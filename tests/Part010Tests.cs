@@ -122,6 +122,15 @@ namespace LANNOLOR.Tests
       Assert.Contains("Quantity:WaterLevel,Water level,Water Level,ft", us);
       Assert.Contains("8.2021", us);
       Assert.Contains("Reading File: ", console);
+
+      // A file stored in feet comes out in the UBG unit provider's units (meter for water level).
+      var feet = CreateResult(PathOf("feet.res1d"));
+      new ResultDataUnitConverter(feet, UserUnitDefaults.GetUSUnitProvider()).Convert();
+      feet.Save();
+      Convert("-resToTxt", PathOf("feet.res1d"), PathOf("ubg.txt"), "-ubg");
+      var ubg = File.ReadAllText(PathOf("ubg.txt"));
+      Assert.Contains("Quantity:WaterLevel,Water level,Water Level,m", ubg);
+      Assert.Contains("[2.5,3.5,4.5]", ubg);
     }
 
     [Fact]
