@@ -242,5 +242,42 @@ namespace LANNOLOR.Tests
       Assert.Contains("Water hammer Flow", text);
       Assert.Contains("P1", text);
     }
+
+    [Fact]
+    public void MsxrResultLoadsSpeciesValuesPerNodeAndLink()
+    {
+      string path = Path.Combine(_dir, "wq.msxr");
+      using (var w = new BinaryWriter(File.Create(path)))
+      {
+        foreach (int v in new[] { Magic, 1, 2, 1, 2, Step })   // magic, version, nodes, links, species, step
+          w.Write(v);
+        foreach (var id in new[] { "J1", "J2", "P1", "CL", "CL2" })
+        {
+          w.Write(id.Length);
+          w.Write(Encoding.UTF8.GetBytes(id));
+        }
+        WriteFixed(w, "MG", 16);
+        WriteFixed(w, "MG", 16);
+        for (int t = 0; t < Periods; t++)
+        {
+          for (int k = 0; k < 2; k++)
+            for (int n = 0; n < 2; n++)
+              w.Write(NodeValue(k, n, t));
+          for (int k = 0; k < 2; k++)
+            w.Write(LinkValue(k, 0, t));
+        }
+        foreach (int v in new[] { 0, Periods, 0, Magic })      // start, periods, unused, magic
+          w.Write(v);
+      }
+
+      var data = Load(path);
+
+      Assert.Equal(Periods, data.TimesList.Count);
+      for (int t = 0; t < Periods; t++)
+      {
+        Assert.Equal(NodeValue(1, 1, t), Item(data.Nodes[1], "Water quality of CL2").TimeData.GetValue(t, 0));
+        Assert.Equal(LinkValue(1, 0, t), Item(data.Reaches[0], "Water quality of CL2").TimeData.GetValue(t, 0));
+      }
+    }
   }
 }

@@ -465,5 +465,23 @@ namespace LANNOLOR.Tests
       Assert.Equal(new[] { 0.125, 1.125, 2.125 }, ts.GetItem(0).Data.Data.ToArray());
       Assert.Throws<Mike1DException>(() => Res1DToTimeSeries.CreateTsCollection(rd, "C9", "CatchmentDischarge", new Diagnostics("test"), null));
     }
+
+    [Fact]
+    public void FilteredLoadGivesEachIncludedNodeItsOwnValues()
+    {
+      var res = PathOf("filter.res1d");
+      CreateResult(res).Save();
+      var rd = new ResultData { Connection = Connection.Create(res) };
+      var names = new DataItemFilterName(rd) { Reaches = null, Catchments = null };
+      names.Nodes.Add("N2");
+      rd.Parameters.Filter = new Filter();
+      rd.Parameters.Filter.AddDataItemFilter(names);
+      rd.Load(new Diagnostics("test"));
+
+      Assert.Empty(rd.Nodes[0].DataItems);
+      Assert.Equal(new[] { 1.25f, 2.25f, 3.25f }, rd.Nodes[1].DataItems[0].CreateTimeSeriesData(0));
+      Assert.Equal(new[] { 0.5f, 1.5f, 2.5f }, rd.Reaches[0].DataItems[1].CreateTimeSeriesData(0));
+      Assert.Equal(new[] { 0.125f, 1.125f, 2.125f }, rd.Catchments[0].DataItems[0].CreateTimeSeriesData(0));
+    }
   }
 }

@@ -2978,7 +2978,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                         else
                             indexList = nodeIndeces;
 
-                        var dataItems = new List<IDataItem>(_resultData.Nodes.Count);
+                        var dataItems = new IDataItem[indexList.Length];
+                        bool nodeItemContained = false;
                         for (int i = 0; i < indexList.Length; i++)
                         {
                             int nodeIndex = indexList[i];
@@ -2993,11 +2994,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             if (_filter == null || _filter.Include(di))
                             {
                                 node.DataItems.Add(di);
-                                dataItems.Add(di);
+                                dataItems[i] = di;
+                                nodeItemContained = true;
                             }
                         }
 
-                        if (dataItems.Count > 0)
+                        if (nodeItemContained)
                         {
                             _dynamicItems[iitem] = new DataItemCollection(ItemTypeGroup.NodeItem, dataItems);
                             _contained[iitem] = true;

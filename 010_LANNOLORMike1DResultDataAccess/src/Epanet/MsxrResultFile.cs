@@ -516,7 +516,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             int netLength = 0;
             foreach (var item in _prologItems)
             {
-                netLength += item.IDLength;
+                netLength += 4 + item.IDLength;
             }
             return netLength;
         }
@@ -525,9 +525,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             MsxrDynItemDef itemDef = _msxrItemDefs[itemNo - 1];
             MsxrItemType itemType = itemDef.ItemType;
             // Results begin after the prolog: 16 bytes of fixed ints (magic, version, species
-            // count, reporting step), 4 per element-type count, all element IDs, then per species
-            // 4 plus its ID length and 16 unit bytes. For example 3 nodes and 2 links with 4-byte
-            // IDs and one 2-byte species ID: 16 + 8 + 20 + 4 + 2 + 16 = 66.
+            // count, reporting step), 4 per element-type count, per element 4 plus its ID length,
+            // then per species 4 plus its ID length and 16 unit bytes. For example 3 nodes and 2
+            // links with 4-byte IDs and one 2-byte species ID: 16 + 8 + 40 + 4 + 2 + 16 = 86.
             long locP = 16 + _headerInfo.NumberNetworkElementType * 4 + CalNetElementDefPrologByteLength() + CalSpeciesDefPrologByteLength();
             var noEI = GetNetworkElementNumberOfItemType(_headerInfo.MagicNumber, itemType);
             long tsSize = 0;
