@@ -245,6 +245,20 @@ namespace LANNOLOR.Tests
       var item = rd.Nodes[0].DataItems[0];
       Assert.Equal(LANNOLOR.Generic.MikeZero.eumUnit.eumUfeet, item.Quantity.EumQuantity.Unit);
       Assert.Equal(2.5 / 0.3048, item.TimeData.GetValue(0, 0), 3);
+      // N2 shares N1's quantity, whose unit is already feet when N2 comes up.
+      Assert.Equal(1.25 / 0.3048, rd.Nodes[1].DataItems[0].TimeData.GetValue(0, 0), 3);
+    }
+
+    [Fact]
+    public void LoadWithoutConversionKeepsStoredValues()
+    {
+      var feet = CreateResult(PathOf("feet.res1d"));
+      new ResultDataUnitConverter(feet, UserUnitDefaults.GetUSUnitProvider()).Convert();
+      feet.Save();
+      var rd = new ResultData { Connection = Connection.Create(PathOf("feet.res1d")) };
+      rd.Parameters.UnitSystem = UnitSystem.NoConversion;
+      rd.Load(new Diagnostics("test"));
+      Assert.Equal(1.25 / 0.3048, rd.Nodes[1].DataItems[0].TimeData.GetValue(0, 0), 3);
     }
 
     // Writers of the flat block result layout read by M11FfBlockReader: 122 byte blocks of a type

@@ -36,6 +36,7 @@ namespace LANNOLOR.Generic.MikeZero {
         eumUmeterPerSec = 2000,
         eumUfeetPerSec = 2002,
         eumUmillimeterPerHour = 2004,
+        eumUinchPerHour = 2016,
 
         eumUkgPerm3 = 2200,
         eumUmilliGramPerL = 2203,

@@ -379,6 +379,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     return UserUnitDefaults.GetUSUnitProvider();
                 case UnitSystem.Engine:
                     return UserUnitDefaults.GetEngineUnitProvider();
+                case UnitSystem.NoConversion:
+                    return null;
             }
 
             throw new ArgumentOutOfRangeException("unitSystem", "Unknown unit system: " + unitSystem);

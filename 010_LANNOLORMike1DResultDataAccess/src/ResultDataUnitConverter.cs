@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using LANNOLOR.Generic.MikeZero;
 using LANNOLOR.Mike1D.Generic;
 
@@ -42,16 +43,22 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // Without a unit provider nothing is converted.
             if (_unitProvider == null) return;
 
+            // Items share quantities, so each item is converted from the unit its quantity had
+            // when first seen, not from a unit an earlier item has already changed.
+            var storedUnits = new Dictionary<eumQuantity, eumUnit>();
             foreach (var item in _resultData.DataItems)
             {
+                if (!storedUnits.TryGetValue(item.Quantity.EumQuantity, out var storedUnit))
+                    storedUnits.Add(item.Quantity.EumQuantity, storedUnit = item.Quantity.EumQuantity.Unit);
+
                 // Items whose unit is undefined are left as they are.
-                if (item.Quantity.EumQuantity.Unit == eumUnit.eumUUnitUndefined) continue;
+                if (storedUnit == eumUnit.eumUUnitUndefined) continue;
                 
                 var userUnit = _unitProvider.GetUserUnit(item.Quantity.Id, item.Quantity.EumQuantity.Item);
-                if (userUnit == eumUnit.eumUUnitUndefined || userUnit == item.Quantity.EumQuantity.Unit) continue;
+                if (userUnit == eumUnit.eumUUnitUndefined || userUnit == storedUnit) continue;
 
                 // Items are skipped when no conversion factors exist between the two units.
-                if (!Util.UnitConversionFactors(userUnit, item.Quantity.EumQuantity.Unit, out var coefficient, out var delta, true)) continue;
+                if (!Util.UnitConversionFactors(userUnit, storedUnit, out var coefficient, out var delta, true)) continue;
 
                 // The unit is changed before the values, so if value conversion throws, the item
                 // reports the new unit over partly converted data.

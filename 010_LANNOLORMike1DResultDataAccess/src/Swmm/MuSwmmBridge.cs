@@ -127,7 +127,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Swmm
                 var catchment = new Res1DCatchment { Id = subcatchIds[i], CatchmentName = subcatchIds[i] };
                 _resultData.Catchments.Add(catchment);
                 AddItem(catchment.DataItems, _subcatchItems, i * _nSubcatchVars + 0, _nSubcatchVars > 0, ItemTypeGroup.CatchmentItem, i,
-                    new Quantity("Rainfall", "Rainfall", eumItem.eumIRainfallIntensity, _metric ? eumUnit.eumUmillimeterPerHour : eumUnit.eumUUnitUndefined));
+                    new Quantity("Rainfall", "Rainfall", eumItem.eumIRainfallIntensity, _metric ? eumUnit.eumUmillimeterPerHour : eumUnit.eumUinchPerHour));
                 AddItem(catchment.DataItems, _subcatchItems, i * _nSubcatchVars + 4, _nSubcatchVars > 4, ItemTypeGroup.CatchmentItem, i,
                     new Quantity("CatchmentDischarge", "Runoff", eumItem.eumIDischarge, flowUnit));
             }
