@@ -73,6 +73,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       public float Alpha, Phi, Theta;
       public int ConvType, ConvUnit, AxisConvType, AxisConvUnit;
       public List<int> AssocStatic = new List<int>();
+      // The file whose time steps hold the item's data
+      public FileData File;
 
       public Item Copy()
       {
@@ -547,6 +549,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     private static void AttachHeader(FileData f)
     {
       f.Header.TimeStepCount = () => f.Steps.Count;
+      foreach (var item in f.Header.Items)
+        item.File = f;
     }
 
     public static int dfsFileFlush(IntPtr pdfs, IntPtr fp)
@@ -595,7 +599,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
           }
         }
       }
-      // The header stays valid after the close; it only loses the link to the data.
+      // The header stays valid after the close; its time step count no longer follows the data.
       int count = f.Steps.Count;
       f.Header.TimeStepCount = () => count;
       FreeHandle(ref fp);
@@ -1035,11 +1039,27 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
     public static int dfsGetItemStatsGlobal(IntPtr item, out double min, out double max, out int no_of_del_values)
     {
-      // Statistics are not kept, so none can be given.
-      min = 0;
-      max = 0;
+      // Computed from the item's values in all time steps; delete values are only counted.
+      var it = Get<Item>(item);
+      Header h = it.File.Header;
+      int index = h.Items.IndexOf(it);
+      double del = it.DataType == 1 ? h.DelFloat : it.DataType == 2 ? h.DelDouble : it.DataType == 3 ? h.DelByte : it.DataType == 4 ? h.DelInt : it.DataType == 5 ? h.DelUInt : double.NaN;
+      min = double.MaxValue;
+      max = double.MinValue;
       no_of_del_values = 0;
-      return F_ERR_ITEMNO;
+      foreach (Array[] step in it.File.Steps)
+        foreach (object value in step[index])
+        {
+          double v = Convert.ToDouble(value);
+          if (v == del)
+            no_of_del_values++;
+          else
+          {
+            min = Math.Min(min, v);
+            max = Math.Max(max, v);
+          }
+        }
+      return F_NO_ERROR;
     }
 
     public static int dfsGetItemStatsType(IntPtr pdfs) { return Get<Header>(pdfs).StatType; }

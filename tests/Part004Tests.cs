@@ -327,6 +327,61 @@ namespace LANNOLOR.Tests
             result.Close();
         }
 
+        [Fact]
+        public void Dfs2_ValidBuilder_ValidatesAndOpensThroughFactoryWithValuesMaxAndMin()
+        {
+            var factory = new DfsFactory();
+            Dfs2Builder builder = Dfs2Builder.Create("Grid", "Part004", 1);
+            builder.SetDataType(0);
+            builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+            builder.SetTemporalAxis(factory.CreateTemporalEqTimeAxis(eumUnit.eumUsec, 0, 60));
+            builder.SetSpatialAxis(factory.CreateAxisEqD2(eumUnit.eumUmeter, 2, 0, 10, 2, 0, 10));
+            builder.AddDynamicItem("Depth", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float, DataValueType.Instantaneous);
+            Assert.Empty(builder.Validate());
+            builder.CreateFile(PathOf("stats.dfs2"));
+            Dfs2File file = builder.GetFile();
+            file.WriteItemTimeStepNext(0, new[] { -1f, -3f, file.FileInfo.DeleteValueFloat, -2f });
+            file.WriteItemTimeStepNext(0, new[] { -7f, -4f, -5f, -6f });
+            file.Close();
+
+            IDfs2File read = new DfsFileFactoryCom().Dfs2FileOpen(PathOf("stats.dfs2"));
+            Assert.Equal(-2f, (float)read.ReadItemTimeStep(1, 0)[1, 1]);
+            Assert.Equal(-1.0, ((IDfsFile)read).ItemInfo[0].MaxValue);
+            Assert.Equal(-7.0, ((IDfsFile)read).ItemInfo[0].MinValue);
+            read.Close();
+        }
+
+        [Fact]
+        public void MeshFileRead_TrianglesAndQuad_FindsElementOfPointAndBuildsDfsu()
+        {
+            string meshPath = PathOf("grid.mesh");
+            File.WriteAllLines(meshPath, new[]
+            {
+                (int)eumItem.eumIBathymetry + " 1000 6 " + Utm32,
+                "1 0 0 -1 1", "2 10 0 -2 0", "3 10 10 -3 0", "4 0 10 -4 1", "5 20 0 -5 1", "6 20 10 -6 1",
+                "3 4 25",
+                "1 1 2 3 0", "2 1 3 4 0", "3 2 5 6 3",
+            });
+            MeshFile mesh = new DfsFileFactoryCom().MeshFileRead(meshPath);
+            Assert.Equal(eumItem.eumIBathymetry, mesh.EumQuantity.Item);
+            Assert.Equal(new[] { 1, 3, 4 }, mesh.ElementTable[1]);
+            Assert.Equal(2, CreateTree(mesh.ElementTable, mesh.X, mesh.Y).Query(new QueryPoint { X = 15, Y = 4 })[0].ElementId);
+
+            DfsuBuilder builder = DfsuBuilder.Create(DfsuFileType.Dfsu2D);
+            builder.SetFromMeshFile(mesh);
+            builder.SetTimeInfo(new DateTime(2022, 3, 4), 3600);
+            builder.AddDynamicItem("Speed", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter));
+            DfsuFile file = builder.CreateFile(PathOf("mesh.dfsu"));
+            file.WriteItemTimeStepNext(0, new float[] { 0.5f, 0.25f, 0.75f });
+            file.Close();
+
+            IDfsuFile read = new DfsFileFactoryCom().DfsuFileOpen(PathOf("mesh.dfsu"));
+            Assert.Equal(new[] { 2, 5, 6, 3 }, read.ElementTable[2]);
+            Assert.Equal(-6f, read.Z[5]);
+            Assert.Equal(0.75f, ((float[])read.ReadItemTimeStep(1, 0).Data)[2]);
+            read.Close();
+        }
+
         private static MeshQuadTree CreateTree(int[][] elements, double[] x, double[] y)
         {
             var mesh = new MeshFile { X = x, Y = y, ElementTable = elements };

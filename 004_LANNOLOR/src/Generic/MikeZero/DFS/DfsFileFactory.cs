@@ -43,5 +43,13 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             DfsDLLWrapper.dfsFileEdit(filename, out header, out file);
             return DfsFile.Create(filename, header, file, DfsFileMode.ReadWrite, false, parameters);
         }
+
+        /// <summary>Opens a dfs file for adding time steps to its end.</summary>
+        public static IDfsFile DfsGenericOpenAppend(string filename, IDfsParameters parameters)
+        {
+            IntPtr header, file;
+            DfsDLLWrapper.dfsFileAppend(filename, out header, out file);
+            return DfsFile.Create(filename, header, file, DfsFileMode.Append, false, parameters);
+        }
     }
 }

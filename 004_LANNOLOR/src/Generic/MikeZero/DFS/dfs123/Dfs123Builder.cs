@@ -187,7 +187,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
             }
             else
             {
-                SetItemAxes();
+                AddItems();
             }
             foreach (var itemBuilder in _itemBuilders)
             {
@@ -200,8 +200,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
             return errors.ToArray();
         }
 
-        // The items get the spatial axis of the file, and are handed to the dfs builder once.
-        private bool _itemsAdded;
+        // The items get the spatial axis of the file, and each is handed to the dfs builder once.
+        private int _itemsAdded;
 
         private void SetItemAxes()
         {
@@ -217,16 +217,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
             {
                 throw new DfsException("Spatial axis has not been set.");
             }
-            if (_itemsAdded)
-            {
-                return;
-            }
             SetItemAxes();
-            foreach (var itemBuilder in _itemBuilders)
+            for (; _itemsAdded < _itemBuilders.Count; _itemsAdded++)
             {
-                _dfsBuilder.AddDynamicItem(itemBuilder.GetDynamicItemInfo());
+                _dfsBuilder.AddDynamicItem(_itemBuilders[_itemsAdded].GetDynamicItemInfo());
             }
-            _itemsAdded = true;
         }
 
         public void CreateFile(string filename)
