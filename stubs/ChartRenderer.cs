@@ -4,13 +4,15 @@
 // Each native object is a small block of unmanaged memory whose address is the object's
 // identity; its state lives in managed storage keyed by that address, so the many pointer
 // casts the wrappers make (overlay <-> z overlay <-> map overlay ...) all reach the same state.
-// It keeps what is set and answers what is asked; it traces no isolines, converts no units and
-// holds no palettes in PFS files (writing adds nothing, reading finds no palette). Drawing fills
-// the chart's size with its background colour; the overlays are not painted.
+// It keeps what is set and answers what is asked; it traces no isolines and converts no units.
+// A palette's kept values are written as keywords into a PFS section, and read back from one,
+// through part 012's PFS library. Drawing fills the chart's size with its background colour;
+// the overlays are not painted.
 #pragma warning disable 0169, 0649 // the opaque fields only give the native objects their size
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using LANNOLOR.PFS;
 
 #region Native classes (opaque; the state is held by LANNOLOR.Chart.Map.NativeStore)
 public struct CMzChart { private long _opaque; }
@@ -229,8 +231,54 @@ namespace LANNOLOR.Chart.Map
         internal static void adn(ATL.NativeRecord* record) { *(long*)record = 0; }
 
         #region CMzPalette
-        internal static void acr(CMzPalette* p, void* pfsHandle) { }
-        internal static int acs(CMzPalette* p, void* pfsSection) { return 0; }
+        /// <summary>Writes the palette's kept values as keywords into the builder's open section.</summary>
+        internal static void acr(CMzPalette* p, void* pfsHandle)
+        {
+            IntPtr h = (IntPtr)pfsHandle;
+            PfsKeyword(h, "Type", (int)adj(p));
+            PfsKeyword(h, "ColorCount", adl(p));
+            PfsKeyword(h, "LandAbove", ada(p));
+            PfsKeyword(h, "LandColor", (int)adf(p));
+            PfsKeyword(h, "DeleteColor", (int)acy(p));
+            PfsKeyword(h, "NiceValues", adh(p));
+            PfsKeyword(h, "Locked", acw(p));
+            PfsKeyword(h, "ShowTopmost", acu(p));
+            PFSDllWrapper.pfsAddKeywordS(h, "LandValue");
+            PFSDllWrapper.pfsAddDoubleS(h, adc(p));
+            double[] range = S(p).Get<double[]>("autoScaleRange", null);
+            if (range != null)
+            {
+                PFSDllWrapper.pfsAddKeywordS(h, "AutoScaleRange");
+                PFSDllWrapper.pfsAddDoubleS(h, range[0]);
+                PFSDllWrapper.pfsAddDoubleS(h, range[1]);
+            }
+        }
+        private static void PfsKeyword(IntPtr h, string name, int value)
+        {
+            PFSDllWrapper.pfsAddKeywordS(h, name);
+            PFSDllWrapper.pfsAddIntS(h, value);
+        }
+        /// <summary>Reads the values written by acr from a section node; 0 when the section holds no palette.</summary>
+        internal static int acs(CMzPalette* p, void* pfsSection)
+        {
+            IntPtr s = (IntPtr)pfsSection;
+            if (PFSDllWrapper.pfsKeywordByNameNum(s, "Type", 1) == IntPtr.Zero)
+                return 0;
+            adi(p, (CMzPalette.EPaletteType)PfsInt(s, "Type"));
+            adk(p, PfsInt(s, "ColorCount"));
+            acz(p, PfsInt(s, "LandAbove"));
+            ade(p, (uint)PfsInt(s, "LandColor"));
+            acx(p, (uint)PfsInt(s, "DeleteColor"));
+            adg(p, PfsInt(s, "NiceValues"));
+            acv(p, PfsInt(s, "Locked"));
+            act(p, PfsInt(s, "ShowTopmost"));
+            adb(p, PFSDllWrapper.pfsGetFloat(PFSDllWrapper.pfsKeywordParam(s, "LandValue", 1, 1)));
+            IntPtr range = PFSDllWrapper.pfsKeywordByNameNum(s, "AutoScaleRange", 1);
+            if (range != IntPtr.Zero)
+                ads(p, PFSDllWrapper.pfsGetDouble(PFSDllWrapper.pfsParamByNum(range, 2)), PFSDllWrapper.pfsGetDouble(PFSDllWrapper.pfsParamByNum(range, 1)));
+            return 1;
+        }
+        private static int PfsInt(IntPtr section, string name) { return PFSDllWrapper.pfsGetInt(PFSDllWrapper.pfsKeywordParam(section, name, 1, 1)); }
         internal static void act(CMzPalette* p, int v) { S(p).Set("showTopmost", v); }
         internal static int acu(CMzPalette* p) { return S(p).Get("showTopmost", 0); }
         internal static void acv(CMzPalette* p, int v) { S(p).Set("locked", v); }

@@ -77,6 +77,13 @@ namespace LANNOLOR.Chart.Map
         }
 
         /// <summary>
+        /// Used by subclasses, which hand in their native overlay through SetupFemGridOverlay
+        /// </summary>
+        protected FemGridOverlay([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool empty)
+        {
+        }
+
+        /// <summary>
         /// Release
         /// </summary>
         private void Release()
@@ -94,13 +101,27 @@ namespace LANNOLOR.Chart.Map
     public partial class FemVolGridOverlay
     {
         /// <summary>
+        /// Creates an overlay owned by this object
+        /// </summary>
+        public FemVolGridOverlay() : base(true)
+        {
+            unsafe
+            {
+                _fvolOverlay = NativeMethods.Create<CMzFvolGridOverlay>("FvolGridOverlay");
+                SetupFemGridOverlay((CMzFemGridOverlay*)_fvolOverlay);
+            }
+        }
+
+        /// <summary>
         /// Release
         /// </summary>
         private void Release()
         {
             unsafe
             {
-                // The native overlay is the one of the base class, which deletes it.
+                // The base class only borrows the native overlay; this object deletes it.
+                if (_fvolOverlay != null)
+                    NativeMethods.Delete(_fvolOverlay);
                 _fvolOverlay = null;
             }
         }

@@ -138,6 +138,14 @@ namespace LANNOLOR.Chart.Map
 
   public unsafe partial class Grid2DOrthoRotatedFlowPathOverlay
   {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public Grid2DOrthoRotatedFlowPathOverlay()
+    {
+      SetupGrid2DOrthoRotatedFlowPathOverlay(NativeMethods.Create<CMz2DOrthoRotatedFlowPathOverlay>("2DOrthoRotatedFlowPathOverlay"));
+      _mustDelete = true;
+    }
     private void DISPOSE_ALTERING_INHERITANCE()
     {
       if (_mustDelete && _overlay != null)
@@ -149,6 +157,13 @@ namespace LANNOLOR.Chart.Map
 
   public unsafe partial class GeoGridOverlay
   {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public GeoGridOverlay()
+    {
+      _overlay = NativeMethods.Create<CMzGeoGridOverlay>("GeoGridOverlay");
+    }
     private void DISPOSE_ALTERING_INHERITANCE()
     {
       if (_overlay != null)

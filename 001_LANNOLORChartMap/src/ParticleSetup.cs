@@ -48,6 +48,14 @@ public partial class ParticleData
 
 public partial class ParticleInstantaneousOverlay
 {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public unsafe ParticleInstantaneousOverlay()
+    {
+        _mzParticleInstantaneousOverlay = NativeMethods.Create<CMzParticleInstantaneousOverlay>("ParticleInstantaneousOverlay");
+    }
+
     private unsafe void FreeHandle()
     {
         if (_mzParticleInstantaneousOverlay != null)
@@ -58,6 +66,14 @@ public partial class ParticleInstantaneousOverlay
 
 public partial class ParticleTrackOverlay
 {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public unsafe ParticleTrackOverlay()
+    {
+        _mzParticleTrackOverlay = NativeMethods.Create<CMzParticleTrackOverlay>("ParticleTrackOverlay");
+    }
+
     private unsafe void FreeHandle()
     {
         if (_mzParticleTrackOverlay != null)

@@ -100,6 +100,15 @@ public partial class Vector2DCurveData
 
 public partial class Vector2DCurveOverlay
 {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public unsafe Vector2DCurveOverlay()
+    {
+        SetupVector2DCurveOverlay(NativeMethods.Create<CMz2DCurveVectorOverlay>("2DCurveVectorOverlay"));
+        _mustDelete = true;
+    }
+
     private unsafe void FreeHandle()
     {
         if (_mustDelete && _overlay != null)
@@ -111,6 +120,14 @@ public partial class Vector2DCurveOverlay
 
 public unsafe partial class FemVolVectorOverlay
 {
+    /// <summary>
+    /// Creates an overlay owned by this object
+    /// </summary>
+    public FemVolVectorOverlay()
+    {
+        _fvolVectorOverlay = NativeMethods.Create<CMzFvolVectorOverlay>("FvolVectorOverlay");
+    }
+
     private void DISPOSE_ALTERING_INHERITANCE()
     {
         if (_fvolVectorOverlay != null)
