@@ -91,6 +91,15 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void PreprocessedRectangleAreaIsScaledLikeItsFlowArea()
+        {
+            var xs = BuildClosed(f => f.BuildRectangularPreprocessed(2, 3));
+
+            Assert.Equal(1.5, xs.GetArea(5.5), 9);
+            Assert.Equal(xs.GetFlowArea(5.5), xs.GetArea(5.5), 9);
+        }
+
+        [Fact]
         public void FactoryRefusesIncompleteDefinitions()
         {
             var factory = new CrossSectionFactory();

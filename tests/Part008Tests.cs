@@ -162,6 +162,37 @@ namespace LANNOLOR.Tests
       Assert.Equal(1, diagnostics.ErrorCountRecursive);
     }
 
+    [Fact]
+    public void TimeSeriesInFeetRegisteredWithConvertToSIGivesMetres()
+    {
+      string path = TempFile(".dfs0");
+      var factory = new DfsFactory();
+      DfsBuilder builder = DfsBuilder.Create("Series", "Part008", 1);
+      builder.SetDataType(1);
+      builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+      builder.SetTemporalAxis(factory.CreateTemporalEqCalendarAxis(eumUnit.eumUsec, new DateTime(2020, 1, 1), 0, 60));
+      var item = builder.CreateDynamicItemBuilder();
+      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUfeet), DfsSimpleType.Float);
+      item.SetValueType(DataValueType.Instantaneous);
+      item.SetAxis(factory.CreateAxisEqD0());
+      builder.AddDynamicItem(item.GetDynamicItemInfo());
+      builder.CreateFile(path);
+      DfsFile file = builder.GetFile();
+      foreach (float v in new[] { 10f, 20f })
+        file.WriteItemTimeStepNext(0, new[] { v });
+      file.Close();
+
+      var buffer = new TsBuffer();
+      var diagnostics = new Diagnostics();
+      TsCollection tsc = buffer.RegisterTS(new FilePath(path), 0, true, diagnostics);
+      buffer.LoadAll(diagnostics);
+
+      TsItem tsItem = tsc.GetItem(0);
+      Assert.Equal(eumUnit.eumUmeter, tsItem.EumQuantity.Unit);
+      Assert.Equal(3.048, tsItem.Data[0], 6);
+      Assert.Equal(6.096, tsItem.Data[1], 6);
+    }
+
     // ---------------------------------------------------------------- network data
 
     [Fact]
@@ -256,6 +287,25 @@ namespace LANNOLOR.Tests
       reader.Close();
     }
 
+    [Fact]
+    public void ModelStateFileReadsTwiceInOneProcess()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("A", 1);
+      writer.Close();
+
+      for (int i = 0; i < 2; i++)
+      {
+        var reader = new ModelStateReader(new Diagnostics());
+        reader.Open(path);
+        Assert.True(reader.ReadStartObject("Mike1DState"));
+        Assert.Equal(1, reader.ReadInt("A"));
+        reader.Close();
+      }
+    }
+
     // ---------------------------------------------------------------- units
 
     [Fact]
@@ -309,6 +359,16 @@ namespace LANNOLOR.Tests
 
       Assert.Equal(-1, new LicenseChecker().RequestLicense(0));
       Assert.Throws<Mike1DException>(() => checker.SelectLicense("Other"));
+    }
+
+    [Fact]
+    public void LicenceReleaseReturnsAndRequestsStayRefused()
+    {
+      var checker = new LicenseChecker();
+      checker.SelectLicense("M11HD");
+      Assert.Equal(79, checker.RequestLicense(0));
+      checker.ReleaseLicense();
+      Assert.Equal(79, checker.RequestLicense(0));
     }
   }
 }

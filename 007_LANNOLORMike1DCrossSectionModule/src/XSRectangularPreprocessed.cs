@@ -155,6 +155,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             return _totArea * base.GetFlowArea(index, fraction);
         }
 
+        /// <summary>
+        /// Gets area.
+        /// </summary>
+        public override double GetArea(int index, double fraction)
+        {
+            return _totArea * base.GetArea(index, fraction);
+        }
+
         #endregion
 
         #region IProcessed Members

@@ -1,7 +1,8 @@
 // Stand-in for the licence server client library "LicManCliWrapper2004". No licence server can
 // be reached here, so every request is refused: RequestLicenseApp answers "the licence has no
 // access to the requested module" (code 79), scrambled with the request's random number the way
-// the caller (LicenseWrapperSimple.RequestLicenseWin) unscrambles it.
+// the caller (LicenseWrapperSimple.RequestLicenseWin) unscrambles it. ReleaseLicenseApp releases
+// nothing, since nothing was granted.
 #include <cstdint>
 
 static int32_t MzIntScramble(int32_t x)
@@ -24,6 +25,10 @@ int32_t RequestLicenseApp(int32_t rndNum, const char* moduleName, const char* su
                           const char* maxNode3, const char* maxNode4, int32_t startTimer)
 {
     return ModuleNotFound + MzIntScramble(rndNum);
+}
+
+void ReleaseLicenseApp(const char* moduleName, const char* subModuleName)
+{
 }
 
 }

@@ -21,7 +21,7 @@ namespace LANNOLOR.Mike1D.ModelState
         public BlockReaderXml(string filePath)
         {
             Stream stream = new FileStream(filePath,FileMode.Open);
-            _reader = XmlReader.Create(stream);
+            _reader = XmlReader.Create(stream, new XmlReaderSettings { CloseInput = true });
         }
 
         public BlockReaderXml(Stream stream)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using LANNOLOR.Generic.MikeZero.DFS;
+using LANNOLOR.Mike1D.Generic.TimeSeries.DataConverters;
 
 namespace LANNOLOR.Mike1D.Generic.TimeSeries
 {
@@ -15,6 +16,7 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
   {
     private readonly TsCollection _collection;
     private readonly List<ITsDataConverter> _converters;
+    private readonly TsConvertToSI _convertToSI = new TsConvertToSI();
 
     private TSOBridge(TsCollection collection, IList<ITsDataConverter> converters, string filePath)
     {
@@ -117,6 +119,8 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
 
         foreach (ITsDataConverter converter in _converters)
           array = converter.Convert(item, array);
+        if (item.Properties.ConvertToSI)
+          array = _convertToSI.Convert(_convertToSI.ConvertItem(item), array);
 
         TsItemDataDouble itemData = TsItemDataDouble.Create(item.ValueType, _collection.Time, new double[0]);
         itemData.DataArray = array;
