@@ -126,8 +126,8 @@ namespace LANNOLOR.Tests
       Assert.Equal((2 * 3600 + 3 * 3 * 3600) / 4.0 / 3600, neqData.GetMeanValue(start, start.AddHours(4)), 10);
     }
 
-    [Fact]
-    public void TimeSeriesReadThroughDfs0File()
+    // A dfs0 file with one water level item in the given unit, a value a minute
+    private string WriteDfs0(eumUnit unit, params float[] values)
     {
       string path = TempFile(".dfs0");
       var factory = new DfsFactory();
@@ -136,15 +136,22 @@ namespace LANNOLOR.Tests
       builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
       builder.SetTemporalAxis(factory.CreateTemporalEqCalendarAxis(eumUnit.eumUsec, new DateTime(2020, 1, 1), 0, 60));
       var item = builder.CreateDynamicItemBuilder();
-      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float);
+      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, unit), DfsSimpleType.Float);
       item.SetValueType(DataValueType.Instantaneous);
       item.SetAxis(factory.CreateAxisEqD0());
       builder.AddDynamicItem(item.GetDynamicItemInfo());
       builder.CreateFile(path);
       DfsFile file = builder.GetFile();
-      foreach (float v in new[] { 1f, 3f, -1e-35f })
+      foreach (float v in values)
         file.WriteItemTimeStepNext(0, new[] { v });
       file.Close();
+      return path;
+    }
+
+    [Fact]
+    public void TimeSeriesReadThroughDfs0File()
+    {
+      string path = WriteDfs0(eumUnit.eumUmeter, 1f, 3f, -1e-35f);
 
       var buffer = new TsBuffer();
       var diagnostics = new Diagnostics();
@@ -165,22 +172,7 @@ namespace LANNOLOR.Tests
     [Fact]
     public void TimeSeriesInFeetRegisteredWithConvertToSIGivesMetres()
     {
-      string path = TempFile(".dfs0");
-      var factory = new DfsFactory();
-      DfsBuilder builder = DfsBuilder.Create("Series", "Part008", 1);
-      builder.SetDataType(1);
-      builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
-      builder.SetTemporalAxis(factory.CreateTemporalEqCalendarAxis(eumUnit.eumUsec, new DateTime(2020, 1, 1), 0, 60));
-      var item = builder.CreateDynamicItemBuilder();
-      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUfeet), DfsSimpleType.Float);
-      item.SetValueType(DataValueType.Instantaneous);
-      item.SetAxis(factory.CreateAxisEqD0());
-      builder.AddDynamicItem(item.GetDynamicItemInfo());
-      builder.CreateFile(path);
-      DfsFile file = builder.GetFile();
-      foreach (float v in new[] { 10f, 20f })
-        file.WriteItemTimeStepNext(0, new[] { v });
-      file.Close();
+      string path = WriteDfs0(eumUnit.eumUfeet, 10f, 20f);
 
       var buffer = new TsBuffer();
       var diagnostics = new Diagnostics();
