@@ -95,12 +95,15 @@ namespace LANNOLOR.Chart.Map
             unsafe
             {
                 Module1.afe(_dfsuVolumeToLayer);
-                // The pointers are left as they are and the flag is not reset, so a second Clear
-                // frees the same buffers again.
+                // The pointers and the flag are reset after freeing, so a second Clear frees
+                // nothing.
                 if (_connectivityArraysHaveBeenSetup)
                 {
                     Module1.aem(_noNodesPerElement);
                     Module1.aem(_connectivity);
+                    _noNodesPerElement = null;
+                    _connectivity = null;
+                    _connectivityArraysHaveBeenSetup = false;
                 }
             }
             GC.KeepAlive(this);
