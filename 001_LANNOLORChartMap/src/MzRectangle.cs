@@ -79,8 +79,9 @@ namespace LANNOLOR.Chart.Map
         {
             unsafe
             {
-                // Unlike the getters, this call has no GC.KeepAlive after it.
+                // Like the getters, this call has a GC.KeepAlive after it.
                 LANNOLOR.Chart.Map.Module1.aef(_rect, dDist);
+                GC.KeepAlive(this);
             }
         }
 

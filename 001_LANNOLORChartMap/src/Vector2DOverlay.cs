@@ -8,11 +8,12 @@ public abstract class Vector2DOverlay : VectorOverlay
 
     /// <summary>
     /// For each grid direction (J and K), draws every nth vector starting at the given first index.
-    /// This call has no GC.KeepAlive after it.
+    /// This call has a GC.KeepAlive after it.
     /// </summary>
     public unsafe void SetSkipFactors(int nJSkip, int nJFirst, int nKSkip, int nKFirst)
     {
         Module1.alx(this.CGetVector2DOverlay(), nJSkip, nJFirst, nKSkip, nKFirst);
+        GC.KeepAlive(this);
     }
 
     /// <summary>
@@ -29,6 +30,7 @@ public abstract class Vector2DOverlay : VectorOverlay
         set
         {
             Module1.alu(CGetVector2DOverlay(), (value ) ? (1): (0));
+            GC.KeepAlive(this);
         }
     }
 }
