@@ -279,11 +279,11 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                 try
                 {
                     int sizeOfSingle = Marshal.SizeOf(typeof(float));
-                    // The byte size is computed in int; for example 100000 elements times 10000
-                    // steps times 4 bytes overflows int.
-                    outArray = Marshal.AllocHGlobal(count * nSteps * sizeOfSingle);
+                    // The byte size is computed in long, since for example 100000 elements times
+                    // 10000 steps times 4 bytes overflows int.
+                    outArray = Marshal.AllocHGlobal(new IntPtr((long)count * nSteps * sizeOfSingle));
                     EPANetResultDllAccess.getItemValues(fileHandle, headerHandle, itemNo, outArray);
-                    values = new float[count * nSteps];
+                    values = new float[checked(count * nSteps)];
                     Marshal.Copy(outArray, values, 0, (count * nSteps));
                 }
                 finally
@@ -321,9 +321,9 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                     // Room for one float per element of the item at one step, for example 50 nodes
                     // gives 200 bytes.
                     outArray = Marshal.AllocHGlobal(count * sizeOfSingle);
-                    // The native return code is ignored, so a bad step index still returns
-                    // whatever the buffer holds.
-                    EPANetResultDllAccess.getItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray);
+                    // The native return code is checked, so a bad step index throws rather than
+                    // returning whatever the buffer holds.
+                    CheckReturnCode((int)EPANetResultDllAccess.getItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
                     values = new float[count];
                     Marshal.Copy(outArray, values, 0, count);
                 }
