@@ -160,9 +160,9 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                     int sizeOfSingle = Marshal.SizeOf(typeof(float));
                     // The buffer must hold count * nSteps floats because the native call fills the
                     // whole item in one pass.
-                    outArray = Marshal.AllocHGlobal(count * nSteps * sizeOfSingle);
+                    outArray = Marshal.AllocHGlobal(new IntPtr((long)count * nSteps * sizeOfSingle));
                     ResxResultDllAccess.getResxItemValues(fileHandle, headerHandle, itemNo, outArray);
-                    values = new float[count * nSteps];
+                    values = new float[checked(count * nSteps)];
                     Marshal.Copy(outArray, values, 0, (count * nSteps));
                 }
                 finally
@@ -196,8 +196,9 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                 {
                     int sizeOfSingle = Marshal.SizeOf(typeof(float));
                     outArray = Marshal.AllocHGlobal(count * sizeOfSingle);
-                    // The native return code is ignored here as well.
-                    ResxResultDllAccess.getResxItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray);
+                    // The native return code is checked, so a bad step index throws rather than
+                    // returning whatever the buffer holds.
+                    EpanetResultFileWrapper.CheckReturnCode((int)ResxResultDllAccess.getResxItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
                     values = new float[count];
                     Marshal.Copy(outArray, values, 0, count);
                 }
