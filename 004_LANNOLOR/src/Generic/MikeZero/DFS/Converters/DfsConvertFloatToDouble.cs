@@ -180,8 +180,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Converters
                 var floats = new float[doubles.Length];
                 for (int i = 0; i < floats.Length; i++)
                 {
-                    // Each value is narrowed directly, with no marker substitution.
-                    floats[i] = System.Convert.ToSingle(doubles[i]);
+                    // Each value is narrowed directly, except the double marker, which becomes the float marker.
+                    floats[i] = doubles[i] == _deleteValueDouble ? _deleteValueFloat : System.Convert.ToSingle(doubles[i]);
                 }
 
                 data = floats;
