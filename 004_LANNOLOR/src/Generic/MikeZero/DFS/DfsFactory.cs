@@ -256,13 +256,13 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         public IDfsAxisCurveLinearD2 CreateAxisCurveLinearD2(eumUnit axisUnit, int xCount, int yCount, double[] xCoords,
             double[] yCoords)
         {
-            // Each array's length must equal (xCount+1)*(yCount+1) exactly, and longer arrays are
-            // rejected here. For example, xCount 3 and yCount 2 need 4*3 = 12 values in each
+            // Each array's length must be at least (xCount+1)*(yCount+1), and only the first values
+            // of longer arrays are used. For example, xCount 3 and yCount 2 need 4*3 = 12 values in each
             // array.
             int size = (xCount + 1) * (yCount + 1);
-            if (xCoords.Length != size)
+            if (xCoords.Length < size)
                 throw new ArgumentException("size of array does not match x,y,z-count values", nameof(xCoords));
-            if (yCoords.Length != size)
+            if (yCoords.Length < size)
                 throw new ArgumentException("size of array does not match x,y,z-count values", nameof(yCoords));
 
             return DfsAxisCurveLinearD2.Create(axisUnit, xCount, yCount, xCoords, yCoords);
@@ -282,14 +282,14 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         public IDfsAxisCurveLinearD3 CreateAxisCurveLinearD3(eumUnit axisUnit, int xCount, int yCount, int zCount,
             double[] xCoords, double[] yCoords, double[] zCoords)
         {
-            // The same exact-length rule applies in three dimensions. For example, xCount 2,
+            // The same minimum-length rule applies in three dimensions. For example, xCount 2,
             // yCount 2 and zCount 1 need 3*3*2 = 18 values in each of the three arrays.
             int size = (xCount + 1) * (yCount + 1) * (zCount + 1);
-            if (xCoords.Length != size)
+            if (xCoords.Length < size)
                 throw new ArgumentException("size of array does not match x,y,z-count values", nameof(xCoords));
-            if (yCoords.Length != size)
+            if (yCoords.Length < size)
                 throw new ArgumentException("size of array does not match x,y,z-count values", nameof(yCoords));
-            if (zCoords.Length != size)
+            if (zCoords.Length < size)
                 throw new ArgumentException("size of array does not match x,y,z-count values", nameof(zCoords));
 
             return DfsAxisCurveLinearD3.Create(axisUnit, xCount, yCount, zCount, xCoords, yCoords, zCoords);
