@@ -809,6 +809,15 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         {
             // Reset does not call CheckIfOpen, so on a closed file it calls into the native
             // library with a zero pointer.
+            // A file without dynamic items has only static items, so it moves to the first of those.
+            if (ItemInfoList.Count == 0)
+            {
+                DfsDLLWrapper.dfsFindBlockStatic(_fileInfo.HeaderPointer, _filePointer);
+                _fpState = FilePointerState.StaticItem;
+                _fpItemNumber = 1;
+                _fpTimeStepIndex = -1;
+                return;
+            }
             FpFindItemTimeStep(1, 0);
         }
 
