@@ -420,9 +420,16 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfsu
 					errors.Add("Number of sigma layers has not been set");
 			}
 
+			// The element table checks below need both nodes and elements, so they are skipped
+			// when either is missing.
+			if (_connectivity == null || _x == null)
+			{
+				if (dieOnError && errors.Count > 0)
+					throw new DfsException(DfsBuilder.ErrorMessage(errors));
+				return errors.ToArray();
+			}
+
 			bool nodesOk = true;
-			// This runs even when nodes or elements were never set, and then throws
-			// NullReferenceException instead of reporting it.
 			foreach (int[] row in _connectivity)
 			{
 				foreach (int i in row)
