@@ -258,8 +258,8 @@ namespace LANNOLOR.Math.Expression
       /// <returns>null or a list of errors</returns>
       public IList<ExpressionError> Parse()
       {
-         // The parse tree is cached, so a second call returns null without parsing again, even if
-         // the first call reported errors. Only the Expression setter resets the cache.
+         // The parse tree is cached after a clean parse, so a second call returns null without
+         // parsing again. A parse with errors is not cached, so it is reported again.
          if (_expressionParseTree == null)
          {
             // An empty or null string is not cached, so every call reports this error again, with
@@ -285,7 +285,10 @@ namespace LANNOLOR.Math.Expression
             // The parser's own error count is checked too. It can be above zero while the listener
             // list is still null, and then null is returned even though there were errors.
             if (parser.NumberOfSyntaxErrors > 0 || (errorListener.Errors != null && errorListener.Errors.Count > 0))
+            {
+               _expressionParseTree = null;
                return errorListener.Errors;
+            }
          }
          return null;
       }
@@ -591,7 +594,7 @@ namespace LANNOLOR.Math.Expression
                if (oper == Operator.Add) return false; // Normal Additive operator
                return !leftOperand;
             case Precedense.Multiplicative:
-               if (oper == Operator.Mul) return false; // Normal Multiplicator operator
+               if (oper == Operator.Mul && (leftOperand || operand == Operator.Mul)) return false; // Normal Multiplicator operator
                return !leftOperand;
             case Precedense.Unary: return true;
             case Precedense.Power: return true;
