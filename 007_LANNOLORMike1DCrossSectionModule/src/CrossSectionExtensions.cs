@@ -90,8 +90,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		/// <returns></returns>
 		public static double GetConveyance(this ICrossSection cs, double waterLevel, double absSlope, HDParameterData hdParams)
 		{
-			// A level exactly at the bottom still goes through the formulas and gives zero area.
-			if (waterLevel < cs.BottomLevel)
+			// A level at or below the bottom gives zero area and no conveyance.
+			if (waterLevel <= cs.BottomLevel)
 			{
 				return 0;	//if water level is below bottom level then there is no conveyance in the cross section
 			}
@@ -363,14 +363,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			var filteredList = crossSections.FindCrossSectionsForLocationSpan(span, topoId, false);
 			var relevantList = new System.Collections.Generic.List<ICrossSection>(filteredList.Count + 2);
 			// The neighbours are added only when they do not coincide with the first or last
-			// section inside the span, so no chainage appears twice. filteredList must not be
-			// empty.
-			if (xsUpStart != null && !xsUpStart.Location.ChainageEquals(filteredList[0].Location.Chainage))
+			// section inside the span, so no chainage appears twice. When filteredList is empty,
+			// both neighbours are added.
+			if (xsUpStart != null && (filteredList.Count == 0 || !xsUpStart.Location.ChainageEquals(filteredList[0].Location.Chainage)))
 			{
 				relevantList.Add(xsUpStart);
 			}
 			relevantList.AddRange(filteredList);
-			if (xsDownEnd != null && !xsDownEnd.Location.ChainageEquals(filteredList[filteredList.Count - 1].Location.Chainage))
+			if (xsDownEnd != null && (filteredList.Count == 0 || !xsDownEnd.Location.ChainageEquals(filteredList[filteredList.Count - 1].Location.Chainage)))
 			{
 				relevantList.Add(xsDownEnd);
 			}
