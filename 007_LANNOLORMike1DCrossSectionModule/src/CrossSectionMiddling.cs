@@ -16,8 +16,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         private readonly ICrossSection _xsBefore;
         private readonly ICrossSection _xsAfter;
         private readonly double _beforeRatio;
-        private readonly double _beforeHCorrection;
-        private readonly double _afterHCorrection;
+        private double _beforeHCorrection;
+        private double _afterHCorrection;
 
         public CrossSectionMiddling(ILocation location, ICrossSection xsBefore, ICrossSection xsAfter)
         {
@@ -38,11 +38,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         }
 
         /// <summary>
-        /// Changing the datum does not recompute the corrections fixed in the constructor.
+        /// Changing the datum recomputes the corrections onto both neighbours.
         /// </summary>
         public void UpdateDatum(double newDatum)
         {
             _location.Z = newDatum;
+            this._beforeHCorrection = _xsBefore.ZMin - _location.Z;
+            this._afterHCorrection = _xsAfter.ZMin - _location.Z;
         }
 
         public int CompareTo(object obj)
