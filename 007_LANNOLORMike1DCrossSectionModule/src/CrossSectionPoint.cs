@@ -163,7 +163,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     || _zone == CrossSectionZone.RightVegetation
                     || _zone == CrossSectionZone.MainWithVegetation
                     || _zone == CrossSectionZone.LeftWithVegetation
-                    || _zone == CrossSectionZone.RightVegetation;
+                    || _zone == CrossSectionZone.RightWithVegetation;
             }
         }
 

@@ -103,6 +103,7 @@ namespace LANNOLOR.Mike1D.Generic
     RightVegetation,
     LeftWithVegetation,
     MainWithVegetation,
+    RightWithVegetation,
   }
 
   /// <summary>
