@@ -473,6 +473,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             this[index].Owner = null;
             newPoint.Owner = this;
             _lstPoints[index] = newPoint;
+            _xIncreasing = false;
         }
 
         /// <summary>
