@@ -141,8 +141,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     _topSlot = null;
 					break;
 			}
-            // The unsedimented start depth is kept so sediment updates can reapply their offset to
-            // it.
+            // The unsedimented start depth is kept so sediment updates can restore it.
             _topSlotStartDepthOriginal = _topSlotStartDepth;
             CheckTopSlotStartDepth(_topSlotStartDepth);
 		}
@@ -197,8 +196,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			var diffDatum = newDatum - currentDatum;
 
 			_crossSection.UpdateDatum(newDatum);
-			// TopSlot is dereferenced without a check, so this needs a top slot to be set.
-			TopSlot.MoveSlot(diffDatum);
+			// The top slot is only moved when one is set.
+			TopSlot?.MoveSlot(diffDatum);
 
 			// The bottom level is recomputed from the new ZMin plus the current sediment depth.
 			_crossSectionBottomLevel = _crossSection.ZMin + _sedimentDepth;
@@ -210,8 +209,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
         private bool InTopSlot(double waterLevel)
         {
-            // InTopSlot compares against ZMin, not the sediment bottom level, which matches the
-            // offset applied in UpdateSedimentArea.
+            // InTopSlot compares against ZMin, not the sediment bottom level, so sediment does not
+            // shift the slot start.
             if ((waterLevel - _crossSection.ZMin <= _topSlotStartDepth) || _topSlot == null)
                 return false;
 
@@ -241,10 +240,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 				_bottomSlot.MoveSlot(BottomLevel);
 			}
 
-			// The top slot start is measured from ZMin, so raising the bed by sediment moves the
-			// slot start down by the same depth, keeping it at a fixed absolute level. It is
-			// always derived from the original value, so repeated updates do not accumulate.
-			_topSlotStartDepth = _topSlotStartDepthOriginal - _sedimentDepth;
+			// The top slot start is measured from ZMin, which sediment does not change, so the
+			// original value is kept and the slot stays at a fixed absolute level.
+			_topSlotStartDepth = _topSlotStartDepthOriginal;
 			_sedimentWidth = GetStorageWidth(sedimentLevel);
 
 			double r = _crossSection.GetHydraulicRadius(sedimentLevel);
