@@ -93,7 +93,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 {
                     if (diagnostics != null)
                     {
-                        // Unlike the later warning, this report is skipped when diagnostics is
+                        // Like the later warning, this report is skipped when diagnostics is
                         // null, and the throw still happens.
                         diagnostics.RuntimeError(new DiagnosticItemID("BR_ERR_FileNotFound", new DiagnosticsValue(_filePath.FullFilePath)));
                     }
@@ -111,7 +111,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 // Files below table version 105 still load, with only a warning raised.
                 if (version < 105)
                 {
-                    diagnostics.Warning(new DiagnosticItemID("BR_WAR_OldXns11File", version, _filePath.FullFilePath));
+                    if (diagnostics != null)
+                    {
+                        diagnostics.Warning(new DiagnosticItemID("BR_WAR_OldXns11File", version, _filePath.FullFilePath));
+                    }
 
                 }
                 // Make sure we have a diagnostics object
@@ -120,7 +123,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     // The new runtime diagnostics are hung under the caller's diagnostics so their
                     // messages reach the caller.
                     _crossSectionData.CreateRuntimeDiagnostics();
-                    diagnostics.AddChild(_crossSectionData.RuntimeDiagnostics);
+                    if (diagnostics != null)
+                    {
+                        diagnostics.AddChild(_crossSectionData.RuntimeDiagnostics);
+                    }
                 }
                 // Empty name, zero chainage and empty topo act as an unrestricted first search.
                 // The cursor l is then used by each FindNext.
