@@ -422,6 +422,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
         private int _controlStategyId;
 
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _initialResistanceValue = _resistanceValue;
+        }
+
         /// <summary>
         /// ResetControlledState
         /// </summary>
