@@ -39,9 +39,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// </summary>
         public override double GetCriticalDepth(double discharge)
         {
-            // The critical depth is sqrt(0.32 * Q / sqrt(D)), capped at the diameter. For example,
+            // The critical depth is sqrt(0.32 * |Q| / sqrt(D)), capped at the diameter. For example,
             // Q = 1 and D = 1 give about 0.566.
-            double criticalDepth = Math.Sqrt(0.32 * discharge / Math.Sqrt(_diameter));
+            double criticalDepth = Math.Sqrt(0.32 * Math.Abs(discharge) / Math.Sqrt(_diameter));
             if (criticalDepth > this.Height)
             {
                 criticalDepth = this.Height;
@@ -89,7 +89,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 throw new Mike1DException("dx larger than half the cross section width in BottomLevelFromCenter(double dx)");
 
             // Circle equation x^2 + y^2 = R^2
-            return BottomLevel + _diameter - Math.Sqrt(_diameter * _diameter - dx * dx);
+            return BottomLevel + _diameter / 2.0 - Math.Sqrt(_diameter * _diameter / 4.0 - dx * dx);
         }
 
         /// <summary>
@@ -100,9 +100,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             XSCircular x = new XSCircular(_diameter);
             base.CloneBaseProperties(x);
-            // The processing level specs are cloned from the new instance, after the base
-            // properties have been copied onto it.
-            _procLevelsSpecs = (ProcessingLevelsSpecs)x.ProcessingLevelsSpecs.Clone();
+            // The processing level specs are cloned from this instance onto the new instance,
+            // after the base properties have been copied onto it.
+            x._procLevelsSpecs = (ProcessingLevelsSpecs)_procLevelsSpecs.Clone();
             return x;
         }
 
