@@ -542,9 +542,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             {
                 throw new Mike1DException("dx larger than half the cross section width in BottomLevelFromCenter(double dx)");
             }
-            // The distance from the top down to a circle of radius D, so dx = 0 gives 0. It does
+            // The distance from the top down to a circle of radius D/2, so dx = 0 gives 0. It does
             // not depend on the shape type.
-            return _diameter - Math.Sqrt((_diameter * _diameter) - (dx * dx));
+            return _diameter / 2.0 - Math.Sqrt((_diameter * _diameter / 4.0) - (dx * dx));
         }
 
         /// <summary>
@@ -635,13 +635,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// <param name="maxStorageWidth">The maximum storage width.</param>
         public override void GetMaximumValues(out double maxArea, out double maxHydraulicRadius, out double maxStorageWidth)
         {
-            // The base maximum area is discarded because the closed full-pipe area is used here.
-            // The radius from the base is still on unit scale.
-            base.GetMaximumValues(out _, out maxHydraulicRadius, out maxStorageWidth);
+            // The base maximum area and radius are still on unit scale.
+            base.GetMaximumValues(out double baseMaxArea, out maxHydraulicRadius, out maxStorageWidth);
 
-            // π·D²/4 is the circular area for every shape type, including egg and O sections.
-            maxArea = Math.PI / 4 * _diameterSquared;
-            maxStorageWidth = _diameter;
+            // The unit-table maximum area is scaled by D², so it follows the shape type.
+            maxArea = baseMaxArea * _diameterSquared;
+            maxStorageWidth = MaximumStorageWidth;
             maxHydraulicRadius = maxHydraulicRadius * _diameter;
         }
 
