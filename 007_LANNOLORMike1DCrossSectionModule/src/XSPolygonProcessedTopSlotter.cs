@@ -106,6 +106,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // Stays -1 if no level reaches the threshold. In that case the conveyance reshaping is
             // skipped.
             int firstZero = -1;
+            var radiiBeforeReshape = (double[])xs.ProcessedRadii.Clone();
             var lastValidR23 = zeroR23;
 
             for (int i = 0; i < xs.NumberOfProcessedLevels; i++)
@@ -146,7 +147,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 // Just below the interface, conveyance is blended with a quadratic in height so
                 // the slope joins smoothly. This step reads index firstZero-1, so it needs
                 // firstZero >= 1.
-                if (firstZero + 2 < xs.NumberOfProcessedLevels - 1)
+                if (firstZero >= 1 && firstZero + 2 < xs.NumberOfProcessedLevels - 1)
                 {
                     // A root function stretch for the one level before
                     newR23[firstZero - 1] = (xs.ProcessedFlowAreas[firstZero - 1] *
@@ -243,6 +244,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             Array.Copy(_oriareas, areas, noptlev);
             Array.Copy(_oriflowareas, flowareas, noptlev);
             Array.Copy(_oriradii, radii, noptlev);
+            _oriradii = radiiBeforeReshape;
             Array.Copy(_oriaddareas, addareas, noptlev);
             if (tabulatedResist)
             {
