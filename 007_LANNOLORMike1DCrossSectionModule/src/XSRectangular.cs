@@ -82,9 +82,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// <returns>Critical depth.</returns>
         public override double GetCriticalDepth(double discharge)
         {
-            // This is the rectangular critical depth, ((Q/(B·c))^(2/3)). Unlike the preprocessed
-            // version, it does not take an absolute value, so a negative discharge gives NaN.
-            var retVal = Math.Pow(discharge / (_width * PHISquonMetric), 2.0 / 3.0);
+            // This is the rectangular critical depth, ((|Q|/(B·c))^(2/3)). Like the preprocessed
+            // version, it takes the absolute value of the discharge.
+            var retVal = Math.Pow(Math.Abs(discharge) / (_width * PHISquonMetric), 2.0 / 3.0);
             if (retVal > Height)
                 retVal = Height;
 
@@ -174,9 +174,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             XSRectangular xr = new XSRectangular(_height, _width);
             CloneBaseProperties(xr);
-            // This overwrites this instance's specs with a copy of the clone's specs. The clone
-            // itself keeps the specs object made in its constructor.
-            this._procLevelsSpecs = (ProcessingLevelsSpecs)xr.ProcessingLevelsSpecs.Clone();
+            // The clone gets a copy of this instance's specs.
+            xr._procLevelsSpecs = (ProcessingLevelsSpecs)this.ProcessingLevelsSpecs.Clone();
             return xr;
         }
         
