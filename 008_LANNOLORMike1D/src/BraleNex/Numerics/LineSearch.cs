@@ -117,7 +117,7 @@ namespace BraleNex.Numerics
                 Util.Swap(ref x1, ref xzero);
                 // The old x1 and its value are moved to the 2*alpha slot, and x1 is reused for the
                 // halved point.
-                fxzero = fx1;
+                Util.Swap(ref fx1, ref fxzero);
                 result = y1;
 
                 for (j = 0; j < n; j++)
