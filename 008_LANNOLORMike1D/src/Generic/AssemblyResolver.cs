@@ -74,7 +74,7 @@ namespace LANNOLOR.Mike1D.Generic
         {
           Assembly assembly = typeof (AssemblyResolver).GetTypeInfo().Assembly;
           Version version = assembly.GetName().Version;
-          string ver = $"{version.Major}.{version.Minor}.{version.MajorRevision}.{version.MinorRevision}";
+          string ver = $"{version.Major}.{version.Minor}.{version.Build}.{version.Revision}";
           byte[] publicKeyToken = assembly.GetName().GetPublicKeyToken();
           StringBuilder pkt = new StringBuilder();
           foreach (byte b in publicKeyToken)
