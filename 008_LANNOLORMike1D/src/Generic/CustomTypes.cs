@@ -91,6 +91,10 @@ namespace LANNOLOR.Mike1D.Generic
         }
         // Replaces any types added earlier. A single name that cannot be resolved throws and stops
         // the whole load.
+        if (_typestrings == null)
+        {
+          _typestrings = new List<string>();
+        }
         _types = new List<Type>(_typestrings.Count);
         foreach (string typestring in _typestrings)
         {
