@@ -43,7 +43,7 @@ namespace LANNOLOR.Mike1D.Generic
             /// A section runs from its "[name]" line up to the next line that starts with '['.
             /// </summary>
             private static readonly string SectionRegexString =
-                $"^\\[(?<{SectionKey}>.*)\\].*\\n(?<{DataKey}>([^\\[]|\\n)*)[^\\[]?$";
+                $"^\\[(?<{SectionKey}>.*)\\].*\\n(?<{DataKey}>(^[^\\[].*\\n)*)";
 
             /// <summary>
             /// Each line of the form "name=value" gives one entry. The value is everything after
