@@ -174,10 +174,9 @@ namespace LANNOLOR.Mike1D.Generic
 
         public override int GetHashCode()
         {
-            // The hash scales chainage to millimetres and truncates. Two locations equal under the
-            // 0.01 tolerance can still hash differently, for example 1.0005 and 1.0015 give 1000
-            // and 1001 plus the id.
-            return (int)(_intId + 1000d * Chainage);
+            // The hash uses only the id, because chainages equal under the 0.01 tolerance
+            // cannot be mapped to a common bucket.
+            return _intId;
         }
 
 		public bool IDEquals(ILocation obj)
