@@ -323,9 +323,9 @@ namespace LANNOLOR.Mike1D.Generic
 
 		public override int GetHashCode()
 		{
-			// The weights give StartChainage and EndChainage different influence on the hash.
-			// Spans equal under the 0.01 tolerance can still hash differently.
-			return (int)(_intID + 1000d * StartChainage + 10000d * EndChainage);
+			// The hash uses only the id, because chainages equal under the 0.01 tolerance
+			// cannot be mapped to a common bucket.
+			return _intID;
 		}
 
         #region IComparable Members
@@ -487,9 +487,9 @@ namespace LANNOLOR.Mike1D.Generic
             // branch holding exactly one entry returns false and is left unchanged.
             if (spans.Count == 1)
                 return false;
-            // The whole-branch entry is a placeholder span at double.MinValue on both ends.
-            // Find(ILocation) matches it only for that exact chainage.
-            LocationSpan ls = new LocationSpan(reachId, double.MinValue, double.MinValue);
+            // The whole-branch entry is a placeholder span from double.MinValue to double.MaxValue.
+            // Find(ILocation) matches it for any chainage that no earlier span contains exactly.
+            LocationSpan ls = new LocationSpan(reachId, double.MinValue, double.MaxValue);
             spans.Add(new KeyValuePair<ILocationSpan, T>(ls, data));
             return true;
         }
