@@ -223,7 +223,7 @@ namespace LANNOLOR.Mike1D.Generic.MathAlgorithms
 				dfp1 = dp1p1hat * dp2p2hat - dp2p1 * dp1p2;
 				if (dfp1 == 0)
 				{
-					x1.CopyTo(x, 0);
+					b1.CopyTo(x, 0);
 					NumIter = n;
 					return false;
 				}
@@ -394,8 +394,9 @@ namespace LANNOLOR.Mike1D.Generic.MathAlgorithms
 				}
 			}
 
-			// Number of iterations was exceeded, so return current best solution.
-			x1.CopyTo(x, 0);
+			// Number of iterations was exceeded, so return current best solution. After the J'*f = 0
+			// break fsq equals oldfsq and x1 holds the accepted point.
+			(fsq <= oldfsq ? x1 : b1).CopyTo(x, 0);
 			NumIter = n;
 			return false;
 		}
