@@ -147,7 +147,7 @@ namespace LANNOLOR.Mike1D.Generic
 
         public bool Add(double chainage, T value)
         {
-            return Add(chainage, value, false);
+            return Add(chainage, value, true);
         }
 
         /// <summary>
