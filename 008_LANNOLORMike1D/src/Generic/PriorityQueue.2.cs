@@ -377,8 +377,10 @@ namespace LANNOLOR.Mike1D.Generic
 				Set(nodeIndex, _list[Count - 1]);
 			}
 			_list.RemoveAt(Count - 1);
-			// Only a downward pass is done. The node moved up from the tail could also belong
-			// above its new parent, and that case is not handled here.
+			// The node moved up from the tail may belong above its new parent or below its
+			// children, so an upward and a downward pass are both done.
+			if (nodeIndex < Count)
+				BubbleUp(nodeIndex);
 			Heapify(nodeIndex);
 
 			node.Invalidate();
