@@ -195,15 +195,15 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
 		public static Coordinate operator +(Coordinate c0, ICoordinate c1)
 		{
 			Coordinate c2 = new Coordinate();
-			// Every branch tests c1.X, so a c1 with an undefined X leaves all components of the
-			// result undefined.
+			// Each component is added only when it is defined in both operands; otherwise it
+			// stays undefined in the result.
 			if ((c0.X != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
 				c2.X = c0.X + c1.X;
-			if ((c0.Y != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.Y != c0.UndefinedValue()) && (c1.Y != c1.UndefinedValue()))
 				c2.Y = c0.Y + c1.Y;
-			if ((c0.Z != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.Z != c0.UndefinedValue()) && (c1.Z != c1.UndefinedValue()))
 				c2.Z = c0.Z + c1.Z;
-			if ((c0.M != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.M != c0.UndefinedValue()) && (c1.M != c1.UndefinedValue()))
 				c2.M = c0.M + c1.M;
 			return c2;
 		}
@@ -297,15 +297,15 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
 		public static Coordinate Interpolate(double fraction, ICoordinate c0, ICoordinate c1)
 		{
 			Coordinate result = new Coordinate();
-			// All four tests check c1.X, not the matching component of c1; when c1's X is
-			// undefined, every component of the result stays undefined.
+			// Each test checks the matching component of both coordinates; a component undefined
+			// in either stays undefined in the result.
 			if ((c0.X != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
 				result.X = (1 - fraction) * c0.X + fraction * c1.X;
-			if ((c0.Y != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.Y != c0.UndefinedValue()) && (c1.Y != c1.UndefinedValue()))
 				result.Y = (1 - fraction) * c0.Y + fraction * c1.Y;
-			if ((c0.Z != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.Z != c0.UndefinedValue()) && (c1.Z != c1.UndefinedValue()))
 				result.Z = (1 - fraction) * c0.Z + fraction * c1.Z;
-			if ((c0.M != c0.UndefinedValue()) && (c1.X != c1.UndefinedValue()))
+			if ((c0.M != c0.UndefinedValue()) && (c1.M != c1.UndefinedValue()))
 				result.M = (1 - fraction) * c0.M + fraction * c1.M;
 			return result;
 		}
