@@ -83,9 +83,9 @@ namespace LANNOLOR.Mike1D.Generic
 			int inputDataIndex;
 			if (_timeCheckPoints.Count == 1)
 			{
-				// A time equal to the single checkpoint still returns it, unlike the multi-point
-				// case where it may be skipped.
-				if (currentTime > _timeCheckPoints[0])
+				// A time equal to the single checkpoint is past it, as in the multi-point
+				// case where it is skipped.
+				if (currentTime >= _timeCheckPoints[0])
 					return DateTime.MaxValue;
 				inputDataIndex = 0;
 			}
