@@ -333,7 +333,7 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
                     continue;
 
                 // try to load header again, in case the file has been created
-                if (tsCollection.Bridge.FileExists == false)
+                if (tsCollection.Bridge == null || tsCollection.Bridge.FileExists == false)
                     continue;
                 tsCollection.Bridge.LoadHeader(diagnostics);
                 tsCollection.Bridge.Dispose();
@@ -506,13 +506,13 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
         }
 
         /// <summary>
-        /// Assumes every registered collection has a bridge; one without a bridge throws.
+        /// Collections without a bridge are skipped.
         /// </summary>
         public void DisposeAllBridges()
         {
             foreach (KeyValuePair<string, TsRegisteredCollection> file in _registeredCollections)
             {
-                file.Value.Collection.Bridge.Dispose();
+                file.Value.Collection.Bridge?.Dispose();
             }
         }
 
