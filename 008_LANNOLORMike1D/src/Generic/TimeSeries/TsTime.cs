@@ -205,7 +205,8 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
                {
                  _timeType = TsTimeType.Non_Equidistant_Calendar,
                  _startTime = startTime,
-                 _relativeTimes = new double[numberOfTimeSteps]
+                 _relativeTimes = new double[numberOfTimeSteps],
+                 _nTimes = numberOfTimeSteps
                };
     }
 
