@@ -263,7 +263,7 @@ namespace LANNOLOR.Mike1D.Generic
             {
                 var parent = Directory.GetParent(dirName);
                 if ((parent != null) && (!parent.Exists))
-                    return CheckDirectoryForFile(parent.Name);
+                    return CheckDirectoryForFile(parent.FullName);
             }
             return true;
         }
