@@ -73,9 +73,8 @@ namespace LANNOLOR.Mike1D.ModelState
 
         public void WriteValue(string parameterName, int value)
         {
-            // int and bool use the current culture here, unlike the invariant formatting of
-            // doubles and dates.
-            WriteValue(parameterName, value.ToString());
+            // int is written with invariant formatting, like doubles and dates.
+            WriteValue(parameterName, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public void WriteValue(string parameterName, bool value)
@@ -121,7 +120,7 @@ namespace LANNOLOR.Mike1D.ModelState
             {
                 if (!first)
                     _str.Append(";");
-                _str.Append(el.ToString());
+                _str.Append(el.ToString(CultureInfo.InvariantCulture));
                 first = false;
             }
             _str.Append("}");
