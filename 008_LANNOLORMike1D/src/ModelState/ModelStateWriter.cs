@@ -142,6 +142,10 @@ namespace LANNOLOR.Mike1D.ModelState
       {
         WriteValue(parameterName, (IEnumerable<double>)value, optional);
       }
+      else if (value is IEnumerable<DateTime>)
+      {
+        WriteValue(parameterName, (IEnumerable<DateTime>)value, optional);
+      }
       else
       {
         throw new ArgumentException("Value argument type is not supported", "value");
@@ -272,7 +276,14 @@ namespace LANNOLOR.Mike1D.ModelState
           {
             // The values stored in a pending section are written as non-optional once the section
             // is written.
-            WriteValue(kvp.Key, kvp.Value, false);
+            if (kvp.Value == null)
+            {
+              WriteValue(kvp.Key, (string)null, false);
+            }
+            else
+            {
+              WriteValue(kvp.Key, kvp.Value, false);
+            }
           }
         }
       }
