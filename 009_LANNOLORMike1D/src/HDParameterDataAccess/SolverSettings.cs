@@ -75,6 +75,7 @@ namespace LANNOLOR.Mike1D.HDParameterDataAccess
             _froudeExp = -1;
             _globalDelta = 0.5;
             _bottomSlotType = BottomSlotType.Classic;
+            _topSlotAngle = new NetworkData<double>();
             // The absolute minimum depth defaults to 0, which leaves the relative setting of 0.005
             // below as the only active limit by default.
             MinWaterDepth = 0;
