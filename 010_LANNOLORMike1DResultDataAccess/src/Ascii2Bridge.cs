@@ -233,8 +233,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
               if (doStore)
               {
-                // A missing value writes "-" using the default width, and no delimiter follows it.
+                // A missing value writes "-" using the default width, followed by a delimiter.
                 _writer.Write(_formatDefault, @"-");
+                _writer.Write(_data.Delimiter);
               }
             }
           }
@@ -498,6 +499,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             else
             {
               _writer.Write(_formatDefault, @"-");
+              _writer.Write(_data.Delimiter);
             }
           }
           _writer.WriteLine("");
