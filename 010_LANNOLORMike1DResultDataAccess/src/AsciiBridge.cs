@@ -489,6 +489,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             try
             {
                 var fileName = _resultData.Connection.FilePath.FullFilePath;
+                _writer?.Dispose();
                 _writer = new StreamWriter(fileName);
                 WriteHeader();
             }
