@@ -307,7 +307,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             if (quantity != null) return res;
             if (quantity == null && iqty != (PredefinedQuantity)(-1))
             {
-                quantity = LANNOLOR.Mike1D.Generic.Quantity.Create(iqty);
+                quantity = iqty == PredefinedQuantity.Discharge ? RunoffQuantity : LANNOLOR.Mike1D.Generic.Quantity.Create(iqty);
                 return res;
             }
 
