@@ -236,7 +236,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             const int bufferSize = 12;
             // Example with 100 timesteps, none loaded: asking for 5 loads 5 to 16. Asking for 95
             // loads 95 to 99 and stops at the end.
-            for (var bufferStep = 1; bufferStep < bufferSize; bufferStep++)
+            for (var bufferStep = 1; bufferStep < bufferSize && bufferStep < _timestepIndicesInMemory.Size; bufferStep++)
             {
                 var timeStepToBuffer = timestepIndex + bufferStep;
                 if (timeStepToBuffer >= numberOfTimeSteps) break;
@@ -854,6 +854,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             public bool Full => _head == _tail && _count > 0;
 
             public int Count => _count;
+
+            public int Size => _size;
 
             public void Add(T item)
             {
