@@ -37,6 +37,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // Run through all gridpoints of all reach pipes and generate cache of structure type to
             // gridpoints with structures of that type.
             _structureTypes.Clear();
+            _structureTypeToGridPointsDict.Clear();
             foreach (var reach in resultData.Reaches)
             {
                 foreach (var gp in reach.GridPoints)
