@@ -586,6 +586,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         private void ReadDynamicHeaderData()
         {
             _dataItems = new DataItems();
+            _userUnit.Clear();
             int itemCount = _dfsFile.ItemInfo.Count;
             // Every file item becomes one global data item, whatever it represented when it was
             // written.
@@ -670,7 +671,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
 
             _predefItemData0TimestepIndex = timestepIndex;
-            return _resultData.StartTime.AddSeconds(_predefItemData[0].Time);
+            return _resultData.StartTime.AddSeconds(_predefItemData[0].TimeInSeconds(_dfsFile.FileInfo.TimeAxis));
         }
 
         /// <summary>
@@ -809,6 +810,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // One cached read buffer is kept per item, and each buffer is created lazily on first
             // read.
             _predefItemData = new IDfsItemData[_dfsFile.ItemInfo.Count];
+            _predefItemData0TimestepIndex = -1;
 
             // Reapplies the user units found by an earlier header read, indexed by item position,
             // because a reopened file handle does not keep them.
