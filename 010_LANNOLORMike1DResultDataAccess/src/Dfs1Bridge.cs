@@ -237,9 +237,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// </summary>
         private void ReadDynamicHeaderData()
         {
-            // Calling this again adds a second set of data items to the reach and more entries to
-            // _userUnit, since neither is cleared.
+            // Calling this again adds a second set of data items to the reach; _userUnit is
+            // rebuilt.
             _dataItems = new DataItems();
+            _userUnit.Clear();
             int numberOfItems = _dfsFile.ItemInfo.Count;
 
             // All items share one index array, 0 to gridpoint count minus 1, mapping item values
@@ -324,7 +325,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             _predefItemData0TimestepIndex = timestepIndex;
             // Item time is taken as seconds from the file start time.
-            return _resultData.StartTime.AddSeconds(_predefItemData[0].Time);
+            return _resultData.StartTime.AddSeconds(_predefItemData[0].TimeInSeconds(_dfsFile.FileInfo.TimeAxis));
         }
 
         public bool ReadTimeStep(int timestepIndex, int resTimestepIndex)
@@ -414,6 +415,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             // Preallocate for calls to ReadItemTimeStep().
             _predefItemData = new IDfsItemData[_dfsFile.ItemInfo.Count];
+            _predefItemData0TimestepIndex = -1;
 
             // Unit conversions live on the open file handle, so they are applied again to every
             // newly opened handle.
