@@ -296,8 +296,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         }
 
         /// <summary>
-        /// Splits a line on commas after trimming trailing semicolons; an empty line gives a single
-        /// empty field and returns false.
+        /// Splits a line on commas after trimming trailing semicolons and commas; empty fields inside
+        /// the line are kept. An empty line gives a single empty field and returns false.
         /// </summary>
         private static bool GetDataFields(string lineStr, out List<string> fieldValues)
         {
@@ -311,7 +311,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 return false;
             }
 
-            var result = lineStr.Split(SEPSTR, StringSplitOptions.RemoveEmptyEntries);
+            var result = lineStr.TrimEnd(SEPSTR).Split(SEPSTR, StringSplitOptions.None);
             fieldValues = new List<string>(result);
 
             // Replaces the list built just above with trimmed fields.
