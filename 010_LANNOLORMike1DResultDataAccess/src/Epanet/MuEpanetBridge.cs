@@ -568,6 +568,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             // The map is cleared so that re-reading the header does not throw on duplicate
             // item-number keys.
             _itemNo2ElementIndex2DataItem.Clear();
+            _resultData.Nodes.Clear();
+            _resultData.Reaches.Clear();
             // try read inp file due to missing some info in output file, such as turbines
             EpanetInpFileReader inpFileReader = null;
             // The input file is optional. It supplies coordinates, start date and turbine IDs that
@@ -685,6 +687,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _epanetResultFile.CloseFile(); // close in order to speed up the read in parallel
 
             _timeStepFiltered.Clear();
+            _resultData.TimesList.Clear();
             for (int i = 0; i < _epanetResultFile.NoOfTimeSteps; i++)
             {
                 // The offset is capped at Duration, so the last step never goes past EndTime. For
