@@ -238,8 +238,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 var flowFound = float.TryParse(itemArray[1] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out float flow);
                 var pressureFound = float.TryParse(itemArray[2] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out float pressure);
                 // Rows whose flow or pressure fails to parse are dropped. A second row with the
-                // same flow for the same node makes SortedList.Add throw.
-                if(flowFound && pressureFound) times.Add(flow, pressure);
+                // same flow for the same node replaces the earlier pressure.
+                if(flowFound && pressureFound) times[flow] = pressure;
                 // Column names are the same for every row, so taking them from the first row is
                 // enough; an empty table leaves both null.
                 if (string.IsNullOrEmpty(flowID)) flowID = dataRow.Table.Columns[1].ColumnName;
