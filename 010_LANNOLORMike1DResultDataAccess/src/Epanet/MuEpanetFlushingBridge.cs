@@ -583,8 +583,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
                 float.TryParse(rowItems[++k] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
                 // Velocity change uses the velocity unit, but its item is not FlowVelocity, so
-                // DoUnitConversion returns it unchanged.
-                item = CreateDataItem(ItemTypeGroup.ReachItem, i, "VelocityChange", value, eumItem.eumIRateOfChangeItem, VelocityUnit(false));
+                // it is converted as a velocity before the item is created.
+                item = CreateDataItem(ItemTypeGroup.ReachItem, i, "VelocityChange", DoUnitConversion(value, eumItem.eumIFlowVelocity), eumItem.eumIRateOfChangeItem, VelocityUnit(false));
                 reach.DataItems.Add(item);
                 float.TryParse(rowItems[++k] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
                 item = CreateDataItem(ItemTypeGroup.ReachItem, i, "ShearStress", value, eumItem.eumIShearStress, eumUnit.eumUNewtonPerSqrMeter);
