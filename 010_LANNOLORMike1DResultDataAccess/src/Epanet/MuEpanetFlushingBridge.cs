@@ -23,8 +23,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         IResultData _resultData;
         IFilter _filter;
         /// <summary>
-        /// Version is compared as an integer, so the file's version string must parse as one. A
-        /// null version is treated as the oldest layout.
+        /// Version is compared as an integer. A null version, or one that is not an integer, is
+        /// treated as the oldest layout.
         /// </summary>
         private const int Version1 = 20200332;  //小于20200332都属于旧版本
         private const int Version2 = 20200511;  //大于等于20200511属于新版本
@@ -92,6 +92,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         public IFilter Filter
         {
             set { _filter = value; }
+        }
+
+        private bool IsVersionAtLeast(int version)
+        {
+            int fileVersion;
+            return Version != null && int.TryParse(Version, out fileVersion) && fileVersion >= version;
         }
         public IResultData ResultData
         {
@@ -205,7 +211,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 {
                     var colType = typeof(float);
                     // int.Parse throws if the version string is not numeric.
-                    if (Version != null && int.Parse(Version) >= Version1)
+                    if (IsVersionAtLeast(Version1))
                     {
                         if (version1PipeStrCols.Contains(i))
                         {
@@ -233,7 +239,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 // below.
                 unitInfo.Add(unitIdx++, DiameterUnit(false));  //diameter(m)
                 unitInfo.Add(unitIdx++, LengthUnit(false));  //length(m)
-                if (Version != null && int.Parse(Version) >= Version1)  //版本兼容，老旧版本在前端上传结果文件时强制更新，还是耦合在一起比较好
+                if (IsVersionAtLeast(Version1))  //版本兼容，老旧版本在前端上传结果文件时强制更新，还是耦合在一起比较好
                 {
                     unitInfo.Add(unitIdx++, FlowUnit(false));  //ABSFlow
                     unitInfo.Add(unitIdx++, HeadUnit(false)); //headloss
@@ -260,7 +266,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     float.TryParse(rowItems[k] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
                     row[k] = DoUnitConversion(value, eumItem.eumILength);//length(m)
                     k++;
-                    if (Version != null && int.Parse(Version) >= Version1)  //版本兼容，老旧版本在前端上传结果文件时强制更新，还是老版比较合适
+                    if (IsVersionAtLeast(Version1))  //版本兼容，老旧版本在前端上传结果文件时强制更新，还是老版比较合适
                     {
                         float.TryParse(rowItems[k] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
                         row[k] = DoUnitConversion(value, eumItem.eumIDischarge); //ABSFlow
@@ -329,7 +335,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 for (var i = 0; i < sourceTable.Columns.Count; i++)
                 {
                     var colType = typeof(float);
-                    if (Version != null && int.Parse(Version) >= Version2)
+                    if (IsVersionAtLeast(Version2))
                     {
                         if (version2NodeStrCols.Contains(i))
                         {
@@ -350,7 +356,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
                 // The first four columns (five from Version2 on) are the id and time texts, so the
                 // first unit-bearing column is index 4 or 5.
-                int unitIdx = (Version != null && int.Parse(Version) >= Version2) ? 5 : 4;
+                int unitIdx = (IsVersionAtLeast(Version2)) ? 5 : 4;
                 unitInfo.Add(unitIdx++, PressureUnit(false));  //staticP
                 unitInfo.Add(unitIdx++, PressureUnit(false));  //residualP
                 unitInfo.Add(unitIdx++, FlowUnit(false));  //avgDis
@@ -367,7 +373,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     row[k] = rowItems[k];k++;
                     row[k] = rowItems[k];k++;
                     row[k] = rowItems[k];k++;
-                    if (Version != null && int.Parse(Version) >= Version2)
+                    if (IsVersionAtLeast(Version2))
                     {
                         row[k] = rowItems[k];k++;
                     }
@@ -507,7 +513,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 node.DataItems.Add(item);
                 // Only files from Version2 on have the required-duration column. Without it, the
                 // pressure column comes directly after duration.
-                if (Version != null && int.Parse(Version) >= Version2) //需清洗时长
+                if (IsVersionAtLeast(Version2)) //需清洗时长
                 {
                     value = func.Invoke(rowItems[k++] as string);
                     item = CreateDataItem(ItemTypeGroup.NodeItem, i, "RequiredDuration", value, eumItem.eumIItemUndefined, eumUnit.eumUminute);
@@ -565,7 +571,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 reach.DataItems.Add(item);
                 // AbsFlow and Headloss1000 exist only in files from Version1 on. Older files go
                 // straight from length to velocity.
-                if (Version != null && int.Parse(Version) >= Version1)
+                if (IsVersionAtLeast(Version1))
                 {
                     float.TryParse(rowItems[++k] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
                     // The description "AbsFlow(Ref)" differs from the id, so it is passed

@@ -233,7 +233,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 var computedEventParamCount = 2;
                 // Version is compared as an integer date stamp, so a Version string that is not an
                 // integer cannot pass this check.
-                if (Version != null && int.Parse(Version) >= Version1)
+                if (IsVersion1OrLater())
                 {
                     computedEventParamCount = 3;
                 }
@@ -258,7 +258,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     // Rows shorter than the expected layout (5 columns from Version1 on, 4 before)
                     // are skipped. This keeps index computedEventParamCount in range for the read
                     // below.
-                    if (Version != null && int.Parse(Version) >= Version1)
+                    if (IsVersion1OrLater())
                     {
                         if (row.ItemArray.Length < 5)
                             continue;
@@ -307,7 +307,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             // from Version1 on, the same one-column shift as the control table.
             var resultParamColIndex = 1;
             var computedParamColIndex = 2;
-            if (Version != null && int.Parse(Version) >= Version1)
+            if (IsVersion1OrLater())
             {
                 resultParamColIndex = 2;
                 computedParamColIndex = 3;
@@ -366,6 +366,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 }
             }
         }
+        private bool IsVersion1OrLater()
+        {
+            int version;
+            return Version != null && int.TryParse(Version, out version) && version >= Version1;
+        }
+
         private DateTime GetStartTime(EpanetInpFileReader inpReader, int sTime, int duration)
         {
             var epanetTimeStep = sTime;
