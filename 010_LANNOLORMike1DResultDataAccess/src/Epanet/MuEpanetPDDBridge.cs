@@ -141,6 +141,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
             if (diagnostics.ErrorCountRecursive != 0)
                 return;
+
+            ReadData(diagnostics);
         }
 
         /// <summary>
@@ -302,13 +304,17 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             var totalDemandReq = _resultData.GlobalData.DataItems[0];
             var totalDemandDel = _resultData.GlobalData.DataItems[1];
             var totalDemandPercentage = _resultData.GlobalData.DataItems[2];
+            var sTime = 0;
+            int.TryParse(gSection.Rows[0][0] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out sTime);
+            _resultData.TimesList.Clear();
             foreach (DataRow row in gSection.Rows)
             {
                 var time = 0;
                 int.TryParse(row[0] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out time);
-                // Each row's time is an offset in seconds added to the start time. With a start of
-                // 06:00, a row at 1800 maps to 06:30.
-                _resultData.TimesList.Add(_resultData.StartTime.AddSeconds(time));
+                // Each row's time, taken relative to the first row's time, is an offset in seconds
+                // added to the start time. With a start of 06:00 and a first row at 0, a row at
+                // 1800 maps to 06:30.
+                _resultData.TimesList.Add(_resultData.StartTime.AddSeconds(time - sTime));
 
                 float reqDemand;
                 // A cell that fails to parse becomes 0. The percentage also ends as 0 despite its
