@@ -178,8 +178,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             }
 
             _resultData.StartTime = GetStartTime(inpReader, _msxrResultFile);
-            // The end time is the step count times the step length. For example, 25 steps of 3600
-            // s gives 90000 s after the start.
+            // The end time is the last step index times the step length. For example, 25 steps of
+            // 3600 s gives 86400 s after the start.
             _resultData.EndTime = _resultData.StartTime.AddSeconds(GetDuration());
 
             HandleNodeDataItems(inpReader);
@@ -344,9 +344,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         {
             if (_msxrResultFile != null)
             {
-                // Uses the step count times the step length, not a stored duration as the Resx
+                // Uses the last step index times the step length, not a stored duration as the Resx
                 // reader does.
-                return _msxrResultFile.NoOfTimeSteps * _msxrResultFile.TimeStep;
+                return Math.Max(0, _msxrResultFile.NoOfTimeSteps - 1) * _msxrResultFile.TimeStep;
             }
             return 0;
         }
