@@ -416,7 +416,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             gridPoints.Sort((item1, item2) => item1.Chainage.CompareTo(item2.Chainage));
             foreach (var gridPoint in gridPoints)
             {
-                double chainage = GetGridPointChainage(gridPoint, linkChainage);
+                double chainage = gridPoint.Chainage * linkChainage;
                 var res1dGridPoint = new Res1DGridPoint()
                 {
                     Chainage = chainage
@@ -630,20 +630,20 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
         private void ReadGridData()
         {
-            // One record is read for each included step, in step order. A null record ends reading
+            // One record is read for each step in step order, and only included steps are queued. A null record ends reading
             // early, and WriteResultData then stops when the queue runs empty.
             for (int timestep = 0; timestep < _whResultFile.NoOfTimeSteps; timestep++)
             {
-
-                if (!_timeStepFiltered.Contains(timestep))
-                {
-                    continue;
-                }
 
                 var gridPointsAtTs = _whResultFile.GetNextTimestepValues();
                 if (gridPointsAtTs == null)
                 {
                     break;
+                }
+
+                if (!_timeStepFiltered.Contains(timestep))
+                {
+                    continue;
                 }
                 _whResultItemsQueue.Enqueue(gridPointsAtTs);
             }
