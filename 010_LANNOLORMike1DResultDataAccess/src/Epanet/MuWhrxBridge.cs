@@ -173,19 +173,19 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         {
             for (int time = 0; time < _whrxResultFile.NoOfTimeSteps; time++)
             {
-                // Only included steps are read, and each read takes air chamber values and then
-                // air valve values; swapping that order would misalign the two queues.
+                // Every step is read so the file stays in step, but only included steps are queued;
+                // each read takes air chamber values and then air valve values.
+                var airChamberItems = _whrxResultFile.GetAirChamberTimestepValues();
+                // A null read ends reading early, so fewer lists may be queued than steps were
+                // kept.
+                if (airChamberItems == null)
+                    break;
+                var airValveItems = _whrxResultFile.GetAirValveTimestepValues();
+                if (airValveItems == null)
+                    break;
                 if (_timeStepFiltered.Contains(time))
                 {
-                    var airChamberItems = _whrxResultFile.GetAirChamberTimestepValues();
-                    // A null read ends reading early, so fewer lists may be queued than steps were
-                    // kept.
-                    if (airChamberItems == null)
-                        break;
                     _whrxAirChamberResultItemsQueue.Enqueue(airChamberItems);
-                    var airValveItems = _whrxResultFile.GetAirValveTimestepValues();
-                    if (airValveItems == null)
-                        break;
                     _whrxAirValveResultItemsQueue.Enqueue(airValveItems);
                 }
             }
@@ -201,6 +201,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     // in ascending order; if a queue runs empty the list is null.
                     _whrxAirChamberResultItemsQueue.TryDequeue(out IList<WhrxAirChamberResult> whrxAirChamberResultItems);
                     _whrxAirValveResultItemsQueue.TryDequeue(out IList<WhrxAirValveResult> whrxAirValveResultItems);
+                    if (whrxAirChamberResultItems == null || whrxAirValveResultItems == null)
+                        break;
 
                     // Index maps give each item's position within its own list, and are rebuilt
                     // every step from the header item order.
