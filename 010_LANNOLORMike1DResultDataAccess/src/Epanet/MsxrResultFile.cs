@@ -193,7 +193,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
             _msxrFileEpilogItem.MagicNumber = _binReader.ReadInt32();
             // A magic number mismatch is only recorded here; the item tables below are still
-            // built, and the stream is disposed at the end without throwing.
+            // built, and the stream is disposed at the end before the error is raised.
             if (_headerInfo.MagicNumber != _msxrFileEpilogItem.MagicNumber)
             {
                 epanetError = EpanetError.FErrMagicnum;
@@ -215,6 +215,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 _fileStream.Dispose();
                 _binReader.Dispose();
+                CheckReturnCode((int)epanetError, _filePath);
             }
         }
 

@@ -353,12 +353,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             NoOfTanks = _tanks.Count;
             NoOfPumps = _pumps.Count;
 
-            // On a magic-number mismatch the streams are closed but no error is raised, so any
-            // later read will fail on the disposed stream.
+            // On a magic-number mismatch the streams are closed and the error is raised.
             if (erro != 0)
             {
                 _fileStream.Dispose();
                 _binReader.Dispose();
+                CheckReturnCode((int)erro, _filePath);
             }
         }
 
@@ -511,8 +511,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             long periodsStart = offsetNoItem + offsetNetworkType + offsetItemSize;
 
             // The epilog follows the last time step, so its start is header size plus steps times
-            // one period; _noTimeSteps must be final before this runs.
-            return (periodsStart + _noTimeSteps * periodsSize);
+            // one period; a stored count of 0 falls back to the count from duration and step.
+            var noTimeSteps = _noTimeSteps == 0 ? GetNumberOfSimulationPeriod(_headerInfo) : _noTimeSteps;
+            return (periodsStart + noTimeSteps * periodsSize);
         }
 
         private Dictionary<int, ResxItemType> ResultItemNoToQuantityType(ResxResultHeaderInfo headerInfo)
