@@ -705,11 +705,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// This builds one DataItem per dynamic item. How an item is treated depends on its kind: a
         /// catchment item in RR files, a reach item when static items are attached to it, or
         /// otherwise a global item or a point on a reach. A parse error records a diagnostic and
-        /// stops the loop, so the items after it are never registered.
+        /// stops the loop, so the items from it onwards are left out of the result.
         /// </summary>
         void ReadDynamicHeaderData(IDiagnostics diagnostics)
         {
             _dataItems = new DataItems();
+            _contained.Clear();
+            _userUnit.Clear();
             int nItems = _dfsFile.ItemInfo.Count;
 
             Dictionary<string, KeyValuePair<int, Res1DCatchment>> loadedCatchments = new Dictionary<string, KeyValuePair<int, Res1DCatchment>>();
@@ -1035,6 +1037,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                         }
                     }
                 }
+            }
+
+            // Items not registered above still need an entry in each parallel list.
+            while (_contained.Count < nItems)
+            {
+                _contained.Add(false);
+                _userUnit.Add(eumUnit.eumUUnitUndefined);
+                _dataItems.Add(null);
             }
 
             _resultData.GenerateDerivedProperties();
