@@ -65,7 +65,7 @@ using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
 			foreach (var item in DataItems)
 			{
 				var isSurfaceType = item.ItemTypeGroup == ItemTypeGroup.CatchmentSurfaceItem;
-				var hasSurfaceId = item.ItemId.Equals(surfaceId, StringComparison.Ordinal);
+				var hasSurfaceId = isSurfaceType && item.ItemId.Equals(surfaceId, StringComparison.Ordinal);
 
 				if (isSurfaceType && hasSurfaceId)
 				{
