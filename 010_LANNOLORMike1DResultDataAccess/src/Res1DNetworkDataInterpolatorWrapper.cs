@@ -102,8 +102,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 }
                 // Linear blend in time. For example, fraction 0.25 with values 10 and 20 gives
                 // 0.75*10 + 0.25*20 = 12.5.
-                var valTendToFirstVar = dataItem.GetValue(_timeInterval - 1, 0);
-                var valTendToSecondVal = dataItem.GetValue(_timeInterval, 0);
+                double valTendToFirstVar = -1E-30;
+                double valTendToSecondVal = -1E-30;
+                if (_timeFraction < 1)
+                    valTendToFirstVar = dataItem.GetValue(_timeInterval - 1, 0);
+                if (_timeFraction > 0)
+                    valTendToSecondVal = dataItem.GetValue(_timeInterval, 0);
                 val = (1 - _timeFraction) * valTendToFirstVar + _timeFraction * valTendToSecondVal;
                 return true;
             }
