@@ -26,9 +26,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         bool INetworkCrossSection.IsOpen => true;
         /// <summary>
         /// The getter of Points never leaves it null, so this check never fires. With the bank
-        /// indices still at -1, the indexer is called with -1.
+        /// indices unset or outside the point list, the width is 0.
         /// </summary>
-        double INetworkCrossSection.MaximumWidth => Points == null ? 0 : Points[RightLeveeBank].X - Points[LeftLeveeBank].X;
+        double INetworkCrossSection.MaximumWidth => Points == null || LeftLeveeBank < 0 || RightLeveeBank < 0 || LeftLeveeBank >= Points.Count || RightLeveeBank >= Points.Count ? 0 : Points[RightLeveeBank].X - Points[LeftLeveeBank].X;
  
         /// <summary>
         /// Property of ID
