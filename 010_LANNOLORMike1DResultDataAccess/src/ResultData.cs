@@ -461,10 +461,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     item.Clear();
                 }
             }
-            // Times and quantities are cleared together with the values, so the time axis and the
+            // Times are cleared together with the values, so the time axis and the
             // data items stay the same length.
             TimesList.Clear();
-            Quantities.Clear();
         }
         #endregion
 
