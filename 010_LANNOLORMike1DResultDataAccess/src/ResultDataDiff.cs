@@ -498,6 +498,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // The candidate with the longest chainage overlap with the reference span wins. A
             // candidate that overlaps by zero length is never chosen, because match starts at 0
             // and must be strictly exceeded.
+            if (reach.GridPoints.Count == 0)
+              continue;
             ILocationSpan spec = new LocationSpan(reach.Name.ToLower(), reach.GridPoints[0].Chainage, reach.GridPoints[reach.GridPoints.Count - 1].Chainage).Intersection(reachGeo.LocationSpan);
             if (spec != null)
             {
@@ -553,7 +555,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
               // The chainage term is scaled down so it only breaks ties between equal name
               // distances. Name distance still dominates unless the chainage gap is around a
               // million units.
-              dist += 1e-6 * Math.Abs(reach.StartChainage() - reach2.StartChainage());
+              dist += 1e-6 * Math.Abs((reach.GridPoints.Count > 0 ? reach.StartChainage() : 0) - (reach2.GridPoints.Count > 0 ? reach2.StartChainage() : 0));
               if (dist < minDist)
               {
                 minDist = dist;
