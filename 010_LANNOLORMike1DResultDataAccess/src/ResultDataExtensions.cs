@@ -301,11 +301,6 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             // validated before anything is removed.
             resultData.TimesList.RemoveAt(timestepIndex);
 
-            foreach (IDataItem dataItem in resultData.DataItems)
-            {
-                dataItem.TimeData.RemoveAt(timestepIndex);
-            }
-
             foreach (IRes1DNode node in resultData.Nodes)
             {
                 foreach (IDataItem dataItem in node.DataItems)
