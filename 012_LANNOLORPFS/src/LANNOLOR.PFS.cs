@@ -551,11 +551,16 @@ namespace LANNOLOR.PFS
         }
 
         /// <summary>
-        /// Native write errors are not checked here, so a failed write raises no exception.
+        /// Native write errors are checked here, so a failed write raises a PFSException.
         /// </summary>
         public void Write(string filePath)
         {
             PFSDllWrapper.pfsWrite(_pfsHandle, filePath);
+            PFSErrorCode errorCode = PFSDllWrapper.pfsGetErrorGlb();
+            if (errorCode != PFSErrorCode.OK)
+            {
+                throw new PFSException("Could not write file : " + filePath + " (" + PFSDllWrapper.pfsErrorCodeToErrorMessage(errorCode) + ")");
+            }
         }
     }
 }

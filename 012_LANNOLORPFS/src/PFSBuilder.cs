@@ -32,6 +32,11 @@ namespace LANNOLOR.PFS
             // Writes whatever tree has been built so far; sections, keywords and items must all be
             // added before this call to appear in the file.
             PFSDllWrapper.pfsWrite(_pfsHandle, filePath);
+            PFSErrorCode errorCode = PFSDllWrapper.pfsGetErrorGlb();
+            if (errorCode != PFSErrorCode.OK)
+            {
+                throw new PFSException("Could not write file : " + filePath + " (" + PFSDllWrapper.pfsErrorCodeToErrorMessage(errorCode) + ")");
+            }
         }
 
         /// <summary>
