@@ -135,6 +135,32 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void Dfs2_OnlyStaticItems_FirstStaticReadGivesFirstItem()
+        {
+            string path = PathOf("static.dfs2");
+            var factory = new DfsFactory();
+            IntPtr header = DfsDLLWrapper.dfsHeaderCreate(FileType.EqtimeFixedspaceAllitems, "Static", "Part004", 1, 0, StatType.NoStat);
+            DfsDLLWrapper.dfsSetDataType(header, 0);
+            DfsDLLWrapperUtil.dfsSetTemporalAxis(header, factory.CreateTemporalEqTimeAxis(eumUnit.eumUsec, 0, 60));
+            DfsDLLWrapper.dfsFileCreate(path, header, out IntPtr filePointer);
+            foreach (string name in new[] { "First", "Second" })
+            {
+                IntPtr staticItem = DfsDLLWrapper.dfsStaticCreate();
+                IntPtr item = DfsDLLWrapper.dfsItemS(staticItem);
+                DfsDLLWrapper.dfsSetItemInfo(header, item, (int)eumItem.eumIBathymetry, name, (int)eumUnit.eumUmeter, DfsSimpleType.Float);
+                DfsDLLWrapperUtil.dfsSetItemSpatialAxis(item, factory.CreateAxisEqD2(eumUnit.eumUmeter, 3, 0, 100, 2, 0, 50));
+                DfsDLLWrapper.dfsStaticWrite(staticItem, filePointer, new float[] { 1, 2, 3, 4, 5, 6 });
+                DfsDLLWrapper.dfsStaticDestroy(ref staticItem);
+            }
+            DfsDLLWrapper.dfsFileClose(header, ref filePointer);
+
+            var read = new Dfs2File(DfsFileFactory.DfsGenericOpen(path));
+            Assert.Equal(3, ((IDfsAxisEqD2)read.SpatialAxis).XCount);
+            Assert.Equal("First", read.ReadStaticItemNext().Name);
+            read.Close();
+        }
+
+        [Fact]
         public void Dfs1AndDfs3_WrittenWithBuilders_ReadBackAxesAndValues()
         {
             var factory = new DfsFactory();
@@ -226,6 +252,14 @@ namespace LANNOLOR.Tests
             DfsuBuilder builder = CreateDfsuBuilder();
             builder.SetElements(new[] { new[] { 1, 2, 5 } });
             Assert.Throws<DfsException>(() => builder.CreateFile(PathOf("bad.dfsu")));
+        }
+
+        [Fact]
+        public void DfsuBuilder_NothingSet_ValidateListsMissingSetup()
+        {
+            string[] errors = DfsuBuilder.Create(DfsuFileType.Dfsu2D).Validate();
+            Assert.Contains("Nodes have not been set", errors);
+            Assert.Contains("Elements have not been set", errors);
         }
 
         [Fact]

@@ -159,6 +159,15 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void SyntaxErrorsAreReportedAgainAndStopEvaluation()
+        {
+            var expr = new MathExpression("1 + * 2");
+            Assert.NotEmpty(expr.Parse());
+            Assert.NotEmpty(expr.Parse());
+            Assert.Throws<Exception>(() => expr.Evaluate());
+        }
+
+        [Fact]
         public void SerializeAndReadBack()
         {
             var texts = new[]
@@ -201,6 +210,14 @@ namespace LANNOLOR.Tests
             Assert.Equal("#2020-01-01 12:30:45.250#", Serializer.ToString(Compiled("#2020-01-01 12:30:45.250#")));
             Assert.Equal("#-01:30:00#", Serializer.ToString(Compiled("#-01:30:00#")));
             Assert.Equal("'it\\'s'", Serializer.ToString(Compiled("'it\\'s'")));
+        }
+
+        [Fact]
+        public void SerializedProductKeepsBracketsOnRightRemainder()
+        {
+            string serialized = Serializer.ToString(Compiled("2 * (5 % 3)"));
+            Assert.Equal("2 * (5 % 3)", serialized);
+            Assert.Equal(4, Eval(serialized));
         }
 
         private static MathExpression Compiled(string text)

@@ -67,6 +67,20 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void ColebrookWhiteConveyanceIsZeroAtTheBed()
+        {
+            var factory = new CrossSectionFactory();
+            factory.BuildCircular(2);
+            factory.SetFlowResistance(new FlowResistance { Formulation = ResistanceFormulation.ColebrookWhite, ResistanceValue = 0.001 });
+            factory.SetLocation(new ZLocation("pipe", 0) { Z = 5 });
+            var xs = factory.GetCrossSection();
+            xs.Initialize();
+
+            // A dry pipe carries nothing; area and radius are both zero at the bed.
+            Assert.Equal(0, xs.GetConveyance(5, 0.001, null));
+        }
+
+        [Fact]
         public void CircularSectionIsProcessedIntoLevelTables()
         {
             var xs = BuildClosed(f => f.BuildCircular(2));
@@ -80,6 +94,18 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void CircularBottomLevelFollowsThePipeWall()
+        {
+            var xs = BuildClosed(f => f.BuildCircular(2));
+
+            // Pipe of diameter 2 with its invert at 5: the wall is at the centre height 6 at the
+            // side, and 1 - sqrt(0.75) above the invert half a metre from the centre.
+            Assert.Equal(5, xs.ZMinFromCenter(0), 9);
+            Assert.Equal(6 - System.Math.Sqrt(0.75), xs.ZMinFromCenter(0.5), 9);
+            Assert.Equal(6, xs.ZMinFromCenter(1), 9);
+        }
+
+        [Fact]
         public void RectangularSectionIsProcessedIntoLevelTables()
         {
             var xs = BuildClosed(f => f.BuildRectangular(2, 3));
@@ -88,6 +114,16 @@ namespace LANNOLOR.Tests
             Assert.Equal(1.5, xs.GetArea(5.5), 9);
             Assert.Equal(3, xs.GetStorageWidth(5.5), 9);
             Assert.Equal(1.5 / 4, xs.GetHydraulicRadius(5.5), 9);
+        }
+
+        [Fact]
+        public void CriticalDepthDoesNotDependOnFlowDirection()
+        {
+            var rectangle = BuildClosed(f => f.BuildRectangular(2, 3)).BaseCrossSection;
+            var circle = BuildClosed(f => f.BuildCircular(2)).BaseCrossSection;
+
+            Assert.Equal(rectangle.GetCriticalDepth(1.5), rectangle.GetCriticalDepth(-1.5), 9);
+            Assert.Equal(circle.GetCriticalDepth(1.5), circle.GetCriticalDepth(-1.5), 9);
         }
 
         [Fact]
@@ -147,6 +183,30 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void DatumOfASectionWithoutTopSlotCanBeChanged()
+        {
+            var xs = BuildClosed(f => f.BuildRectangular(2, 3));
+            var slotted = new CrossSectionSlotDecorator(xs);
+
+            slotted.UpdateDatum(6);
+
+            Assert.Equal(6, slotted.BottomLevel, 9);
+            Assert.Equal(3, slotted.GetArea(7), 9);
+        }
+
+        [Fact]
+        public void SedimentDoesNotLowerTheTopSlot()
+        {
+            var xs = BuildClosed(f => f.BuildCircular(2));
+            var slotted = new CrossSectionSlotDecorator(xs);
+            slotted.SetTopSlot(TopSlotType.Vertical, 2);
+            slotted.UpdateSedimentArea(0.5);
+
+            // Below the crown at 7 the water is still inside the pipe, less the sediment.
+            Assert.Equal(xs.GetArea(6.9) - 0.5, slotted.GetArea(6.9), 9);
+        }
+
+        [Fact]
         public void RawSectionIsInterpolatedBetweenTwoSections()
         {
             var data = new CrossSectionData { XSInterpolationType = XSInterpolationTypes.Raw };
@@ -163,6 +223,26 @@ namespace LANNOLOR.Tests
             Assert.Equal(new[] { 0, 2.5, 5, 7.5 }, raw.Points.Select(p => System.Math.Round(p.X, 9)));
             // Depth 1: bottom 2.5 wide, banks 1.25 out per metre, so 5 wide at the surface.
             Assert.Equal(0.5 * (2.5 + 5), xs.GetArea(11), 9);
+        }
+
+        [Fact]
+        public void BankLevelsOfASpanBetweenTwoSectionsAreInterpolated()
+        {
+            var data = new CrossSectionData();
+            var upstream = BuildOpen("river", 0);
+            data.Add(upstream);
+            var downstream = BuildOpen("river", 100);
+            downstream.Location.Z = 14;
+            data.Add(downstream);
+            var upBank = CrossSectionExtensions.GetBankLevel(upstream, ReachSide.Left);
+            var downBank = CrossSectionExtensions.GetBankLevel(downstream, ReachSide.Left);
+
+            // No section lies inside the span 40-60, so its bank levels come from the neighbours.
+            var table = data.GetRiverBankLevels(new LocationSpan("river", 40, 60), "topo", ReachSide.Left);
+
+            Assert.Equal(new[] { 40.0, 60 }, table.XValues);
+            Assert.Equal(0.6 * upBank + 0.4 * downBank, table.YValues[0], 9);
+            Assert.Equal(0.4 * upBank + 0.6 * downBank, table.YValues[1], 9);
         }
 
         [Fact]

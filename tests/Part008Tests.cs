@@ -10,6 +10,7 @@ using LANNOLOR.Mike1D.Generic.Spatial.Geometry;
 using LANNOLOR.Mike1D.Generic.TimeSeries;
 using LANNOLOR.Mike1D.ModelState;
 using Xunit;
+using LM2D = LANNOLOR.Mike1D.Generic.MathAlgorithms.LevenbergMarquardt2D;
 
 namespace LANNOLOR.Tests
 {
@@ -55,6 +56,37 @@ namespace LANNOLOR.Tests
       Assert.Equal(-2.0, p[1], 1);
     }
 
+    private class PointValue : IFunctionValue
+    {
+      public double Value { get; set; }
+    }
+
+    [Fact]
+    public void LineSearchMinimumMatchesReturnedStep()
+    {
+      // f(0)=1, f(1)=2.5: the step is halved to 0.5 (f=0.5); the fitted vertex at 0.35 (f=0.65) is worse
+      var search = new LineSearch<PointValue>((x, v) => v.Value = System.Math.Max(1 - x[0], 4 * x[0] - 1.5));
+      Assert.Equal(0.5, search.Search(new[] { 0.0 }, new[] { 1.0 }, 1.0));
+      Assert.Equal(0.5, search.Minimum.Value, 10);
+    }
+
+    [Fact]
+    public void LevenbergMarquardt2DReturnsBestPointReached()
+    {
+      // Rosenbrock residuals; |f|^2 is 24.2 at the start (-1.2, 1)
+      LM2D.Function f = (x, r) => { r[0] = 10 * (x[1] - x[0] * x[0]); r[1] = 1 - x[0]; };
+      var p = new double[] { -1.2, 1 };
+      Assert.False(new LM2D(f) { MaxIter = 2 }.Solve(ref p));
+      var res = new double[2];
+      f(p, res);
+      Assert.True(res[0] * res[0] + res[1] * res[1] < 24.2);
+
+      // Started on the root, J'f = 0 stops at once and the root is kept
+      var q = new double[] { 1, 1 };
+      new LM2D(f).Solve(ref q);
+      Assert.Equal(new[] { 1.0, 1.0 }, q);
+    }
+
     [Fact]
     public void BlasSolvesAndFactorsThroughNativeLibrary()
     {
@@ -89,6 +121,16 @@ namespace LANNOLOR.Tests
       Assert.Equal(0.5, section.GetDouble("dt", 0));
       Assert.True(section.GetBoolean("Enabled", false));
       Assert.Equal(7, section.GetInteger("Missing", 7));
+    }
+
+    [Fact]
+    public void IniFileValueWithBracketKeepsSection()
+    {
+      string path = TempFile(".ini", "[General]\nPath=C:\\data[1]\\a.txt\nSteps=12\n[Other]\nX=1\n");
+      IniFileSection section = new IniFile(path).GetSection("General");
+
+      Assert.Equal("C:\\data[1]\\a.txt", section.GetString("Path", null));
+      Assert.Equal(12, section.GetInteger("Steps", 0));
     }
 
     [Fact]
@@ -232,6 +274,22 @@ namespace LANNOLOR.Tests
       Assert.False(data.AddValue(new Location("R1", 10), 1.0));
     }
 
+    [Fact]
+    public void PriorityQueueDeleteKeepsHeapOrder()
+    {
+      var queue = new PriorityQueue<int, int>();
+      var nodes = new Dictionary<int, PriorityQueue<int, int>.Node>();
+      foreach (int key in new[] { 20, 10, 12, 6, 4, 2, 11 })
+        nodes[key] = queue.Enqueue(key, key);
+      // The tail node 11 is moved under 10 and must rise above it
+      nodes[6].Delete();
+
+      var order = new List<int>();
+      while (queue.Count > 0)
+        order.Add(queue.Dequeue());
+      Assert.Equal(new[] { 20, 12, 11, 10, 4, 2 }, order);
+    }
+
     // ---------------------------------------------------------------- model state
 
     [Fact]
@@ -260,6 +318,28 @@ namespace LANNOLOR.Tests
       Assert.True(reader.ReadStartObject("Ids"));
       Assert.Equal(new[] { "a;b", "c\"d", "e" }, reader.ReadStrings());
       Assert.Equal(time, reader.ReadDateTime("Time"));
+      reader.Close();
+    }
+
+    [Fact]
+    public void ModelStateOptionalTimeListIsWrittenWithItsSection()
+    {
+      string path = TempFile(".xml");
+      var times = new[] { new DateTime(2021, 5, 6), new DateTime(2021, 5, 7) };
+      var writer = new ModelStateWriter(times[0]);
+      writer.Open(path);
+      writer.WriteStartObject("Gate", true);
+      writer.WriteValue("Times", times, true);
+      writer.WriteValue("Count", 2);
+      writer.WriteEndObject();
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Gate"));
+      Assert.Equal(times, reader.ReadDateTimes("Times"));
+      Assert.Equal(2, reader.ReadInt("Count"));
       reader.Close();
     }
 

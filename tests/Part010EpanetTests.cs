@@ -199,6 +199,36 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void CsvPddRowWithEmptyFieldKeepsLaterValuesInTheirColumns()
+    {
+      string path = Path.Combine(_dir, "pdd.csv");
+      File.WriteAllText(path,
+        "UNITS-LPS\n[PDD]\nTime,Nodes,Requested,Delivered,Percentage\n" +
+        "0,,10.5,9.5,90.5\n3600,2,12,11,91.5,\n[END]\n");
+
+      var data = Load(path);
+
+      Assert.Equal(2, data.TimesList.Count);
+      var delivered = data.GlobalData.DataItems.First(d => d.Quantity.Id == "Total Demand Delivered");
+      Assert.Equal(9.5f, delivered.TimeData.GetValue(0, 0));
+      Assert.Equal(11f, delivered.TimeData.GetValue(1, 0));
+    }
+
+    [Fact]
+    public void CsvPddTimesStartAtTheFirstRowTime()
+    {
+      string path = Path.Combine(_dir, "pdd.csv");
+      File.WriteAllText(path,
+        "UNITS-LPS\n[PDD]\nTime,Nodes,Requested,Delivered,Percentage\n" +
+        "3600,2,10.5,9.5,90.5\n7200,2,12,11,91.5\n[END]\n");
+
+      var data = Load(path);
+
+      Assert.Equal(new[] { DateTime.Today.AddHours(1), DateTime.Today.AddHours(2) }, data.TimesList.ToArray());
+      Assert.Equal(data.EndTime, data.TimesList.Last());
+    }
+
+    [Fact]
     public void CsvResultWithoutKnownSectionIsRefused()
     {
       string path = Path.Combine(_dir, "other.csv");
@@ -230,6 +260,19 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void WaterHammerResultWithLoadStepKeepsEachStepsValues()
+    {
+      var data = new ResultData { Connection = Connection.Create(WriteWaterHammerFile()) };
+      data.Parameters.Filter = new Filter { LoadStep = 2 };
+      data.Load(new Diagnostics("load"));
+
+      Assert.Equal(2, data.TimesList.Count);
+      var p1 = data.Reaches.First(r => r.Id == "P1");
+      Assert.Equal(new[] { 0f, 30f, 60f }, Item(p1, "Water hammer Flow").TimeData.GetValues(0));
+      Assert.Equal(new[] { 2f, 32f, 62f }, Item(p1, "Water hammer Flow").TimeData.GetValues(1));
+    }
+
+    [Fact]
     public void ResToTxtWritesTheWaterHammerResult()
     {
       string input = WriteWaterHammerFile();
@@ -241,6 +284,37 @@ namespace LANNOLOR.Tests
       Assert.StartsWith("Times:3", text);
       Assert.Contains("Water hammer Flow", text);
       Assert.Contains("P1", text);
+    }
+
+    [Fact]
+    public void ResxResultWithZeroStoredStepCountLoadsValuesPerTimeStep()
+    {
+      // Tank T1, junction J1 and pump PU1; the engine left the step count at 0, so the count comes
+      // from duration and step. Item k (from 1) at period t holds 100*k + t.
+      const int resxMagic = 516110003;
+      string path = Path.Combine(_dir, "net.rsx");
+      using (var w = new BinaryWriter(File.Create(path)))
+      {
+        // magic, version, tanks, junctions, pumps, flow units, volume units, start, step, duration
+        foreach (int v in new[] { resxMagic, 1, 1, 1, 1, 5, 0, 0, 600, 600 })
+          w.Write(v);
+        foreach (string name in new[] { "T1", "J1", "PU1" })
+          WriteFixed(w, name, 41);
+        w.Write(0);
+        for (int t = 0; t < 2; t++)
+          for (int k = 1; k <= 7; k++)
+            w.Write(100f * k + t);
+        w.Write(1);                                     // epilog: one value
+        w.Write(5f);
+        w.Write(resxMagic);
+      }
+
+      var data = Load(path);
+
+      Assert.Equal(2, data.TimesList.Count);
+      var j1 = data.Nodes.First(n => n.Id == "J1");
+      Assert.Equal(400f, Item(j1, "PDD Demand Delivered").TimeData.GetValue(0, 0));
+      Assert.Equal(401f, Item(j1, "PDD Demand Delivered").TimeData.GetValue(1, 0));
     }
 
     [Fact]

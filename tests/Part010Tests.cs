@@ -144,6 +144,21 @@ namespace LANNOLOR.Tests
       Assert.False(File.Exists(PathOf("x.txt")));
     }
 
+    [Fact]
+    public void DelimitedTableKeepsColumnsAfterMissingValues()
+    {
+      var rd = CreateResult(PathOf("table.txt"));
+      rd.ResultSpecs = new ResultSpecification();
+      rd.Connection.Options["AsciiOptions"] = new AsciiBridge.Data
+      {
+        ColumnWidth = 12, Delimiter = ";", DynamicItems = new[] { PredefinedQuantity.WaterLevel },
+        StaticItems = new AsciiBridge.StaticItemTypes[0], NumberDecimals = new[] { 3 }, UserDefinedNames = new string[1]
+      };
+      new Ascii2Bridge(rd).Save();
+      // Discharge (only at the Q point) and catchment runoff have no value on these rows: "-" keeps its delimiter.
+      Assert.Contains("R1;     100.000;       3.250;           -;           -;", File.ReadAllText(PathOf("table.txt")));
+    }
+
     private static ResultData Load(string file)
     {
       var rd = new ResultData { Connection = Connection.Create(file) };
@@ -209,6 +224,29 @@ namespace LANNOLOR.Tests
       Assert.Equal(4.0, interpolator.GetProxy(rd.Nodes[0]).ValueGetter(0)(), 6);
       var values = new DataItemValueTimeInterpolator(interpolator, (IReadOnlyList<double>)rd.Catchments[0].DataItems[0].TimeData);
       Assert.Equal(0.625, values.GetValue(Start.AddMinutes(5)), 6);
+    }
+
+    [Fact]
+    public void RemovedTimeStepLeavesEveryOtherStep()
+    {
+      var rd = CreateResult(PathOf("rm.res1d"));
+      rd.RemoveTimestep(0);
+      Assert.Equal(2, rd.NumberOfTimeSteps);
+      Assert.Equal(new[] { 3.5f, 4.5f }, rd.Nodes[0].DataItems[0].CreateTimeSeriesData(0));
+      Assert.Equal(new[] { 2.25f, 3.25f }, rd.Nodes[1].DataItems[0].CreateTimeSeriesData(0));
+      Assert.Equal(new[] { 1.125f, 2.125f }, rd.Catchments[0].DataItems[0].CreateTimeSeriesData(0));
+    }
+
+    [Fact]
+    public void NetworkDataOfOneTimeStepGivesNodeValue()
+    {
+      var rd = CreateResult(PathOf("one.res1d"));
+      rd.RemoveTimestep(2);
+      rd.RemoveTimestep(1);
+      rd.EndTime = Start;
+      var data = Res1DNetworkDataTimeSetWrapper.Create(rd).NetworkData(Start, rd.Nodes[1].DataItems[0].Quantity);
+      Assert.True(data.GetValue("N2", out double value));
+      Assert.Equal(1.25, value, 6);
     }
 
     [Fact]
@@ -405,6 +443,36 @@ namespace LANNOLOR.Tests
       Assert.Contains("Catchment:C1,\n[0.125,1.125,2.125]".Replace("\n", Environment.NewLine), text);
     }
 
+    // One water level item at 0, 10 and 20 minutes; value = 2.5 + time step index.
+    private string WriteDfs0(string name)
+    {
+      var path = PathOf(name);
+      var factory = new DfsFactory();
+      var builder = DfsBuilder.Create("T", "Test", 1);
+      builder.SetDataType(0);
+      builder.SetGeographicalProjection(factory.CreateProjectionUndefined());
+      builder.SetTemporalAxis(factory.CreateTemporalNonEqCalendarAxis(eumUnit.eumUsec, Start));
+      var item = builder.CreateDynamicItemBuilder();
+      item.Set("Level", new eumQuantity(eumItem.eumIWaterLevel, eumUnit.eumUmeter), DfsSimpleType.Float);
+      item.SetValueType(DataValueType.Instantaneous);
+      item.SetAxis(factory.CreateAxisEqD0());
+      builder.AddDynamicItem(item.GetDynamicItemInfo());
+      builder.CreateFile(path);
+      var file = builder.GetFile();
+      for (int t = 0; t < 3; t++) file.WriteItemTimeStepNext(600.0 * t, new[] { 2.5f + t });
+      file.Close();
+      return path;
+    }
+
+    [Fact]
+    public void Dfs0ReadLazilyGivesTheFirstStepItsValue()
+    {
+      var rd = new ResultData { Connection = Connection.Create(WriteDfs0("lazy.dfs0")) };
+      rd.Connection.Options["Reader"] = "lazy";
+      rd.Load(new Diagnostics("test"));
+      Assert.Equal(new[] { 2.5f, 3.5f, 4.5f }, rd.GlobalData.DataItems[0].CreateTimeSeriesData(0));
+    }
+
     [Fact]
     public void StormwaterResultAndInterfaceFilesConvert()
     {
@@ -496,6 +564,18 @@ namespace LANNOLOR.Tests
       Assert.Equal(new[] { 1.25f, 2.25f, 3.25f }, rd.Nodes[1].DataItems[0].CreateTimeSeriesData(0));
       Assert.Equal(new[] { 0.5f, 1.5f, 2.5f }, rd.Reaches[0].DataItems[1].CreateTimeSeriesData(0));
       Assert.Equal(new[] { 0.125f, 1.125f, 2.125f }, rd.Catchments[0].DataItems[0].CreateTimeSeriesData(0));
+    }
+
+    [Fact]
+    public void LazyLoadWithSmallBufferGivesEveryValue()
+    {
+      var res = PathOf("lazy.res1d");
+      CreateResult(res).Save();
+      var rd = new ResultData { Connection = Connection.Create(res) };
+      rd.Connection.Options["Reader"] = "lazy";
+      rd.Connection.Options["LazyBufferSize"] = 2;
+      rd.Load(new Diagnostics("test"));
+      Assert.Equal(new[] { 1.25f, 2.25f, 3.25f }, rd.Nodes[1].DataItems[0].CreateTimeSeriesData(0));
     }
   }
 }
