@@ -41,7 +41,7 @@ namespace LANNOLOR.Chart.Map
         /// </summary>
         internal override unsafe CMzZOverlay* CGetZOverlay() { return (CMzZOverlay*)_overlay; }
         internal override unsafe CMzIMapOverlay* CGetMapOverlay() { return (CMzIMapOverlay*)_overlay; }
-        internal unsafe CMzFemGridOverlay* CGetData() { return (CMzFemGridOverlay*)_overlay; }
+        internal unsafe CMzFemGridOverlay* CGetData() { return _overlay; }
         #region IDisposable
         /// <summary>
         /// Dispose

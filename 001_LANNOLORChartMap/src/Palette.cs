@@ -57,10 +57,10 @@ namespace LANNOLOR.Chart.Map
         {
             // This is the inverse of ToColor, and alpha is dropped. For example, R=0, G=128, B=255
             // gives 0x00FF8000.
-            uint gg;
-            int ggg = ((int)color.G) << 8;
-            gg = ((uint)color.B << 16) + (uint)ggg;
-            return color.R + gg;
+            uint blueGreen;
+            int greenShifted = ((int)color.G) << 8;
+            blueGreen = ((uint)color.B << 16) + (uint)greenShifted;
+            return color.R + blueGreen;
         }
 
         /// <summary>

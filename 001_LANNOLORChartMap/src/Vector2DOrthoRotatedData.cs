@@ -99,11 +99,11 @@ namespace LANNOLOR.Chart.Map
                 {
                     // Converts the native value to degrees by dividing by pi and multiplying by
                     // 180, for example 1.5707963 becomes 90.
-                    Double __ret = NativeMethods.GetRotation(this._data) / 3.141592653589793 * 180.0;
+                    Double degrees = NativeMethods.GetRotation(this._data) / Math.PI * 180.0;
                     // Keeps this object, and with it _data, alive until the native call has
                     // returned.
                     System.GC.KeepAlive(this);
-                    return __ret;
+                    return degrees;
                 }
             }
             set
