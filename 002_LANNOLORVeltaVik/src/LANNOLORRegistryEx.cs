@@ -26,7 +26,7 @@ namespace LANNOLOR.VeltaVik
         /// This equals int.MinValue. The short integer Read returns it when the value is absent, so
         /// callers can tell "not set" apart from a stored zero.
         /// </summary>
-        private const int GsNDef = -2147483648;
+        private const int GsNDef = int.MinValue;
 
         /// <summary>
         /// Init method.
