@@ -153,8 +153,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
         {
            // Unlike open and close, the header read code is returned rather than thrown, so a
            // failed read surfaces only through the caller's check.
-           int retCode = EPANetResultDllAccess.epanetResultFileReadHeader(fileHandle, includeDynamicPart, out headerHandleRtn);
-            return (EPANetError)retCode;
+           return (EPANetError)EPANetResultDllAccess.epanetResultFileReadHeader(fileHandle, includeDynamicPart, out headerHandleRtn);
         }
     
         /// <summary>
@@ -323,7 +322,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                     outArray = Marshal.AllocHGlobal(count * sizeOfSingle);
                     // The native return code is checked, so a bad step index throws rather than
                     // returning whatever the buffer holds.
-                    CheckReturnCode((int)EPANetResultDllAccess.getItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
+                    CheckReturnCode(EPANetResultDllAccess.getItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
                     values = new float[count];
                     Marshal.Copy(outArray, values, 0, count);
                 }
@@ -431,7 +430,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                 float elevation;
 
                 // Node indices passed to the native side are zero based.
-                int returncode = (int)EPANetResultDllAccess.epanetResultFileGetPrologNodeItem(headerHandle, nodeIndex, out nodeName, out nameSize,
+                int returncode = EPANetResultDllAccess.epanetResultFileGetPrologNodeItem(headerHandle, nodeIndex, out nodeName, out nameSize,
                     out elevation);
                if (returncode == (int)EPANetError.F_NO_ERROR)
                     nodeitems.Add(new NodeItem() { ID_String = ConvertUTF8ToUnicode(nodeName, nameSize), Elevation = elevation });
@@ -458,7 +457,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                     int nameSize, fromIndex, toIndex, typeIndex;
                     float length, diameter;
 
-                    int returncode = (int)EPANetResultDllAccess.epanetResultFileGetPrologLinkItem(headerHandle, linkIndex, out linkName, out nameSize,
+                    int returncode = EPANetResultDllAccess.epanetResultFileGetPrologLinkItem(headerHandle, linkIndex, out linkName, out nameSize,
                         out fromIndex, out toIndex, out typeIndex, out length, out diameter);
                     if (returncode == (int)EPANetError.F_NO_ERROR)
                         linkitems.Add(new LinkItem()
@@ -494,7 +493,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
             {
                 int nodeIndex;
                 float area;
-                int returncode = (int)EPANetResultDllAccess.epanetResultFileGetPrologTankItem(headerHandle, tankIndex,out nodeIndex, out area);
+                int returncode = EPANetResultDllAccess.epanetResultFileGetPrologTankItem(headerHandle, tankIndex,out nodeIndex, out area);
                 if (returncode == (int)EPANetError.F_NO_ERROR)
                     tankitems.Add(new TankItem() { Node_Index = nodeIndex, Cross_Sectional_Area = area });
             }
@@ -550,11 +549,11 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
             
             // Both energy readers fetch the same native structure; the pointer is not released
             // here.
-            IntPtr plant = IntPtr.Zero;
-            EPANetResultDllAccess.getenergyUseInfo(resultHeaderHandle, out plant);
+            IntPtr energyUsePointer = IntPtr.Zero;
+            EPANetResultDllAccess.getenergyUseInfo(resultHeaderHandle, out energyUsePointer);
             // PtrToStructure on a zero pointer would fail, so this relies on the header having
             // been read with the dynamic part.
-            EnergyUse energy = Marshal.PtrToStructure<EnergyUse>(plant);
+            EnergyUse energy = Marshal.PtrToStructure<EnergyUse>(energyUsePointer);
             return energy.PeakDemandCost;
         }
 
@@ -567,9 +566,9 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
         {
             List<PumpEnegyStatistic> pumpEnegyStatistics = new List<PumpEnegyStatistic>();
 
-            IntPtr plant = IntPtr.Zero;
-            EPANetResultDllAccess.getenergyUseInfo(resultHeaderHandle, out plant);
-            EnergyUse energy = Marshal.PtrToStructure<EnergyUse>(plant);
+            IntPtr energyUsePointer = IntPtr.Zero;
+            EPANetResultDllAccess.getenergyUseInfo(resultHeaderHandle, out energyUsePointer);
+            EnergyUse energy = Marshal.PtrToStructure<EnergyUse>(energyUsePointer);
 
             // Pump records are laid out back to back in native memory; record i starts at i times
             // the managed struct size, so the struct layout must match the native record size.
@@ -579,8 +578,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
             int size = Marshal.SizeOf<PumpEnegyStatistic>();
             for (int i = 0; i < count; i++)
             {
-                PumpEnegyStatistic pumpEnergyStat = Marshal.PtrToStructure<PumpEnegyStatistic>(IntPtr.Add(pumps, size*i));
-                pumpEnegyStatistics.Add(pumpEnergyStat);
+                pumpEnegyStatistics.Add(Marshal.PtrToStructure<PumpEnegyStatistic>(IntPtr.Add(pumps, size*i)));
             }
             return pumpEnegyStatistics;
         }

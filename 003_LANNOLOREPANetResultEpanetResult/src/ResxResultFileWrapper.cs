@@ -198,7 +198,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                     outArray = Marshal.AllocHGlobal(count * sizeOfSingle);
                     // The native return code is checked, so a bad step index throws rather than
                     // returning whatever the buffer holds.
-                    EpanetResultFileWrapper.CheckReturnCode((int)ResxResultDllAccess.getResxItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
+                    EpanetResultFileWrapper.CheckReturnCode(ResxResultDllAccess.getResxItemTimeStepValues(fileHandle, headerHandle, itemNo, indexOfTimestep, outArray));
                     values = new float[count];
                     Marshal.Copy(outArray, values, 0, count);
                 }
@@ -227,7 +227,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                 IntPtr nodeName;
                 int nameSize;
 
-                int returncode = (int)ResxResultDllAccess.resxResultFileGetPrologItem(headerHandle, PrologItemType.Junction, nodeIndex, out nodeName, out nameSize);
+                int returncode = ResxResultDllAccess.resxResultFileGetPrologItem(headerHandle, PrologItemType.Junction, nodeIndex, out nodeName, out nameSize);
 
                 // Failed entries are skipped, so list positions may not match native indices.
                 if (returncode == (int)EPANetError.F_NO_ERROR)
@@ -243,7 +243,7 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
         /// <returns>a list of Tank items if successful; otherwise, an empty list</returns>
         public static List<NodeItem> GetResxPrologTankItems(IntPtr headerHandle)
         {
-            List<NodeItem> tanktems = new List<NodeItem>();
+            List<NodeItem> tankItems = new List<NodeItem>();
             int noOfTanks = ResxResultDllAccess.resxResultFileGetNoOfItem(headerHandle, PrologItemType.Tank);
 
             for (int tankIndex = 0; tankIndex < noOfTanks; tankIndex++)
@@ -251,12 +251,12 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
                 IntPtr tankName;
                 int nameSize;
 
-                int returncode = (int)ResxResultDllAccess.resxResultFileGetPrologItem(headerHandle, PrologItemType.Tank, tankIndex, out tankName, out nameSize);
+                int returncode = ResxResultDllAccess.resxResultFileGetPrologItem(headerHandle, PrologItemType.Tank, tankIndex, out tankName, out nameSize);
 
                 if (returncode == (int)EPANetError.F_NO_ERROR)
-                    tanktems.Add(new NodeItem() { ID_String = EpanetResultFileWrapper.ConvertUTF8ToUnicode(tankName, nameSize) });
+                    tankItems.Add(new NodeItem() { ID_String = EpanetResultFileWrapper.ConvertUTF8ToUnicode(tankName, nameSize) });
             }
-            return tanktems;
+            return tankItems;
         }
 
         /// <summary>
