@@ -222,7 +222,6 @@ namespace LANNOLOR.Mesh
         /// <returns></returns>
         public bool IsNodeInsideElement2D(double x, double y, int nnodes, double[] xe, double[] ye)
         {
-            bool isin = false;
             double xr = 0;  //transformed local coordinate 0-1
             double yr = 0;
             // The tolerance lets points on an edge or vertex count as inside, so a point on a
@@ -269,7 +268,7 @@ namespace LANNOLOR.Mesh
                     return true;
                 }
             }
-            return isin;
+            return false;
         }
         #endregion
     }

@@ -157,11 +157,11 @@ namespace LANNOLOR.Mesh
             {
                 return IntersectsWith(ext);
             }
-            QueryPoint curq = item as QueryPoint;
+            QueryPoint queryPoint = item as QueryPoint;
             // Unknown query types are never pruned, so every leaf is visited and the final choice
             // is left to QuaryCondition.
-            if (curq == null) return true;
-            return Contains(curq.X, curq.Y);
+            if (queryPoint == null) return true;
+            return Contains(queryPoint.X, queryPoint.Y);
         }
     }
 }

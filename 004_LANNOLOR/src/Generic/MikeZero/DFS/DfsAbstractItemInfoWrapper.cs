@@ -228,13 +228,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         internal static void GetItemInfo(DfsAbstractItemInfoWrapper item)
         {
             int quantityItem, quantityUnit;
-            string quantityDescripton, unitText;
+            string quantityDescription, unitText;
             // The quantity description and unit text are read but not kept; only the numeric item
             // and unit ids build the quantity.
-            DfsDLLWrapper.dfsGetItemInfo(item._itemPointer, out quantityItem, out quantityDescripton, out item._name,
+            DfsDLLWrapper.dfsGetItemInfo(item._itemPointer, out quantityItem, out quantityDescription, out item._name,
                                          out quantityUnit, out unitText, out item._itemDataType);
-            eumQuantity newQuantity = eumQuantity.Create((eumItem)quantityItem, (eumUnit)quantityUnit);
-            item._eumQuantity = newQuantity;
+            item._eumQuantity = eumQuantity.Create((eumItem)quantityItem, (eumUnit)quantityUnit);
 
             DfsDLLWrapper.dfsGetItemRefCoords(item._itemPointer, out item._referenceX, out item._referenceY,
                                              out item._referenceZ);

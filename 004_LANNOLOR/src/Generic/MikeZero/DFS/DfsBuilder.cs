@@ -516,28 +516,28 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             }
             else if (arrayData.GetType() == typeof (uint[]))
             {
-                uint[] someUIntArray = arrayData as uint[];
-                if (someUIntArray != null)
+                uint[] uintArray = arrayData as uint[];
+                if (uintArray != null)
                 {
-                    AddCustomBlock(name, someUIntArray);
+                    AddCustomBlock(name, uintArray);
                     return;
                 }
             }
             else if (arrayData.GetType() == typeof (short[]))
             {
-                short[] someShortArray = arrayData as short[];
-                if (someShortArray != null)
+                short[] shortArray = arrayData as short[];
+                if (shortArray != null)
                 {
-                    AddCustomBlock(name, someShortArray);
+                    AddCustomBlock(name, shortArray);
                     return;
                 }
             }
             else if (arrayData.GetType() == typeof (ushort[]))
             {
-                ushort[] someUShortArray = arrayData as ushort[];
-                if (someUShortArray != null)
+                ushort[] ushortArray = arrayData as ushort[];
+                if (ushortArray != null)
                 {
-                    AddCustomBlock(name, someUShortArray);
+                    AddCustomBlock(name, ushortArray);
                     return;
                 }
             }
@@ -848,8 +848,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                 throw;
             }
 
-            DfsFile dfsFile = DfsFile.Create(fileName, header, file, DfsFileMode.Append, true, DfsFileFactory.CreateDefaultParameters());
-            this._dfsFile = dfsFile;
+            this._dfsFile = DfsFile.Create(fileName, header, file, DfsFileMode.Append, true, DfsFileFactory.CreateDefaultParameters());
             this._isFileCreated = true;
         }
 
@@ -884,8 +883,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                 throw;
             }
 
-            DfsFile dfsFile = DfsFile.Create(dfsStreamBufferWriter, header, file, DfsFileMode.Append, true, DfsFileFactory.CreateDefaultParameters());
-            this._dfsFile = dfsFile;
+            this._dfsFile = DfsFile.Create(dfsStreamBufferWriter, header, file, DfsFileMode.Append, true, DfsFileFactory.CreateDefaultParameters());
             this._isFileCreated = true;
         }
 

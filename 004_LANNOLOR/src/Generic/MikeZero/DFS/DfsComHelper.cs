@@ -67,8 +67,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             {
                 return staticNumbers.ToArray();
             }
-            List<int> numbers=new List<int>(itemInfo.AssociatedStaticItemNumbers);
-            return numbers.ToArray();
+            return new List<int>(itemInfo.AssociatedStaticItemNumbers).ToArray();
         }
 
     }

@@ -13,7 +13,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 	{
         private Type _dataType;
 	    private string _name;
-        private IList _costumBlockData;
+        private IList _customBlockData;
 
 		internal DfsCustomBlockWrapper()
 		{
@@ -35,7 +35,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// </summary>
         public int Count
         {
-            get { return _costumBlockData.Count; }
+            get { return _customBlockData.Count; }
         }
 
         /// <summary>
@@ -44,8 +44,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// <param name="index">Position</param>
         public object this[int index]
         {
-            get { return _costumBlockData[index]; }
-            set { _costumBlockData[index] = value; }
+            get { return _customBlockData[index]; }
+            set { _customBlockData[index] = value; }
         }    
 
 		public Array ToArray()
@@ -62,7 +62,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
         public IList Data
         {
-            get { return _costumBlockData; }
+            get { return _customBlockData; }
         }
 
 
@@ -83,8 +83,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         private static DfsCustomBlockWrapper Create(DfsSimpleType dataType, string name, int size, IntPtr customBlockDataPointer, bool copyData)
         {
             DfsCustomBlockWrapper customBlock = new DfsCustomBlockWrapper();
-            Type systemType = DfsDLLWrapperUtil.GetSystemType(dataType);
-            customBlock._dataType = systemType;
+            customBlock._dataType = DfsDLLWrapperUtil.GetSystemType(dataType);
             customBlock._name = name;
 
             // A native type with no managed counterpart is rejected before any data is read.
@@ -104,11 +103,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                     {
                         float[] data = new float[size];
                         Marshal.Copy(customBlockDataPointer, data, 0, size);
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = new UnManagedFloatArrayWrapper(customBlockDataPointer, size);
+                        customBlock._customBlockData = new UnManagedFloatArrayWrapper(customBlockDataPointer, size);
                     }
                     break;
 
@@ -117,11 +116,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                     {
                         double[] data = new double[size];
                         Marshal.Copy(customBlockDataPointer, data, 0, size);
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = new UnManagedDoubleArrayWrapper(customBlockDataPointer, size);
+                        customBlock._customBlockData = new UnManagedDoubleArrayWrapper(customBlockDataPointer, size);
                     }
                     break;
 
@@ -130,11 +129,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                     {
                         byte[] data = new byte[size];
                         Marshal.Copy(customBlockDataPointer, data, 0, size);
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = new UnManagedByteArrayWrapper(customBlockDataPointer, size);
+                        customBlock._customBlockData = new UnManagedByteArrayWrapper(customBlockDataPointer, size);
                     }
                     break;
 
@@ -143,11 +142,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                     {
                         int[] data = new int[size];
                         Marshal.Copy(customBlockDataPointer, data, 0, size);
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = new UnManagedIntArrayWrapper(customBlockDataPointer, size);
+                        customBlock._customBlockData = new UnManagedIntArrayWrapper(customBlockDataPointer, size);
                     }
                     break;
 
@@ -162,11 +161,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                         {
                             data[i] = unmanagedUIntArray[i];
                         }
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = unmanagedUIntArray;
+                        customBlock._customBlockData = unmanagedUIntArray;
                     }
 
                     break;
@@ -180,11 +179,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                         {
                             data[i] = unmanagedShortArray[i];
                         }
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = unmanagedShortArray;
+                        customBlock._customBlockData = unmanagedShortArray;
                     }
                     break;
 
@@ -197,11 +196,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                         {
                             data[i] = unmanagedUShortArray[i];
                         }
-                        customBlock._costumBlockData = data;
+                        customBlock._customBlockData = data;
                     }
                     else
                     {
-                        customBlock._costumBlockData = unmanagedUShortArray;
+                        customBlock._customBlockData = unmanagedUShortArray;
                     }
                     break;
                 default:
@@ -213,12 +212,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         internal static DfsCustomBlockWrapper Create(DfsSimpleType dataType, string name, IList data)
         {
             DfsCustomBlockWrapper customBlock = new DfsCustomBlockWrapper();
-            Type systemType = DfsDLLWrapperUtil.GetSystemType(dataType);
-            customBlock._dataType = systemType;
+            customBlock._dataType = DfsDLLWrapperUtil.GetSystemType(dataType);
             customBlock._name = name;
             // The list is stored by reference, and its element type is not checked against
             // dataType.
-            customBlock._costumBlockData = data;
+            customBlock._customBlockData = data;
             return customBlock;
         }
     }

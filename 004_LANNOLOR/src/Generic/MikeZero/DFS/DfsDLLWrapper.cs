@@ -1369,37 +1369,37 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             // The numeric codes passed for each array type are 1 float, 2 double, 3 byte, 4 int, 5
             // uint, 6 short and 7 ushort. They must match the DfsSimpleType values the native side
             // expects, and n_elements is the array length.
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 1, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.Float, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, double[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 2, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.Double, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, byte[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 3, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.Byte, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, int[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 4, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.Int, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, uint[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 5, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.UInt, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, short[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 6, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.Short, name, data.Length, data));
         }
 
         public static void dfsAddCustomBlock(IntPtr pdfs, string name, ushort[] data)
         {
-            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, 7, name, data.Length, data));
+            CheckReturnCode(DfsDLLAccess.dfsAddCustomBlock(pdfs, (int)DfsSimpleType.UShort, name, data.Length, data));
         }
 
         public static IntPtr dfsGetCustomBlockRef(IntPtr pdfs)

@@ -265,11 +265,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             throw new ArgumentException("Argument can not be cast to DfsEqTimeAxis, even though its TimeAxisType says so", "temporalAxis");
           }
           int unit;
-          string imp;
+          string unitName;
           double tOff, tStep;
           int nTr, nDt;
-          // The native call also returns a string value (imp) that is not passed on to the axis.
-          DfsDLLWrapper.dfsGetEqTimeAxis(headerPointer, out unit, out imp, out tOff, out tStep, out nTr, out nDt);
+          // The native call also returns a string value (unitName) that is not passed on to the axis.
+          DfsDLLWrapper.dfsGetEqTimeAxis(headerPointer, out unit, out unitName, out tOff, out tStep, out nTr, out nDt);
           eq.SetValues((eumUnit)unit, tOff, tStep, nTr, nDt);
           break;
 
@@ -279,11 +279,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
           {
             throw new ArgumentException("Argument can not be cast to DfsNonEqTimeAxis, even though its TimeAxisType says so", "temporalAxis");
           }
-          double sdt;
-          int wdt;
-          int chck;
-          DfsDLLWrapper.dfsGetNeqTimeAxis(headerPointer, out unit, out imp, out sdt, out tStep, out chck, out wdt);
-          neq.SetValues((eumUnit)unit, sdt, tStep, chck, wdt);
+          double startTimeOffset;
+          int firstTimeStepIndex;
+          int numberOfTimeSteps;
+          DfsDLLWrapper.dfsGetNeqTimeAxis(headerPointer, out unit, out unitName, out startTimeOffset, out tStep, out numberOfTimeSteps, out firstTimeStepIndex);
+          neq.SetValues((eumUnit)unit, startTimeOffset, tStep, numberOfTimeSteps, firstTimeStepIndex);
           break;
 
         case TimeAxisType.CalendarEquidistant:
@@ -295,12 +295,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
           string date2;
           string time2;
           int unit2;
-          string imp2;
+          string unitName2;
           double tOff2;
           double tStep2;
           int nTr2;
           int nDt2;
-          DfsDLLWrapper.dfsGetEqCalendarAxis(headerPointer, out date2, out time2, out unit2, out imp2, out tOff2, out tStep2, out nTr2, out nDt2);
+          DfsDLLWrapper.dfsGetEqCalendarAxis(headerPointer, out date2, out time2, out unit2, out unitName2, out tOff2, out tStep2, out nTr2, out nDt2);
           // Header date and time strings are parsed here, so an unset or malformed start date
           // surfaces as a DfsException from FromDfsDateStrings.
           DateTime dt = FromDfsDateStrings(date2, time2);
@@ -316,12 +316,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
           string date3;
           string time3;
           int unit3;
-          string imp3;
+          string unitName3;
           double tOff3;
           double tStep3;
           int nTr3;
           int nDt3;
-          DfsDLLWrapper.dfsGetNeqCalendarAxis(headerPointer, out date3, out time3, out unit3, out imp3, out tOff3, out tStep3, out nTr3, out nDt3);
+          DfsDLLWrapper.dfsGetNeqCalendarAxis(headerPointer, out date3, out time3, out unit3, out unitName3, out tOff3, out tStep3, out nTr3, out nDt3);
           DateTime dt2 = FromDfsDateStrings(date3, time3);
           cneq.SetValues(dt2, (eumUnit)unit3, tOff3, tStep3, nTr3, nDt3);
           break;
@@ -671,18 +671,18 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     /// </summary>
     internal static string StringModify(string oldStr, string newStr)
     {
-      var cArr = new char[oldStr.Length];
-      var num = Math.Min(oldStr.Length, newStr.Length);
+      var chars = new char[oldStr.Length];
+      var copyLength = Math.Min(oldStr.Length, newStr.Length);
       int i;
-      for (i = 0; i < num; i++)
+      for (i = 0; i < copyLength; i++)
       {
-        cArr[i] = newStr[i];
+        chars[i] = newStr[i];
       }
-      for (; i < cArr.Length; i++)
+      for (; i < chars.Length; i++)
       {
-        cArr[i] = ' ';
+        chars[i] = ' ';
       }
-      return new string(cArr);
+      return new string(chars);
     }
 
     #region private methods
@@ -690,20 +690,20 @@ namespace LANNOLOR.Generic.MikeZero.DFS
     private static DfsEqTimeAxis CreateEqTimeAxis(IntPtr headerPointer)
     {
       int unit;
-      string imp;
+      string unitName;
       double tOff, tStep;
       int nTr, nDt;
-      DfsDLLWrapper.dfsGetEqTimeAxis(headerPointer, out unit, out imp, out tOff, out tStep, out nTr, out nDt);
+      DfsDLLWrapper.dfsGetEqTimeAxis(headerPointer, out unit, out unitName, out tOff, out tStep, out nTr, out nDt);
       return new DfsEqTimeAxis((eumUnit)unit, tOff, tStep, nTr, nDt);
     }
 
     private static DfsNonEqTimeAxis CreateNonEqTimeAxis(IntPtr headerPointer)
     {
       int unit;
-      string imp;
+      string unitName;
       double tOff, tStep;
       int nTr, nDt;
-      DfsDLLWrapper.dfsGetNeqTimeAxis(headerPointer, out unit, out imp, out tOff, out tStep, out nTr, out nDt);
+      DfsDLLWrapper.dfsGetNeqTimeAxis(headerPointer, out unit, out unitName, out tOff, out tStep, out nTr, out nDt);
       // The constructor's argument order differs from the order the native getter returns values
       // in, so nTr is passed before tStep here.
       return new DfsNonEqTimeAxis((eumUnit)unit, tOff, nTr, tStep, nDt);
@@ -714,12 +714,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       string date;
       string time;
       int unit;
-      string imp;
+      string unitName;
       double tOff;
       double tStep;
       int nTr;
       int nDt;
-      DfsDLLWrapper.dfsGetEqCalendarAxis(headerPointer, out date, out time, out unit, out imp, out tOff, out tStep, out nTr, out nDt);
+      DfsDLLWrapper.dfsGetEqCalendarAxis(headerPointer, out date, out time, out unit, out unitName, out tOff, out tStep, out nTr, out nDt);
       DateTime dt = FromDfsDateStrings(date, time);
       return new DfsEqCalendarAxis((eumUnit)unit, dt, tOff, tStep, nTr, nDt);
     }
@@ -729,12 +729,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       string date;
       string time;
       int unit;
-      string imp;
+      string unitName;
       double tOff;
       double tStep;
       int nTr;
       int nDt;
-      DfsDLLWrapper.dfsGetNeqCalendarAxis(headerPointer, out date, out time, out unit, out imp, out tOff, out tStep, out nTr, out nDt);
+      DfsDLLWrapper.dfsGetNeqCalendarAxis(headerPointer, out date, out time, out unit, out unitName, out tOff, out tStep, out nTr, out nDt);
       DateTime dt = FromDfsDateStrings(date, time);
       return new DfsNonEqCalendarAxis((eumUnit)unit, dt, tOff, nTr, tStep, nDt);
     }
@@ -812,10 +812,10 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       int unit;
       string unitName;
       int nx, ny;
-      double[] x0;
-      double[] y0;
-      DfsDLLWrapper.dfsGetItemAxisNeqD2(itemPointer, out unit, out unitName, out nx, out ny, out x0, out y0);
-      return DfsAxisNeqD2.Create((eumUnit)unit, x0, y0);
+      double[] xCoords;
+      double[] yCoords;
+      DfsDLLWrapper.dfsGetItemAxisNeqD2(itemPointer, out unit, out unitName, out nx, out ny, out xCoords, out yCoords);
+      return DfsAxisNeqD2.Create((eumUnit)unit, xCoords, yCoords);
     }
 
     private static DfsAxisNeqD3 CreateItemAxisNeqD3(IntPtr itemPointer)
@@ -823,9 +823,9 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       int unit;
       string unitName;
       int nx, ny, nz;
-      double[] x0, y0, z0;
-      DfsDLLWrapper.dfsGetItemAxisNeqD3(itemPointer, out unit, out unitName, out nx, out ny, out nz, out x0, out y0, out z0);
-      return DfsAxisNeqD3.Create((eumUnit)unit, x0, y0, z0);
+      double[] xCoords, yCoords, zCoords;
+      DfsDLLWrapper.dfsGetItemAxisNeqD3(itemPointer, out unit, out unitName, out nx, out ny, out nz, out xCoords, out yCoords, out zCoords);
+      return DfsAxisNeqD3.Create((eumUnit)unit, xCoords, yCoords, zCoords);
     }
 
     private static DfsAxisCurveLinearD2 CreateItemAxisCurveLinearD2(IntPtr itemPointer)
@@ -833,12 +833,12 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       int unit;
       string unitName;
       int nx, ny;
-      double[] x0;
-      double[] y0;
-      DfsDLLWrapper.dfsGetItemAxisCurveLinearD2(itemPointer, out unit, out unitName, out nx, out ny, out x0, out y0);
+      double[] xCoords;
+      double[] yCoords;
+      DfsDLLWrapper.dfsGetItemAxisCurveLinearD2(itemPointer, out unit, out unitName, out nx, out ny, out xCoords, out yCoords);
       // For curvilinear axes the counts from the file are passed along with the coordinate arrays,
       // unlike the non-equidistant cases, which use the arrays alone.
-      return DfsAxisCurveLinearD2.Create((eumUnit)unit, nx, ny, x0, y0);
+      return DfsAxisCurveLinearD2.Create((eumUnit)unit, nx, ny, xCoords, yCoords);
     }
 
     private static DfsAxisCurveLinearD3 CreateItemAxisCurveLinearD3(IntPtr itemPointer)
@@ -846,9 +846,9 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       int unit;
       string unitName;
       int nx, ny, nz;
-      double[] x0, y0, z0;
-      DfsDLLWrapper.dfsGetItemAxisCurveLinearD3(itemPointer, out unit, out unitName, out nx, out ny, out nz, out x0, out y0, out z0);
-      return DfsAxisCurveLinearD3.Create((eumUnit)unit, nx, ny, nz, x0, y0, z0);
+      double[] xCoords, yCoords, zCoords;
+      DfsDLLWrapper.dfsGetItemAxisCurveLinearD3(itemPointer, out unit, out unitName, out nx, out ny, out nz, out xCoords, out yCoords, out zCoords);
+      return DfsAxisCurveLinearD3.Create((eumUnit)unit, nx, ny, nz, xCoords, yCoords, zCoords);
     }
 
     #endregion

@@ -74,7 +74,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
       var dfsDynamicItemInfo = _dynamicItemInfo;
       // The built object is handed out, and the builder continues with a new instance constructed
       // from it. Later setter calls therefore act on the new instance.
-      _dynamicItemInfo = new DfsDynamicItemInfo((IDfsDynamicItemInfo)dfsDynamicItemInfo);
+      _dynamicItemInfo = new DfsDynamicItemInfo(dfsDynamicItemInfo);
       return dfsDynamicItemInfo;
     }
   }

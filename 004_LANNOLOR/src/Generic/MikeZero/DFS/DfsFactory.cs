@@ -346,7 +346,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
 
             // ElementCount comes from the chosen axis rather than from the data array directly, so
             // item and axis agree on size.
-            var staticItem = new DfsStaticItem
+            return new DfsStaticItem
             {
                 Name = name,
                 Quantity = quantity,
@@ -355,8 +355,6 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                 SpatialAxis = spatialAxis,
                 ElementCount = spatialAxis.SizeOfData
             };
-
-            return staticItem;
         }
     }
 }

@@ -77,8 +77,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
                     // dfsGetItemInfo indices are 1-based.
                     for (int itemNumber = 1; itemNumber <= count; itemNumber++)
                     {
-                        DfsDynamicItemInfoWrapper diag = DfsDynamicItemInfoWrapper.ReadAndCreate(this, itemNumber, _parameters.UbgConversion);
-                        _itemInfo.Add(diag);    
+                        _itemInfo.Add(DfsDynamicItemInfoWrapper.ReadAndCreate(this, itemNumber, _parameters.UbgConversion));
                     }
                 }
                 return _itemInfo;

@@ -66,8 +66,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Converters
             var floats = itemData.Data as float[];
             if (floats != null)
             {
-                double[] doubles = CopyFloatsToDoubles(floats);
-                return DfsItemData<double>.Create(itemData, doubles);
+                return DfsItemData<double>.Create(itemData, CopyFloatsToDoubles(floats));
             }
 
             throw new DfsException("Expected data type float[], found " + itemData.Data.GetType());
@@ -167,10 +166,10 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Converters
         {
             // Unwraps to the original float item so that the writer sees the file's float type.
             // Items not wrapped by this converter are left alone.
-            var dfsStaticItemDecoratorBase = staticItem as MyStaticItem;
-            if (dfsStaticItemDecoratorBase != null)
+            var staticItemDecorator = staticItem as MyStaticItem;
+            if (staticItemDecorator != null)
             {
-                staticItem = dfsStaticItemDecoratorBase.StaticItem;
+                staticItem = staticItemDecorator.StaticItem;
                 var doubles = data as double[];
                 if (doubles == null)
                 {

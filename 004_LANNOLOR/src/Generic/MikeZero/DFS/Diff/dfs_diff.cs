@@ -163,7 +163,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Diff
 			{
 				PrintLine("");
 				PrintLine("---- Static items ---" + strLine);
-				int itemopts = 0;
+				int itemsReported = 0;
 				int itemno = 0;
 				bool hasDifferingItems = false;
 
@@ -179,7 +179,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Diff
 					{
 						// The header is printed only before the first row shown, so a table with
 						// no rows has no header.
-						if (itemopts == 0)
+						if (itemsReported == 0)
 						{
 							PrintLine(string.Format(_culture, "{0,3}:{1,-20}:{2,15}:{3,15}:{4,15}", "No", "Item Name",
 								"MaxDiff", "NumDiffValues", "NumDelValDiffs"));
@@ -187,10 +187,10 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Diff
 						}
 						PrintLine(string.Format(_culture, "{0,3}:{1,-20}:{2,15:G8}:{3,15}:{4,15}", itemno, MaxLength(item.ItemName, 20),
 							item.MaxDiff, item.NumberOfDiffValues, item.NumberOfDelValDiffs));
-						itemopts++;
+						itemsReported++;
 					}
 				}
-				if (itemopts == 0)
+				if (itemsReported == 0)
 				{
 					if (!hasDifferingItems)
 						PrintLine(string.Format(_culture, "All {0} static items are identical", itemno));

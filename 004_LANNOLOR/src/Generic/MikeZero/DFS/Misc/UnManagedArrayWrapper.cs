@@ -164,7 +164,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Misc
         {
             // Requires the exact boxed type. Null, or a boxed int 1 passed to a double wrapper,
             // throws ArgumentException rather than returning false.
-            if (value is T @t)
+            if (value is T t)
                 return Contains(t);
             throw new ArgumentException("Wrong type, must be " + typeof (T), nameof(value));
         }
@@ -172,7 +172,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Misc
         int IList.IndexOf(object value)
         {
             // Same exact-type rule as Contains: a mismatch throws instead of returning -1.
-            if (value is T @t)
+            if (value is T t)
                 return IndexOf(t);
             throw new ArgumentException("Wrong type, must be " + typeof(T), nameof(value));
         }

@@ -55,7 +55,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
 
                 // Cloned so edits through SpatialAxis do not touch the static item's own axis
                 // until they are copied back.
-                _spatialAxis = ((IDfsSpatialAxis) staticitem.SpatialAxis).Clone();
+                _spatialAxis = staticitem.SpatialAxis.Clone();
                 _dfsFile.Reset();
             }
             else

@@ -41,8 +41,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
         {
             // GetDfsFile finishes the build; the new Dfs1File keeps the builder's axis without
             // cloning it.
-            DfsFile dfsFile = GetDfsFile();
-            _dfs1File = new Dfs1File(dfsFile, _spatialAxis);
+            _dfs1File = new Dfs1File(GetDfsFile(), _spatialAxis);
             return _dfs1File;
         }
 

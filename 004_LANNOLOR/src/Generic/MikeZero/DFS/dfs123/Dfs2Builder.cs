@@ -41,8 +41,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
         public Dfs2File GetFile()
         {
             // The returned Dfs2File reads its grid size from this axis once, in Initialize.
-            DfsFile dfsFile = GetDfsFile();
-            _dfs2File = new Dfs2File(dfsFile, _spatialAxis);
+            _dfs2File = new Dfs2File(GetDfsFile(), _spatialAxis);
             return _dfs2File;
         }
 

@@ -51,8 +51,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
         /// </summary>
         private void Initialize()
         {
-            SpaceAxisType axisType = _spatialAxis.AxisType;
-            switch (axisType)
+            switch (_spatialAxis.AxisType)
             {
                 case SpaceAxisType.EqD2:
                     IDfsAxisEqD2 eqAxis = _spatialAxis as IDfsAxisEqD2;

@@ -36,8 +36,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS.dfs123
         public Dfs3File GetFile()
         {
             // Completes the build; the resulting Dfs3File uses this axis directly.
-            DfsFile dfsFile = GetDfsFile();
-            _dfs3File = new Dfs3File(dfsFile, _spatialAxis);
+            _dfs3File = new Dfs3File(GetDfsFile(), _spatialAxis);
             return _dfs3File;
         }
 
