@@ -126,9 +126,9 @@ namespace LANNOLOR.Math.Expression
         {
             // The registered variable object itself is returned, so every expression that uses the
             // name shares one instance.
-            if (_variables.TryGetValue(name, out var va))
+            if (_variables.TryGetValue(name, out var variable))
             {
-                return va;
+                return variable;
             }
             throw new Exception(string.Format(VariableNotDefined, name));
         } 
@@ -431,7 +431,7 @@ namespace LANNOLOR.Math.Expression
                     return null;
             }
 
-            Exception cachedExpression = null;
+            Exception cachedException = null;
 
             // With CaseInsensitive on, the name is rewritten to one leading capital and the rest
             // lower case, so "dayOfWeek" and "DAYOFWEEK" both become "Dayofweek". The switch below
@@ -448,7 +448,7 @@ namespace LANNOLOR.Math.Expression
                 var userFunction = userFunctionFactory.TryCreateUserFunction(functionName, arguments, out var messages);
                 if (messages != null && messages.Count > 0)
                 {
-                    cachedExpression = new Exception(string.Join("; ", messages));
+                    cachedException = new Exception(string.Join("; ", messages));
                     continue;
                 }
 
@@ -477,11 +477,11 @@ namespace LANNOLOR.Math.Expression
                         return ((IUserFunction)spec).Accept(userFuncWrapCreateVisitor);
                     }
 
-                    cachedExpression = new Exception(string.Join("; ", msgs));
+                    cachedException = new Exception(string.Join("; ", msgs));
                 }
                 else
                 {
-                    cachedExpression =
+                    cachedException =
                         new Exception(string.Format(ApplyErrorFunctionNumArgsMismatch, functionName, spec.NumberOfArguments,
                             arguments.Length));
                 }
@@ -916,9 +916,9 @@ namespace LANNOLOR.Math.Expression
             // The parked error from a user function or factory is reported only when no built-in
             // name matched. This gives a more specific message than "not recognized" for a known
             // name called with wrong arguments or types.
-            if (cachedExpression != null)
+            if (cachedException != null)
             {
-                throw cachedExpression;
+                throw cachedException;
             }
             throw new Exception(string.Format(FunctionNotRecognized, functionName));
         }

@@ -125,8 +125,7 @@ namespace LANNOLOR.Math.Expression
                         if (type == typeof(TimeSpan))
                         {
                             _stringBuilder.Append("#");
-                            var tt = (Constant<TimeSpan>)constant;
-                            var val = tt.Value;
+                            var val = ((Constant<TimeSpan>)constant).Value;
                             // The sign is always written explicitly, and the span is made positive
                             // before formatting. For example, -1.5 hours is written "#-01:30:00#".
                             if (val.Ticks >= 0)
@@ -177,8 +176,7 @@ namespace LANNOLOR.Math.Expression
                     case TypeCode.DateTime:
 
                         _stringBuilder.Append("#");
-                        var dtt = (Constant<DateTime>)constant;
-                        var dt = dtt.Value;
+                        var dt = ((Constant<DateTime>)constant).Value;
                         // The most compact format that loses nothing is chosen: the date alone
                         // when the time is midnight, adding seconds when needed, and adding the
                         // fraction when there are milliseconds.

@@ -52,23 +52,23 @@ namespace LANNOLOR.Math.Expression.Parsers
                 if (context.args == null)
                 {
                     var id = context.id;
-                    string openGroup;
+                    string variableName;
                     // Same name extraction as in the building visitor; a quoted NAME token is
                     // stored without its first and last character, so the two passes report
                     // matching names.
                     if (id.ID() != null)
-                        openGroup = id.ID().GetText();
+                        variableName = id.ID().GetText();
                     else if (id.NAME() != null)
                     {
-                        openGroup = id.NAME().GetText();
-                        openGroup = openGroup.Substring(1, openGroup.Length - 2); // remove quotes around openGroup
+                        variableName = id.NAME().GetText();
+                        variableName = variableName.Substring(1, variableName.Length - 2); // remove quotes around variableName
                     }
                     else
-                        openGroup = id.GetText();
+                        variableName = id.GetText();
 
-                    if (!_variables.Contains(openGroup)) // unique names only
+                    if (!_variables.Contains(variableName)) // unique names only
                     {
-                        _variables.Add(openGroup);
+                        _variables.Add(variableName);
                     }
                     return true;
                 }

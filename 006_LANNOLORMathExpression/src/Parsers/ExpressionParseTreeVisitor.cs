@@ -517,22 +517,22 @@ namespace LANNOLOR.Math.Expression.Parsers
                 if (context.args == null)
                 {
                     var id = context.id;
-                    string openGroup;
+                    string variableName;
                     if (id.ID() != null)
-                        openGroup = id.ID().GetText();
+                        variableName = id.ID().GetText();
                     else if (id.NAME() != null)
                     {
-                        openGroup = id.NAME().GetText();
+                        variableName = id.NAME().GetText();
                         // A quoted NAME token loses its first and last character; "'my var'"
                         // becomes "my var".
-                        openGroup = openGroup.Substring(1, openGroup.Length - 2); // remove quotes around openGroup
+                        variableName = variableName.Substring(1, variableName.Length - 2); // remove quotes around variableName
                     }
                     else
-                        openGroup = id.GetText();
+                        variableName = id.GetText();
 
                     try
                     {
-                        return _factory.CreateVariable(openGroup);
+                        return _factory.CreateVariable(variableName);
                     }
                     catch (Exception ex)
                     {
@@ -722,42 +722,42 @@ namespace LANNOLOR.Math.Expression.Parsers
         /// </summary>
         public static string UnescapeString(string text, bool hasQuotes)
         {
-            var ssb = new StringBuilder(text); // must subtract quotes!
+            var builder = new StringBuilder(text); // must subtract quotes!
             var startIndex = hasQuotes ? 1 : 0;
             int escIndex;
             // The search restarts one past the replaced char, so a decoded backslash from "\\\\"
             // is not taken as the start of another escape.
-            while ((escIndex = ssb.ToString().IndexOf('\\', startIndex)) != -1)
+            while ((escIndex = builder.ToString().IndexOf('\\', startIndex)) != -1)
             {
-                switch (ssb[escIndex + 1])
+                switch (builder[escIndex + 1])
                 {
                     case 'u':
                         {
-                            string tmp = ssb[escIndex + 4].ToString() + ssb[escIndex + 5].ToString();
-                            string tmp2 = ssb[escIndex + 2].ToString() + ssb[escIndex + 3].ToString();
-                            var c = Encoding.Unicode.GetChars(new byte[] { Convert.ToByte(tmp, 16), Convert.ToByte(tmp2, 16) })[0];
+                            string lowByteHex = builder[escIndex + 4].ToString() + builder[escIndex + 5].ToString();
+                            string highByteHex = builder[escIndex + 2].ToString() + builder[escIndex + 3].ToString();
+                            var c = Encoding.Unicode.GetChars(new byte[] { Convert.ToByte(lowByteHex, 16), Convert.ToByte(highByteHex, 16) })[0];
                             // Six chars, the backslash, 'u' and four hex digits, are replaced by
                             // one.
-                            ssb.Remove(escIndex, 6).Insert(escIndex, c);
+                            builder.Remove(escIndex, 6).Insert(escIndex, c);
                             break;
                         }
                     case 'n':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\n');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\n');
                         break;
                     case 'r':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\r');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\r');
                         break;
                     case 't':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\t');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\t');
                         break;
                     case '\'':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\'');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\'');
                         break;
                     case '\"':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\"');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\"');
                         break;
                     case '\\':
-                        ssb.Remove(escIndex, 2).Insert(escIndex, '\\');
+                        builder.Remove(escIndex, 2).Insert(escIndex, '\\');
                         break;
                 }
 
@@ -766,11 +766,11 @@ namespace LANNOLOR.Math.Expression.Parsers
 
             if (hasQuotes)
             {
-                ssb.Remove(0, 1);
-                ssb.Remove(ssb.Length - 1, 1);
+                builder.Remove(0, 1);
+                builder.Remove(builder.Length - 1, 1);
             }
 
-            return ssb.ToString();
+            return builder.ToString();
         }
 
         private void HandleError(ParserRuleContext context, string errorHeader, Exception exception)
