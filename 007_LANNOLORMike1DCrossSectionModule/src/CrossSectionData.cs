@@ -71,10 +71,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             public string ReachID, TopoID;
 
-            internal CSID(string reachID, string TOPO_ID)
+            internal CSID(string reachID, string topoID)
             {
                 this.ReachID = reachID;
-                this.TopoID = TOPO_ID;
+                this.TopoID = topoID;
             }
 
             public override string ToString()
@@ -238,11 +238,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 // Ad-hoc mode to find a cross section close to the chainage 
-                foreach(KeyValuePair<double, ICrossSection> tempresult in rcs.GetChainageSortedCrossSections())
+                foreach(KeyValuePair<double, ICrossSection> entry in rcs.GetChainageSortedCrossSections())
                 {
-                    if(Math.Abs(tempresult.Key - location.Chainage) < 0.01)
+                    if(Math.Abs(entry.Key - location.Chainage) < 0.01)
                     {
-                        return tempresult.Value;
+                        return entry.Value;
                     }
                 }
             }
@@ -260,7 +260,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             CSID xsid = new CSID(location.ID, topoID);
 
             ReachCrossSections rcs;
-            ICrossSection tempCs = null;
+            ICrossSection closest = null;
             if(_crossSectionMap.TryGetValue(xsid, out rcs))
             {
                 if(rcs.IsGlobal())
@@ -274,19 +274,19 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 // Ad-hoc mode to find a cross section close to the chainage 
-                double diffChainage = double.MaxValue;
-                foreach(KeyValuePair<double, ICrossSection> tempresult in rcs.GetChainageSortedCrossSections())
+                double closestDistance = double.MaxValue;
+                foreach(KeyValuePair<double, ICrossSection> entry in rcs.GetChainageSortedCrossSections())
                 {
-                    double tChainage = Math.Abs(tempresult.Key - location.Chainage);
-                    if(tChainage < diffChainage)
+                    double distance = Math.Abs(entry.Key - location.Chainage);
+                    if(distance < closestDistance)
                     {
-                        diffChainage = tChainage;
-                        tempCs = tempresult.Value;    
+                        closestDistance = distance;
+                        closest = entry.Value;    
                     }
                 }
             }
 
-            return tempCs;
+            return closest;
         }
 
         public Boolean RemoveCrossSection(ILocation location, string topoID)
@@ -317,13 +317,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 // Ad-hoc mode to find a cross section close to the chainage 
-                foreach(KeyValuePair<double, ICrossSection> tempresult in rcs.GetChainageSortedCrossSections())
+                foreach(KeyValuePair<double, ICrossSection> entry in rcs.GetChainageSortedCrossSections())
                 {
                     // The list is changed inside its own foreach, which is safe only because the
                     // method returns straight after a successful Remove.
-                    if(Math.Abs(tempresult.Key - location.Chainage) < 0.01)
+                    if(Math.Abs(entry.Key - location.Chainage) < 0.01)
                     {
-                        if(rcs.GetChainageSortedCrossSections().Remove(tempresult.Key))
+                        if(rcs.GetChainageSortedCrossSections().Remove(entry.Key))
                         {
                             _count--;
                             return true;
@@ -391,19 +391,19 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 zMax = cs.ZMax;
                 zMin = cs.ZMin;
 
-                if(zMax != 1e-30 && zMax > dZmax)
+                if(zMax != Util.UndefinedDouble && zMax > dZmax)
                     dZmax = zMax;
 
-                if(zMin != 1e-30 && zMin < dZmin)
+                if(zMin != Util.UndefinedDouble && zMin < dZmin)
                     dZmin = zMin;
 
-                if(zMax != 1e-30 && zMin != 1e-30 && (zMax - zMin) > dMaxHeight)
+                if(zMax != Util.UndefinedDouble && zMin != Util.UndefinedDouble && (zMax - zMin) > dMaxHeight)
                     dMaxHeight = zMax - zMin;
             }
 
-            if(dZmax == Double.MinValue) dZmax = 1e-30;
-            if(dZmin == Double.MaxValue) dZmin = 1e-30;
-            if(dMaxHeight == Double.MinValue) dMaxHeight = 1e-30;
+            if(dZmax == Double.MinValue) dZmax = Util.UndefinedDouble;
+            if(dZmin == Double.MaxValue) dZmin = Util.UndefinedDouble;
+            if(dMaxHeight == Double.MinValue) dMaxHeight = Util.UndefinedDouble;
         }
 
         /// <summary>
@@ -453,7 +453,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 double dist = ((Location)cs.Location).Chainage - location.Chainage;
 
                 // Skips a distance exactly equal to the 1e-30 undefined marker.
-                if(dist == 1e-30)
+                if(dist == Util.UndefinedDouble)
                     continue;
 
                 if(-dist > 0.01)
@@ -633,18 +633,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // runs and full interpolation follows.
             if(belowDif < aboveDif && belowDif < .01)
             {
-                ICrossSection csInterpolated;
-                csInterpolated = csBelow.Extrapolate(location);
-
-                return csInterpolated;
+                return csBelow.Extrapolate(location);
             }
 
             if(aboveDif < belowDif && aboveDif < .01)
             {
-                ICrossSection csInterpolated;
-                csInterpolated = csAbove.Extrapolate(location);
-
-                return csInterpolated;
+                return csAbove.Extrapolate(location);
 	        }
             
             ICrossSection interpolatedCS;
@@ -695,26 +689,24 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// </summary>
         public static ICrossSection GetVeryLargeCrossSection()
         {
-            var storageArray = new[] { -1000.0, 0, 1000 };
-            var heightArray = new[] { 0.0, 1e6, 2e6 };
-            var flowArray = new double[3];
-            var csArray = new[] { 1.0, 1.0, 1.0 };
-            var areaArray = new[] { 1e6, 1e6, 1e6 };
-            var widthArray = new[] { 1e3, 1e3, 1e3 };
+            var levels = new[] { -1000.0, 0, 1000 };
+            var flowAreas = new[] { 0.0, 1e6, 2e6 };
+            var additionalSurfaceAreas = new double[3];
+            var radii = new[] { 1.0, 1.0, 1.0 };
+            var resistFactors = new[] { 1e6, 1e6, 1e6 };
+            var storageWidths = new[] { 1e3, 1e3, 1e3 };
 
 
-            XSOpen temp = new XSOpen();
-            temp.SetAllProcessedValues(storageArray, widthArray, heightArray, csArray, areaArray, flowArray);
-            temp.FlowResistance.Formulation = ResistanceFormulation.Manning_n;
-            temp.ProcessedDataProtected = true;
+            XSOpen xsOpen = new XSOpen();
+            xsOpen.SetAllProcessedValues(levels, storageWidths, flowAreas, radii, resistFactors, additionalSurfaceAreas);
+            xsOpen.FlowResistance.Formulation = ResistanceFormulation.Manning_n;
+            xsOpen.ProcessedDataProtected = true;
 
-            CrossSectionLocated veryLargeCrossSectionLocated = new CrossSectionLocated
+            return new CrossSectionLocated
                 {
                     Location = new ZLocation("dummy", 0) {Z = 0},
-                    BaseCrossSection = temp
+                    BaseCrossSection = xsOpen
                 };
-                       
-            return veryLargeCrossSectionLocated;
         }
 
         public IEnumerable<ReachCrossSections> GetReachTopoIdEnumerable()

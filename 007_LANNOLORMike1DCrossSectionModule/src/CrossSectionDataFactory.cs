@@ -15,8 +15,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // "xns11". A path without an extension makes Substring(1) throw.
             connection.BridgeName = fpFilePath.Extension.Substring(1);
 
-            CrossSectionData csData = Open(connection, diagnostics);
-            return csData;
+            return Open(connection, diagnostics);
         }
 
         public CrossSectionData Open(IConnection connection, IDiagnostics parentDiagnostics)

@@ -178,19 +178,18 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		/// <returns></returns>
 		internal static double ColebrookWhiteCriticalSlope(double roughnessK, double hydraulicRadius, HDParameterData hdParameters)
 		{
-			var Nu = hdParameters.KinematicViscosity;
+			var nu = hdParameters.KinematicViscosity;
 			var cw1 = hdParameters.BedResistance.ColebrookWhiteCoefficients.Cw1;
 			var cw2 = hdParameters.BedResistance.ColebrookWhiteCoefficients.Cw2;
 			var cw3 = hdParameters.BedResistance.ColebrookWhiteCoefficients.Cw3;
 			var cw4 = hdParameters.BedResistance.ColebrookWhiteCoefficients.Cw4;
 			const double GRAVITATION = 9.81; //g
-			var numerator = (cw3 * Nu);
+			var numerator = (cw3 * nu);
 			// The denominator is zero when exp(-cw1/cw2) * R equals cw4 * k, and the result is
 			// then infinite. Only the square is returned, so the sign of the quotient is lost.
 			var denominator = Math.Sqrt(hydraulicRadius * GRAVITATION) * (Math.Exp(-cw1 / cw2) * hydraulicRadius - cw4 * roughnessK);
 			var quotient = numerator / denominator;
-			var criticalSlope = quotient * quotient;
-			return criticalSlope;
+			return quotient * quotient;
 		}
 
 		/// <summary>
@@ -265,37 +264,37 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 				}
 			}
 
-			double depth;
+			double waterLevel;
 			// The discharge exceeds the capacity at every level, so the depth is the full section
 			// height.
 			if (indx == levelCount)
 			{
-				depth = height + zmin;
+				waterLevel = height + zmin;
 			}
 			else if (indx == 1)
 			{
 				// Between level 0 and level 1, conveyance at level 0 is taken as zero. Example:
 				// discharge 3 with conveyance 12 at level 1 gives frac 0.25.
 				var frac = discharge / conveyance;
-				depth = (1.0 - frac) * xs.Level(0) + frac * xs.Level(1);
-				depth += cs.Location.Z;
+				waterLevel = (1.0 - frac) * xs.Level(0) + frac * xs.Level(1);
+				waterLevel += cs.Location.Z;
 			}
 			else
 			{
 				// Linear interpolation in conveyance between the two bracketing levels. Example:
 				// 10 and 20 bracketing 14 give frac 0.4.
 				var frac = (discharge - conveyanceBefore) / (conveyance - conveyanceBefore);
-				depth = (1.0 - frac) * xs.Level(indx - 1) + frac * xs.Level(indx);
-				depth += cs.Location.Z;
+				waterLevel = (1.0 - frac) * xs.Level(indx - 1) + frac * xs.Level(indx);
+				waterLevel += cs.Location.Z;
 			}
 
-			if (depth > topLevel)
+			if (waterLevel > topLevel)
 			{
-				depth = topLevel; //depth cannot be bigger than cross section height, otherwise the discharge cannot be calculated with GetDischarge
+				waterLevel = topLevel; //depth cannot be bigger than cross section height, otherwise the discharge cannot be calculated with GetDischarge
 			}
 
 			// The absolute level is converted to a depth above ZMin.
-			return depth - zmin;
+			return waterLevel - zmin;
 		}
 
 		/// <summary>
@@ -586,10 +585,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 				// limit always on, whatever doLimit is.
 				return cs.GetWettedPerimeterHydraulic(waterLevel);
 			}
-			var level = cs.Location.Z;
+			var datum = cs.Location.Z;
 			// The raw geometry works in levels relative to the section, so the location Z is
 			// subtracted.
-			var perimeter = xs.GetWettedPerimeterGeometric(waterLevel - level);
+			var perimeter = xs.GetWettedPerimeterGeometric(waterLevel - datum);
 			return LimitWettedPerimeter(cs, waterLevel, perimeter, doLimit);
 		}
 

@@ -488,12 +488,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 int imin = 0;
                 for (int i = 1; i < xsBaseRaw.Points.Count; i++)
                 {
-                    var pointZ = xsBaseRaw.Points[i];
+                    var point = xsBaseRaw.Points[i];
                     // The comparison is strict, so among equal lowest Z values the leftmost point
                     // wins.
-                    if (pointZ.Z < minZ)
+                    if (point.Z < minZ)
                     {
-                        minZ = pointZ.Z;
+                        minZ = point.Z;
                         imin = i;
                     }
                 }
@@ -540,21 +540,20 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 	    /// <param name="nLevels">Number of levels.</param>
 	    public static void SetEquidistantProcessingLevelSpecs(XSBaseRaw xsBaseRaw, int nLevels)
 	    {
-		    // minZ1 ends as the highest Z and minZ2 as the lowest, so they are passed in swapped
-		    // order below as (min, max). With no points they stay at double.MinValue and
-		    // double.MaxValue, and the min level ends above the max level.
-		    double minZ1 = double.MinValue;
-		    double minZ2 = double.MaxValue;
+		    // maxZ ends as the highest Z and minZ as the lowest. With no points they stay at
+		    // double.MinValue and double.MaxValue, and the min level ends above the max level.
+		    double maxZ = double.MinValue;
+		    double minZ = double.MaxValue;
 
 		    foreach (CrossSectionPoint point in xsBaseRaw.Points)
 		    {
-			    if (point.Z > minZ1)
-				    minZ1 = point.Z;
-			    if (point.Z < minZ2)
-				    minZ2 = point.Z;
+			    if (point.Z > maxZ)
+				    maxZ = point.Z;
+			    if (point.Z < minZ)
+				    minZ = point.Z;
 		    }
 
-		    SetEquidistantProcessingLevelSpecs( xsBaseRaw, nLevels, minZ2, minZ1 );
+		    SetEquidistantProcessingLevelSpecs( xsBaseRaw, nLevels, minZ, maxZ );
 	    }
 
         /// <summary>

@@ -221,9 +221,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         private void UpdateBufferValues(double waterLevel)
         {
             _bufferWaterLevel = waterLevel;
-            var h = waterLevel - _ZLocation.Z;
+            var depth = waterLevel - _ZLocation.Z;
 
-            _bufferIndex = _baseCrossSection.GetIndexFraction(h, _bufferIndex, out _bufferFraction);
+            _bufferIndex = _baseCrossSection.GetIndexFraction(depth, _bufferIndex, out _bufferFraction);
 
             if (_bufferIndex < 0)
                 XSBase.IssueErrors(_bufferIndex, _ZLocation);
@@ -725,9 +725,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             {
                 // Matches on location and topo ID; sections without a location never match.
-                return CS => CS.Location != null
-                    && CS.Location.CompareTo(Location) == 0
-                    && string.Compare(CS.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0;
+                return xs => xs.Location != null
+                    && xs.Location.CompareTo(Location) == 0
+                    && string.Compare(xs.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0;
             };
         }
 
@@ -735,8 +735,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             {
                 // No null check on Location here, unlike the other overloads.
-                return CS => string.Compare(CS.Location.ID, ID, true, CultureInfo.InvariantCulture) == 0
-                    && string.Compare(CS.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0;
+                return xs => string.Compare(xs.Location.ID, ID, true, CultureInfo.InvariantCulture) == 0
+                    && string.Compare(xs.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0;
             };
         }
 
@@ -744,9 +744,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             {
                 // Only sections strictly inside the span match.
-                return CS => CS.Location != null
-                    && string.Compare(CS.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0
-                    && LocationSpan.StrictContains(CS.Location);
+                return xs => xs.Location != null
+                    && string.Compare(xs.TopoID, Topo_ID, true, CultureInfo.InvariantCulture) == 0
+                    && LocationSpan.StrictContains(xs.Location);
             };
         }
 

@@ -122,9 +122,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Every match is returned in list order, so repeated X values from a vertical segment
             // give more than one index.
-            var nBPCountZ = _lstPoints.Count;
-            var lstFound = new List<int>(nBPCountZ);
-            for (var i = 0; i < nBPCountZ; i++)
+            var count = _lstPoints.Count;
+            var lstFound = new List<int>(count);
+            for (var i = 0; i < count; i++)
             {
                 if (Math.Abs(this[i].X - x) <= xTolerance)
                 {
@@ -232,10 +232,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Scans from the left and stops at the second match, so the index returned is always
             // the first match.
-            var nBPCountZ = _lstPoints.Count;
+            var count = _lstPoints.Count;
             var nFoundIndex = -1;
             bNonUnique = false;
-            for (var i = 0; i < nBPCountZ; i++)
+            for (var i = 0; i < count; i++)
             {
                 if (Math.Abs(this[i].X - x) <= xTolerance)
                 {

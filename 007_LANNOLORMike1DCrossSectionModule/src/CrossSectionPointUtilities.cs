@@ -135,7 +135,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // An empty list gives the 1e-30 used for missing values, not 0.
             if (list.Count == 0)
             {
-                return 1e-30;
+                return Util.UndefinedDouble;
             }
 
             double xleft;

@@ -574,14 +574,14 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			var height = Height - _sedimentDepth;
 			var nlevels = BaseCrossSection.NumberOfProcessedLevels;
 
-			var momentum = 0.0;
-			var momentumLeft = 0.0;
+			var criticalDischarge = 0.0;
+			var criticalDischargeLeft = 0.0;
 			int i;
 			for (i = 1; i < nlevels; i++)
 			{
-				momentumLeft = momentum;
+				criticalDischargeLeft = criticalDischarge;
 
-				// Levels under the sediment bed are skipped, leaving the momentum unchanged.
+				// Levels under the sediment bed are skipped, leaving the critical discharge unchanged.
 				if (BaseCrossSection.Level(i) + CrossSection.Location.Z < _crossSectionBottomLevel) continue;
 
 				var area = BaseCrossSection.GetFlowArea(i) - _sedimentArea;
@@ -591,17 +591,17 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 				{
 					// Critical flow condition Q = A*sqrt(gA/B), with g = 9.81. Levels are scanned
 					// until this reaches the discharge.
-					momentum = Math.Sqrt(9.81 * area /width) * area;
+					criticalDischarge = Math.Sqrt(9.81 * area /width) * area;
 					// Keeps the sequence non-decreasing so the interpolation below has a
 					// non-negative denominator.
-					if (momentum <= momentumLeft) momentum = momentumLeft;
+					if (criticalDischarge <= criticalDischargeLeft) criticalDischarge = criticalDischargeLeft;
 				}
 				else
 				{
-					momentum = momentumLeft;
+					criticalDischarge = criticalDischargeLeft;
 				}
 
-				if (momentum >= discharge)
+				if (criticalDischarge >= discharge)
 					break;
 			}
 
@@ -613,13 +613,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			} 
 			else
 			{
-				// Linear interpolation between the bracketing levels. Example: momentum 8 to 12
-				// with Q = 10 gives fraq 0.5, the midpoint level.
-				var fraq = (discharge - momentumLeft) / (momentum - momentumLeft);
+				// Linear interpolation between the bracketing levels. Example: critical discharges 8 to
+				// 12 with Q = 10 give a fraction of 0.5, the midpoint level.
+				var fraction = (discharge - criticalDischargeLeft) / (criticalDischarge - criticalDischargeLeft);
 				var levelLeft = BaseCrossSection.Level(i - 1);
 				var levelRight = BaseCrossSection.Level(i);
 
-				retVal = (1-fraq) * levelLeft + fraq * levelRight + CrossSection.Location.Z - _crossSectionBottomLevel; // Change into depth
+				retVal = (1-fraction) * levelLeft + fraction * levelRight + CrossSection.Location.Z - _crossSectionBottomLevel; // Change into depth
 			}
 			// Closed sections are capped at their height; open sections are not.
 			if (!IsOpen && retVal > height) retVal = height;
@@ -677,15 +677,15 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
             else
             {
-                double fraq;
+                double fraction;
                 // When the first level has almost no width, interpolation starts from zero
                 // capacity.
                 if (i == 1 && BaseCrossSection.GetStorageWidth(0) < 0.01)
-                    fraq = discharge / fAfterLevelChange;
+                    fraction = discharge / fAfterLevelChange;
                 else
-                    fraq = (discharge - momentumLeft) / (fAfterLevelChange - momentumLeft);
+                    fraction = (discharge - momentumLeft) / (fAfterLevelChange - momentumLeft);
 
-                retVal = (1 - fraq) * BaseCrossSection.ProcessedLevel(i - 1) + fraq * BaseCrossSection.ProcessedLevel(i) + CrossSection.Location.Z - _crossSectionBottomLevel; // Change into depth
+                retVal = (1 - fraction) * BaseCrossSection.ProcessedLevel(i - 1) + fraction * BaseCrossSection.ProcessedLevel(i) + CrossSection.Location.Z - _crossSectionBottomLevel; // Change into depth
             }
             if (retVal < 0)
             {
@@ -725,7 +725,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             var nLevels = BaseCrossSection.NumberOfProcessedLevels;
 
-            var r = Math.Sqrt(slope);
+            var sqrtSlope = Math.Sqrt(slope);
 			var i = 1;
 			double q2Left = 0, q2, conv;
 
@@ -733,7 +733,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		    // from the cutoff depth instead of interpolated.
 		    if (BaseCrossSection.RelativeConveyanceCutoff < 1)
 		    {
-		        var maxConveyance = this.GetConveyance(ZMin + Height, slope, hdParams) * r;
+		        var maxConveyance = this.GetConveyance(ZMin + Height, slope, hdParams) * sqrtSlope;
 		        if (discharge > maxConveyance)
 		        {
 		            var d = (Height * BaseCrossSection.RelativeConveyanceCutoff) * discharge / maxConveyance;
@@ -754,7 +754,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		        double fraction;
 		        var i1 = CrossSection.BaseCrossSection.GetIndexFraction(minDNat + _sedimentDepth, -1, out fraction);
                 var wl = BaseCrossSection.Level(i1) + CrossSection.Location.Z;
-		        q2 = this.GetConveyance(wl, slope, hdParams) * r;
+		        q2 = this.GetConveyance(wl, slope, hdParams) * sqrtSlope;
 		        if (q2 > discharge)
 		        {
 		            return minDNat;
@@ -773,7 +773,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
                 conv = this.GetConveyance(wl,  slope, hdParams);			
 
-				q2 = conv * r;
+				q2 = conv * sqrtSlope;
 
 				if (q2 >= discharge)
 					break;
@@ -1056,10 +1056,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 			}
 			else
 			{
-                var tmp = _crossSection as CrossSectionLocated;
-                if (tmp != null)
+                var located = _crossSection as CrossSectionLocated;
+                if (located != null)
                 {
-                    retVal = tmp.GetFrictionValues(waterLevel);
+                    retVal = located.GetFrictionValues(waterLevel);
                 }
                 else
                 {
@@ -1081,10 +1081,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
 			else
 			{
-                var tmp = _crossSection as CrossSectionLocated;
-                if (tmp != null)
+                var located = _crossSection as CrossSectionLocated;
+                if (located != null)
                 {
-                    tmp.GetFrictionValues(waterLevel, out resistanceFactor, out resistanceFactorDerivative, 
+                    located.GetFrictionValues(waterLevel, out resistanceFactor, out resistanceFactorDerivative, 
                         out flowAreaDerivative, out hydraulicRadiusDerivative);
                 }
                 else

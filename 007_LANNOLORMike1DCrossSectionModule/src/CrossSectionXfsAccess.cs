@@ -652,17 +652,17 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
         private static void GetXsCommonFromXfs(XSBase xsBase, XSec currXSec)
         {
-            ResistanceFormulation res = (ResistanceFormulation) currXSec.daUs.Resistance;
+            ResistanceFormulation formulation = (ResistanceFormulation) currXSec.daUs.Resistance;
             // A file holding resistance options with no formulation is treated as the
             // two-parameter formulation. This mirrors the writer, which stores Two_parameter as
             // formulation 0 with option 2.
-            if (currXSec.daUs.ResistanceOptions > 0 && res == ResistanceFormulation.Relative)
+            if (currXSec.daUs.ResistanceOptions > 0 && formulation == ResistanceFormulation.Relative)
             {
-                res = ResistanceFormulation.Two_parameter;
+                formulation = ResistanceFormulation.Two_parameter;
             }
 
-            xsBase.FlowResistance.Formulation = res;
-            xsBase.ModifiedFormulation = res.ToProcessedFormulation();
+            xsBase.FlowResistance.Formulation = formulation;
+            xsBase.ModifiedFormulation = formulation.ToProcessedFormulation();
             xsBase.FlowResistance.ResistanceDistribution = (ResistanceDistribution) currXSec.daUs.TransDistri;
             xsBase.FlowResistance.ResistanceValue = currXSec.daD.Uniform;
             xsBase.FlowResistance.ResistanceVegetationValue = currXSec.daD.Vegetation;
@@ -782,11 +782,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // them it stays 0.
             currXSec.daUs.CoorType = 0;
 
-            currXSec.daUs.PrcStatus = xsBase.ProcessedDataProtected ? (ushort)1 : (ushort)0; // if protected then 1 else 0
+            currXSec.daUs.PrcStatus = xsBase.ProcessedDataProtected ? UTrue : UFalse; // if protected then 1 else 0
 
             currXSec.daUs.RawStatus = (ushort)xsBase.ProcessedDataStatus;
 
-            currXSec.daUs.Interpolated = xsBase.Interpolated ? (ushort)1 : (ushort)0;
+            currXSec.daUs.Interpolated = xsBase.Interpolated ? UTrue : UFalse;
         }
 
         #endregion
@@ -799,13 +799,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             xsBase.ProcessingLevelsSpecs.NoOfLevels = currXSec.daUs.NoPrcPreDef;
             // When a minimum or maximum level is not selected, 1e-30 is stored instead of the file
             // value; AdjustProcessedLevelSpecs then shifts the levels by the datum.
-            xsBase.ProcessingLevelsSpecs.MinLevel = currXSec.daUs.MinPrcLevSelected == 1 ? currXSec.daD.MinPrcLev : 1e-30;
-            xsBase.ProcessingLevelsSpecs.MaxLevel = currXSec.daUs.MaxPrcLevSelected == 1 ? currXSec.daD.MaxPrcLev : 1e-30;
-            ushort ct = currXSec.daUs.CoorType;
+            xsBase.ProcessingLevelsSpecs.MinLevel = currXSec.daUs.MinPrcLevSelected == UTrue ? currXSec.daD.MinPrcLev : Util.UndefinedDouble;
+            xsBase.ProcessingLevelsSpecs.MaxLevel = currXSec.daUs.MaxPrcLevSelected == UTrue ? currXSec.daD.MaxPrcLev : Util.UndefinedDouble;
+            ushort coorType = currXSec.daUs.CoorType;
             // CoorType packs the top extension in the low byte and the start-at-zero flag in bit
             // 256. For example, 258 means extension 2 with levels starting at zero.
-            xsBase.ProcessingLevelsSpecs.TopExtension = (TopExtensionType)(ct%256);
-            xsBase.ProcessingLevelsSpecs.ProcessedLevelsStartAtZero = (ct & 256) != 0;
+            xsBase.ProcessingLevelsSpecs.TopExtension = (TopExtensionType)(coorType%256);
+            xsBase.ProcessingLevelsSpecs.ProcessedLevelsStartAtZero = (coorType & 256) != 0;
 
             int nSel = (int)currXSec.daDp.NoSel;
             if (nSel > 0)
@@ -831,39 +831,39 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 currXSec.daUs.LevelSelType = (ushort)xsBase.ProcessingLevelsSpecs.Option;
                 if (Util.IsDefined(xsBase.ProcessingLevelsSpecs.MinLevel))
                 {
-                    currXSec.daUs.MinPrcLevSelected = 1;
+                    currXSec.daUs.MinPrcLevSelected = UTrue;
                     // Levels are held relative to the datum in memory but stored absolute in the
                     // file. For example, a minimum of 1.5 with datum 10 is written as 11.5.
                     currXSec.daD.MinPrcLev = xsBase.ProcessingLevelsSpecs.MinLevel + currXSec.daD.Datum;
                 }
                 else
                 {
-                    currXSec.daUs.MinPrcLevSelected = 0;
+                    currXSec.daUs.MinPrcLevSelected = UFalse;
                 }
 
                 if (Util.IsDefined(xsBase.ProcessingLevelsSpecs.MaxLevel))
                 {
-                    currXSec.daUs.MaxPrcLevSelected = 1;
+                    currXSec.daUs.MaxPrcLevSelected = UTrue;
                     currXSec.daD.MaxPrcLev = xsBase.ProcessingLevelsSpecs.MaxLevel + currXSec.daD.Datum;
                 }
                 else
                 {
-                    currXSec.daUs.MaxPrcLevSelected = 0;
+                    currXSec.daUs.MaxPrcLevSelected = UFalse;
                 }
                 currXSec.daUs.NoPrcPreDef = (ushort)xsBase.ProcessingLevelsSpecs.NoOfLevels;
-                ushort ct = (ushort) xsBase.ProcessingLevelsSpecs.TopExtension;
+                ushort coorType = (ushort) xsBase.ProcessingLevelsSpecs.TopExtension;
                 if (xsBase.ProcessingLevelsSpecs.ProcessedLevelsStartAtZero)
                 {
-                    ct += 256;
+                    coorType += 256;
                 }
-                currXSec.daUs.CoorType = ct;
+                currXSec.daUs.CoorType = coorType;
                 
             }
             else
             {
                 currXSec.daUs.LevelSelType = 0;
-                currXSec.daUs.MinPrcLevSelected = 0;
-                currXSec.daUs.MaxPrcLevSelected = 0;
+                currXSec.daUs.MinPrcLevSelected = UFalse;
+                currXSec.daUs.MaxPrcLevSelected = UFalse;
                 currXSec.daUs.NoPrcPreDef = 0;
             }
 
@@ -898,7 +898,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 // sets it only after this returns.
                 xsBaseRaw.IsOpen = (currXSec.daUs.SectionType == (ushort) XfsCrossSectionType.Open);
                 
-                xsBaseRaw.ApplyAngle = currXSec.daUs.ApplyCorrect == (ushort) 1;
+                xsBaseRaw.ApplyAngle = currXSec.daUs.ApplyCorrect == UTrue;
                 // The file stores the angle in degrees while the model uses radians; 90 becomes
                 // pi/2.
                 xsBaseRaw.Angle = currXSec.daD.CorrectAngle*System.Math.PI/ 180.0;
@@ -998,7 +998,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             currXSec.daD.Direction = xsRaw.FlowDir;
             currXSec.daUs.DivideXsec = (ushort) xsRaw.MorphologicalDivisionType;
             currXSec.daD.LevelOfDiv = xsRaw.MorphologicalDivision;
-            currXSec.daUs.ApplyCorrect = xsRaw.ApplyAngle? (ushort)1 : (ushort)0;
+            currXSec.daUs.ApplyCorrect = xsRaw.ApplyAngle? UTrue : UFalse;
             currXSec.daD.CorrectAngle = xsRaw.Angle * 180.0 / System.Math.PI;
            
             if (nRaw > 0)

@@ -85,8 +85,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // The table handle stays zero until loaded, so the finally block frees it only when a
             // load gave one.
-            IntPtr h = IntPtr.Zero;
-            IntPtr l = IntPtr.Zero;
+            IntPtr tableHandle = IntPtr.Zero;
+            IntPtr listRef = IntPtr.Zero;
             try
             {
                 if (!Util.FileExists(_filePath))
@@ -99,7 +99,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     }
                     throw new FileNotFoundException(_filePath.FullFilePath);
                 }
-                if (CrossSectionXfsAccess.xfsXsecTableLoad(_filePath.FullFilePath, ref h, 0) != 0)
+                if (CrossSectionXfsAccess.xfsXsecTableLoad(_filePath.FullFilePath, ref tableHandle, 0) != 0)
                 {
                     if (diagnostics != null)
                     {
@@ -107,7 +107,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     }
                     throw new InvalidDataException();
                 }
-                int version = CrossSectionXfsAccess.xfsXsecTableVersion(ref h);
+                int version = CrossSectionXfsAccess.xfsXsecTableVersion(ref tableHandle);
                 // Files below table version 105 still load, with only a warning raised.
                 if (version < 105)
                 {
@@ -129,8 +129,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     }
                 }
                 // Empty name, zero chainage and empty topo act as an unrestricted first search.
-                // The cursor l is then used by each FindNext.
-                IntPtr pXsec = CrossSectionXfsAccess.xfsXsecFind(h, String.Empty, (Double)0, String.Empty, ref l);
+                // The cursor listRef is then used by each FindNext.
+                IntPtr pXsec = CrossSectionXfsAccess.xfsXsecFind(tableHandle, String.Empty, (Double)0, String.Empty, ref listRef);
                 while (pXsec != IntPtr.Zero)
                 {
                     ICrossSection lCrossSection = CrossSectionXfsAccess.CreateCrossSectionFromXfsStruct(pXsec, _XSecFilterOpen);
@@ -140,7 +140,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     {
                         _crossSectionData.Add(lCrossSection);
                     }
-                    pXsec = CrossSectionXfsAccess.xfsXsecFindNext(h, l);
+                    pXsec = CrossSectionXfsAccess.xfsXsecFindNext(tableHandle, listRef);
                 }
             }
             catch (Exception e)
@@ -157,9 +157,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
             finally
             {
-                if (h != IntPtr.Zero)
+                if (tableHandle != IntPtr.Zero)
                 {
-                    CrossSectionXfsAccess.xfsXsecTableFree(ref h);
+                    CrossSectionXfsAccess.xfsXsecTableFree(ref tableHandle);
                 }
             }
             // Runs after the handle is freed and only when loading did not throw.
@@ -172,17 +172,17 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// </summary>
         public void Save()
         {
-            IntPtr p = IntPtr.Zero;
+            IntPtr fileHandle = IntPtr.Zero;
             try
             {
-                CrossSectionXfsAccess.xfsFileOpenCreate(this._filePath.FullFilePath, ref p);
-                if (p == IntPtr.Zero)
+                CrossSectionXfsAccess.xfsFileOpenCreate(this._filePath.FullFilePath, ref fileHandle);
+                if (fileHandle == IntPtr.Zero)
                 {
                     throw new Mike1DException("Did not get a valid pointer from createXFSStructFromXSLocated");
                 }
 
                 int lCSCount = 0;
-                if (p == IntPtr.Zero)
+                if (fileHandle == IntPtr.Zero)
                 {
                     throw new IOException();
                 }
@@ -199,7 +199,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     IntPtr lPtr = CrossSectionXfsAccess.CreateXfsStructFromCrossSection(lCrossSection as CrossSectionLocated, _generalFilterOpen);
                     if (lPtr != IntPtr.Zero)
                     {
-                        CrossSectionXfsAccess.xfsXsecWrite(lPtr, p);
+                        CrossSectionXfsAccess.xfsXsecWrite(lPtr, fileHandle);
                         lCSCount++;
                     }
                     else
@@ -215,9 +215,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
                 }
 
-                if (p != IntPtr.Zero)
+                if (fileHandle != IntPtr.Zero)
                 {
-                    CrossSectionXfsAccess.xfsFileClose(ref p);
+                    CrossSectionXfsAccess.xfsFileClose(ref fileHandle);
                 }
             }
             catch (Exception e)
@@ -228,11 +228,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             {
                 // Closes the file on the error path. Errors from closing are swallowed so they do
                 // not hide the first exception.
-                if (p != IntPtr.Zero)
+                if (fileHandle != IntPtr.Zero)
                 {
                     try
                     {
-                        CrossSectionXfsAccess.xfsFileClose(ref p);
+                        CrossSectionXfsAccess.xfsFileClose(ref fileHandle);
                     }
                     catch (Exception)
                     {
@@ -258,15 +258,15 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 // Duplicate via struct
-                IntPtr tmp = CrossSectionXfsAccess.CreateXfsStructFromCrossSection(lCrossSection as CrossSectionLocated, null);
-                if (tmp != IntPtr.Zero)
+                IntPtr xfsStruct = CrossSectionXfsAccess.CreateXfsStructFromCrossSection(lCrossSection as CrossSectionLocated, null);
+                if (xfsStruct != IntPtr.Zero)
                 {
-                    ICrossSection csec = CrossSectionXfsAccess.CreateCrossSectionFromXfsStruct(tmp, null);
+                    ICrossSection csec = CrossSectionXfsAccess.CreateCrossSectionFromXfsStruct(xfsStruct, null);
                     if (csec != null)
                     {
                         cloned.Add(csec);
                     }
-                    CrossSectionXfsAccess.xfsXsecFree(ref tmp);
+                    CrossSectionXfsAccess.xfsXsecFree(ref xfsStruct);
                 }
             }
 

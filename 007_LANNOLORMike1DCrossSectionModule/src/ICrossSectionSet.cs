@@ -170,13 +170,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// when none of the four bounds equals it.
         /// </summary>
         [DataMember(Name = "XMin")]
-        double _xmin = 1e-30;
+        double _xmin = Util.UndefinedDouble;
         [DataMember(Name = "XMax")]
-        double _xmax = 1e-30;
+        double _xmax = Util.UndefinedDouble;
         [DataMember(Name = "YMin")]
-        double _ymin = 1e-30;
+        double _ymin = Util.UndefinedDouble;
         [DataMember(Name = "YMax")]
-        double _ymax = 1e-30;
+        double _ymax = Util.UndefinedDouble;
         [DataMember(Name = "IncludePartiallyWithinArea")]
         bool _bIncludePartiallyWithinArea;
 
@@ -265,8 +265,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             _ymax = ymax;
             _bIncludePartiallyWithinArea = bIncludePartiallyWithinArea;
             // Setting any bound exactly to 1e-30 switches the whole area filter off.
-            _bAreaActive = ((xmin != 1e-30) && (xmax != 1e-30) &&
-                            (ymin != 1e-30) && (ymax != 1e-30));
+            _bAreaActive = ((xmin != Util.UndefinedDouble) && (xmax != Util.UndefinedDouble) &&
+                            (ymin != Util.UndefinedDouble) && (ymax != Util.UndefinedDouble));
         }
 
         public void GetArea(out double xmin, out double ymin, out double xmax, out double ymax, out bool bIncludePartiallyWithinArea)
@@ -283,10 +283,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             if (!_bBranchesActive)
                 return true;
-            foreach (string temp in _sBranches)
+            foreach (string branch in _sBranches)
             {
                 // Matching ignores case, so "Main" and "MAIN" are the same branch.
-                if (String.Compare(temp, sBranch, true) == 0)
+                if (String.Compare(branch, sBranch, true) == 0)
                     return true;
             }
             return false;
@@ -296,10 +296,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             if (!_bTopoIDsActive)
                 return true;
-            foreach (string temp in _sTopoIDs)
+            foreach (string topoID in _sTopoIDs)
             {
                 // Matching ignores case in the same way as the branch filter.
-                if (String.Compare(temp, sTopoID, true) == 0)
+                if (String.Compare(topoID, sTopoID, true) == 0)
                     return true;
             }
             return false;

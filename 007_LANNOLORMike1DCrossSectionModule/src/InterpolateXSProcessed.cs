@@ -34,13 +34,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // to be null.
             var interpolated = InterpolateXSLocated.GetIntermediateCrossSection(newLocation, xsBefore, xsAfter, diagnostics);
 
-            // XAAB (no metadata, so no other available checks)
+            // No metadata, so no other available checks
             if (xsBefore.BaseCrossSection == null || xsAfter.BaseCrossSection == null)
             {
                 diagnostics.RuntimeError(new DiagnosticItemID("XS_ERR_NullXSBaseInInterpolation"));
             }
 
-            // XANN
             if (xsBefore.BaseCrossSection.ProcessedLevels == null || xsBefore.BaseCrossSection.ProcessedLevels.Length == 0)
             {
                 // Lazily fills processed tables on a neighbour. This mutates the caller's cross
@@ -87,7 +86,6 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // lowest entry, index 0, for the missing bottom rows.
             int n = Math.Max(ln1, ln2);
 
-            // XANN
             if (xsBefore.BaseCrossSection.NumberOfProcessedLevels == 0 || xsAfter.BaseCrossSection.NumberOfProcessedLevels == 0)
             {
                 diagnostics.RuntimeError(new DiagnosticItemID("XS_ERR_NoProcessedLevelsInInterpolate"));
@@ -180,11 +178,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
 
             double[] tmpLevels = new double[n];
-            double[] tmpFlowWidths = new double[n];
+            double[] tmpFlowAreas = new double[n];
             double[] tmpStorageWidths = new double[n];
             double[] tmpRadii = new double[n];
             double[] tmpProcessedResistances = new double[n];
-            double[] tmpConveyance = new double[n];
+            double[] tmpAdditionalSurfaceAreas = new double[n];
 
             // Walks from the top of each table downward. With ln1 = 5 and ln2 = 3, rows j = 4..2
             // pair indices 4..2 with 2..0, and rows 1..0 pair indices 1..0 with 0.
@@ -205,9 +203,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 tmpLevels[j] = ratioToBefore * xsBefore.BaseCrossSection.ProcessedLevel(i1) + ratioToAfter * xsAfter.BaseCrossSection.ProcessedLevel(i2);
-                // The flow-area tables are stored in tmpFlowWidths, which is passed to
-                // SetAllProcessedValues in its flow-width slot.
-                tmpFlowWidths[j] = ratioToBefore * xsBefore.BaseCrossSection.ProcessedFlowAreas[i1] + ratioToAfter * xsAfter.BaseCrossSection.ProcessedFlowAreas[i2];
+                tmpFlowAreas[j] = ratioToBefore * xsBefore.BaseCrossSection.ProcessedFlowAreas[i1] + ratioToAfter * xsAfter.BaseCrossSection.ProcessedFlowAreas[i2];
                 tmpStorageWidths[j] = ratioToBefore * xsBefore.BaseCrossSection.ProcessedStorageWidths[i1] + ratioToAfter * xsAfter.BaseCrossSection.ProcessedStorageWidths[i2];
                 tmpRadii[j] = ratioToBefore * xsBefore.BaseCrossSection.ProcessedRadii[i1] + ratioToAfter * xsAfter.BaseCrossSection.ProcessedRadii[i2];
 
@@ -224,18 +220,17 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
             }
 
-            // The argument order is levels, storage, flow, radii, resistances, conveyance.
-            // Conveyance is passed as zeros.
+            // The argument order is levels, storage widths, flow areas, radii, resistances,
+            // additional surface areas. Additional surface areas are passed as zeros.
             newProcessed.SetAllProcessedValues(
                 tmpLevels,
                 tmpStorageWidths,
-                tmpFlowWidths,
+                tmpFlowAreas,
                 tmpRadii,
                 tmpProcessedResistances,
-                tmpConveyance);
+                tmpAdditionalSurfaceAreas);
 
-            // Marks the interpolated tables as needing recalculation, so the all-zero conveyance
-            // is not taken as final.
+            // Marks the interpolated tables as needing recalculation.
             newProcessed.ProcessedDataStatus = ProcessedDataStatus.NotUpdated;
             newProcessed.Height = ratioToBefore * xsBefore.BaseCrossSection.Height + ratioToAfter * xsAfter.BaseCrossSection.Height;
             return interpolated;

@@ -36,13 +36,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// Lowest processing level, 1e-30 when not set
         /// </summary>
         [DataMember(Name = "MinLevel")]
-        public double MinLevel { get; set; } = 1e-30;
+        public double MinLevel { get; set; } = Util.UndefinedDouble;
 
         /// <summary>
         /// Highest processing level, 1e-30 when not set
         /// </summary>
         [DataMember(Name = "MaxLevel")]
-        public double MaxLevel { get; set; } = 1e-30;
+        public double MaxLevel { get; set; } = Util.UndefinedDouble;
 
         /// <summary>
         /// The levels used when <see cref="Option"/> is <see cref="ProcessingOption.UserDefinedLevels"/>

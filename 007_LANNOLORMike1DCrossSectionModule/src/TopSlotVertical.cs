@@ -65,8 +65,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 		{
 			double height = HeightInSlot(waterLevel);
             // Radius grows one for one with height in the slot, matching the derivative of 1.
-            double temp = _crossSection.GetHydraulicRadius(_slotStartLevel) + height;
-			return temp;
+			return _crossSection.GetHydraulicRadius(_slotStartLevel) + height;
 		}
 
 		public double GetRadiusDerivative(double waterLevel)

@@ -153,7 +153,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         /// </summary>
         protected double[] _processedCriticalDischarges;
         private string _topoID = "";
-        private double _morphologicalDivision = 1e-30;
+        private double _morphologicalDivision = Util.UndefinedDouble;
 
         #endregion Private and protected variables
 
@@ -1439,8 +1439,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             if (discharge < 0.0000000001)
                 return 0;
 
-            // Despite the name, this is √slope, which multiplies the conveyance to give discharge.
-            var invSqrtSlope = Math.Sqrt(slope);
+            // √slope multiplies the conveyance to give discharge.
+            var sqrtSlope = Math.Sqrt(slope);
 
             int i;
             double c = 0, cLast = 0;
@@ -1458,16 +1458,16 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
 
                 c = _modifiedFormulation.CalculateSpecificConveyance(resistValue, GetHydraulicRadius(i), hdParams, slope) *
-                     GetFlowArea(i) * invSqrtSlope;
+                     GetFlowArea(i) * sqrtSlope;
                 if (c >= discharge)
                     break;
             }
 
-            var r = BottomLevel;
+            var bottomLevel = BottomLevel;
             double ret;
             // No level carries the discharge, so the result is capped at the full height.
             if (i == _numberOfProcessedLevels)
-                ret = _height + r;
+                ret = _height + bottomLevel;
             else if (i == 1)
             {
                 // In the first interval the conveyance at the bottom level is taken as 0.
@@ -1480,10 +1480,10 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 ret = (1.0 - fraction) * ProcessedLevel(i - 1) + fraction * ProcessedLevel(i);
             }
 
-            if (ret > r + _height)
-                ret = r + _height;
+            if (ret > bottomLevel + _height)
+                ret = bottomLevel + _height;
 
-            return ret - r;
+            return ret - bottomLevel;
         }
 
         protected void ConvertModifiedResistanceFactorsIfNecessary()
@@ -1705,15 +1705,15 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             if (_processedAdditionalSurfaceAreas != null)
             {
-                bool b = true;
+                bool allZero = true;
                 foreach (var v in _processedAdditionalSurfaceAreas)
                 {
                     if (v > 0)
-                        b = false;
+                        allZero = false;
                 }
                 // This flag is set only here, so volume calls made before this check read it as
                 // false.
-                _processedAdditionalSurfaceAreasAreAllZero = b;
+                _processedAdditionalSurfaceAreasAreAllZero = allZero;
             }
         }
 
@@ -1760,11 +1760,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             {
                 // The bottom level is shifted by the location's Z, where the location provides
                 // one, to look up bed resistance at an absolute level.
-                double gamma = BottomLevel;
+                double absoluteBottomLevel = BottomLevel;
                 if (location is IZLocation loc)
-                    gamma += loc.Z;
+                    absoluteBottomLevel += loc.Z;
                 var baseFormulation = hdParameters.BedResistance.ResistanceFormulation; 
-                var bedResistance = hdParameters.BedResistance.GetBedResistanceValues(location, gamma, diagnostics);
+                var bedResistance = hdParameters.BedResistance.GetBedResistanceValues(location, absoluteBottomLevel, diagnostics);
 
                 ConvertRelativeResistance(bedResistance, baseFormulation);
             }

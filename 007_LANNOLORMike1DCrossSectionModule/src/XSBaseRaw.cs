@@ -215,8 +215,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 for (int i = 0; i < count; i++)
                 {
                     var depth = _processedLevels[i] - _processedLevels[0];
-                    var localvelocityFactor = GetLocalVelocityFactorFromIntegral(depth);
-                    _processedLocalVelocityFactors[i] = localvelocityFactor;
+                    _processedLocalVelocityFactors[i] = GetLocalVelocityFactorFromIntegral(depth);
                 }
                 _processedLocalVelocityFactors[count] = GetLocalVelocityFactorFromIntegral(1.1 * Height);
             }
@@ -249,12 +248,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // Per-point DistributedResistance is only used for depth-dependent resistance. In
             // every other case, each segment is weighted by 1.
-            bool B_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
+            bool useDistributedResistance = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
             double defaultResistance = 1;
-            double euler = 1;
+            double cosAngle = 1;
             if (_applyAngle)
             {
-                euler = Math.Cos(_angle);
+                cosAngle = Math.Cos(_angle);
             }
             double res = 0;
             double formulationExponent;
@@ -328,7 +327,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 double tempRes = 7 * Math.Pow(y0, formulationExponent) + 32 * Math.Pow(0.75 * y0 + 0.25 * y1, formulationExponent) + 12 * Math.Pow(0.5 * (y0 + y1), formulationExponent) + 32 * Math.Pow(0.25 * y0 + 0.75 * y1, formulationExponent) + 7 * Math.Pow(y1, formulationExponent);
                 tempRes /= 90;
                 // The resistance of the right-hand point p1 is applied to the whole segment.
-                tempRes *= B_DISTRIBUTED_RESISTANCE ? p1.DistributedResistance : defaultResistance; // this accounts for resistance (except from LevelBasedConveyance which also could be depth dependent)
+                tempRes *= useDistributedResistance ? p1.DistributedResistance : defaultResistance; // this accounts for resistance (except from LevelBasedConveyance which also could be depth dependent)
                 tempRes *= h;
                 res += tempRes;
             }
@@ -359,7 +358,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // The result is q times resistance times a power of the local depth. It is not divided
             // by the integral here. The caller must pass q already scaled as needed.
-            bool b_DISTRIBUTED_RESISTANCE = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
+            bool useDistributedResistance = _flowResistance.DepthDependence == ResistanceDepthDependence.Tabulated;
             double leftOuterX = (_leftLeveeBank != null) ? _leftLeveeBank.X : _points[0].X;
             double rightOuterX = (_rightLeveeBank != null) ? _rightLeveeBank.X : _points[_points.Count - 1].X;
 
@@ -420,23 +419,23 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 }
             }
 
-            double waterlevel = waterdepth + BottomLevel - z;
+            double localDepth = waterdepth + BottomLevel - z;
             // Dry or exactly-at-ground positions have zero velocity. This also avoids raising a
             // negative depth to a fractional power.
-            if (waterlevel <= 0)
+            if (localDepth <= 0)
             {
                 return 0;
             }
 
-            double res = b_DISTRIBUTED_RESISTANCE ? _points[prevIndex].DistributedResistance : 1.0;
+            double resistance = useDistributedResistance ? _points[prevIndex].DistributedResistance : 1.0;
 
             if (ModifiedFormulation == ResistanceFormulation.Manning_M)
             {
-                return q * res * Math.Pow(waterlevel, 2.0 / 3.0);
+                return q * resistance * Math.Pow(localDepth, 2.0 / 3.0);
             }
             else if (ModifiedFormulation == ResistanceFormulation.Chezy)
             {
-                return q * res * Math.Sqrt(waterlevel);
+                return q * resistance * Math.Sqrt(localDepth);
             } 
             else
             {
@@ -458,9 +457,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 _processedWettedPerimeter = new double[count];
                 for (int i = 0; i < count; i++)
                 {
-                    double waterDepth = _processedLevels[i];
-                    var wettedPerimeter = CalculateWettedPerimeterGeometric(waterDepth);
-                    _processedWettedPerimeter[i] = wettedPerimeter;
+                    _processedWettedPerimeter[i] = CalculateWettedPerimeterGeometric(_processedLevels[i]);
                 }
             }
             double weight;
@@ -494,8 +491,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 if (waterLevel > p0.Z || waterLevel > p1.Z)
                 {
                     var limitedCoordinates = CrossSectionExtensions.LimitCoordinatesToLevel(p0.X, p0.Z, p1.X, p1.Z, waterLevel);
-                    double dx = Math.Sqrt(Math.Pow(limitedCoordinates.x1New - limitedCoordinates.x2New, 2) + Math.Pow(limitedCoordinates.z1New - limitedCoordinates.z2New, 2));
-                    sum += dx;
+                    double length = Math.Sqrt(Math.Pow(limitedCoordinates.x1New - limitedCoordinates.x2New, 2) + Math.Pow(limitedCoordinates.z1New - limitedCoordinates.z2New, 2));
+                    sum += length;
                 }
                 p0 = p1;
             }
@@ -942,11 +939,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // unset markers are skipped.
             for (int i = 1; i < MAX_MARKER; i++)
             {
-                int res = GetMarkerIndex(i);
-                if (res >= 0)
+                int markerIndex = GetMarkerIndex(i);
+                if (markerIndex >= 0)
                 {
                     listMarkers.Add(i);
-                    listMarkerIndeces.Add(res);
+                    listMarkerIndeces.Add(markerIndex);
                 }
             }
             markers = listMarkers.ToArray();
@@ -964,7 +961,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // Each point gets a comma-separated list of the predefined marker numbers 1 to 6 on
             // it, followed by its user marker. A trailing comma is removed.
-            for (int marker = 1; marker < 7; marker++)
+            for (int marker = 1; marker < MAX_MARKER; marker++)
             {
                 int index = GetMarkerIndex(marker);
                 if (index >= 0)
@@ -986,7 +983,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         public int[] GetMarkersOfPoint(int index)
         {
             List<int> eligibleMarkers = new List<int>();
-            for (int marker = 1; marker < 7; marker++)
+            for (int marker = 1; marker < MAX_MARKER; marker++)
             {
                 if (GetMarkerIndex(marker) == index)
                     eligibleMarkers.Add(marker);

@@ -56,8 +56,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             // This is the inverse of GetCriticalDepth without the cap. A depth of 0.566 with D = 1
             // gives back about 1.
-            var criticalDischarge = depth * depth * Math.Sqrt(_diameter) / 0.32;
-            return criticalDischarge;
+            return depth * depth * Math.Sqrt(_diameter) / 0.32;
         }
 
         /// <summary>

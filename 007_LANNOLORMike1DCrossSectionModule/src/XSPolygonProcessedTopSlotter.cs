@@ -184,7 +184,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             var slotLevel = xs.BottomLevel + slotStart;
 
             // Start slotting
-            var noptlev = xs.NumberOfProcessedLevels;
+            var originalLevelCount = xs.NumberOfProcessedLevels;
 
             // Save the processed values that will be put into the new processed table
             _orilevels = xs.ProcessedLevels;
@@ -197,18 +197,18 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // If no level reaches the slot level, this index equals the array length, and the
             // width lookup just below reads past the end.
-            var slotStartolevIndex = _orilevels.Length;
+            var slotStartIndex = _orilevels.Length;
             for (int i = 1; i < _orilevels.Length; i++)
             {
                 if (_orilevels[i] >= slotLevel)
                 {
-                    slotStartolevIndex = i;
+                    slotStartIndex = i;
                     break;
                 }
             }
 
             // Storage width inclination at processed points where the modification will start
-            var inclination = -(_oriwidths[slotStartolevIndex] - _oriwidths[slotStartolevIndex - 1]) / (_orilevels[slotStartolevIndex] - _orilevels[slotStartolevIndex - 1]);
+            var inclination = -(_oriwidths[slotStartIndex] - _oriwidths[slotStartIndex - 1]) / (_orilevels[slotStartIndex] - _orilevels[slotStartIndex - 1]);
             if (inclination < 2.1)
             {
                 // Cannot have too small inclination as the formula with exponential will be too quick decrease
@@ -219,13 +219,13 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             // uses a slope of at least 4.2.
             inclination = 2 * inclination;
 
-            var minusHHFrac = (slotLevel - _orilevels[slotStartolevIndex - 1]) / (_orilevels[slotStartolevIndex] - _orilevels[slotStartolevIndex - 1]);
-            var slopeStartWidth = minusHHFrac * _oriwidths[slotStartolevIndex] + (1.0 - minusHHFrac) * _oriwidths[slotStartolevIndex - 1];
+            var minusHHFrac = (slotLevel - _orilevels[slotStartIndex - 1]) / (_orilevels[slotStartIndex] - _orilevels[slotStartIndex - 1]);
+            var slopeStartWidth = minusHHFrac * _oriwidths[slotStartIndex] + (1.0 - minusHHFrac) * _oriwidths[slotStartIndex - 1];
             // The interpolated width is overwritten, so the decay always starts from the width at
             // the level below the slot.
-            slopeStartWidth = _oriwidths[slotStartolevIndex - 1];
+            slopeStartWidth = _oriwidths[slotStartIndex - 1];
 
-            var totLevels = noptlev + NumberOfSlotLevels;
+            var totLevels = originalLevelCount + NumberOfSlotLevels;
             // This replaces the section's arrays with longer ones. The originals were saved above,
             // which is what lets Revert restore them.
             xs.CreateAllProcessedArrays(totLevels);
@@ -239,20 +239,20 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             var tabulatedResist = xs.FlowResistance.IsTabulated();
 
             // Copy the current processed arrays
-            Array.Copy(_orilevels, levels, noptlev);
-            Array.Copy(_oriwidths, widths, noptlev);
-            Array.Copy(_oriareas, areas, noptlev);
-            Array.Copy(_oriflowareas, flowareas, noptlev);
-            Array.Copy(_oriradii, radii, noptlev);
+            Array.Copy(_orilevels, levels, originalLevelCount);
+            Array.Copy(_oriwidths, widths, originalLevelCount);
+            Array.Copy(_oriareas, areas, originalLevelCount);
+            Array.Copy(_oriflowareas, flowareas, originalLevelCount);
+            Array.Copy(_oriradii, radii, originalLevelCount);
             _oriradii = radiiBeforeReshape;
-            Array.Copy(_oriaddareas, addareas, noptlev);
+            Array.Copy(_oriaddareas, addareas, originalLevelCount);
             if (tabulatedResist)
             {
-                Array.Copy(_oriresist, resist, noptlev);
+                Array.Copy(_oriresist, resist, originalLevelCount);
             }
 
             // Calculate and modify the values that needs to be modified
-            for (int i = slotStartolevIndex; i < noptlev; i++)
+            for (int i = slotStartIndex; i < originalLevelCount; i++)
             {
                 // Each level keeps its original conveyance. Areas are rebuilt by trapezoid
                 // integration of the narrowed widths, and the radii are then recomputed to match
@@ -267,7 +267,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                 radii[i] = Math.Pow(r23 / flowareas[i], 1.5);
             }
 
-            int startCalcI = noptlev - 1;
+            int startCalcI = originalLevelCount - 1;
             // The slot levels are evenly spaced and together span HeightFraction times the
             // original height above the old top.
             var dz = HeightFraction * currHeight / (NumberOfSlotLevels);
@@ -287,7 +287,7 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
 
             // Calculate remaining level parts
             int count = 0;
-            for (int i = noptlev; i < totLevels; i++)
+            for (int i = originalLevelCount; i < totLevels; i++)
             {
                 count++;
                 levels[i] = levels[i - 1] + dz;

@@ -220,11 +220,11 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             double multFac = 0;
             double h = index * _distanceBetweenLevels;
             // The unit-table perimeter: two walls of relative height h plus a base of 1.
-            double peri = 2.0 * h + 1.0; // 1.0 is base of value of 1.0
-            double flow = (2.0 * h * _height) + _width; // times 2: both walls of rectangle
-            if (flow > 0)
+            double unitPerimeter = 2.0 * h + 1.0; // 1.0 is base of value of 1.0
+            double perimeter = (2.0 * h * _height) + _width; // times 2: both walls of rectangle
+            if (perimeter > 0)
             {
-                multFac = _totArea * (peri / flow);
+                multFac = _totArea * (unitPerimeter / perimeter);
             }
             return multFac;
         }
@@ -232,12 +232,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         public double GetRadiusAboveProcessed(double depth)
         {
             double multFac = 0.0;
-            double currentp = 2.0 * (_height + _width);
-            if (currentp > 0)
+            double perimeter = 2.0 * (_height + _width);
+            if (perimeter > 0)
             {
                 // This scales the top radius by (4·A/P)^(2/3). With width 2 and height 1 the
                 // factor is (8/6)^(2/3), about 1.21.
-                multFac = Math.Pow((_totArea * (4.0 / currentp)), 2.0 / 3.0);
+                multFac = Math.Pow((_totArea * (4.0 / perimeter)), 2.0 / 3.0);
             }
             return _processedRadii[_numberOfProcessedLevels - 1] * multFac;
         }
