@@ -78,7 +78,7 @@ namespace LANNOLOR.Mike1D.Generic
           byte[] publicKeyToken = assembly.GetName().GetPublicKeyToken();
           StringBuilder pkt = new StringBuilder();
           foreach (byte b in publicKeyToken)
-            pkt.Append("0123456789abcdef"[(int)(b / 16) & 15]).Append("0123456789abcdef"[b & 15]);
+            pkt.Append("0123456789abcdef"[(b / 16) & 15]).Append("0123456789abcdef"[b & 15]);
           _assemblyVersionString = $"Version={ver}, Culture={"neutral"}, PublicKeyToken={pkt}";
         }
         return _assemblyVersionString;

@@ -75,8 +75,7 @@ namespace LANNOLOR.Mike1D.Generic
                 if (date.Year != firstYear) continue;
                 // TotalYear minus the year gives the position within the year, in the range 0 to
                 // 1.
-                var totalYear = date.TotalYear() - firstYear;
-                xAxis.Add(totalYear);
+                xAxis.Add(date.TotalYear() - firstYear);
             }
 
             _xYearAxis = xAxis.ToArray();

@@ -227,8 +227,7 @@ namespace LANNOLOR.Mike1D.Generic
             if (!IDEquals(other))
                 return null;
 
-            ILocationSpan intersectedSpan = Intersection(other.StartChainage, other.EndChainage, minOverlap);
-            return intersectedSpan;
+            return Intersection(other.StartChainage, other.EndChainage, minOverlap);
         }
 
         /// <summary>
@@ -548,12 +547,9 @@ namespace LANNOLOR.Mike1D.Generic
         /// </summary>
         public IEnumerable<T> FindAll(string locationID)
         {
-            string id = locationID;
-            if (_map.TryGetValue(id, out var spans))
+            if (_map.TryGetValue(locationID, out var spans))
             {
-                EnumerableWrapper<KeyValuePair<ILocationSpan, T>, T> enumWrap =
-                            new EnumerableWrapper<KeyValuePair<ILocationSpan, T>, T>(spans, ExtractT);
-                return enumWrap;
+                return new EnumerableWrapper<KeyValuePair<ILocationSpan, T>, T>(spans, ExtractT);
             }
             return null;
         }

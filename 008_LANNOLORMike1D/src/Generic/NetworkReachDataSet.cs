@@ -465,7 +465,7 @@ namespace LANNOLOR.Mike1D.Generic
 
                 var arr = new ReachLocationValue<T>[_chainageSortedValues.Count];
                 for (int i = 0; i < _chainageSortedValues.Count; i++)
-                    arr[i] = (ReachLocationValue<T>)_chainageSortedValues.Values[i];
+                    arr[i] = _chainageSortedValues.Values[i];
 
                 return arr;
             }
@@ -494,9 +494,9 @@ namespace LANNOLOR.Mike1D.Generic
             public double Chainage;
             public bool DirectionPositive;
             
-            public SortKey(double chainange, bool directionPositive)
+            public SortKey(double chainage, bool directionPositive)
             {
-                Chainage = chainange;
+                Chainage = chainage;
                 DirectionPositive = directionPositive;
             }
             

@@ -32,11 +32,11 @@ namespace LANNOLOR.Mike1D.Generic
                 // false.
                 double retVal = double.MinValue;
 
-                foreach (XYPair tmpPoints in _points)
+                foreach (XYPair point in _points)
                 {
-                    if ( tmpPoints.X > retVal)
+                    if ( point.X > retVal)
                     {
-                        retVal = tmpPoints.X;
+                        retVal = point.X;
                     }
                 }
 
@@ -50,11 +50,11 @@ namespace LANNOLOR.Mike1D.Generic
             {
                 double retVal = double.MaxValue;
 
-                foreach (XYPair tmpPoints in _points)
+                foreach (XYPair point in _points)
                 {
-                    if (tmpPoints.X < retVal)
+                    if (point.X < retVal)
                     {
-                        retVal = tmpPoints.X;
+                        retVal = point.X;
                     }
                 }
 
@@ -68,11 +68,11 @@ namespace LANNOLOR.Mike1D.Generic
             {
                 double retVal = double.MinValue;
 
-                foreach (XYPair tmpPoints in _points)
+                foreach (XYPair point in _points)
                 {
-                    if (tmpPoints.Y > retVal)
+                    if (point.Y > retVal)
                     {
-                        retVal = tmpPoints.Y;
+                        retVal = point.Y;
                     }
                 }
 
@@ -86,11 +86,11 @@ namespace LANNOLOR.Mike1D.Generic
             {
                 double retVal = double.MaxValue;
 
-                foreach (XYPair tmpPoints in _points)
+                foreach (XYPair point in _points)
                 {
-                    if (tmpPoints.Y < retVal)
+                    if (point.Y < retVal)
                     {
-                        retVal = tmpPoints.Y;
+                        retVal = point.Y;
                     }
                 }
 

@@ -71,10 +71,10 @@ namespace LANNOLOR.Mike1D.Generic
 						
 					// The old key is kept so UpdatePriority can tell whether the node must move
 					// up, move down or stay put.
-					var _oldPriority = _key;
+					var oldPriority = _key;
 					_key = value;
 
-					_priorityQueue.UpdatePriority(_oldPriority, this);
+					_priorityQueue.UpdatePriority(oldPriority, this);
 				}
 			}
 
@@ -191,8 +191,8 @@ namespace LANNOLOR.Mike1D.Generic
 			if (Count <= 0)
 				throw new Exception("Queue is empty");
 
-			var returnValue = _list[0];
-			var returnItem = returnValue.Value;
+			var firstNode = _list[0];
+			var returnItem = firstNode.Value;
 			// Moving the last node to the root and then removing the tail keeps the list
 			// contiguous; with a single node it is copied onto itself and then removed.
 			Set(0, _list[Count - 1]);
@@ -202,7 +202,7 @@ namespace LANNOLOR.Mike1D.Generic
 
 			// Invalidated after the heap is restored, so a later Key or Delete call on the
 			// returned node cannot change this queue.
-			returnValue.Invalidate();
+			firstNode.Invalidate();
 			return returnItem;
 		}
 		/// <summary>
@@ -241,19 +241,19 @@ namespace LANNOLOR.Mike1D.Generic
 		{
 			// The clone shares the comparer and carries on the insertion counter, so nodes
 			// enqueued later still sort after the copied ones with equal keys.
-			var queueB = new PriorityQueue<TKey, TValue>(_comparer);
-			queueB._insertionCount = _insertionCount;
-			queueB._list = new List<Node>(_list.Capacity);
+			var clone = new PriorityQueue<TKey, TValue>(_comparer);
+			clone._insertionCount = _insertionCount;
+			clone._list = new List<Node>(_list.Capacity);
 			for (var i = 0; i < _list.Count; i++)
 			{
 				var otherNode = _list[i];
 				// New nodes are built so that changing a key in the clone never re-positions nodes
 				// in this queue; the values themselves are shared.
-				var node = new Node(otherNode.Key, otherNode.Value, queueB, otherNode._insertionOrder) { _index = otherNode._index };
-				queueB._list.Add(node);
+				var node = new Node(otherNode.Key, otherNode.Value, clone, otherNode._insertionOrder) { _index = otherNode._index };
+				clone._list.Add(node);
 			}
 
-			return queueB;
+			return clone;
 		}
 
 		/// <summary>

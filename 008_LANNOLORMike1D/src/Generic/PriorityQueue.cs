@@ -278,24 +278,24 @@ namespace LANNOLOR.Mike1D.Generic
             {
                 var left = Left(i);
                 var right = Right(i);
-                // Despite the name, this tracks the child that compares greatest, since the root
-                // holds the greatest element.
-                var smallest = i;
+                // Tracks the child that compares greatest, since the root holds the greatest
+                // element.
+                var largest = i;
 
-                if (left < count && Compare(_list[left], _list[smallest]) > 0)
-                    smallest = left;
+                if (left < count && Compare(_list[left], _list[largest]) > 0)
+                    largest = left;
 
-                if (right < count && Compare(_list[right], _list[smallest]) > 0)
-                    smallest = right;
+                if (right < count && Compare(_list[right], _list[largest]) > 0)
+                    largest = right;
 
-                if (smallest == i)
+                if (largest == i)
                     return;
 
                 var node = _list[i];
-                Set(i, _list[smallest]);
-                Set(smallest, node);
+                Set(i, _list[largest]);
+                Set(largest, node);
 
-                i = smallest;
+                i = largest;
             }
         }
 

@@ -41,15 +41,15 @@ namespace LANNOLOR.Mike1D.Generic
             for (var i = 0; i < propertyNames.Length; i++)
             {
                 // Match property names, ignore case
-                var inf = obj.GetType().GetProperties();
+                var properties = obj.GetType().GetProperties();
                 var fields = obj.GetType().GetFields();
                 propInfo = null;
                 fieldInfo = null;
-                for (var j = 0; j < inf.Length; j++)
+                for (var j = 0; j < properties.Length; j++)
                 {
-                    if (StringComparer.OrdinalIgnoreCase.Equals(propertyNames[i], inf[j].Name))
+                    if (StringComparer.OrdinalIgnoreCase.Equals(propertyNames[i], properties[j].Name))
                     {
-                        propInfo = inf[j];
+                        propInfo = properties[j];
                         break;
                     }
                 }

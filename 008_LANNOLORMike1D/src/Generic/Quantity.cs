@@ -649,10 +649,10 @@ namespace LANNOLOR.Mike1D.Generic
             // The tag lookup is tried on the lowercased string before any rewriting.
             s = s.ToLowerInvariant();
 
-            int age;
-            if (EUMWrapper.eumGetUnitTag(s, out age))
+            int unitTag;
+            if (EUMWrapper.eumGetUnitTag(s, out unitTag))
             {
-                return (eumUnit)age;
+                return (eumUnit)unitTag;
             }
 
             switch (s)
@@ -692,9 +692,9 @@ namespace LANNOLOR.Mike1D.Generic
             s = s.Replace("m2", "m^2");
             s = s.Replace("bacteria", "1");
 
-            if (EUMWrapper.eumGetUnitTag(s, out age))
+            if (EUMWrapper.eumGetUnitTag(s, out unitTag))
             {
-                return (eumUnit)age;
+                return (eumUnit)unitTag;
             }
 
             return eumUnit.eumUUnitUndefined;

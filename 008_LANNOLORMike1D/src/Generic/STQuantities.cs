@@ -47,10 +47,9 @@ namespace LANNOLOR.Mike1D.Generic
                 return STPredefinedQuantityData.Table[stPredefinedQuantity];
 
 
-            var extra = predefinedQuantityProperties.Extra;
             // For example, BedLoad with component id "Sand" gives id "BedLoadSand" followed by
             // ExtraForId, and description "Bed Load, Sand" followed by ExtraForDescription.
-            return predefinedQuantityProperties.Method(stQuantity, extra);
+            return predefinedQuantityProperties.Method(stQuantity, predefinedQuantityProperties.Extra);
         }
 
         public static IQuantity Create(IQuantity stQuantity, PredefinedQuantityST stPredefinedQuantity,

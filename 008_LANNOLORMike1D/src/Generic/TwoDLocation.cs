@@ -12,7 +12,7 @@ namespace LANNOLOR.Mike1D.Generic
     {
         private String _topoID;
         private double[] _weight;
-        private string _coordinate_type;
+        private string _coordinateProjection;
         private string _info;
         private ICoordinateSequence _points;
         private double _chainage;
@@ -78,8 +78,8 @@ namespace LANNOLOR.Mike1D.Generic
         /// </summary>
         public string CoordinateProjection
         {
-            get { return _coordinate_type; }
-            set { _coordinate_type = value; }
+            get { return _coordinateProjection; }
+            set { _coordinateProjection = value; }
         }
 
         public string Info
@@ -116,7 +116,7 @@ namespace LANNOLOR.Mike1D.Generic
             TwoDLocation loc = new TwoDLocation();
             loc._chainage = _chainage;
             loc._info = _info;
-            loc._coordinate_type = _coordinate_type;
+            loc._coordinateProjection = _coordinateProjection;
             loc._topoID = _topoID;
             // Each point is cloned into a new list, so the copy does not share points with this
             // location. Weights are not copied; the clone computes its own when asked.
@@ -133,7 +133,7 @@ namespace LANNOLOR.Mike1D.Generic
         {
             get
             {
-                StringBuilder sb = new StringBuilder("CoordinateProjection: " + _coordinate_type + ", Points:(");
+                StringBuilder sb = new StringBuilder("CoordinateProjection: " + _coordinateProjection + ", Points:(");
                 for (int i = 0; i < _points.Count; i++)
                 {
                     if (i != 0)
@@ -216,7 +216,7 @@ namespace LANNOLOR.Mike1D.Generic
         }
         public string ToStringInUserUnits()
         {
-            return _info + _chainage.ToString() + _coordinate_type;
+            return _info + _chainage.ToString() + _coordinateProjection;
         }
 
         public void FromString(string locationString)

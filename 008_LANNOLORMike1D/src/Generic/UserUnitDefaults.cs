@@ -143,50 +143,50 @@ namespace LANNOLOR.Mike1D.Generic
         /// </summary>
         static UserUnitDefaults()
         {
-            D((eumItem) 100000, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100307, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100280, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 110220, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100146, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100059, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100069, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100011, (eumUnit) 1000, (eumUnit) 1003);
+            D(eumItem.eumIWaterLevel, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100307, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100280, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 110220, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D(eumItem.eumIWaterDepth, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100059, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100069, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100011, eumUnit.eumUmeter, eumUnit.eumUfeet);
 
-            D((eumItem) 100026, (eumUnit) 3200, (eumUnit) 3203);
-            D((eumItem) 100036, (eumUnit) 3200, (eumUnit) 3202);
+            D((eumItem) 100026, eumUnit.eumUkg, (eumUnit) 3203);
+            D((eumItem) 100036, eumUnit.eumUkg, (eumUnit) 3202);
 
-            D((eumItem) 110230, (eumUnit) 1600, (eumUnit) 1603);
-            D((eumItem) 100035, (eumUnit) 1600, (eumUnit) 1603);
-            D((eumItem) 100037, (eumUnit) 1600, (eumUnit) 1603);
-            D((eumItem) 100038, (eumUnit) 1600, (eumUnit) 1603);
+            D((eumItem) 110230, eumUnit.eumUm3, eumUnit.eumUft3);
+            D((eumItem) 100035, eumUnit.eumUm3, eumUnit.eumUft3);
+            D((eumItem) 100037, eumUnit.eumUm3, eumUnit.eumUft3);
+            D((eumItem) 100038, eumUnit.eumUm3, eumUnit.eumUft3);
 
-            D((eumItem) 100001, (eumUnit) 1800, (eumUnit) 1801);
+            D(eumItem.eumIDischarge, eumUnit.eumUm3PerSec, eumUnit.eumUft3PerSec);
 
-            D((eumItem) 100070, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100432, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100061, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100016, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100269, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100384, (eumUnit) 2000, (eumUnit) 2002);
-            D((eumItem) 100062, (eumUnit) 2000, (eumUnit) 2016);
+            D((eumItem) 100070, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D((eumItem) 100432, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D(eumItem.eumIInfiltration, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D(eumItem.eumIVelocity, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D((eumItem) 100269, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D((eumItem) 100384, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
+            D(eumItem.eumIRainfallIntensity, eumUnit.eumUmeterPerSec, eumUnit.eumUinchPerHour);
 
-            D((eumItem) 100006, (eumUnit) 2800, (eumUnit) 2801);
+            D(eumItem.eumIArea, eumUnit.eumUm2, (eumUnit) 2801);
 
-            D((eumItem) 100178, (eumUnit) 5800, (eumUnit) 5802);
+            D((eumItem) 100178, eumUnit.eumUdegreeCelsius, eumUnit.eumUdegreeFahrenheit);
 
-            D((eumItem) 100185, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100186, (eumUnit) 1000, (eumUnit) 1003);
-            D((eumItem) 100143, (eumUnit) 1000, (eumUnit) 1003);
+            D((eumItem) 100185, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100186, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            D((eumItem) 100143, eumUnit.eumUmeter, eumUnit.eumUfeet);
             PredefinedQuantityData.Init();
             PredefinedQuantityDataAD.Init();
-            DKW("Runoff", (eumItem) 100001, (eumUnit) 1800, (eumUnit) 1801);
-            DKW("Depth", (eumItem) 100146, (eumUnit) 1000, (eumUnit) 1003);
-            DKW("WettingLoss", (eumItem) 100146, (eumUnit) 1000, (eumUnit) 1003);
-            DKW("StorageLoss", (eumItem) 100146, (eumUnit) 1000, (eumUnit) 1003);
-            DKW("Infiltration", (eumItem) 100061, (eumUnit) 2000, (eumUnit) 2002);
+            DKW("Runoff", eumItem.eumIDischarge, eumUnit.eumUm3PerSec, eumUnit.eumUft3PerSec);
+            DKW("Depth", eumItem.eumIWaterDepth, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            DKW("WettingLoss", eumItem.eumIWaterDepth, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            DKW("StorageLoss", eumItem.eumIWaterDepth, eumUnit.eumUmeter, eumUnit.eumUfeet);
+            DKW("Infiltration", eumItem.eumIInfiltration, eumUnit.eumUmeterPerSec, eumUnit.eumUfeetPerSec);
             DKW(
-                "InfiltrationPotential", (eumItem) 100061, (eumUnit) 2000,
-                (eumUnit) 2002);
+                "InfiltrationPotential", eumItem.eumIInfiltration, eumUnit.eumUmeterPerSec,
+                eumUnit.eumUfeetPerSec);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace LANNOLOR.Mike1D.Generic
             if (String.IsNullOrEmpty(unitInfo.Id))
             {
                 // With no id, item 999 is skipped, because lookups treat 999 as matching any item.
-                if (unitInfo.eumItem == (eumItem) 999)
+                if (unitInfo.eumItem == eumItem.eumIItemUndefined)
                     return; //Unsupported
 
                 // The first registration of an item wins, and later duplicates are ignored. Use
@@ -76,7 +76,7 @@ namespace LANNOLOR.Mike1D.Generic
         {
             if (String.IsNullOrEmpty(unitInfo.Id))
             {
-                if (unitInfo.eumItem == (eumItem) 999)
+                if (unitInfo.eumItem == eumItem.eumIItemUndefined)
                     return false;
 
                 if (_itemMap.ContainsKey(unitInfo.eumItem))
@@ -187,7 +187,7 @@ namespace LANNOLOR.Mike1D.Generic
                     foreach (var uui in unitInfoList)
                     {
                         // Item 999 on either side matches any item.
-                        if (item == uui.eumItem || (int) item == 999 || (int) uui.eumItem == 999)
+                        if (item == uui.eumItem || item == eumItem.eumIItemUndefined || uui.eumItem == eumItem.eumIItemUndefined)
                             return uui.UserUnit;
                     }
                 }
@@ -202,8 +202,8 @@ namespace LANNOLOR.Mike1D.Generic
                         case UnitSearchType.StartsWith:
                             if (quantityId.StartsWith(unitSearch.SearchString, StringComparison.OrdinalIgnoreCase))
                             {
-                                if (item == unitSearch.UserUnitInfo.eumItem || (int) item == 999 ||
-                                    (int) unitSearch.UserUnitInfo.eumItem == 999)
+                                if (item == unitSearch.UserUnitInfo.eumItem || item == eumItem.eumIItemUndefined ||
+                                    unitSearch.UserUnitInfo.eumItem == eumItem.eumIItemUndefined)
                                     return unitSearch.UserUnitInfo.UserUnit;
                             }
 
@@ -211,8 +211,8 @@ namespace LANNOLOR.Mike1D.Generic
                         case UnitSearchType.EndsWith:
                             if (quantityId.EndsWith(unitSearch.SearchString, StringComparison.OrdinalIgnoreCase))
                             {
-                                if (item == unitSearch.UserUnitInfo.eumItem || (int) item == 999 ||
-                                    (int) unitSearch.UserUnitInfo.eumItem == 999)
+                                if (item == unitSearch.UserUnitInfo.eumItem || item == eumItem.eumIItemUndefined ||
+                                    unitSearch.UserUnitInfo.eumItem == eumItem.eumIItemUndefined)
                                     return unitSearch.UserUnitInfo.UserUnit;
                             }
 
@@ -222,8 +222,8 @@ namespace LANNOLOR.Mike1D.Generic
                             // the pattern itself says otherwise.
                             if (unitSearch.Regex.IsMatch(quantityId))
                             {
-                                if (item == unitSearch.UserUnitInfo.eumItem || (int) item == 999 ||
-                                    (int) unitSearch.UserUnitInfo.eumItem == 999)
+                                if (item == unitSearch.UserUnitInfo.eumItem || item == eumItem.eumIItemUndefined ||
+                                    unitSearch.UserUnitInfo.eumItem == eumItem.eumIItemUndefined)
                                     return unitSearch.UserUnitInfo.UserUnit;
                             }
 

@@ -476,13 +476,12 @@ namespace LANNOLOR.Mike1D.Generic
 
             // Assigning ID recomputes _intID through the setter, so the copied _intID is
             // overwritten by the lookup.
-            var newZLocationSpan = new XYZLocationSpan
+            return new XYZLocationSpan
             {
                 _intID = _intID,
                 ID = _id,
                 _coordinates = cl
             };
-            return newZLocationSpan;
         }
 
         ///<summary>
@@ -546,13 +545,12 @@ namespace LANNOLOR.Mike1D.Generic
                 // this span.
                 coordCloned.Add(_coordinates[i].Clone());
             }
-            var clone = new XYZLocationSpan
+            return new XYZLocationSpan
             {
                 _intID = _intID,
                 ID = _id,
                 _coordinates = coordCloned
             };
-            return clone;
         }
 
         ///<summary>
@@ -560,29 +558,29 @@ namespace LANNOLOR.Mike1D.Generic
         ///</summary>
         public override string ToString()
         {
-            var string_builder = new StringBuilder(_id);
-            string_builder.Append(",");
+            var stringBuilder = new StringBuilder(_id);
+            stringBuilder.Append(",");
             // This exact value is printed as "-" instead of as a number.
             if (StartChainage == -1.000000000000000E-030)
             {
-                string_builder.Append("-");
+                stringBuilder.Append("-");
             }
             else
             {
                 // The "r" format with invariant culture gives a round-trippable value using a '.'
                 // decimal separator.
-                string_builder.Append(StartChainage.ToString("r", System.Globalization.NumberFormatInfo.InvariantInfo));
+                stringBuilder.Append(StartChainage.ToString("r", System.Globalization.NumberFormatInfo.InvariantInfo));
             }
-            string_builder.Append(",");
+            stringBuilder.Append(",");
             if (EndChainage == -1.000000000000000E-030)
             {
-                string_builder.Append("-");
+                stringBuilder.Append("-");
             }
             else
             {
-                string_builder.Append(EndChainage.ToString("r", System.Globalization.NumberFormatInfo.InvariantInfo));
+                stringBuilder.Append(EndChainage.ToString("r", System.Globalization.NumberFormatInfo.InvariantInfo));
             }
-            return string_builder.ToString();
+            return stringBuilder.ToString();
         }
     }
 }

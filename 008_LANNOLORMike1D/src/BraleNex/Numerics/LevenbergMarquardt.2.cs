@@ -507,9 +507,9 @@ namespace BraleNex.Numerics
                     // line search spends no extra evaluations on them. It may swap and overwrite a
                     // and b, and a and b are taken back from its minimum only when a positive
                     // factor is found.
-                    var valueDx = new FunctionValue { X = c, Fx = g, Residual = Math.Sqrt(a_norm_prev), ResidualSq = a_norm_prev };
-                    var valueXStar = new FunctionValue { X = a, Fx = b, Residual = Math.Sqrt(ergn), ResidualSq = ergn };
-                    var dlambda = lineSearch.Search(c, stepProposal, 1, a, valueDx, valueXStar);
+                    var currentValue = new FunctionValue { X = c, Fx = g, Residual = Math.Sqrt(a_norm_prev), ResidualSq = a_norm_prev };
+                    var trialValue = new FunctionValue { X = a, Fx = b, Residual = Math.Sqrt(ergn), ResidualSq = ergn };
+                    var dlambda = lineSearch.Search(c, stepProposal, 1, a, currentValue, trialValue);
                     if (dlambda > 0)
                     {
                         FunctionValue value = (FunctionValue)lineSearch.Minimum;

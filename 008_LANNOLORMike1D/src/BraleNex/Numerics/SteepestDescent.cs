@@ -280,14 +280,14 @@ namespace BraleNex.Numerics
         // Normalises x, returns length of unnormalised x
         private double UnitVector(double[] x)
         {
-            var fx = Util.Norm2(x);
+            var norm = Util.Norm2(x);
             // A zero vector is left unchanged, and 0 is returned so that callers can detect it.
-            if (fx == 0)
+            if (norm == 0)
                 return 0;
 
             for (int i = 0; i < x.Length; i++)
-                x[i] /= fx;
-            return fx;
+                x[i] /= norm;
+            return norm;
         }
 
         // Linear weighting of two vectors, x[i] = (1-a)*x[i] + a*y[i]

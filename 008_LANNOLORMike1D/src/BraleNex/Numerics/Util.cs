@@ -44,10 +44,10 @@ namespace BraleNex.Numerics
             double normInf = 0;
             for (int i = 0; i < dim; i++)
             {
-                double diff = System.Math.Abs(x[i]);
-                if (diff > normInf)
+                double abs = System.Math.Abs(x[i]);
+                if (abs > normInf)
                 {
-                    normInf = diff;
+                    normInf = abs;
                 }
             }
             return normInf;

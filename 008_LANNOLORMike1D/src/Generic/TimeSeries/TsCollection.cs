@@ -96,16 +96,16 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
         public int GetItemIndex(int n, eumQuantity eumQuantity)
         {
             int index = 0;
-            int veryfyIndex = 0;
+            int matchIndex = 0;
             foreach (var tsItem in _tsItems)
             {
                 if (tsItem.EumQuantity.Item == eumQuantity.Item)
                 {
-                    if (veryfyIndex == n)
+                    if (matchIndex == n)
                     {
                         return index;
                     }
-                    veryfyIndex++;
+                    matchIndex++;
                 }
                 index++;
             }

@@ -96,13 +96,12 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries
         /// </summary>
         public static TsItem Create(Type dataType, TsItemValueType valueType, eumQuantity eumquantity)
         {
-            TsItem temp = new TsItem
+            return new TsItem
                 {
                     _datatype = dataType,
                     _valueType = valueType,
                     _eumQuantity = eumquantity
                 };
-            return temp;
         }
     }
 }

@@ -70,9 +70,9 @@ namespace LANNOLOR.Mike1D.Generic.Spatial.Geometry
     public static CoordinateList SetSortByM(CoordinateList list)
     {
       list._sortByM = true;
-      var sorted = new List<ICoordinate>(list);
+      var coordinates = new List<ICoordinate>(list);
       list.Clear();
-      foreach (ICoordinate coordinate in sorted)
+      foreach (ICoordinate coordinate in coordinates)
         list.Add(coordinate);
       return list;
     }

@@ -82,12 +82,12 @@ namespace LANNOLOR.Mike1D.Generic.TimeSeries.DataConverters
 
       eumUnit originalUnit = item.EumQuantity.Unit;
 
-      int SI_unit;
-      string unit_description;
-      // unit_description is not used; only the base unit id matters.
-      EUMWrapper.eumGetBaseUnit((int)originalUnit, out SI_unit, out unit_description);
+      int siUnitCode;
+      string unitDescription;
+      // unitDescription is not used; only the base unit id matters.
+      EUMWrapper.eumGetBaseUnit((int)originalUnit, out siUnitCode, out unitDescription);
 
-      var newUnit = (eumUnit)SI_unit;
+      var newUnit = (eumUnit)siUnitCode;
 
       // Items already in their base unit are not recorded, so Convert and Revert leave their
       // values alone.
