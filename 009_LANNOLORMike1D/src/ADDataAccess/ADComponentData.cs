@@ -111,7 +111,7 @@ namespace LANNOLOR.Mike1D.ADDataAccess
         {
             var diagnostics = new Diagnostics("AD Data");
 
-            int watarAgeComp = 0;
+            int waterAgeComponentCount = 0;
             var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             for (int i = 0; i < _components.Count; i++)
             {
@@ -127,11 +127,11 @@ namespace LANNOLOR.Mike1D.ADDataAccess
                 }
 
                   if ((int)comp.EumQuantity.Item == WaterAgeEumItem)
-                    watarAgeComp++;
+                    waterAgeComponentCount++;
             }
-            if(watarAgeComp > 1)
+            if(waterAgeComponentCount > 1)
             {
-                diagnostics.Warning("AD_WAR_TooManyWaterAgeComp", watarAgeComp);
+                diagnostics.Warning("AD_WAR_TooManyWaterAgeComp", waterAgeComponentCount);
             }
 
             return diagnostics;

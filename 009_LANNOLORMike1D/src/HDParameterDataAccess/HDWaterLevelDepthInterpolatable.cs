@@ -37,8 +37,8 @@ namespace LANNOLOR.Mike1D.HDParameterDataAccess
             // non-FlushIn type.
             if (usvalue.LevelBased == dsvalue.LevelBased)
             {
-                var ld = (1 - dsratio) * usvalue.LevelDepth + dsratio * dsvalue.LevelDepth;
-                return new HDWaterLevelDepth(usvalue.LevelBased, ld);
+                var levelDepth = (1 - dsratio) * usvalue.LevelDepth + dsratio * dsvalue.LevelDepth;
+                return new HDWaterLevelDepth(usvalue.LevelBased, levelDepth);
             }
             // When one end is level-based and the other is depth-based, the non-level-based value
             // is returned unchanged.

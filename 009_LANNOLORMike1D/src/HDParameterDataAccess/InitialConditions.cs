@@ -173,7 +173,7 @@ namespace LANNOLOR.Mike1D.HDParameterDataAccess
         
         public static void ValidateHotstartTime(HotstartInfo hotstartInfo, DateTime simulationStart, Diagnostics diagnostics)
         {
-            IConnection id = hotstartInfo.Connection;
+            IConnection connection = hotstartInfo.Connection;
             DateTime hotstartTime = hotstartInfo.Time;
             // A missing hot-start time falls back to the simulation start. If that is also
             // MinValue, no check is made.
@@ -189,7 +189,7 @@ namespace LANNOLOR.Mike1D.HDParameterDataAccess
             // For any other bridge type the range stays open from MinValue to MaxValue, so the
             // mismatch check never fires.
             DateTime fileStart = DateTime.MinValue, fileEnd = DateTime.MaxValue;
-            if (StringComparer.OrdinalIgnoreCase.Equals(id.BridgeName, "res1d") || StringComparer.OrdinalIgnoreCase.Equals(id.BridgeName, "res11"))
+            if (StringComparer.OrdinalIgnoreCase.Equals(connection.BridgeName, "res1d") || StringComparer.OrdinalIgnoreCase.Equals(connection.BridgeName, "res11"))
             {
                 var dfsFile = DfsFileFactory.DfsGenericOpen(hotstartInfo.FileName.FullFilePath);
                 var ta = dfsFile.FileInfo.TimeAxis;

@@ -14,26 +14,26 @@ namespace LANNOLOR.Mike1D.STDataAccess
 
 		public STActiveLayerData Interpolate(double bRatio, STActiveLayerData aValue, STActiveLayerData bValue)
 		{
-			STActiveLayerData sTActiveLayerData = new STActiveLayerData();
+			STActiveLayerData result = new STActiveLayerData();
 			// Factor-on-depth is kept only when both ends use it; one Depth end makes the result
 			// Depth.
 			if (aValue.DepthType == STActiveLayerDepthType.FactorOnDepth && bValue.DepthType == STActiveLayerDepthType.FactorOnDepth)
 			{
-				sTActiveLayerData.DepthType = STActiveLayerDepthType.FactorOnDepth;
+				result.DepthType = STActiveLayerDepthType.FactorOnDepth;
 				// Linear blend weighted toward b: with bRatio 0.25, a 0.1 and b 0.3, the result is
 				// 0.75*0.1 + 0.25*0.3 = 0.15.
-				sTActiveLayerData.FactorOnDepth = (1.0 - bRatio) * aValue.FactorOnDepth + bRatio * bValue.FactorOnDepth;
-				sTActiveLayerData.Thickness = (1.0 - bRatio) * aValue.Thickness + bRatio * bValue.Thickness;
-				sTActiveLayerData.MaxThickness = (1.0 - bRatio) * aValue.MaxThickness + bRatio * bValue.MaxThickness;
+				result.FactorOnDepth = (1.0 - bRatio) * aValue.FactorOnDepth + bRatio * bValue.FactorOnDepth;
+				result.Thickness = (1.0 - bRatio) * aValue.Thickness + bRatio * bValue.Thickness;
+				result.MaxThickness = (1.0 - bRatio) * aValue.MaxThickness + bRatio * bValue.MaxThickness;
 			}
 			else
 			{
-				sTActiveLayerData.DepthType = STActiveLayerDepthType.Depth;
+				result.DepthType = STActiveLayerDepthType.Depth;
 				// FactorOnDepth and MaxThickness are left at 0 here, even if one end had values
 				// for them.
-				sTActiveLayerData.Thickness = (1.0 - bRatio) * aValue.Thickness + bRatio * bValue.Thickness;
+				result.Thickness = (1.0 - bRatio) * aValue.Thickness + bRatio * bValue.Thickness;
 			}
-			return sTActiveLayerData;
+			return result;
 		}
 	}
 }

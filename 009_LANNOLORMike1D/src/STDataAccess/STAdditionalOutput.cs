@@ -414,16 +414,16 @@ namespace LANNOLOR.Mike1D.STDataAccess
 		{
 			if (addCohesive && stData.STCohesiveData != null)
 			{
-				foreach (STCohesiveComponent components in stData.STCohesiveData.Components)
+				foreach (STCohesiveComponent component in stData.STCohesiveData.Components)
 				{
-					quantities.Add(quantityCreator(components));
+					quantities.Add(quantityCreator(component));
 				}
 			}
 			if (stData.STNonCohesiveData != null)
 			{
-				foreach (STNonCohesiveComponent components2 in stData.STNonCohesiveData.Components)
+				foreach (STNonCohesiveComponent component in stData.STNonCohesiveData.Components)
 				{
-					quantities.Add(quantityCreator(components2));
+					quantities.Add(quantityCreator(component));
 				}
 			}
 		}
@@ -436,21 +436,21 @@ namespace LANNOLOR.Mike1D.STDataAccess
 		{
 			if (stData.STCohesiveData != null)
 			{
-				foreach (STCohesiveComponent components in stData.STCohesiveData.Components)
+				foreach (STCohesiveComponent component in stData.STCohesiveData.Components)
 				{
-					if (condition(components))
+					if (condition(component))
 					{
-						quantities.Add(quantityCreator(components));
+						quantities.Add(quantityCreator(component));
 					}
 				}
 			}
 			if (stData.STNonCohesiveData != null)
 			{
-				foreach (STNonCohesiveComponent components2 in stData.STNonCohesiveData.Components)
+				foreach (STNonCohesiveComponent component in stData.STNonCohesiveData.Components)
 				{
-					if (condition(components2))
+					if (condition(component))
 					{
-						quantities.Add(quantityCreator(components2));
+						quantities.Add(quantityCreator(component));
 					}
 				}
 			}

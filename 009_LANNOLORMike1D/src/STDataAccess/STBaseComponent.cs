@@ -84,8 +84,8 @@ namespace LANNOLOR.Mike1D.STDataAccess
 			{
 				// A cohesive component never carries bed load; any other subtype must be
 				// STNonCohesiveComponent, or the cast throws.
-				STCohesiveComponent sTCohesiveComponent = this as STCohesiveComponent;
-				if (sTCohesiveComponent != null)
+				STCohesiveComponent cohesiveComponent = this as STCohesiveComponent;
+				if (cohesiveComponent != null)
 				{
 					return false;
 				}
@@ -98,8 +98,8 @@ namespace LANNOLOR.Mike1D.STDataAccess
 			get
 			{
 				// A cohesive component always counts as carrying suspended load.
-				STCohesiveComponent sTCohesiveComponent = this as STCohesiveComponent;
-				if (sTCohesiveComponent != null)
+				STCohesiveComponent cohesiveComponent = this as STCohesiveComponent;
+				if (cohesiveComponent != null)
 				{
 					return true;
 				}

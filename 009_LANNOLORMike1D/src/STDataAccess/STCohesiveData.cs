@@ -29,8 +29,8 @@ namespace LANNOLOR.Mike1D.STDataAccess
 		{
 			for (int i = 0; i < this._components.Count; i++)
 			{
-				STCohesiveComponent sTCohesiveComponent = this._components[i];
-				if (StringComparer.OrdinalIgnoreCase.Equals(sTCohesiveComponent.Id, componentId))
+				STCohesiveComponent component = this._components[i];
+				if (StringComparer.OrdinalIgnoreCase.Equals(component.Id, componentId))
 				{
 					return i;
 				}
@@ -46,10 +46,10 @@ namespace LANNOLOR.Mike1D.STDataAccess
 		{
 			for (int i = 0; i < this._components.Count; i++)
 			{
-				STCohesiveComponent sTCohesiveComponent = this._components[i];
-				if (StringComparer.OrdinalIgnoreCase.Equals(sTCohesiveComponent.Id, componentId))
+				STCohesiveComponent component = this._components[i];
+				if (StringComparer.OrdinalIgnoreCase.Equals(component.Id, componentId))
 				{
-					return sTCohesiveComponent;
+					return component;
 				}
 			}
 			return null;

@@ -272,26 +272,26 @@ namespace LANNOLOR.Mike1D.STDataAccess
         /// </summary>
         public static eumQuantity FractionalConcentrationQuantity()
         {
-            return new eumQuantity((eumItem) 100007, (eumUnit) 2203);
+            return new eumQuantity(eumItem.eumIConcentration, eumUnit.eumUmilliGramPerL);
         }
 
         public static eumQuantity ConcentrationEumQuantity()
         {
-            return new eumQuantity((eumItem) 100007, (eumUnit) 2203);
+            return new eumQuantity(eumItem.eumIConcentration, eumUnit.eumUmilliGramPerL);
         }
 
         /// <summary>
-        /// Item and unit codes are given as raw numbers, so they must stay in step with the EUM
-        /// definitions used for the other load quantities.
+        /// Item and unit codes must stay in step with the EUM definitions used for the other load
+        /// quantities.
         /// </summary>
         public static eumQuantity LoadMassEumQuantity()
         {
-            return new eumQuantity((eumItem) 100046, (eumUnit) 4203);
+            return new eumQuantity(eumItem.eumIMassTransport, eumUnit.eumUkgsPerSec);
         }
 
         public static eumQuantity LoadVolumeEumQuantity()
         {
-            return new eumQuantity((eumItem) 100010, (eumUnit)1800);
+            return new eumQuantity((eumItem) 100010, eumUnit.eumUm3PerSec);
         }
     }
 }

@@ -157,7 +157,7 @@ namespace LANNOLOR.Mike1D.STDataAccess
                         diagnostics.Error("STM_ERR_Porosity", new DiagnosticsValue(_stNonCohesiveData.Components[iComp].Porosity), iComp);
                     // Grain diameters of 0.05 or more only raise a warning.
                     if (_stNonCohesiveData.Components[iComp].GrainDiameter.GlobalValue  >= 0.05)
-                        diagnostics.Warning("STM_WAR_GrainSizeBig", new DiagnosticsValue(_stNonCohesiveData.Components[iComp].GrainDiameter.GlobalValue, (eumItem) 100461), iComp);
+                        diagnostics.Warning("STM_WAR_GrainSizeBig", new DiagnosticsValue(_stNonCohesiveData.Components[iComp].GrainDiameter.GlobalValue, eumItem.eumIMeanParticleDiameter), iComp);
                 }
                 diagnostics.Append(_stNonCohesiveData.Validate());
             }
@@ -184,9 +184,9 @@ namespace LANNOLOR.Mike1D.STDataAccess
         /// </summary>
         public bool HasSuspendedComponents()
         {
-            var isCohesiveTyoeOfComponent = _stCohesiveData != null && _stCohesiveData.Components.Count > 0;
-            var isNonCohesiveTypeOfComponent = _stNonCohesiveData != null && STNonCohesiveData.Components.Count(nccomp => nccomp.STSuspModel != NonCohesiveSTBedSuspModel.NoModel) > 0;
-            return isCohesiveTyoeOfComponent || isNonCohesiveTypeOfComponent;
+            var hasCohesiveComponents = _stCohesiveData != null && _stCohesiveData.Components.Count > 0;
+            var hasSuspendedNonCohesiveComponents = _stNonCohesiveData != null && STNonCohesiveData.Components.Count(nccomp => nccomp.STSuspModel != NonCohesiveSTBedSuspModel.NoModel) > 0;
+            return hasCohesiveComponents || hasSuspendedNonCohesiveComponents;
 
         }
 
