@@ -527,12 +527,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
               sb.Append("0");
             }
-            string format2 = sb.ToString();
+            string decimalZeros = sb.ToString();
 
 
 
 
-            string format3 = "{0," + _columnWidth.ToString() + ":0." + format2 + "}";
+            string staticItemFormat = "{0," + _columnWidth.ToString() + ":0." + decimalZeros + "}";
 
             for (int j = 0; j < _resultData.Reaches.Count; j++)
             {
@@ -542,7 +542,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 IRes1DReach reach = _resultData.Reaches[j];
                 if (IsIncluded(reach, k))
                 {
-                  WriteStaticValue(sii, reach, k, format3);
+                  WriteStaticValue(sii, reach, k, staticItemFormat);
                 }
               }
             }

@@ -301,10 +301,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
           {
             sb.Append("0");
           }
-          string format2 = sb.ToString();
-          string format3 = "{0," + _columnWidth.ToString() + ":0." + format2 + "}";
+          string decimalZeros = sb.ToString();
+          string staticItemFormat = "{0," + _columnWidth.ToString() + ":0." + decimalZeros + "}";
           // Formats are built once per static item and reused for every row below.
-          fmts[i] = format3;
+          fmts[i] = staticItemFormat;
 
           string name = _data.UserDefinedNames[i + _data.DynamicItems.Length];
           string nameY = name;

@@ -375,7 +375,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             // When the options are missing or of the wrong type, this returns early and _data
             // stays unset.
-            if (!((IDictionary<string, object>)_resultData.Connection.Options).TryGetValue("AsciiOptions", out var obj))
+            if (!_resultData.Connection.Options.TryGetValue("AsciiOptions", out var obj))
             {
                 diagnostics.RuntimeError("RD_ERR_AsciiOptionsMissing");
                 return;

@@ -97,7 +97,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             if (ConsoleProgress)
             {
                 progress = new ConsoleProgress() { Header = "Reading File: " };
-                _results.ProgressEvent += (sender, type, f, man) => progress.CheckProgress(f, man);
+                _results.ProgressEvent += (sender, type, fraction, message) => progress.CheckProgress(fraction, message);
             }
 
             _results.Load(diagnostics);

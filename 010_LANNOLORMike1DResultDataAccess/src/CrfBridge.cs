@@ -285,7 +285,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected override GeometryType ResultTypeToGeometry(int resNum, out IQuantity quantity)
         {
             var res = GeometryType.Undefined;
-            var iqty = (PredefinedQuantity) (-1);
+            var iqty = PredefinedQuantity.Undefined;
             quantity = null;
 
             // Extra quantities def not in M11.
@@ -305,7 +305,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     break;
             }
             if (quantity != null) return res;
-            if (quantity == null && iqty != (PredefinedQuantity)(-1))
+            if (quantity == null && iqty != PredefinedQuantity.Undefined)
             {
                 quantity = iqty == PredefinedQuantity.Discharge ? RunoffQuantity : LANNOLOR.Mike1D.Generic.Quantity.Create(iqty);
                 return res;

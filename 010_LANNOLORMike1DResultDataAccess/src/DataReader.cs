@@ -79,13 +79,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             _headerKeepFileOpen = keepFileOpen;
 
-            bool fileWasOpen = OpenBridge(diagnostics);
+            bool bridgeOpenedHere = OpenBridge(diagnostics);
 
             _bridge.ReadHeader(diagnostics);
 
             // The bridge is closed only if this call opened it and the caller did not ask to keep
             // it open for a later ReadData.
-            if (fileWasOpen && !keepFileOpen) CloseBridge();
+            if (bridgeOpenedHere && !keepFileOpen) CloseBridge();
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         /// </summary>
         public void ReadData(IDiagnostics diagnostics)
         {
-            bool fileWasOpen = OpenBridge(diagnostics);
+            bool bridgeOpenedHere = OpenBridge(diagnostics);
 
             IFilter filter = _resultData.Parameters.Filter;
             _bridge.Filter = filter;
@@ -112,7 +112,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             // Closes a bridge left open by a keep-open header read, so the pair ReadHeader(true)
             // and ReadData ends closed.
-            if (fileWasOpen || _headerKeepFileOpen) CloseBridge();
+            if (bridgeOpenedHere || _headerKeepFileOpen) CloseBridge();
         }
     }
 }

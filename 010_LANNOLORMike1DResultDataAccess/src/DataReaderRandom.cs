@@ -99,15 +99,15 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             streamBridge?.StartBufferedRead();
             // The target index counts only included steps, so with steps 0 to 4 and steps 1 and 3
             // included, source step 3 is stored as target 1.
-            int timestepIndex = -1;
-            for (int timeStepIndex = 0; timeStepIndex < _bridge.NumberOfTimeSteps; timeStepIndex++)
+            int resultTimestepIndex = -1;
+            for (int timestepIndex = 0; timestepIndex < _bridge.NumberOfTimeSteps; timestepIndex++)
             {
-                DateTime timestep = _bridge.ReadTimeForTimeStep(timeStepIndex);
+                DateTime timestep = _bridge.ReadTimeForTimeStep(timestepIndex);
                 // The filter is never consulted when all times are loaded.
-                if (filterAllTimes || filter.Include(timestep, timeStepIndex))
+                if (filterAllTimes || filter.Include(timestep, timestepIndex))
                 {
-                    timestepIndex++;
-                    _bridge.ReadTimeStep(timeStepIndex, timestepIndex);
+                    resultTimestepIndex++;
+                    _bridge.ReadTimeStep(timestepIndex, resultTimestepIndex);
                 }
             }
             streamBridge?.StopBufferedRead(true);

@@ -42,9 +42,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
                 foreach (var gp in reach.GridPoints)
                 {
-                    if (gp is IRes1DStructureGridPoint streucturedGridPoint)
+                    if (gp is IRes1DStructureGridPoint structureGridPoint)
                     {
-                        foreach (var s in streucturedGridPoint.Structures)
+                        foreach (var s in structureGridPoint.Structures)
                         {
                             var structureType = s.Type;
                             // Types are listed once each, in the order they are first met.

@@ -59,7 +59,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
 			string eventName = label + eventExtension;
 			string annualName = label + annualExtension;
-			string montlyName = label + monthlyExtension;
+			string monthlyName = label + monthlyExtension;
 
 			var eventSpec=CreateResultSpecificationForLTS("Events", "Event Statistics",
 				ResultTypes.LTSEvents, eventName, basePath);
@@ -67,12 +67,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 			var annualSpec=CreateResultSpecificationForLTS("Annual", "Annual Statistics",
 				ResultTypes.LTSAnnual, annualName, basePath);
 
-			var montlySpec=CreateResultSpecificationForLTS("Monthly", "Monthly Statistics",
-				ResultTypes.LTSMonthly, montlyName, basePath);
+			var monthlySpec=CreateResultSpecificationForLTS("Monthly", "Monthly Statistics",
+				ResultTypes.LTSMonthly, monthlyName, basePath);
 
 			// The order is always Events, Annual, Monthly. Callers may pick a specification by
 			// position.
-			return new List<ResultSpecification>{eventSpec,annualSpec,montlySpec};
+			return new List<ResultSpecification>{eventSpec,annualSpec,monthlySpec};
 		}
 
 		#endregion resultSpecification

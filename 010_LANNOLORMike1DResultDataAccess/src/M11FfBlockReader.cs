@@ -125,8 +125,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 			// cached type without advancing the stream.
 			if (_blockType == BlockType.Undefined)
 			{
-				int red = _reader.Read(_buffer, 0, 1);
-				if (red == 0)
+				int bytesRead = _reader.Read(_buffer, 0, 1);
+				if (bytesRead == 0)
 				{
 					_blockType = BlockType.EndOfFile;
 				}
@@ -154,8 +154,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 			{
 				// No type byte has been consumed yet, so the whole 122-byte block is read in one
 				// go.
-				int red = _reader.Read(_buffer, 0, 122);
-				if (red == 0)
+				int bytesRead = _reader.Read(_buffer, 0, 122);
+				if (bytesRead == 0)
 				{
 					blockType = BlockType.EndOfFile;
 					_blockType = BlockType.EndOfFile;
@@ -726,24 +726,24 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 				return 0.0;
 			}
 
-			double result = (double)real48[0] - 129.0;
-			double num2 = 0.0;
+			double exponent = (double)real48[0] - 129.0;
+			double mantissa = 0.0;
 			// Each step shifts one byte down by 1/256, so byte 1 ends up least significant.
 			for (int i = 1; i < 5; i++)
 			{
-				num2 += (double)real48[i];
-				num2 *= 0.00390625;
+				mantissa += (double)real48[i];
+				mantissa *= 0.00390625;
 			}
-			num2 += (double)(real48[5] & 127);
+			mantissa += (double)(real48[5] & 127);
 			// This divides by 128, the 7 fraction bits of byte 5, and then the hidden leading 1 is
 			// added.
-			num2 *= 0.0078125;
-			num2 += 1.0;
+			mantissa *= 0.0078125;
+			mantissa += 1.0;
 			if ((real48[5] & 128) == 128)
 			{
-				num2 = -num2;
+				mantissa = -mantissa;
 			}
-			return num2 * Math.Pow(2.0, result);
+			return mantissa * Math.Pow(2.0, exponent);
 		}
 
 		private static double Real48ToDouble(byte[] real48, int index)
@@ -753,21 +753,21 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 				return 0.0;
 			}
 
-			double result = (double)real48[index] - 129.0;
-			double num2 = 0.0;
+			double exponent = (double)real48[index] - 129.0;
+			double mantissa = 0.0;
 			for (int i = 1; i < 5; i++)
 			{
-				num2 += (double)real48[index + i];
-				num2 *= 0.00390625;
+				mantissa += (double)real48[index + i];
+				mantissa *= 0.00390625;
 			}
-			num2 += (double)(real48[index + 5] & 127);
-			num2 *= 0.0078125;
-			num2 += 1.0;
+			mantissa += (double)(real48[index + 5] & 127);
+			mantissa *= 0.0078125;
+			mantissa += 1.0;
 			if ((real48[index + 5] & 128) == 128)
 			{
-				num2 = -num2;
+				mantissa = -mantissa;
 			}
-			return num2 * Math.Pow(2.0, result);
+			return mantissa * Math.Pow(2.0, exponent);
 		}
 
 		/// <summary>
@@ -776,26 +776,26 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 		/// </summary>
 		private static double Real48ToDouble2(byte[] realValue)
 		{
-			double result = (double)realValue[0] - 129.0;
-			double num2 = 1.0;
-			double num3 = 1.0;
+			double exponent = (double)realValue[0] - 129.0;
+			double mantissa = 1.0;
+			double bitValue = 1.0;
 			for (int i = 46; i >= 8; i--)
 			{
-				num3 *= 0.5;
+				bitValue *= 0.5;
 				if (((realValue[i >> 3] >> (i & 7)) & 1) != 0)
 				{
-					num2 += num3;
+					mantissa += bitValue;
 				}
 			}
-			if (num2 == 1.0 && realValue[0] == 0)
+			if (mantissa == 1.0 && realValue[0] == 0)
 			{
 				return 0.0;
 			}
 			if ((realValue[5] & 128) != 0)
 			{
-				num2 = -num2;
+				mantissa = -mantissa;
 			}
-			return num2 * Math.Pow(2.0, result);
+			return mantissa * Math.Pow(2.0, exponent);
 		}
 
 		/// <summary>

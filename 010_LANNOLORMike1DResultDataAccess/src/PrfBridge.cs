@@ -550,11 +550,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 matching = new GridPointData {GridPoint = newStructureGridPoint};
                 reachData.GridPoints.Add(matching);
             }
-            var node = matching.GridPoint as Res1DStructureGridPoint;
+            var structureGridPoint = matching.GridPoint as Res1DStructureGridPoint;
             // Every channel that hits this grid point adds another structure entry, even if it has
             // the same type and id.
-            if (node != null)
-                node.Structures.Add(new Res1DStructure{Type=type, Id = reachName});
+            if (structureGridPoint != null)
+                structureGridPoint.Structures.Add(new Res1DStructure{Type=type, Id = reachName});
             matching.AddChannel(channelDescriptor.RecType, channelCounter - 1);
         }
 

@@ -36,7 +36,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected bool _useUbgUnits;
         protected bool _dfs0File;
 
-        private readonly List<int[]> _connections2 = new List<int[]>();
+        private readonly List<int[]> _reachConnections = new List<int[]>();
 
         /// <summary>
         /// The lists _contained, _userUnit and _dataItems run parallel, one entry per dynamic item
@@ -379,7 +379,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 // Each entry holds four values: the start neighbour reach (one-based), a start-end
                 // flag, the end neighbour reach and an end-end flag. A flag of 0 means that
                 // reach's start. FindOrCreateNode reads them.
-                _connections2.Add((int[]) ReadStaticDataArrayNext(-1, typeof(int)));
+                _reachConnections.Add((int[]) ReadStaticDataArrayNext(-1, typeof(int)));
 
                 if (iVer > 13)
                 {
@@ -539,7 +539,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         int FindOrCreateNode(int reachIndex, bool startConnection, List<int> sourceReachIndices)
         {
             IRes1DReach branch = _resultData.Reaches[reachIndex];
-            int[] connectivity = _connections2[reachIndex];
+            int[] connectivity = _reachConnections[reachIndex];
 
             sourceReachIndices.Add(reachIndex);
 
@@ -695,7 +695,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             else
             {
-                returnValue = (Array)staticItem.Data;
+                returnValue = staticItem.Data;
             }
 
             return returnValue;
@@ -977,16 +977,16 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             }
                         }
                             
-                        int it = quantityID.IndexOf(',');
+                        int commaIndex = quantityID.IndexOf(',');
 
                         IRes1DReach reach = null;
 
                         string branchName = string.Empty;
                         //For each branch separated with comma
-                        while (it >= 0)
+                        while (commaIndex >= 0)
                         {
-                            branchName = quantityID.Substring(0, it).Trim();
-                            string locationAlias = quantityID.Substring(it + 1).Trim();
+                            branchName = quantityID.Substring(0, commaIndex).Trim();
+                            string locationAlias = quantityID.Substring(commaIndex + 1).Trim();
                             dataItem.ItemTypeGroup = ItemTypeGroup.ReachItem;
 
                             for (int j = 0; j < _resultData.Reaches.Count; j++)
@@ -1004,7 +1004,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             if (reach != null)
                                 break;
 
-                            it = quantityID.IndexOf(',', it + 1);
+                            commaIndex = quantityID.IndexOf(',', commaIndex + 1);
                         }
 
                         if (reach == null)

@@ -53,10 +53,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             // Only closes the file when this call opened it, so a caller that already had it open
             // keeps it open.
-            var isOpen = OpenDfsFile();
+            var closeFile = OpenDfsFile();
             var reader = new DataReaderRandom(_resultData, this);
             reader.ReadData(diagnostics);
-            if (isOpen)
+            if (closeFile)
             {
                 CloseDfsFile();
             }

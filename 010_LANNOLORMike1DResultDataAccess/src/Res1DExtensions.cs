@@ -152,7 +152,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 }
 
                 //Interpolate widths
-                var interp = (gp.Chainage - ((IRes1DGridPoint)before).Chainage) / (((IRes1DGridPoint)after).Chainage - ((IRes1DGridPoint)before).Chainage);
+                var interp = (gp.Chainage - before.Chainage) / (after.Chainage - before.Chainage);
                 var widthLeft = (1 - interp) * widthLeftBefore + interp * widthLeftAfter;
                 var widthRight = (1 - interp) * widthRightBefore + interp * widthRightAfter;
 

@@ -126,7 +126,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
                 try
                 {
-                    ((IDfsFileIO) _dfsFile).Close();
+                    _dfsFile.Close();
                 }
                 catch 
                 {
@@ -236,7 +236,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     IDynamicItem dynamicItem = _dynamicItems[j];
                     float[] floatBuf = _floatWriteBuffer[j];
                     dynamicItem.GetData(i, floatBuf);
-                    (_dfsFile as IDfsFileIO).WriteItemTimeStepNext(secondsFromStart, floatBuf);
+                    _dfsFile.WriteItemTimeStepNext(secondsFromStart, floatBuf);
                 }
             }
         }
@@ -352,18 +352,18 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 _dynamicItems[itemIndex] = ndi;
                 // Name, unit and value type come from the first data item, so all items grouped
                 // under one quantity are assumed to share them.
-                IDataItem null_dataItem = ngdii.DataItems[0];
-                var itemName = null_dataItem.Quantity.Id;
-                ndi.QuantityDescription = null_dataItem.Quantity.Description;
+                IDataItem firstItem = ngdii.DataItems[0];
+                var itemName = firstItem.Quantity.Id;
+                ndi.QuantityDescription = firstItem.Quantity.Description;
 
-                var eumQuantity = null_dataItem.Quantity.EumQuantity;
+                var eumQuantity = firstItem.Quantity.EumQuantity;
                 bool userUnit = useUbgUnits && eumQuantity.HasUserUnit();
                 DfsDynamicItemBuilder itemBuilder = builder.CreateDynamicItemBuilder();
                 itemBuilder.Set(itemName, eumQuantity, DfsSimpleType.Float);
-                itemBuilder.SetValueType(ToDfs(null_dataItem.Quantity.TimeValueType));
+                itemBuilder.SetValueType(ToDfs(firstItem.Quantity.TimeValueType));
                 itemBuilder.SetAxis(factory.CreateAxisDummy(ngdii.DataItems.Count));
                 if (userUnit)
-                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, null_dataItem.Quantity.EumQuantity.Unit);
+                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, firstItem.Quantity.EumQuantity.Unit);
                 builder.AddDynamicItem(itemBuilder.GetDynamicItemInfo());
             }
 
@@ -375,19 +375,19 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     IndexList = rgdii.Indices
                 };
                 _dynamicItems[itemIndex] = rdi;
-                IDataItem gp_dataItem = rgdii.DataItems[0];
-                var itemName = gp_dataItem.Quantity.Id;
-                rdi.QuantityDescription = gp_dataItem.Quantity.Description;
-                rdi.ItemId = gp_dataItem.ItemId;
+                IDataItem firstItem = rgdii.DataItems[0];
+                var itemName = firstItem.Quantity.Id;
+                rdi.QuantityDescription = firstItem.Quantity.Description;
+                rdi.ItemId = firstItem.ItemId;
 
-                var eumQuantity = gp_dataItem.Quantity.EumQuantity;
+                var eumQuantity = firstItem.Quantity.EumQuantity;
                 bool userUnit = useUbgUnits && eumQuantity.HasUserUnit();
                 DfsDynamicItemBuilder itemBuilder = builder.CreateDynamicItemBuilder();
                 itemBuilder.Set(itemName, eumQuantity, DfsSimpleType.Float);
-                itemBuilder.SetValueType(ToDfs(gp_dataItem.Quantity.TimeValueType));
+                itemBuilder.SetValueType(ToDfs(firstItem.Quantity.TimeValueType));
                 itemBuilder.SetAxis(factory.CreateAxisDummy(rgdii.Size));
                 if (userUnit)
-                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, gp_dataItem.Quantity.EumQuantity.Unit);
+                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, firstItem.Quantity.EumQuantity.Unit);
                 builder.AddDynamicItem(itemBuilder.GetDynamicItemInfo());
             }
 
@@ -399,19 +399,19 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     IndexList = cgdii.Indices
                 };
                 _dynamicItems[itemIndex] = cdi;
-                IDataItem c_dataItem = cgdii.DataItems[0];
-                var itemName = c_dataItem.Quantity.Id;
-                cdi.QuantityDescription = c_dataItem.Quantity.Description;
-                cdi.ItemId = c_dataItem.ItemId;
+                IDataItem firstItem = cgdii.DataItems[0];
+                var itemName = firstItem.Quantity.Id;
+                cdi.QuantityDescription = firstItem.Quantity.Description;
+                cdi.ItemId = firstItem.ItemId;
 
-                var eumQuantity = c_dataItem.Quantity.EumQuantity;
+                var eumQuantity = firstItem.Quantity.EumQuantity;
                 bool userUnit = useUbgUnits && eumQuantity.HasUserUnit();
                 DfsDynamicItemBuilder itemBuilder = builder.CreateDynamicItemBuilder();
                 itemBuilder.Set(itemName, eumQuantity, DfsSimpleType.Float);
-                itemBuilder.SetValueType(ToDfs(c_dataItem.Quantity.TimeValueType));
+                itemBuilder.SetValueType(ToDfs(firstItem.Quantity.TimeValueType));
                 itemBuilder.SetAxis(factory.CreateAxisDummy(cgdii.DataItems.Count));
                 if (userUnit)
-                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, c_dataItem.Quantity.EumQuantity.Unit);
+                    itemBuilder.SetUnitConversion(UnitConversionType.FreeConversion, firstItem.Quantity.EumQuantity.Unit);
                 builder.AddDynamicItem(itemBuilder.GetDynamicItemInfo());
             }
 
@@ -690,14 +690,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
         private void AddStaticItem(DfsBuilder builder, string name, eumQuantity eumquantity, Array arrayData, bool doUnitConversion = true)
         {
-            IDfsStaticItem i = new DfsFactory().CreateStaticItem(name, eumquantity, arrayData);
+            IDfsStaticItem staticItem = new DfsFactory().CreateStaticItem(name, eumquantity, arrayData);
             if (doUnitConversion && _unitProvider != null)
             {
                 eumUnit outUnit = _unitProvider.GetUserUnit(name, eumquantity.Item);
                 if (Util.CandoUnitConversion(outUnit, eumquantity.Unit))
-                    i.SetUnitConversion(UnitConversionType.FreeConversion, outUnit);
+                    staticItem.SetUnitConversion(UnitConversionType.FreeConversion, outUnit);
             }
-            builder.AddStaticItem(i);
+            builder.AddStaticItem(staticItem);
         }
 
         /// <summary>
@@ -868,11 +868,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     var ouGroundLevels = new List<float>(noo);
                     for (int i = 0; i < numberOfNodes; i++)
                     {
-                        IRes1DOutlet oulet = _resultData.Nodes[i] as IRes1DOutlet;
-                        if (oulet != null)
+                        IRes1DOutlet outlet = _resultData.Nodes[i] as IRes1DOutlet;
+                        if (outlet != null)
                         {
-                            ouBottomLevels.Add((float)oulet.BottomLevel);
-                            ouGroundLevels.Add((float)oulet.GroundLevel);
+                            ouBottomLevels.Add((float)outlet.BottomLevel);
+                            ouGroundLevels.Add((float)outlet.GroundLevel);
                         }
                     }
                     AddStaticItem(builder, "OutletBottomLevels", eumQuantity.Create(eumItem.eumIBedLevel, eumUnit.eumUmeter), ouBottomLevels.ToArray(), true);
@@ -888,12 +888,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     var bGroundLevels = new List<float>(nb);
                     for (int i = 0; i < numberOfNodes; i++)
                     {
-                        IRes1DBasin bason = _resultData.Nodes[i] as IRes1DBasin;
-                        if (bason != null)
+                        IRes1DBasin basin = _resultData.Nodes[i] as IRes1DBasin;
+                        if (basin != null)
                         {
-                            bBottomLevels.Add((float)bason.BottomLevel);
-                            bCriticalLevels.Add((float)bason.CriticalLevel);
-                            bGroundLevels.Add((float)bason.GroundLevel);
+                            bBottomLevels.Add((float)basin.BottomLevel);
+                            bCriticalLevels.Add((float)basin.CriticalLevel);
+                            bGroundLevels.Add((float)basin.GroundLevel);
                         }
                     }
                     AddStaticItem(builder, "BasinBottomLevels", eumQuantity.Create(eumItem.eumIBedLevel, eumUnit.eumUmeter), bBottomLevels.ToArray(), true);
@@ -1031,7 +1031,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             else if (reach.GridPoints[gp] is IRes1DStructureGridPoint)
                             {
                                 // StructurePoint
-                                gridTypes[gp] = 4;
+                                gridTypes[gp] = (int)GridPointTypes.StructurePoint;
                                 var sgp = (IRes1DStructureGridPoint)reach.GridPoints[gp];
                                 structureSubTypeCount.Add(sgp.Structures.Count);
                                 foreach (var structure in sgp.Structures)
@@ -1968,7 +1968,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected bool PeakStaticItemNext(string name)
         {
             if (_lastReadItem == null)
-                _lastReadItem = (_dfsFile as IDfsFileStaticIO).ReadStaticItemNext();
+                _lastReadItem = _dfsFile.ReadStaticItemNext();
             if (_lastReadItem == null)
                 return false;
             return _lastReadItem.Name == name;
@@ -1983,7 +1983,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected string PeakStaticItemNameNext()
         {
             if (_lastReadItem == null)
-                _lastReadItem = (_dfsFile as IDfsFileStaticIO).ReadStaticItemNext();
+                _lastReadItem = _dfsFile.ReadStaticItemNext();
             if (_lastReadItem == null)
                 return null;
             return _lastReadItem.Name;
@@ -2004,7 +2004,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         protected IDfsStaticItem ReadStaticItemNext(string name, IDiagnostics diagnostics, bool doUnitconversion = true)
         {
             if (_lastReadItem == null)
-                _lastReadItem = (_dfsFile as IDfsFileStaticIO).ReadStaticItemNext();
+                _lastReadItem = _dfsFile.ReadStaticItemNext();
             if (_lastReadItem == null)
             {
                 if (_readMode == Res1DReadModes.ReadAndProcessAllItems)
@@ -2023,7 +2023,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     // assuming new items where appended so we can skip unknown items until we found the item
                     while (_lastReadItem != null && _lastReadItem.Name != name)
                     {
-                        _lastReadItem = (_dfsFile as IDfsFileStaticIO).ReadStaticItemNext();
+                        _lastReadItem = _dfsFile.ReadStaticItemNext();
                     }
 
                     if (_lastReadItem == null)
@@ -2242,7 +2242,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 // only for nodes of that type, in node order. The counters start at -1 and are
                 // incremented before use.
                 int count_mh = -1;
-                int count_oulet = -1;
+                int count_outlet = -1;
                 int count_basin = -1;
                 int count_s = -1;
                 for (int i = 0; i < numberOfNodes; i++)
@@ -2268,12 +2268,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                             node = manhole;
                             break;
                         case NodeTypes.Outlet:
-                            count_oulet++;
-                            node = new Res1DOutlet { BottomLevel = GetFloat(ouBottomLevels, count_oulet), GroundLevel = GetFloat(ouGroundLevels, count_oulet) };
+                            count_outlet++;
+                            node = new Res1DOutlet { BottomLevel = GetFloat(ouBottomLevels, count_outlet), GroundLevel = GetFloat(ouGroundLevels, count_outlet) };
                             break;
                         case NodeTypes.StructureOutlet:
-                            count_oulet++;
-                            node = new Res1DStructureOutlet { BottomLevel = GetFloat(ouBottomLevels, count_oulet), GroundLevel = GetFloat(ouGroundLevels, count_oulet) };
+                            count_outlet++;
+                            node = new Res1DStructureOutlet { BottomLevel = GetFloat(ouBottomLevels, count_outlet), GroundLevel = GetFloat(ouGroundLevels, count_outlet) };
                             break;
                         case NodeTypes.Basin:
                             count_basin++;
@@ -2864,17 +2864,17 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     {
                         foreach (IRes1DNode node in _resultData.Nodes)
                         {
-                            IRes1DSewerNode manhole = node as IRes1DSewerNode;
-                            if (manhole != null)
+                            IRes1DSewerNode sewerNode = node as IRes1DSewerNode;
+                            if (sewerNode != null)
                             {
                                 double v;
                                 if (criticalLevelsNetwork.GetValue(node.Id, out v))
                                 {
-                                    manhole.CriticalLevel = v;
+                                    sewerNode.CriticalLevel = v;
                                 }
                                 else
                                 {
-                                    manhole.CriticalLevel = manhole.GroundLevel;
+                                    sewerNode.CriticalLevel = sewerNode.GroundLevel;
                                 }
                             }
                         }
@@ -3137,12 +3137,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                         {
                             if (numContained > 0)
                             {
-                                DataItemReachCollection dataItem = new DataItemReachCollection(allDataItems);
+                                DataItemReachCollection reachCollection = new DataItemReachCollection(allDataItems);
                                 // Contained is set only when some reaches are filtered out; null
                                 // means every reach takes its values.
                                 if (numContained != allDataItems.Count)
-                                    dataItem.Contained = contained;
-                                _dynamicItems[iitem] = dataItem;
+                                    reachCollection.Contained = contained;
+                                _dynamicItems[iitem] = reachCollection;
                                 _contained[iitem] = true;
                             }
                         }
@@ -3478,7 +3478,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 {
                     IDataItem dataItem = DataItems[i];
                     if (dataItem != null)
-                        array[i] = (float)dataItem.GetValue(timestepIndex, 0);
+                        array[i] = dataItem.GetValue(timestepIndex, 0);
                 }
             }
 
@@ -3572,13 +3572,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
             public int[] GetReachGridPointCount()
             {
-                int[] dataSet = new int[DataItems.Count];
+                int[] counts = new int[DataItems.Count];
                 for (int i = 0; i < DataItems.Count; i++)
                 {
                     IDataItem dataItem = DataItems[i];
-                    dataSet[i] = dataItem.NumberOfElements;
+                    counts[i] = dataItem.NumberOfElements;
                 }
-                return dataSet;
+                return counts;
             }
 
             public void GetStartEndChainages(IResultData resultData, out float[] chainages, out float[] chainagesEnd)
@@ -3613,7 +3613,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                     {
                         for (int k = 0; k < dataItem.NumberOfElements; k++)
                         {
-                            array[j] = (float)dataItem.GetValue(timestepIndex, k);
+                            array[j] = dataItem.GetValue(timestepIndex, k);
                             j++;
                         }
                     }

@@ -362,8 +362,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         bool foundMatch = false;
         if (i < ResCheck.Nodes.Count)
         {
-          int j = i;
-          IRes1DNode locationNode2 = ResCheck.Nodes[j];
+          IRes1DNode locationNode2 = ResCheck.Nodes[i];
           foundMatch = string.Equals(locationNode.Id, locationNode2.Id, comparison);
         }
 
@@ -432,9 +431,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             {
               _nodeMatchMap[i] = minDistIndex;
               matchedNodes[minDistIndex] = true;
-              var nodeCl = minDistLocation;
               if (nodeCloseErrors < 100)
-                PrintLine(MsgLevels.Warn, "Node  no " + i.ToString() + " is compared to node  with other name(" + node1.Id + " != " + nodeCl.Id + ")");
+                PrintLine(MsgLevels.Warn, "Node  no " + i.ToString() + " is compared to node  with other name(" + node1.Id + " != " + minDistLocation.Id + ")");
               else if (nodeCloseErrors == 100)
                 PrintLine(MsgLevels.Warn, "Disabling warning: Node no {i} is compared to node with  other name");
               nodeCloseErrors++;
@@ -473,8 +471,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         bool foundMatch = false;
         if (i < ResCheck.Reaches.Count)
         {
-          int i1 = i;
-          IRes1DReach reachGeo1 = ResCheck.Reaches[i1];
+          IRes1DReach reachGeo1 = ResCheck.Reaches[i];
           // Reaches without grid points are treated as starting at chainage 0. This avoids calling
           // StartChainage on an empty list.
           double st0 = reachGeo.GridPoints.Count > 0 ? reachGeo.StartChainage() : 0;
@@ -484,9 +481,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
 
         if (foundMatch)
         {
-          int i1 = i;
-          _reachMatchMap[i] = i1;
-          matchedReaches[i1] = true;
+          _reachMatchMap[i] = i;
+          matchedReaches[i] = true;
         }
         else
         {
@@ -571,9 +567,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
               _reachMatchMap[i] = minDistIndex;
               matchedReaches[minDistIndex] = true;
 
-              var reachcl = minDistreach;
               if (reachCloseErrors < 100)
-                PrintLine(MsgLevels.Warn, "reach no " + i.ToString() + " is compared to reach with other name(" + reach.Id + " != " + reachcl.Id + ")");
+                PrintLine(MsgLevels.Warn, "reach no " + i.ToString() + " is compared to reach with other name(" + reach.Id + " != " + minDistreach.Id + ")");
               else if (reachCloseErrors == 100)
                 PrintLine(MsgLevels.Warn, "Disabling warning: reach no {i} is compared to reach with other name");
               reachCloseErrors++;
@@ -605,8 +600,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         }
 
         IRes1DReach reachCheck = ResCheck.Reaches[_reachMatchMap[i]];
-        bool num = reachGeo.GridPoints.Count == reachCheck.GridPoints.Count;
-        if (!num)
+        bool sameGridPointCount = reachGeo.GridPoints.Count == reachCheck.GridPoints.Count;
+        if (!sameGridPointCount)
         {
           if (reachGeoGridPointsErrors < 100)
           {
@@ -742,11 +737,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
       bool foundData = false;
       // Loops run over the shorter count but index through the maps, which are sized to the
       // reference. Reference entries beyond the check file's count are not compared.
-      for (int reachGeo = 0; reachGeo < Math.Min(ResRef.Reaches.Count, ResCheck.Reaches.Count); reachGeo++)
+      for (int reachIndex = 0; reachIndex < Math.Min(ResRef.Reaches.Count, ResCheck.Reaches.Count); reachIndex++)
       {
-        if (_reachMatchMap[reachGeo] >= 0)
+        if (_reachMatchMap[reachIndex] >= 0)
         {
-          var diffData = CheckReachQuantity(ResRef.Reaches[reachGeo], ResCheck.Reaches[_reachMatchMap[reachGeo]], quantity1, quantity2);
+          var diffData = CheckReachQuantity(ResRef.Reaches[reachIndex], ResCheck.Reaches[_reachMatchMap[reachIndex]], quantity1, quantity2);
           if (diffData != null)
           {
             result.UpdateIfLarger(diffData);
@@ -755,11 +750,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         }
       }
 
-      for (int node = 0; node < Math.Min(ResRef.Nodes.Count, ResCheck.Nodes.Count); node++)
+      for (int nodeIndex = 0; nodeIndex < Math.Min(ResRef.Nodes.Count, ResCheck.Nodes.Count); nodeIndex++)
       {
-        if (_nodeMatchMap[node] >= 0)
+        if (_nodeMatchMap[nodeIndex] >= 0)
         {
-          var diffData = CheckNodeQuantity(ResRef.Nodes[node], ResCheck.Nodes[_nodeMatchMap[node]], quantity1, quantity2);
+          var diffData = CheckNodeQuantity(ResRef.Nodes[nodeIndex], ResCheck.Nodes[_nodeMatchMap[nodeIndex]], quantity1, quantity2);
           if (diffData != null)
           {
             result.UpdateIfLarger(diffData);
@@ -769,9 +764,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
       }
 
       // Catchments are paired by position only, with no ID matching.
-      for (int catchment = 0; catchment < Math.Min(ResRef.Catchments.Count, ResCheck.Catchments.Count); catchment++)
+      for (int catchmentIndex = 0; catchmentIndex < Math.Min(ResRef.Catchments.Count, ResCheck.Catchments.Count); catchmentIndex++)
       {
-        var diffData = CheckCatchmentQuantity(ResRef.Catchments[catchment], ResCheck.Catchments[catchment], quantity1, quantity2);
+        var diffData = CheckCatchmentQuantity(ResRef.Catchments[catchmentIndex], ResCheck.Catchments[catchmentIndex], quantity1, quantity2);
         if (diffData != null)
         {
           result.UpdateIfLarger(diffData);

@@ -86,9 +86,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             var list = new List<INetworkReachDataDouble>();
 
-            foreach (var networkData1 in networkData.ReachData)
+            foreach (var reachData in networkData.ReachData)
             {
-                list.Add(networkData1);
+                list.Add(reachData);
             }
 
             return list.ToArray();
@@ -98,9 +98,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             var list = new List<IReachLocationValueDouble>();
 
-            foreach (var networkReachDataDouble in reachData.Values)
+            foreach (var locationValue in reachData.Values)
             {
-                list.Add(networkReachDataDouble);
+                list.Add(locationValue);
             }
 
             return list.ToArray();

@@ -190,14 +190,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
         {
             double minDiff = Double.MaxValue;
             int bestIndex = -1;
-            for (int timeStepIndex = 0; timeStepIndex < dataItem.NumberOfElements; timeStepIndex++)
+            for (int elementIndex = 0; elementIndex < dataItem.NumberOfElements; elementIndex++)
             {
                 // IndexList maps an element to its grid point index in the reach.
-                double diff = Math.Abs(reach.GridPoints[dataItem.IndexList[timeStepIndex]].Chainage - chainage);
+                double diff = Math.Abs(reach.GridPoints[dataItem.IndexList[elementIndex]].Chainage - chainage);
                 if (diff < minDiff)
                 {
                     minDiff = diff;
-                    bestIndex = timeStepIndex;
+                    bestIndex = elementIndex;
                 }
             }
 

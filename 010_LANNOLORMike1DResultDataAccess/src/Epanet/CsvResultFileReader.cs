@@ -37,11 +37,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 {
                     //cfs, gpm, mgd, imgd, afd
                     case 0: case 1: case 2: case 3: case 4:
-                        return 0;
+                        return (int)PressureUnits.PSI;
 
                     //lps, lpm, mld, cmh, cmd
                     case 5: case 6: case 7: case 8: case 9:
-                        return 2;
+                        return (int)PressureUnits.KM;
                 }
                 return -1;
             }

@@ -541,7 +541,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             // With 10 nodes, 5 links and 2 species, a step is 2*10*4 + 2*5*4 = 120 bytes; item 3
             // (first link species) starts 80 bytes in, so step 2 sits at 2*120 + 80 past the
             // prolog.
-            long dynPartPos = (long)indexOfTimeStep * (long)tsSize + itemDef.OffsetPerPeriod;
+            long dynPartPos = (long)indexOfTimeStep * tsSize + itemDef.OffsetPerPeriod;
             _fileStream.Seek(locP + dynPartPos, SeekOrigin.Begin);
             var iValues = new float[noEI];
             for (int i = 0; i < noEI; i++)

@@ -129,19 +129,19 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
             // On a magic-number error the model is still built, and the exception is thrown
             // afterwards. Callers catching it get nodes and reaches but no derived properties.
-            EpanetError en = _epanetResultFile.ReadResultFileHeader(1);
-            if (en == EpanetError.FErrNone || en == EpanetError.FErrMagicnum)
+            EpanetError error = _epanetResultFile.ReadResultFileHeader(1);
+            if (error == EpanetError.FErrNone || error == EpanetError.FErrMagicnum)
             {
                 HandleUnitSystem();
 
                 HandleResultDataSet();
 
-                if (en == EpanetError.FErrMagicnum)
-                    throw new EpanetResultFileException(en, EpanetErrorC.EpanetErrorToString(en));
+                if (error == EpanetError.FErrMagicnum)
+                    throw new EpanetResultFileException(error, EpanetErrorC.EpanetErrorToString(error));
             }
             else
             {
-                throw new EpanetResultFileException(en, EpanetErrorC.EpanetErrorToString(en));
+                throw new EpanetResultFileException(error, EpanetErrorC.EpanetErrorToString(error));
             }
 
             _resultData.GenerateDerivedProperties();
@@ -169,7 +169,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                         case 2:
                         case 3:
                         case 4:
-                            _targetPressureUnitSystem = 0;
+                            _targetPressureUnitSystem = (int)PressureUnits.PSI;
                             break;
                         //SI
                         case 5:
@@ -177,7 +177,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                         case 7:
                         case 8:
                         case 9:
-                            _targetPressureUnitSystem = 2;
+                            _targetPressureUnitSystem = (int)PressureUnits.KM;
                             break;
                         // These targets have no flow unit of their own in FlowUnit. They are
                         // remapped to indices 5 or 0 so that flow, head and velocity units
@@ -185,11 +185,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                         case 10:
                         case 12:
                             _targetFlowUnitSystem = 5;
-                            _targetPressureUnitSystem = 2;
+                            _targetPressureUnitSystem = (int)PressureUnits.KM;
                             break;
                         case 11:
                             _targetFlowUnitSystem = 0;
-                            _targetPressureUnitSystem = 0;
+                            _targetPressureUnitSystem = (int)PressureUnits.PSI;
                             break;
                     }
                     // Any target value not in the switch still sets _unitConvert. Its pressure
@@ -279,9 +279,9 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         {
             switch (_unitConvert && !original ? _targetPressureUnitSystem : _epanetResultFile.PressureUnitsOption)
             {
-                case 0: return eumUnit.eumUpsi;
-                case 1: return eumUnit.eumUkiloPascal;
-                case 2: return eumUnit.eumUmetresOfWater;
+                case (int)PressureUnits.PSI: return eumUnit.eumUpsi;
+                case (int)PressureUnits.KPA: return eumUnit.eumUkiloPascal;
+                case (int)PressureUnits.KM: return eumUnit.eumUmetresOfWater;
             }
             return eumUnit.eumUUnitUndefined;
         }
@@ -389,11 +389,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
             var conn = _resultData.Connection;
 
-            var now = DateTime.Today;
+            var refStart = DateTime.Today;
             if (conn.Options.ContainsKey("starttime"))
-                now = (DateTime)conn.Options["starttime"];
+                refStart = (DateTime)conn.Options["starttime"];
 
-            return now.AddSeconds(start);
+            return refStart.AddSeconds(start);
         }
 
         private ItemTypeGroup GetItemTypeGroup(EpanetResultFile.ItemType it)

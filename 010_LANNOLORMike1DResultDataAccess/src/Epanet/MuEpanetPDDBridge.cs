@@ -322,12 +322,12 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 float.TryParse(row[2] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out reqDemand);
                 float delDemand;
                 float.TryParse(row[3] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out delDemand);
-                var demand = float.NaN;
-                float.TryParse(row[4] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out demand);
+                var demandPercentage = float.NaN;
+                float.TryParse(row[4] as string, NumberStyles.Any, CultureInfo.InvariantCulture, out demandPercentage);
 
                 totalDemandReq.TimeData.Add(DoUnitConversion(reqDemand, totalDemandReq.Quantity));
                 totalDemandDel.TimeData.Add(DoUnitConversion(delDemand, totalDemandDel.Quantity));
-                totalDemandPercentage.TimeData.Add(DoUnitConversion(demand, totalDemandPercentage.Quantity));
+                totalDemandPercentage.TimeData.Add(DoUnitConversion(demandPercentage, totalDemandPercentage.Quantity));
             }
         }
 

@@ -365,10 +365,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 ResxResultFile.ResxItemType itemType = GetItemType(itemNo);
 
-                bool hasNull;
+                bool isTank;
 
                 if (itemType != ResxResultFile.ResxItemType.Undefined &&
-                    GetItemTypeGroup(itemType, out hasNull) == ItemTypeGroup.ReachItem)
+                    GetItemTypeGroup(itemType, out isTank) == ItemTypeGroup.ReachItem)
                 {
                     bool atLeastOneAdded = false;
                     // Indexed by reach position. Every reach is a pump, so this equals the pump's
@@ -528,14 +528,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         private IRes1DNode CreateNodeDataset(string nodeID, NodeType nodeType, EpanetInpFileReader inpReader)
         {
             //Coordinate
-            ICoordinate coodinate = inpReader?.GetNodeCoordinate(nodeID);
+            ICoordinate coordinate = inpReader?.GetNodeCoordinate(nodeID);
 
             var node = new EpanetNode
             {
                 Id = nodeID,
                 Type = nodeType,
-                XCoordinate = coodinate?.X ?? double.NaN,
-                YCoordinate = coodinate?.Y ?? double.NaN
+                XCoordinate = coordinate?.X ?? double.NaN,
+                YCoordinate = coordinate?.Y ?? double.NaN
             };
 
             return node;
@@ -650,7 +650,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
                 default:
                     // An unknown flow code gives 0, which is not one of the listed units.
-                    return 0;
+                    return eumUnit.eumUUnitUndefined;
             }
         }
 
@@ -675,7 +675,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     return eumUnit.eumUm3;
 
                 default:
-                    return 0;
+                    return eumUnit.eumUUnitUndefined;
             }
         }
 

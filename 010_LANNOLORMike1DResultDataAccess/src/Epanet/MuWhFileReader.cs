@@ -197,11 +197,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             _whStreamReader = new StreamReader(new FileStream(_filePath, FileMode.Open, FileAccess.Read), new UTF8Encoding(false));
             try
             {
-                var flag = ReadWhFile();
+                var errorCount = ReadWhFile();
                 // Post-processing runs before the result is returned, so LinkEndNodes is filled
-                // even when flag is non-zero.
+                // even when errorCount is non-zero.
                 _ProcessedData();
-                return flag == 0;
+                return errorCount == 0;
             }
             finally
             {
@@ -363,7 +363,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         /// </summary>
         private int ReadWhFile()
         {
-            var flag = WhSectionType.Undefined;
+            var currentSection = WhSectionType.Undefined;
             var errorCount = 0;
             // Process lines from opened file
             string lineStr;
@@ -382,7 +382,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 var currentToken = fieldValues[0];
                 #region Check if section changed
                 // A leading '[' marks a section header. An unknown header is skipped without
-                // resetting flag, so the lines that follow are still read as part of the previous
+                // resetting currentSection, so the lines that follow are still read as part of the previous
                 // section.
                 if (currentToken.StartsWith("["))
                 {
@@ -393,15 +393,15 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     {
                         continue;
                     }
-                    flag = sectionMatched;
+                    currentSection = sectionMatched;
                     // [END] stops reading, so anything after it is ignored.
-                    if (flag == WhSectionType.End)
+                    if (currentSection == WhSectionType.End)
                         break;
                     continue;
                 }
                 #endregion
                 #region Process line
-                switch (flag)
+                switch (currentSection)
                 {
                     #region 1. Nodes
                     case WhSectionType.Nodes:
@@ -413,19 +413,19 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                                 break;
                             }
                             int num;
-                            bool flag2 = int.TryParse(fieldValues[0], out num);
+                            bool parsed = int.TryParse(fieldValues[0], out num);
 
                             var nodeName = fieldValues[1];
 
                             // Later rows with the same index overwrite earlier ones. Only this
                             // index-to-name map links branch end indices back to node names.
-                            if (flag2) _nodeIndexDict[num] = nodeName;
+                            if (parsed) _nodeIndexDict[num] = nodeName;
 
-                            flag2 = int.TryParse(fieldValues[2], out num);
+                            parsed = int.TryParse(fieldValues[2], out num);
                             // Node types 21 and 22 are tanks and any other value is a junction. If
                             // the parse fails num is 0, so the node is counted as a junction.
-                            var flag3 = num == 21 || num == 22;
-                            if (flag3)
+                            var isTank = num == 21 || num == 22;
+                            if (isTank)
                             {
                                 TankIds.Add(nodeName);
                             }
@@ -435,20 +435,20 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                             }
 
                             // Check and get coordinates
-                            double num3;
-                            double num4;
+                            double x;
+                            double y;
                             // The invariant culture makes a '.' decimal separator work on any
                             // machine locale. A row with bad coordinates still records its id and
                             // type but gets no coordinate, so the node stays off the map.
-                            if (!double.TryParse(fieldValues[3], NumberStyles.Any, CultureInfo.InvariantCulture, out num3) ||
-                                !double.TryParse(fieldValues[4], NumberStyles.Any, CultureInfo.InvariantCulture, out num4))
+                            if (!double.TryParse(fieldValues[3], NumberStyles.Any, CultureInfo.InvariantCulture, out x) ||
+                                !double.TryParse(fieldValues[4], NumberStyles.Any, CultureInfo.InvariantCulture, out y))
                             {
                                 break;
                             }
                             var coord = new Coordinate()
                             {
-                                X = num3,
-                                Y = num4
+                                X = x,
+                                Y = y
                             };
                             _nodeCoordinates[nodeName] = coord;
                             break;
@@ -470,8 +470,8 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                             // yet its end indices and length are still recorded below. Types 2 and
                             // 3 both count as valves and type 1 as a pipe. Nothing in this reader
                             // adds to PumpsIds, so MaxLinks counts only pipes and valves.
-                            var flag2 = int.TryParse(fieldValues[2], out num);
-                            if (flag2 && num == 3)
+                            var parsed = int.TryParse(fieldValues[2], out num);
+                            if (parsed && num == 3)
                             {
                                 ValveIds.Add(linkName);
                             }
@@ -489,17 +489,17 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                                 PipeIds.Add(linkName);
                             }
 
-                            int num2;
-                            int num3;
-                            if (int.TryParse(fieldValues[3], out num2) && int.TryParse(fieldValues[4], out num3))
+                            int fromIndex;
+                            int toIndex;
+                            if (int.TryParse(fieldValues[3], out fromIndex) && int.TryParse(fieldValues[4], out toIndex))
                             {
-                                _linkEndNodeIndexDict[linkName] = new int[2] { num2, num3 };
+                                _linkEndNodeIndexDict[linkName] = new int[2] { fromIndex, toIndex };
                             }
 
-                            double num4;
-                            if (double.TryParse(fieldValues[5], NumberStyles.Any, CultureInfo.InvariantCulture, out num4))
+                            double length;
+                            if (double.TryParse(fieldValues[5], NumberStyles.Any, CultureInfo.InvariantCulture, out length))
                             {
-                                _linkLenDict[linkName] = num4;
+                                _linkLenDict[linkName] = length;
                             }
                             break;
                         }

@@ -586,10 +586,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         {
             // Each quantity is created with its target unit (original = false), so it already
             // reflects any conversion set up by HandleUnitSystem.
-            _headQuantity = new Quantity("Water hammer Head", "Head", (eumItem)100372, HeadUnit(false));
-            _pressureQuantity = new Quantity("Water hammer Pressure", "Pressure", (eumItem)100450, PressureUnit(false));
+            _headQuantity = new Quantity("Water hammer Head", "Head", eumItem.eumIHead, HeadUnit(false));
+            _pressureQuantity = new Quantity("Water hammer Pressure", "Pressure", eumItem.eumIPressure, PressureUnit(false));
             _flowQuantity = new Quantity("Water hammer Flow", "Flow", (eumItem)100430, FlowUnit(false));
-            _velocityQuantity = new Quantity("Water hammer Velocity", "Velocity", (eumItem)100016, VelocityUnit(false));
+            _velocityQuantity = new Quantity("Water hammer Velocity", "Velocity", eumItem.eumIVelocity, VelocityUnit(false));
             //result items
             System.Diagnostics.Stopwatch stopWatch = System.Diagnostics.Stopwatch.StartNew();
 
@@ -670,48 +670,48 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     // ReadData reports the error.
                     List<int> gridPointIndex = _riverId2GridPointIndex[reach.Id];
                     //head
-                    float[] whHeadValues = gridPointIndex.ConvertAll(item => resultItem[item].HGL).ToArray();
-                    CorrectDataItemValues(whHeadValues);
+                    float[] whValues = gridPointIndex.ConvertAll(item => resultItem[item].HGL).ToArray();
+                    CorrectDataItemValues(whValues);
                     IDataItem di = reach.GetDataItem(_headQuantity);
                     if (di != null)
                     {
                         // Head values are cleaned of NaN or infinity before conversion, and are
                         // converted only when the reach has a head item.
-                        DoUnitConversion(whHeadValues, _headQuantity);
-                        di.TimeData.Add(whHeadValues);
+                        DoUnitConversion(whValues, _headQuantity);
+                        di.TimeData.Add(whValues);
                     }
 
                     //pressure
                     di = reach.GetDataItem(_pressureQuantity);
                     if (di != null)
                     {
-                        whHeadValues = gridPointIndex.ConvertAll(item => resultItem[item].Pressure).ToArray();
-                        CorrectDataItemValues(whHeadValues);
-                        DoUnitConversion(whHeadValues, di.Quantity);
-                        di.TimeData.Add(whHeadValues);
+                        whValues = gridPointIndex.ConvertAll(item => resultItem[item].Pressure).ToArray();
+                        CorrectDataItemValues(whValues);
+                        DoUnitConversion(whValues, di.Quantity);
+                        di.TimeData.Add(whValues);
                     }
 
                     //flow
                     di = reach.GetDataItem(_flowQuantity);
                     if (di != null)
                     {
-                        whHeadValues = gridPointIndex.ConvertAll(item => resultItem[item].Flow).ToArray();
-                        CorrectDataItemValues(whHeadValues);
+                        whValues = gridPointIndex.ConvertAll(item => resultItem[item].Flow).ToArray();
+                        CorrectDataItemValues(whValues);
                         // Flow is passed with isFlow = true, so it goes through the converter even
                         // when no target unit system was requested.
-                        DoUnitConversion(whHeadValues, di.Quantity, true);
-                        di.TimeData.Add(whHeadValues);
+                        DoUnitConversion(whValues, di.Quantity, true);
+                        di.TimeData.Add(whValues);
                     }
 
                     //velocity
                     di = reach.GetDataItem(_velocityQuantity);
                     if (di != null)
                     {
-                        whHeadValues = gridPointIndex.ConvertAll(item => resultItem[item].Velocity).ToArray();
+                        whValues = gridPointIndex.ConvertAll(item => resultItem[item].Velocity).ToArray();
 
-                        CorrectDataItemValues(whHeadValues);
-                        DoUnitConversion(whHeadValues, di.Quantity);
-                        di.TimeData.Add(whHeadValues);
+                        CorrectDataItemValues(whValues);
+                        DoUnitConversion(whValues, di.Quantity);
+                        di.TimeData.Add(whValues);
                     }
                 }
 
@@ -769,14 +769,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             switch (eumItemVal)
             {
                 case (eumItem)100430: // flow
-                case (eumItem)100089: // 100089 default demand
+                case eumItem.eumIWaterDemand: // 100089 default demand
                     {
                         if (_nodeDemandCnvter != null)
                             _nodeDemandCnvter.Convert(dataArray, 0.000001);
                         break;
                     }
 
-                case (eumItem)100450: // 100450 Pressure
+                case eumItem.eumIPressure: // 100450 Pressure
                 {
                     if (_nodePressureCnvter != null)
                         _nodePressureCnvter.Convert(dataArray, 0.000001);
@@ -784,14 +784,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 }
 
 
-                case (eumItem)100372: // 100372 // hydraulic head
+                case eumItem.eumIHead: // 100372 // hydraulic head
                 case (eumItem)100442://100442 = LiquidLevel;
                     {
                         if (_nodeHeadCnvter != null)
                             _nodeHeadCnvter.Convert(dataArray, 0.000001);
                         break;
                     }
-                case (eumItem)100016: // velocity
+                case eumItem.eumIVelocity: // velocity
                     {
                         if (_linkVelocityCnvter != null)
                             _linkVelocityCnvter.Convert(dataArray, 0.000001);
@@ -815,14 +815,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             switch (eumItemVal)
             {
                 case (eumItem)100430: // flow
-                case (eumItem)100089://100089 Demand
+                case eumItem.eumIWaterDemand://100089 Demand
                     {
                         if (_nodeDemandCnvter != null)
                             itemValue = (float)_nodeDemandCnvter.Convert(itemValue);
                         break;
                     }
 
-                case (eumItem)100450:// 100450 Pressure
+                case eumItem.eumIPressure:// 100450 Pressure
                     {
                         if (_nodePressureCnvter != null)
                             itemValue = (float)_nodePressureCnvter.Convert(itemValue);
@@ -830,14 +830,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     }
 
 
-                case (eumItem)100372: // 100372 // hydraulic head
+                case eumItem.eumIHead: // 100372 // hydraulic head
                 case (eumItem)100442://100442 = LiquidLevel;
                     {
                         if (_nodeHeadCnvter != null)
                             itemValue = (float)_nodeHeadCnvter.Convert(itemValue);
                         break;
                     }
-                case (eumItem)100016: // velocity
+                case eumItem.eumIVelocity: // velocity
                     {
                         if (_linkVelocityCnvter != null)
                             itemValue = (float)_linkVelocityCnvter.Convert(itemValue);
@@ -899,14 +899,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             }
         }
 
-        private DataItem CreateDataItem(bool vectorItem, Quantity quality, int indexInGroup)
+        private DataItem CreateDataItem(bool vectorItem, Quantity quantity, int indexInGroup)
         {
             // vectorItem is true for reach items with one value per grid point, and false for
             // single node values.
             return new DataItem(vectorItem)
             {
                 NumberWithinGroup = indexInGroup,
-                Quantity = quality
+                Quantity = quantity
             };
         }
 
@@ -947,10 +947,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         internal void HandleUnitSystem()
         {
             _unitConvert = false;
-            // Conversion is considered only when the parameter unit system is 1 and the connection
+            // Conversion is considered only when the parameter unit system is User and the connection
             // gives a "TargetUnitSystem" option. Otherwise the converters keep their earlier
             // values.
-            if (_resultData.Parameters.UnitSystem != (UnitSystem)1 ||
+            if (_resultData.Parameters.UnitSystem != UnitSystem.User ||
                 !_resultData.Connection.Options.ContainsKey("TargetUnitSystem"))
             {
                 return;
@@ -1097,28 +1097,28 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 // The source flow unit is always the same fixed unit, whatever FlowUnitsOption the
                 // file reports. Only the target depends on the options.
-                return (eumUnit)1800;
+                return eumUnit.eumUm3PerSec;
             }
             switch (_unitConvert ? _targetFlowUnitSystem : _whResultFile.FlowUnitsOption)
             {
                 case (int)FlowUnitsType.CFS:
-                    return (eumUnit)1801;
+                    return eumUnit.eumUft3PerSec;
                 case (int)FlowUnitsType.GPM:
-                    return (eumUnit)1818;
+                    return eumUnit.eumUGalPerMin;
                 case (int)FlowUnitsType.MGD:
-                    return (eumUnit)1803;
+                    return eumUnit.eumUMgalPerDay;
                 case (int)FlowUnitsType.IMGD:
-                    return (eumUnit)1823;
+                    return eumUnit.eumUMgalUKPerDay;
                 case (int)FlowUnitsType.AFD:
-                    return (eumUnit)1804;
+                    return eumUnit.eumUacftPerDay;
                 case (int)FlowUnitsType.LPS:
-                    return (eumUnit)1819;
+                    return eumUnit.eumUliterPerSec;
                 case (int)FlowUnitsType.LPM:
-                    return (eumUnit)1820;
+                    return eumUnit.eumUliterPerMin;
                 case (int)FlowUnitsType.CMH:
-                    return (eumUnit)1802;
+                    return eumUnit.eumUm3PerHour;
                 case (int)FlowUnitsType.CMD:
-                    return (eumUnit)1821;
+                    return eumUnit.eumUm3PerDay;
                 case (int)FlowUnitsType.CMS:
                     return (eumUnit)1810;
                 default:
@@ -1158,13 +1158,13 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 case (int)FlowUnitsType.MGD:
                 case (int)FlowUnitsType.IMGD:
                 case (int)FlowUnitsType.AFD:
-                        return (eumUnit)2002;
+                        return eumUnit.eumUfeetPerSec;
                 case (int)FlowUnitsType.LPS:
                 case (int)FlowUnitsType.LPM:
                 case (int)FlowUnitsType.CMH:
                 case (int)FlowUnitsType.CMD:
                 case (int)FlowUnitsType.CMS:
-                    return (eumUnit)2000;
+                    return eumUnit.eumUmeterPerSec;
                 default:
                     return eumUnit.eumUUnitUndefined;
             }
@@ -1176,11 +1176,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             switch (!_unitConvert || original ? _whResultFile.PressureUnitsOption : _targetPressureUnitSystem)
             {
                 case (int)PressureUnits.PSI:
-                    return (eumUnit)6103;
+                    return eumUnit.eumUPSI;
                 case (int)PressureUnits.KPA:
-                    return (eumUnit)6102;
+                    return eumUnit.eumUkiloPascal;
                 case (int)PressureUnits.KM:
-                    return (eumUnit)6105;
+                    return eumUnit.eumUmeterOfWater;
 
                 default:
                     return eumUnit.eumUUnitUndefined;

@@ -110,7 +110,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             ReadHeader(diagnostics);
             ReadData(diagnostics);
 
-            var num = diagnostics.ErrorCountRecursive;
+            var errorCount = diagnostics.ErrorCountRecursive;
         }
 
         public void ReadHeader(IDiagnostics diagnostics)
@@ -620,7 +620,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             return c;
         }
 
-        private DataItem CreateDataItem(bool vectorItem, Quantity quality, int indexInGroup) =>
-            new DataItem(vectorItem) { NumberWithinGroup = indexInGroup, Quantity = quality };
+        private DataItem CreateDataItem(bool vectorItem, Quantity quantity, int indexInGroup) =>
+            new DataItem(vectorItem) { NumberWithinGroup = indexInGroup, Quantity = quantity };
     }
 }

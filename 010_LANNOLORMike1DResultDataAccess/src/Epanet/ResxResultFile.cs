@@ -313,7 +313,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         {
             _headerInfo = ResxResultReadHeader(includeDynPart); 
 
-            var erro = EpanetError.FNoError;
+            var epanetError = EpanetError.FNoError;
            
             // The last Int32 of a fully written file repeats the magic number in the header; a
             // mismatch means the engine did not finish writing.
@@ -322,7 +322,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 
            
             if (_headerInfo.MagicNumber != _resxEpilogItem.MagicNumber)
-                erro = EpanetError.FErrMagicnum;
+                epanetError = EpanetError.FErrMagicnum;
 
             // Only PDDTanksPumpsResx and later files have an epilog; reading it needs
             // _noTimeSteps, which is set by the header read above.
@@ -354,11 +354,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             NoOfPumps = _pumps.Count;
 
             // On a magic-number mismatch the streams are closed and the error is raised.
-            if (erro != 0)
+            if (epanetError != EpanetError.FNoError)
             {
                 _fileStream.Dispose();
                 _binReader.Dispose();
-                CheckReturnCode((int)erro, _filePath);
+                CheckReturnCode((int)epanetError, _filePath);
             }
         }
 
@@ -596,7 +596,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         }
         private List<NodeItem> GetPrologJunctionItems(ResxResultHeaderInfo headerInfo)
         {
-            var item = new List<NodeItem>();
+            var items = new List<NodeItem>();
             var nodeTypeNumInFile = headerInfo.NumberNetworkElementType;
             // With one element type the file holds only junctions; with two or three, tanks come
             // first and junctions second.
@@ -613,14 +613,14 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 var aItem = default(NodeItem);
                 aItem.IDString = _prologItems[startIndex + i].IDString;
-                item.Add(aItem);
+                items.Add(aItem);
             }
 
-            return item;
+            return items;
         }
         private List<NodeItem> GetPrologTankItems(ResxResultHeaderInfo headerInfo)
         {
-            var item = new List<NodeItem>();
+            var items = new List<NodeItem>();
             
             var nodeType = headerInfo.NumberNetworkElementType;
            
@@ -631,16 +631,16 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 {
                     var aItem = default(NodeItem);
                     aItem.IDString = _prologItems[i].IDString;
-                    item.Add(aItem);
+                    items.Add(aItem);
                 }
             }
 
-            return item;
+            return items;
         }
 
         private List<LinkItem> GetPrologPumpItems(ResxResultHeaderInfo headerInfo)
         {
-            var item = new List<LinkItem>();
+            var items = new List<LinkItem>();
             if (headerInfo.NumberNetworkElementType == 3)
             {
                 var numOfPump = _elemTypeNum[2];
@@ -655,11 +655,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                     aItem.IDString = _prologItems[netIndex + i].IDString;
                     // TypeCode 2 is set on every pump item.
                     aItem.TypeCode = 2;
-                    item.Add(aItem);
+                    items.Add(aItem);
                 }
             }
 
-            return item;
+            return items;
         }
 
         private int GetNetworkElementNumberOfItemType(int magicNumber, ResxItemType itemType)
@@ -818,7 +818,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             var reportingTimeStep = headerInfo.ReportingTimeStep;
 
             if (reportingTimeStep > 0)
-                return (int)(simulationDuration / reportingTimeStep + 1);
+                return simulationDuration / reportingTimeStep + 1;
             else
                 return 0;
         }

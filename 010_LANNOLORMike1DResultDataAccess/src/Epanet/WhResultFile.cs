@@ -71,7 +71,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
         /// <summary>
         /// 2 = Meters (Pressure head), must be saved as Meters
         /// </summary>
-        public int PressureUnitsOption { get { return 2; } }
+        public int PressureUnitsOption { get { return (int)PressureUnits.KM; } }
         
         /// <summary>
         /// Duration of simulation in seconds (NoOfTimeSteps * TimeStep)
@@ -329,24 +329,24 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
                 {
                     byte[] bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
                     string tempSTR = Encoding.UTF8.GetString(bytes);
-                    WhLinksDef test = new WhLinksDef();
+                    WhLinksDef linkDef = new WhLinksDef();
                     // IDs are fixed-width and zero-padded, so trailing NUL characters are
                     // stripped.
-                    test.PipeID = tempSTR.TrimEnd('\0');
-                    test.LinkType = _binReader.ReadInt32();
-                    test.Length = _binReader.ReadSingle();
-                    test.StartGridPoint = _binReader.ReadInt32();
-                    test.EndGridPoint = _binReader.ReadInt32();
+                    linkDef.PipeID = tempSTR.TrimEnd('\0');
+                    linkDef.LinkType = _binReader.ReadInt32();
+                    linkDef.Length = _binReader.ReadSingle();
+                    linkDef.StartGridPoint = _binReader.ReadInt32();
+                    linkDef.EndGridPoint = _binReader.ReadInt32();
                     if ((_fileEpilogItem.MagicNumber == MagNum_LinkEnds || _fileEpilogItem.MagicNumber == MagNum_LongIDs))
                     {
                         bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
                         tempSTR = Encoding.UTF8.GetString(bytes);
-                        test.FromNodeID = tempSTR.TrimEnd('\0');
+                        linkDef.FromNodeID = tempSTR.TrimEnd('\0');
                         bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
                         tempSTR = Encoding.UTF8.GetString(bytes);
-                        test.ToNodeID = tempSTR.TrimEnd('\0');
+                        linkDef.ToNodeID = tempSTR.TrimEnd('\0');
                     }
-                    _prologHeader.LinksDef.Add(test);
+                    _prologHeader.LinksDef.Add(linkDef);
 
                 }
             }
@@ -356,10 +356,10 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 byte[] bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
                 string tempSTR = Encoding.UTF8.GetString(bytes);
-                WhGridPointItem test = new WhGridPointItem();
-                test.PipeID = tempSTR.TrimEnd('\0');
-                test.Chainage = _binReader.ReadSingle();
-                _prologHeader.GridPoints.Add(test);
+                WhGridPointItem gridPoint = new WhGridPointItem();
+                gridPoint.PipeID = tempSTR.TrimEnd('\0');
+                gridPoint.Chainage = _binReader.ReadSingle();
+                _prologHeader.GridPoints.Add(gridPoint);
             }
 
             // One node record is a string plus two 4-byte ints: 52 bytes at 44-byte width.
@@ -367,11 +367,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
             {
                 byte[] bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
                 string tempSTR = Encoding.UTF8.GetString(bytes);
-                WhNodeItem test = new WhNodeItem();
-                test.NodeID = tempSTR.TrimEnd('\0');
-                test.NodeType = _binReader.ReadInt32();
-                test.GridPoint = _binReader.ReadInt32();
-                _prologHeader.Nodes.Add(test);
+                WhNodeItem node = new WhNodeItem();
+                node.NodeID = tempSTR.TrimEnd('\0');
+                node.NodeType = _binReader.ReadInt32();
+                node.GridPoint = _binReader.ReadInt32();
+                _prologHeader.Nodes.Add(node);
             }
 
             return epanetError;

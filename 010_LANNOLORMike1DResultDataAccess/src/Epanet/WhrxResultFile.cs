@@ -226,18 +226,18 @@ namespace LANNOLOR.Mike1D.ResultDataAccess.Epanet
 				{
 					byte[] bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
 					string tempSTR = Encoding.UTF8.GetString(bytes);
-					WhrxAirChamberItem test = new WhrxAirChamberItem();
-					test.ID = tempSTR.TrimEnd('\0');
-					_prologHeader.AirChambers.Add(test);
+					WhrxAirChamberItem airChamber = new WhrxAirChamberItem();
+					airChamber.ID = tempSTR.TrimEnd('\0');
+					_prologHeader.AirChambers.Add(airChamber);
 				}
 
 				for (int i = 0; i < _fileEpilogItem.NumberAirValves; i++)
 				{
 					byte[] bytes = _binReader.ReadBytes(StringLength(_fileEpilogItem.MagicNumber));
 					string tempSTR = Encoding.UTF8.GetString(bytes);
-					WhrxAirValveItem test = new WhrxAirValveItem();
-					test.ID = tempSTR.TrimEnd('\0');
-					_prologHeader.AirValves.Add(test);
+					WhrxAirValveItem airValve = new WhrxAirValveItem();
+					airValve.ID = tempSTR.TrimEnd('\0');
+					_prologHeader.AirValves.Add(airValve);
 				}
 			}
 
