@@ -274,12 +274,12 @@ namespace LANNOLOR.Projections
             const bool interpolate = false;
             if (interpolate)
                 func2D = SetupReprojInterpolator();
-            for (int iy = 0; iy < _targetInfo.XCount; iy++)
+            for (int ix = 0; ix < _targetInfo.XCount; ix++)
             {
-                for (int ix = 0; ix < _targetInfo.YCount; ix++)
+                for (int iy = 0; iy < _targetInfo.YCount; iy++)
                 {
-                    double x = x0 + iy * _targetInfo.Dx;
-                    double y = y0 + ix * _targetInfo.Dy;
+                    double x = x0 + ix * _targetInfo.Dx;
+                    double y = y0 + iy * _targetInfo.Dy;
                     double j, k;
                     bool inside;
                     if (!interpolate)
@@ -305,8 +305,8 @@ namespace LANNOLOR.Projections
                         _pointInfos[index].JSource = j;
                         _pointInfos[index].KSource = k;
                     }
-                    _pointInfos[index].JTarget = iy;
-                    _pointInfos[index].KTarget = ix;
+                    _pointInfos[index].JTarget = ix;
+                    _pointInfos[index].KTarget = iy;
                     index++;
                 }
             }
@@ -567,16 +567,16 @@ namespace LANNOLOR.Projections
             // With centre values the boundary has one more point per side than the value count,
             // because the cell edges are traced.
             int l = _sourceInfo.ElementCenterValues ? 1 : 0;
-            double xGridOrigin = _sourceInfo.Y0;
-            double yGridOrigin = _sourceInfo.X0;
+            double yGridOrigin = _sourceInfo.Y0;
+            double xGridOrigin = _sourceInfo.X0;
             // This shifts from the first element centre back to the grid edge by half a cell.
             if (_sourceInfo.ElementCenterValues && _sourceInfo.OriginInFirstElementCenter)
             {
-                yGridOrigin -= 0.5 * _sourceInfo.Dx;
-                xGridOrigin -= 0.5 * _sourceInfo.Dy;
+                xGridOrigin -= 0.5 * _sourceInfo.Dx;
+                yGridOrigin -= 0.5 * _sourceInfo.Dy;
             }
-            double xGridEnd = yGridOrigin + _sourceInfo.Dx * (_sourceInfo.XCount - 1 + l);
-            double yGridEnd = xGridOrigin + _sourceInfo.Dy * (_sourceInfo.YCount - 1 + l);
+            double xGridEnd = xGridOrigin + _sourceInfo.Dx * (_sourceInfo.XCount - 1 + l);
+            double yGridEnd = yGridOrigin + _sourceInfo.Dy * (_sourceInfo.YCount - 1 + l);
 
             double xp, yp, tx, ty;
             var envelope = new XyEnvelope(cartTarget);
@@ -584,12 +584,12 @@ namespace LANNOLOR.Projections
             for (int i = 0; i < _sourceInfo.XCount + l; i++)
             {
                 // x changes here, y is kept constant
-                cartSource.Xy2Geo(yGridOrigin + i * _sourceInfo.Dx, xGridOrigin, out xp, out yp);
+                cartSource.Xy2Geo(xGridOrigin + i * _sourceInfo.Dx, yGridOrigin, out xp, out yp);
                 _reproj.Convert(ref xp, ref yp);
                 cartTarget.Geo2Xy(xp, yp, out tx, out ty);
                 envelope.IncludeXy(tx, ty);
 
-                cartSource.Xy2Geo(yGridOrigin + i * _sourceInfo.Dx, yGridEnd, out xp, out yp);
+                cartSource.Xy2Geo(xGridOrigin + i * _sourceInfo.Dx, yGridEnd, out xp, out yp);
                 _reproj.Convert(ref xp, ref yp);
                 cartTarget.Geo2Xy(xp, yp, out tx, out ty);
                 envelope.IncludeXy(tx, ty);
@@ -599,12 +599,12 @@ namespace LANNOLOR.Projections
             for (int i = 1; i < _sourceInfo.YCount - 1 + l; i++)
             {
                 // x is kept constant, y changes
-                cartSource.Xy2Geo(yGridOrigin, xGridOrigin + i * _sourceInfo.Dy, out xp, out yp);
+                cartSource.Xy2Geo(xGridOrigin, yGridOrigin + i * _sourceInfo.Dy, out xp, out yp);
                 _reproj.Convert(ref xp, ref yp);
                 cartTarget.Geo2Xy(xp, yp, out tx, out ty);
                 envelope.IncludeXy(tx, ty);
 
-                cartSource.Xy2Geo(xGridEnd, xGridOrigin + i * _sourceInfo.Dy, out xp, out yp);
+                cartSource.Xy2Geo(xGridEnd, yGridOrigin + i * _sourceInfo.Dy, out xp, out yp);
                 _reproj.Convert(ref xp, ref yp);
                 cartTarget.Geo2Xy(xp, yp, out tx, out ty);
                 envelope.IncludeXy(tx, ty);

@@ -140,45 +140,45 @@ namespace LANNOLOR.Projections
             // Each probe compares the exact conversion of a point with the bilinear blend of the
             // converted cell corners. The largest deviation over the centre and the four edge
             // midpoints is returned.
-            double diffx = 0.25 * t1x + 0.25 * t2x + 0.25 * t3x + 0.25 * t4x;
-            double diffy = 0.25 * t1y + 0.25 * t2y + 0.25 * t3y + 0.25 * t4y;
-            double diff = Distance(p0x, p0y, diffx, diffy);
+            double interpX = 0.25 * t1x + 0.25 * t2x + 0.25 * t3x + 0.25 * t4x;
+            double interpY = 0.25 * t1y + 0.25 * t2y + 0.25 * t3y + 0.25 * t4y;
+            double diff = Distance(p0x, p0y, interpX, interpY);
             if (diff > maxDiff)
                 maxDiff = diff;
 
             p0x = bx - 0.5 * dx;
             p0y = by;
             _conversion(ref p0x, ref p0y);
-            diffx = 0.5 * t1x + 0 * t2x + 0.5 * t3x + 0 * t4x;
-            diffy = 0.5 * t1y + 0 * t2y + 0.5 * t3y + 0 * t4y;
-            diff = Distance(p0x, p0y, diffx, diffy);
+            interpX = 0.5 * t1x + 0 * t2x + 0.5 * t3x + 0 * t4x;
+            interpY = 0.5 * t1y + 0 * t2y + 0.5 * t3y + 0 * t4y;
+            diff = Distance(p0x, p0y, interpX, interpY);
             if (diff > maxDiff)
                 maxDiff = diff;
 
             p0x = bx + 0.5 * dx;
             p0y = by;
             _conversion(ref p0x, ref p0y);
-            diffx = 0 * t1x + 0.5 * t2x + 0 * t3x + 0.5 * t4x;
-            diffy = 0 * t1y + 0.5 * t2y + 0 * t3y + 0.5 * t4y;
-            diff = Distance(p0x, p0y, diffx, diffy);
+            interpX = 0 * t1x + 0.5 * t2x + 0 * t3x + 0.5 * t4x;
+            interpY = 0 * t1y + 0.5 * t2y + 0 * t3y + 0.5 * t4y;
+            diff = Distance(p0x, p0y, interpX, interpY);
             if (diff > maxDiff)
                 maxDiff = diff;
 
             p0x = bx;
             p0y = by - 0.5 * dy;
             _conversion(ref p0x, ref p0y);
-            diffx = 0.5 * t1x + 0.5 * t2x + 0 * t3x + 0 * t4x;
-            diffy = 0.5 * t1y + 0.5 * t2y + 0 * t3y + 0 * t4y;
-            diff = Distance(p0x, p0y, diffx, diffy);
+            interpX = 0.5 * t1x + 0.5 * t2x + 0 * t3x + 0 * t4x;
+            interpY = 0.5 * t1y + 0.5 * t2y + 0 * t3y + 0 * t4y;
+            diff = Distance(p0x, p0y, interpX, interpY);
             if (diff > maxDiff)
                 maxDiff = diff;
 
             p0x = bx;
             p0y = by + 0.5 * dy;
             _conversion(ref p0x, ref p0y);
-            diffx = 0 * t1x + 0 * t2x + 0.5 * t3x + 0.5 * t4x;
-            diffy = 0 * t1y + 0 * t2y + 0.5 * t3y + 0.5 * t4y;
-            diff = Distance(p0x, p0y, diffx, diffy);
+            interpX = 0 * t1x + 0 * t2x + 0.5 * t3x + 0.5 * t4x;
+            interpY = 0 * t1y + 0 * t2y + 0.5 * t3y + 0.5 * t4y;
+            diff = Distance(p0x, p0y, interpX, interpY);
             if (diff > maxDiff)
                 maxDiff = diff;
             
