@@ -647,37 +647,27 @@ namespace LANNOLOR.PFS
         /// <returns>Handle of the target</returns>
         public static IntPtr PfsGetTarget(IntPtr pfsRoot, string targetName, int targetNo)
         {
-            IntPtr pfsTargetPtr = PFSDllWrapper.pfsTargetByNameNum(pfsRoot, targetName, targetNo);
-
-            return pfsTargetPtr;
+            return PFSDllWrapper.pfsTargetByNameNum(pfsRoot, targetName, targetNo);
         }
 
         public static IntPtr PfsGetSection(IntPtr pfsSect, int sectNo)
         {
-            IntPtr pfsSectionPtr = PFSDllWrapper.pfsSectionByNum(pfsSect, sectNo);
-
-            return pfsSectionPtr;
+            return PFSDllWrapper.pfsSectionByNum(pfsSect, sectNo);
         }
 
         public static IntPtr PfsGetSection(IntPtr pfsSect, string sectName, int sectNo)
         {
-            IntPtr pfsSectionPtr = PFSDllWrapper.pfsSectionByNameNum(pfsSect, sectName, sectNo);
-
-            return pfsSectionPtr;
+            return PFSDllWrapper.pfsSectionByNameNum(pfsSect, sectName, sectNo);
         }
 
         public static IntPtr PfsGetSectionByHandler(IntPtr pfsNode, string sectPath)
         {
-            IntPtr pfsSectionPtr = PFSDllWrapper.pfsFindSectionByHandle(pfsNode, sectPath);
-
-            return pfsSectionPtr;
+            return PFSDllWrapper.pfsFindSectionByHandle(pfsNode, sectPath);
         }
 
         public static IntPtr PfsGetKeyword(IntPtr pfsSect, string keywordName, int keywordNo)
         {
-            IntPtr pfsKeywordPtr = PFSDllWrapper.pfsKeywordByNameNum(pfsSect, keywordName, keywordNo);
-
-            return pfsKeywordPtr;
+            return PFSDllWrapper.pfsKeywordByNameNum(pfsSect, keywordName, keywordNo);
         }
 
         public static int PfsGetKeywordNum(IntPtr pfsSect)

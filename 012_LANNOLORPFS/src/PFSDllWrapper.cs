@@ -264,20 +264,20 @@ namespace LANNOLOR.PFS
         }
         public static string pfsGetFilename(IntPtr node)
         {
-            string a = Marshal.PtrToStringAnsi(_pfsGetFilename(node));
+            string filename = Marshal.PtrToStringAnsi(_pfsGetFilename(node));
             // Backslashes become the platform separator. On Windows nothing changes; on Unix
             // "res\\a.dfs0" becomes "res/a.dfs0". Null and empty results are returned as they are.
-            if (!string.IsNullOrEmpty(a))
-                a = a.Replace('\\', Path.DirectorySeparatorChar);
-            return a;
+            if (!string.IsNullOrEmpty(filename))
+                filename = filename.Replace('\\', Path.DirectorySeparatorChar);
+            return filename;
         }
         public static string pfsGetFilenameString(IntPtr node)
         {
-            string a = Marshal.PtrToStringAnsi(_pfsGetFilenameString(node));
+            string filename = Marshal.PtrToStringAnsi(_pfsGetFilenameString(node));
             // The separator is mapped the same way as in pfsGetFilename.
-            if (!string.IsNullOrEmpty(a))
-                a = a.Replace('\\', Path.DirectorySeparatorChar);
-            return a;
+            if (!string.IsNullOrEmpty(filename))
+                filename = filename.Replace('\\', Path.DirectorySeparatorChar);
+            return filename;
         }
         public static string pfsGetResultFilename(IntPtr node)
         {
@@ -1277,18 +1277,18 @@ namespace LANNOLOR.PFS
 
         [DllImport(PFSPath, CallingConvention = CallingConvention.Cdecl, EntryPoint = "pfseModifyParameterString", SetLastError = false)]
         private static extern int _pfseModifyParameterString(IntPtr node, [MarshalAs(UnmanagedType.LPStr)]string val);
-        internal static void pfseModifyParameterString(IntPtr node, string newName)
+        internal static void pfseModifyParameterString(IntPtr node, string val)
         {
-            int ret = _pfseModifyParameterString(node, newName);
+            int ret = _pfseModifyParameterString(node, val);
             if (ret != 0)
                 throw new PFSException(pfsGetErrorMessageFromErrorCode(ret));
         }
 
         [DllImport(PFSPath, CallingConvention = CallingConvention.Cdecl, EntryPoint = "pfseModifyParameterFileName", SetLastError = false)]
         private static extern int _pfseModifyParameterFileName(IntPtr node, [MarshalAs(UnmanagedType.LPStr)]string newName);
-        internal static void pfseModifyParameterFileName(IntPtr node, string newName)
+        internal static void pfseModifyParameterFileName(IntPtr node, string val)
         {
-            int ret = _pfseModifyParameterFileName(node, newName);
+            int ret = _pfseModifyParameterFileName(node, val);
             if (ret != 0)
                 throw new PFSException(pfsGetErrorMessageFromErrorCode(ret));
         }
