@@ -1,5 +1,5 @@
 // The namespace LANNOLOR.Mike1D.Generic.Utilities is named by the geometry interfaces
-// (Spatial/Geometry/Coordinate.2.cs); it holds no types of its own in this library.
+// (Spatial/Geometry/ICoordinate.cs); it holds no types of its own in this library.
 namespace LANNOLOR.Mike1D.Generic.Utilities
 {
 }
