@@ -449,6 +449,24 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void QuadTrees_ItemOnSplitLine_QueriedOnce()
+        {
+            // (5,5) lies on both midlines of the root box when it splits, (5,7) on the vertical one.
+            var points = new PointQuadTree(new RectangleExtent(0, 10, 0, 10), 1);
+            points.Insert(new LANNOLOR.Mesh.Point { X = 5, Y = 5 });
+            points.Insert(new LANNOLOR.Mesh.Point { X = 1, Y = 1 });
+            Assert.Single(points.Query(new QueryExtent(new RectangleExtent(4, 6, 4, 6))));
+            Assert.Equal(2, points.Query(new QueryExtent(new RectangleExtent(0, 10, 0, 10))).Count);
+
+            var mesh = new MeshFile { X = new double[] { 1, 3, 1, 4, 6, 6, 4 }, Y = new double[] { 1, 1, 3, 6, 6, 8, 8 },
+                                      ElementTable = new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6, 7 } } };
+            var elements = new MeshQuadTree(new RectangleExtent(0, 10, 0, 10), 1, mesh);
+            elements.Insert(new ElementItem { ElementId = 0 });
+            elements.Insert(new ElementItem { ElementId = 1 });
+            Assert.Single(elements.Query(new QueryPoint { X = 5, Y = 7 }));
+        }
+
+        [Fact]
         public void ErrorPaths_MissingFileWrongItemAndWrongDataType_Throw()
         {
             var ex = Assert.Throws<DfsException>(() => DfsFileFactory.DfsGenericOpen(PathOf("missing.dfs0")));

@@ -50,8 +50,7 @@ namespace LANNOLOR.Mesh
         public override bool InsertCondition(RectangleExtent ext, Point item)
         {
             // A point on a shared boundary of two sibling boxes is inserted into both, because
-            // Contains includes the edges. A Query that covers that boundary then returns the
-            // point twice.
+            // Contains includes the edges. Query returns such a point once.
             return ext.Contains(item.X, item.Y);
         }
     }

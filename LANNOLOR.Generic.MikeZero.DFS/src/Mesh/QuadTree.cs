@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LANNOLOR.Mesh
 {
@@ -83,9 +84,9 @@ namespace LANNOLOR.Mesh
         /// </returns>
         public List<T> Query(IQuery term)
         {
-            // One item stored in several leaves can appear more than once in the result, since no
-            // duplicates are removed across leaves.
-            return m_head.Query(term, QuaryCondition);
+            // One item stored in several leaves, as an item on a split line is, is found in each of
+            // them; it is returned once.
+            return m_head.Query(term, QuaryCondition).Distinct().ToList();
         }
         #endregion
 
