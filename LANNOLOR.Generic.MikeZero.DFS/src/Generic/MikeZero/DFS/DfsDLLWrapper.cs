@@ -45,15 +45,14 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         }
 
         /// <summary>
-        /// Check for original error code (return true if EOF)
+        /// Check for original error code (return true on success, false if EOF)
         /// </summary>
         /// <param name="rc"></param>
         /// <returns></returns>
         static internal bool CheckEOF(int rc)
         {
-            // Success and end of data share a return code of 0, which this method maps to true
-            // ("EOF"). A code of 1 maps to false. Any other code is treated as an error and
-            // thrown.
+            // Success (0) maps to true and end of data (1, F_END_OF_FILE) to false, so callers
+            // read the result as "read ok". Any other code is treated as an error and thrown.
             if (rc == 0)
                 return true;
 
@@ -1586,10 +1585,10 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// </summary>
         /// <param name="pdfs"></param>
         /// <param name="fp"></param>
-        /// <returns>True on EOF</returns>
+        /// <returns>True on success, false on EOF</returns>
         public static bool dfsSkipItem(IntPtr pdfs, IntPtr fp)
         {
-            // Returns true at end of data, so a loop can stop skipping. Any other failure throws.
+            // Returns false at end of data, so a loop can stop skipping. Any other failure throws.
             return CheckEOF(DfsDLLAccess.dfsSkipItem(pdfs, fp));
         }
 
@@ -1601,10 +1600,10 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// </summary>
         /// <param name="pdfs"></param>
         /// <param name="fp"></param>
-        /// <returns>True on EOF</returns>
+        /// <returns>True on success, false on EOF</returns>
         public static bool dfsSkipTimeStep(IntPtr pdfs, IntPtr fp)
         {
-            // Returns true at end of data, so a loop can stop skipping. Any other failure throws.
+            // Returns false at end of data, so a loop can stop skipping. Any other failure throws.
             return CheckEOF(DfsDLLAccess.dfsSkipTimeStep(pdfs, fp));
         }
 
@@ -1615,11 +1614,11 @@ namespace LANNOLOR.Generic.MikeZero.DFS
         /// <param name="fp"></param>
         /// <param name="time_rtn"></param>
         /// <param name="dataptr_rtn"></param>
-        /// <returns>True on EOF</returns>
+        /// <returns>True on success, false on EOF</returns>
         public static bool dfsReadItemTimeStep(IntPtr pdfs, IntPtr fp, out Double time_rtn, IntPtr dataptr_rtn)
         {
             // The buffer must be large enough for one item's values at this time step, because the
-            // native side writes into it directly. The method returns true when the read reaches
+            // native side writes into it directly. The method returns false when the read reaches
             // end of data.
             return CheckEOF(DfsDLLAccess.dfsReadItemTimeStep(pdfs, fp, out time_rtn, dataptr_rtn));
         }
