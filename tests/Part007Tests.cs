@@ -318,5 +318,37 @@ namespace LANNOLOR.Tests
 
             Assert.Throws<Exception>(() => factory.Open(Path.ChangeExtension(foreign, ".txt"), null));
         }
+
+        [Fact]
+        public void VegetationHeightIsKeptInEveryVegetatedZone()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "part007_" + Guid.NewGuid().ToString("N") + ".xns11");
+            try
+            {
+                var open = BuildOpen("river", 100);
+                var zones = new[] { CrossSectionZone.LeftVegetation, CrossSectionZone.MainVegetation, CrossSectionZone.MainWithVegetation, CrossSectionZone.RightWithVegetation };
+                var points = ((XSBaseRaw)open.BaseCrossSection).Points;
+                for (int i = 0; i < 4; i++)
+                {
+                    points[i].Zone = zones[i];
+                    points[i].VegetationHeight = 0.5;
+                }
+                open.Initialize();
+                var data = new CrossSectionData();
+                data.Add(open);
+                data.Connection.FilePath = new FilePath(path);
+                data.Connection.BridgeName = "xns11";
+                CrossSectionDataFactory.Save(data);
+
+                var read = new CrossSectionDataFactory().Open(path, new Diagnostics()).FindCrossSection(new ZLocation("river", 100), "topo");
+                var readPoints = ((XSBaseRaw)read.BaseCrossSection).Points;
+                Assert.Equal(zones, readPoints.Select(p => p.Zone).ToArray());
+                Assert.Equal(new[] { 0.5, 0.5, 0.5, 0.5 }, readPoints.Select(p => p.VegetationHeight));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

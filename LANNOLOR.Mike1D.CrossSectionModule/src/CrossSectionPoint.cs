@@ -174,18 +174,18 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         [DataMember(Name = "VegetationHeight")]
         public double VegetationHeight
         {
-            // The stored height is returned only for the two left-side vegetation zones, and every
-            // other zone reads as 0, whatever value was set.
+            // The stored height is returned for every vegetation zone, and a zone without
+            // vegetation reads as 0, whatever value was set.
             get
             {
-                if (_zone == CrossSectionZone.LeftWithVegetation || _zone == CrossSectionZone.LeftVegetation)
+                if (HasVegetation)
                 {
                     return _vegHeight;
                 }
                 return 0;
             }
             // The setter stores the value for any zone, so it comes back once the zone changes to
-            // a left-side vegetation zone.
+            // a vegetation zone.
             set
             {
                 _vegHeight = value;
