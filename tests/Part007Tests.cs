@@ -37,6 +37,30 @@ namespace LANNOLOR.Tests
             return xs;
         }
 
+        /// <summary>The open trapezoid with relative resistance, prepared against the given bed resistance.</summary>
+        private static CrossSectionLocated PrepareRelative(ResistanceDistribution distribution, ResistanceFormulation bedFormulation,
+            double[] bedValues, double[] depthZones = null, bool derivatives = true, double leftBank = 2, double rightBank = 2)
+        {
+            var xs = BuildOpen("river", 0);
+            var raw = (XSBaseRaw)xs.BaseCrossSection;
+            raw.FlowResistance = new FlowResistance { Formulation = ResistanceFormulation.Relative, ResistanceDistribution = distribution, ResistanceValue = 2 };
+            raw.Points[1].DistributedResistance = leftBank;
+            raw.Points[2].DistributedResistance = 2;
+            raw.Points[3].DistributedResistance = rightBank;
+            xs.Initialize();
+            var hd = new HDParameterData();
+            hd.Options.XSProcessedDerivatives = derivatives;
+            hd.BedResistance.ResistanceFormulation = bedFormulation;
+            hd.BedResistance.ResistanceValues.GlobalValue = bedValues;
+            if (depthZones != null)
+            {
+                hd.BedResistance.ResistanceZoneApproach = ResistanceZoneApproachType.MultiZone;
+                hd.BedResistance.ZoneLevels.GlobalValue = new BedResistance.BedResistanceZoneSeperators(true, depthZones);
+            }
+            xs.Prepare(hd, new Diagnostics());
+            return xs;
+        }
+
         private static CrossSectionLocated BuildClosed(Action<CrossSectionFactory> build)
         {
             var factory = new CrossSectionFactory();
@@ -349,6 +373,19 @@ namespace LANNOLOR.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void RelativeResistanceGivesOneManningMWhetherTheBedIsGivenAsNOrM()
+        {
+            // Relative factor 2 on a bed of n = 0.04, that is M = 25: the section has M = 25 / 2.
+            var fromN = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_n, new[] { 0.04 });
+            var fromM = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_M, new[] { 25.0 });
+            var multiZone = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_M, new[] { 25.0, 25.0 }, new[] { 1.0 });
+
+            Assert.Equal(12.5, fromN.GetResistanceFactor(11), 9);
+            Assert.Equal(12.5, fromM.GetResistanceFactor(11), 9);
+            Assert.Equal(12.5, multiZone.GetResistanceFactor(11), 9);
         }
     }
 }

@@ -849,12 +849,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     }
                     _modifiedFormulation = absoluteFormulation;
                     break;
-                // Strickler Ks is the reciprocal of Manning n. The non-tabulated value is
-                // therefore value ÷ relative factor, yet the tabulated factors are multiplied.
+                // Strickler Ks is the reciprocal of Manning n. The value is therefore divided by
+                // the relative factor, tabulated or not.
                 case ResistanceFormulation.Manning_M:
                 case ResistanceFormulation.Manning_MRelative:
                     if (_flowResistance.IsTabulated())
-                        MultiplyByResistanceFactors(absoluteValue);
+                        DivideByResistanceFactors(absoluteValue);
                     else
                     {
                         _flowResistance.ResistanceValue = absoluteValue / _flowResistance.ResistanceValue;
