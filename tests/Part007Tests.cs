@@ -387,5 +387,17 @@ namespace LANNOLOR.Tests
             Assert.Equal(12.5, fromM.GetResistanceFactor(11), 9);
             Assert.Equal(12.5, multiZone.GetResistanceFactor(11), 9);
         }
+
+        [Fact]
+        public void MultiZoneDarcyWeisbachBedGivesChezyConveyance()
+        {
+            var single = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.DarcyWeisbach, new[] { 0.05 });
+            var multiZone = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.DarcyWeisbach, new[] { 0.05, 0.05 }, new[] { 1.0 });
+
+            Assert.Equal(ResistanceFormulation.Chezy, multiZone.ResistanceFormulation);
+            var chezy = multiZone.GetResistanceFactor(11);
+            Assert.Equal(single.GetResistanceFactor(11), chezy, 9);
+            Assert.Equal(chezy * multiZone.GetFlowArea(11) * System.Math.Sqrt(multiZone.GetHydraulicRadius(11)), multiZone.GetConveyance(11), 9);
+        }
     }
 }

@@ -922,7 +922,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
 
             MulDivByResistanceFactorsMultiZones(depths, resistanceValues, multiply, absoluteFormulation);
-            this.ModifiedFormulation = absoluteFormulation;
+            // Darcy-Weisbach values were turned into Chezy values per level above.
+            this.ModifiedFormulation = absoluteFormulation == ResistanceFormulation.DarcyWeisbach ? ResistanceFormulation.Chezy : absoluteFormulation;
         }
 
         private void MultiplyByResistanceFactors(double resValue)
