@@ -399,5 +399,19 @@ namespace LANNOLOR.Tests
             Assert.Equal(single.GetResistanceFactor(11), chezy, 9);
             Assert.Equal(chezy * multiZone.GetFlowArea(11) * System.Math.Sqrt(multiZone.GetHydraulicRadius(11)), multiZone.GetConveyance(11), 9);
         }
+
+        [Fact]
+        public void ResistanceDerivativeFollowsTheConvertedFactorsWithoutProcessedDerivatives()
+        {
+            // Banks rougher than the bed, so the factor changes with depth.
+            var xs = PrepareRelative(ResistanceDistribution.Distributed, ResistanceFormulation.Chezy, new[] { 40.0 }, derivatives: false, leftBank: 4, rightBank: 4);
+            var levels = xs.BaseCrossSection.ProcessedLevels;
+            int i = levels.Length / 2;
+            double low = 10 + levels[i], high = 10 + levels[i + 1];
+
+            var slope = (xs.GetResistanceFactor(high) - xs.GetResistanceFactor(low)) / (high - low);
+            Assert.NotEqual(0, slope, 6);
+            Assert.Equal(slope, xs.GetResistanceFactorDerivative(low + 0.3 * (high - low)), 9);
+        }
     }
 }

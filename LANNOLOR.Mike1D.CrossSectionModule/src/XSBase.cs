@@ -1354,9 +1354,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             if (_processedDerivatives)
                 return InterpolateValue(_modifiedResistanceFactorsDerivatives, index, fraction);
-            // The fallback uses the unmodified processed factors, whereas the derivative path uses
-            // the modified ones.
-            return (_processedResistanceFactors[index + 1] - _processedResistanceFactors[index]) / (_processedLevels[index + 1] - _processedLevels[index]);
+            // Without processed derivatives this uses the finite-difference slope of the modified
+            // factors over the interval, as the interpolated resistance does.
+            return (_modifiedResistanceFactors[index + 1] - _modifiedResistanceFactors[index]) / (_processedLevels[index + 1] - _processedLevels[index]);
         }
 
         /// <summary>
