@@ -413,5 +413,20 @@ namespace LANNOLOR.Tests
             Assert.NotEqual(0, slope, 6);
             Assert.Equal(slope, xs.GetResistanceFactorDerivative(low + 0.3 * (high - low)), 9);
         }
+
+        [Fact]
+        public void ClonedProcessedSectionHasItsOwnResistance()
+        {
+            var data = new CrossSectionData { XSInterpolationType = XSInterpolationTypes.ProcessedTopDown };
+            data.Add(BuildOpen("river", 0));
+            data.Add(BuildOpen("river", 100, scaleX: 2));
+            var xs = data.GetCrossSection(new ZLocation("river", 25), "topo");
+            Assert.IsType<XSProcessedInterp>(xs.BaseCrossSection);
+
+            var clone = (XSBase)xs.BaseCrossSection.Clone();
+            clone.FlowResistance.ResistanceValue = 99;
+
+            Assert.Equal(30, xs.BaseCrossSection.FlowResistance.ResistanceValue, 9);
+        }
     }
 }

@@ -77,11 +77,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             cross.TopoID = TopoID;
             cross.Interpolated = Interpolated;
             cross._crossSectionType = _crossSectionType;
-            // The resistance object is cloned, but the next line then assigns the source's field
-            // by reference.
             cross.FlowResistance = (FlowResistance)FlowResistance.Clone();
             cross._equidistantLevels = _equidistantLevels;
-            cross._flowResistance = _flowResistance;
             cross.Height = Height;
             cross._modifiedFormulation = _modifiedFormulation;
             cross._resistenceDistri = _resistenceDistri;
