@@ -37,6 +37,30 @@ namespace LANNOLOR.Tests
             return xs;
         }
 
+        /// <summary>The open trapezoid with relative resistance, prepared against the given bed resistance.</summary>
+        private static CrossSectionLocated PrepareRelative(ResistanceDistribution distribution, ResistanceFormulation bedFormulation,
+            double[] bedValues, double[] depthZones = null, bool derivatives = true, double leftBank = 2, double rightBank = 2)
+        {
+            var xs = BuildOpen("river", 0);
+            var raw = (XSBaseRaw)xs.BaseCrossSection;
+            raw.FlowResistance = new FlowResistance { Formulation = ResistanceFormulation.Relative, ResistanceDistribution = distribution, ResistanceValue = 2 };
+            raw.Points[1].DistributedResistance = leftBank;
+            raw.Points[2].DistributedResistance = 2;
+            raw.Points[3].DistributedResistance = rightBank;
+            xs.Initialize();
+            var hd = new HDParameterData();
+            hd.Options.XSProcessedDerivatives = derivatives;
+            hd.BedResistance.ResistanceFormulation = bedFormulation;
+            hd.BedResistance.ResistanceValues.GlobalValue = bedValues;
+            if (depthZones != null)
+            {
+                hd.BedResistance.ResistanceZoneApproach = ResistanceZoneApproachType.MultiZone;
+                hd.BedResistance.ZoneLevels.GlobalValue = new BedResistance.BedResistanceZoneSeperators(true, depthZones);
+            }
+            xs.Prepare(hd, new Diagnostics());
+            return xs;
+        }
+
         private static CrossSectionLocated BuildClosed(Action<CrossSectionFactory> build)
         {
             var factory = new CrossSectionFactory();
@@ -317,6 +341,92 @@ namespace LANNOLOR.Tests
             }
 
             Assert.Throws<Exception>(() => factory.Open(Path.ChangeExtension(foreign, ".txt"), null));
+        }
+
+        [Fact]
+        public void VegetationHeightIsKeptInEveryVegetatedZone()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "part007_" + Guid.NewGuid().ToString("N") + ".xns11");
+            try
+            {
+                var open = BuildOpen("river", 100);
+                var zones = new[] { CrossSectionZone.LeftVegetation, CrossSectionZone.MainVegetation, CrossSectionZone.MainWithVegetation, CrossSectionZone.RightWithVegetation };
+                var points = ((XSBaseRaw)open.BaseCrossSection).Points;
+                for (int i = 0; i < 4; i++)
+                {
+                    points[i].Zone = zones[i];
+                    points[i].VegetationHeight = 0.5;
+                }
+                open.Initialize();
+                var data = new CrossSectionData();
+                data.Add(open);
+                data.Connection.FilePath = new FilePath(path);
+                data.Connection.BridgeName = "xns11";
+                CrossSectionDataFactory.Save(data);
+
+                var read = new CrossSectionDataFactory().Open(path, new Diagnostics()).FindCrossSection(new ZLocation("river", 100), "topo");
+                var readPoints = ((XSBaseRaw)read.BaseCrossSection).Points;
+                Assert.Equal(zones, readPoints.Select(p => p.Zone).ToArray());
+                Assert.Equal(new[] { 0.5, 0.5, 0.5, 0.5 }, readPoints.Select(p => p.VegetationHeight));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void RelativeResistanceGivesOneManningMWhetherTheBedIsGivenAsNOrM()
+        {
+            // Relative factor 2 on a bed of n = 0.04, that is M = 25: the section has M = 25 / 2.
+            var fromN = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_n, new[] { 0.04 });
+            var fromM = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_M, new[] { 25.0 });
+            var multiZone = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.Manning_M, new[] { 25.0, 25.0 }, new[] { 1.0 });
+
+            Assert.Equal(12.5, fromN.GetResistanceFactor(11), 9);
+            Assert.Equal(12.5, fromM.GetResistanceFactor(11), 9);
+            Assert.Equal(12.5, multiZone.GetResistanceFactor(11), 9);
+        }
+
+        [Fact]
+        public void MultiZoneDarcyWeisbachBedGivesChezyConveyance()
+        {
+            var single = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.DarcyWeisbach, new[] { 0.05 });
+            var multiZone = PrepareRelative(ResistanceDistribution.Uniform, ResistanceFormulation.DarcyWeisbach, new[] { 0.05, 0.05 }, new[] { 1.0 });
+
+            Assert.Equal(ResistanceFormulation.Chezy, multiZone.ResistanceFormulation);
+            var chezy = multiZone.GetResistanceFactor(11);
+            Assert.Equal(single.GetResistanceFactor(11), chezy, 9);
+            Assert.Equal(chezy * multiZone.GetFlowArea(11) * System.Math.Sqrt(multiZone.GetHydraulicRadius(11)), multiZone.GetConveyance(11), 9);
+        }
+
+        [Fact]
+        public void ResistanceDerivativeFollowsTheConvertedFactorsWithoutProcessedDerivatives()
+        {
+            // Banks rougher than the bed, so the factor changes with depth.
+            var xs = PrepareRelative(ResistanceDistribution.Distributed, ResistanceFormulation.Chezy, new[] { 40.0 }, derivatives: false, leftBank: 4, rightBank: 4);
+            var levels = xs.BaseCrossSection.ProcessedLevels;
+            int i = levels.Length / 2;
+            double low = 10 + levels[i], high = 10 + levels[i + 1];
+
+            var slope = (xs.GetResistanceFactor(high) - xs.GetResistanceFactor(low)) / (high - low);
+            Assert.NotEqual(0, slope, 6);
+            Assert.Equal(slope, xs.GetResistanceFactorDerivative(low + 0.3 * (high - low)), 9);
+        }
+
+        [Fact]
+        public void ClonedProcessedSectionHasItsOwnResistance()
+        {
+            var data = new CrossSectionData { XSInterpolationType = XSInterpolationTypes.ProcessedTopDown };
+            data.Add(BuildOpen("river", 0));
+            data.Add(BuildOpen("river", 100, scaleX: 2));
+            var xs = data.GetCrossSection(new ZLocation("river", 25), "topo");
+            Assert.IsType<XSProcessedInterp>(xs.BaseCrossSection);
+
+            var clone = (XSBase)xs.BaseCrossSection.Clone();
+            clone.FlowResistance.ResistanceValue = 99;
+
+            Assert.Equal(30, xs.BaseCrossSection.FlowResistance.ResistanceValue, 9);
         }
     }
 }

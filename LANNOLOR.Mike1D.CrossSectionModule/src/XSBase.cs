@@ -849,12 +849,12 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
                     }
                     _modifiedFormulation = absoluteFormulation;
                     break;
-                // Strickler Ks is the reciprocal of Manning n. The non-tabulated value is
-                // therefore value ÷ relative factor, yet the tabulated factors are multiplied.
+                // Strickler Ks is the reciprocal of Manning n. The value is therefore divided by
+                // the relative factor, tabulated or not.
                 case ResistanceFormulation.Manning_M:
                 case ResistanceFormulation.Manning_MRelative:
                     if (_flowResistance.IsTabulated())
-                        MultiplyByResistanceFactors(absoluteValue);
+                        DivideByResistanceFactors(absoluteValue);
                     else
                     {
                         _flowResistance.ResistanceValue = absoluteValue / _flowResistance.ResistanceValue;
@@ -922,7 +922,8 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
             }
 
             MulDivByResistanceFactorsMultiZones(depths, resistanceValues, multiply, absoluteFormulation);
-            this.ModifiedFormulation = absoluteFormulation;
+            // Darcy-Weisbach values were turned into Chezy values per level above.
+            this.ModifiedFormulation = absoluteFormulation == ResistanceFormulation.DarcyWeisbach ? ResistanceFormulation.Chezy : absoluteFormulation;
         }
 
         private void MultiplyByResistanceFactors(double resValue)
@@ -1353,9 +1354,9 @@ namespace LANNOLOR.Mike1D.CrossSectionModule
         {
             if (_processedDerivatives)
                 return InterpolateValue(_modifiedResistanceFactorsDerivatives, index, fraction);
-            // The fallback uses the unmodified processed factors, whereas the derivative path uses
-            // the modified ones.
-            return (_processedResistanceFactors[index + 1] - _processedResistanceFactors[index]) / (_processedLevels[index + 1] - _processedLevels[index]);
+            // Without processed derivatives this uses the finite-difference slope of the modified
+            // factors over the interval, as the interpolated resistance does.
+            return (_modifiedResistanceFactors[index + 1] - _modifiedResistanceFactors[index]) / (_processedLevels[index + 1] - _processedLevels[index]);
         }
 
         /// <summary>
