@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using LANNOLOR.EPANetResult.EpanetResultWrapper;
 using Xunit;
@@ -198,6 +199,49 @@ namespace LANNOLOR.Tests
       finally
       {
         file.CloseFile();
+      }
+    }
+
+    [Fact]
+    public void FailedHeaderReadGivesItsErrorCode()
+    {
+      // A damaged tank count (-100) makes a 116 byte .out file pass the open size check, but the
+      // header read then runs past its end.
+      string damaged = Path.Combine(_dir, "damaged.out");
+      using (var w = new BinaryWriter(File.Create(damaged)))
+      {
+        foreach (int v in new[] { Magic, 20012, 0, -100, 0, 0 })
+          w.Write(v);
+        w.Write(new byte[116 - 24 - 12]);
+        foreach (int v in new[] { 0, 0, Magic })
+          w.Write(v);
+      }
+      var file = new EPANetResultFile(damaged);
+      file.OpenFile();
+      try
+      {
+        Assert.Equal(EPANetError.F_ERR_READ, file.ReadResultFileHeader());
+        Assert.Empty(file.NodeItems);
+      }
+      finally
+      {
+        file.CloseFile();
+      }
+
+      // A .rsx file holding only its two magic numbers opens but has no header to read.
+      string rsx = Path.Combine(_dir, "short.rsx");
+      File.WriteAllBytes(rsx, BitConverter.GetBytes(516110002).Concat(BitConverter.GetBytes(516110002)).ToArray());
+      var resx = new ResxResultFile(rsx);
+      resx.OpenFile();
+      try
+      {
+        resx.ReadResultFileHeader();
+        Assert.Equal(0, resx.ItemNo);
+        Assert.Equal(0, resx.NoOfTimeSteps);
+      }
+      finally
+      {
+        resx.CloseFile();
       }
     }
 

@@ -213,16 +213,16 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
             {
                 error = EpanetResultFileWrapper.EpanetResultFileReadHeader(_fileHandle, includeDynPart, out _headerHandle);
 
-                // The header structure is copied byte by byte out of native memory; the managed
-                // struct layout must match the native header exactly or every field read after it
-                // is shifted.
-                int size = Marshal.SizeOf(typeof(EPANetResultHeaderInfo));
-                byte[] headerByte = new byte[size];
-                Marshal.Copy(_headerHandle, headerByte, 0, size);
-                _headerInfo = ByteToStructure<EPANetResultHeaderInfo>(headerByte);
-
                 if (_headerHandle != IntPtr.Zero)
                 {
+                    // The header structure is copied byte by byte out of native memory; the managed
+                    // struct layout must match the native header exactly or every field read after it
+                    // is shifted.
+                    int size = Marshal.SizeOf(typeof(EPANetResultHeaderInfo));
+                    byte[] headerByte = new byte[size];
+                    Marshal.Copy(_headerHandle, headerByte, 0, size);
+                    _headerInfo = ByteToStructure<EPANetResultHeaderInfo>(headerByte);
+
                     _numberOfItems = EpanetResultFileWrapper.EpanetResultGetItemNo(_headerHandle);
                     _numberOfTimesteps = EpanetResultFileWrapper.EpanetResultNoOfPeriod(_fileHandle);
                     // Energy data is only read with the dynamic part; otherwise PeakDemandCost

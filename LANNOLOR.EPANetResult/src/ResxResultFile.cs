@@ -136,15 +136,15 @@ namespace LANNOLOR.EPANetResult.EpanetResultWrapper
             {
                 ResxResultFileWrapper.ResxResultFileReadHeader(_fileHandle, includeDynPart, out _headerHandle);
 
-                int size = Marshal.SizeOf(typeof(ResxResultHeaderInfo));
-                byte[] headerByte = new byte[size];
-                // The header structure is copied from native memory before the handle is checked
-                // for zero.
-                Marshal.Copy(_headerHandle, headerByte, 0, size);
-                _headerInfo = EPANetResultFile.ByteToStructure<ResxResultHeaderInfo>(headerByte);
-
                 if (_headerHandle != IntPtr.Zero)
                 {
+                    int size = Marshal.SizeOf(typeof(ResxResultHeaderInfo));
+                    byte[] headerByte = new byte[size];
+                    // The header structure is copied from native memory once the handle is known
+                    // not to be zero.
+                    Marshal.Copy(_headerHandle, headerByte, 0, size);
+                    _headerInfo = EPANetResultFile.ByteToStructure<ResxResultHeaderInfo>(headerByte);
+
                     _numberOfItems = ResxResultFileWrapper.ResxResultGetItemNo(_headerHandle);
                     // For this format the period count is read from the header handle, not from
                     // the file handle.
