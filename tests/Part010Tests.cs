@@ -182,6 +182,24 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void StreamBridgeKeepsCrossSectionIds()
+    {
+      var stream = new MemoryStream();
+      var rd = CreateResult(PathOf("unused.res1d"));
+      ((Res1DHGridPoint)rd.Reaches[0].GridPoints[0]).CrossSection = new Res1DRectangularCrossSection(2, 3) { ID = "Rect1" };
+      ((Res1DHGridPoint)rd.Reaches[0].GridPoints[2]).CrossSection = new Res1DCircularCrossSection { ID = "Circ1", Diameter = 1 };
+      new Res1DStreamBridge(rd, stream).Save();
+
+      var back = new ResultData();
+      back.Bridge = new Res1DStreamBridge(back, new MemoryStream(stream.ToArray()));
+      back.Load(new Diagnostics("test"));
+      var rect = Assert.IsType<Res1DRectangularCrossSection>(((IRes1DHGridPoint)back.Reaches[0].GridPoints[0]).CrossSection);
+      Assert.Equal("Rect1", rect.ID);
+      Assert.Equal(3, rect.Width);
+      Assert.Equal("Circ1", ((IRes1DHGridPoint)back.Reaches[0].GridPoints[2]).CrossSection.ID);
+    }
+
+    [Fact]
     public void AppendBridgeAddsTimeStepsToAnExistingFile()
     {
       var res = PathOf("append.res1d");

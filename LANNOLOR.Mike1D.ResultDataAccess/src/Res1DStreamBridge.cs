@@ -2612,6 +2612,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                                         csRectPtr++;
                                         var rect = new Res1DRectangularCrossSection
                                         {
+                                            ID = csID,
                                             Height = GetFloat(csHeights, csRectPtr),
                                             Width = GetFloat(csWidths, csRectPtr),
                                         };
