@@ -220,6 +220,26 @@ namespace LANNOLOR.Tests
             Assert.Equal(4, Eval(serialized));
         }
 
+        [Fact]
+        public void DecimalConstantIsWrittenWithInvariantSeparator()
+        {
+            InCulture("de-DE", () => Assert.Equal("1.5", Serializer.ToString(Factory.CreateConstant(1.5m))));
+        }
+
+        private static void InCulture(string name, Action action)
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+                action();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         private static MathExpression Compiled(string text)
         {
             var expr = new MathExpression(text);

@@ -212,8 +212,8 @@ namespace LANNOLOR.Math.Expression
                     case TypeCode.UInt64:
                     case TypeCode.Decimal:
 
-                        // These types use the current culture through the parameterless ToString.
-                        _stringBuilder.Append(constant.Evaluate().ToString());
+                        // These types are written with the invariant culture, like the other numbers.
+                        _stringBuilder.Append(System.Convert.ToString(constant.Evaluate(), _culture));
                         break;
 
                     default: throw new System.ArgumentOutOfRangeException();
