@@ -221,6 +221,13 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void UnescapeExpressionKeepsEscapedQuoteInsideLiteral()
+        {
+            Assert.Equal("Concat('it's', 'a\\b')", Serializer.UnescapeExpression("Concat('it\\'s', 'a\\\\b')"));
+            Assert.Equal("'a\\' + 'b'", Serializer.UnescapeExpression("'a\\\\' + 'b'"));
+        }
+
+        [Fact]
         public void DecimalConstantIsWrittenWithInvariantSeparator()
         {
             InCulture("de-DE", () => Assert.Equal("1.5", Serializer.ToString(Factory.CreateConstant(1.5m))));

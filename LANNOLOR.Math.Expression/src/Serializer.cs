@@ -529,10 +529,12 @@ namespace LANNOLOR.Math.Expression
                 // The copy includes the opening quote, because the length is one character past
                 // idx.
                 sb.Append(str.Substring(startIdx, idx - startIdx + 1));
-                // The closing quote is found by the next plain quote. An escaped quote inside the
-                // literal therefore ends the literal early here.
-                var endIdx = str.IndexOf("'", idx + 1, System.StringComparison.Ordinal);
-                if (endIdx < 0)
+                // The closing quote is the next quote that no backslash escapes; a backslash
+                // always takes the character after it, so "\\'" still ends the literal.
+                var endIdx = idx + 1;
+                while (endIdx < str.Length && str[endIdx] != '\'')
+                    endIdx += str[endIdx] == '\\' ? 2 : 1;
+                if (endIdx >= str.Length)
                     throw new System.ArgumentException("String is not a well-formed expression", str);
                 var content = str.Substring(idx + 1, endIdx - idx - 1);
                 content = UnescapeString(content);
