@@ -228,6 +228,20 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void CultureConversionLeavesStringLiteralsAlone()
+        {
+            InCulture("de-DE", () =>
+            {
+                Assert.Equal("Concat('a,b; c\u2013d', ToString(1.5 - 2), 'it\\'s, \\\\')",
+                    Serializer.ToInvariantCulture("Concat('a,b; c\u2013d'; ToString(1,5 \u2013 2); 'it\\'s, \\\\')"));
+                Assert.Equal("Concat('a.b, c'; 1,5; 'it\\'s. x')",
+                    Serializer.ToLocalCulture("Concat('a.b, c', 1.5, 'it\\'s. x')"));
+            });
+            InCulture("en-US", () =>
+                Assert.Equal("'c\u2013d' + 'e' - 1", Serializer.ToInvariantCulture("'c\u2013d' + 'e' \u2013 1")));
+        }
+
+        [Fact]
         public void DecimalConstantIsWrittenWithInvariantSeparator()
         {
             InCulture("de-DE", () => Assert.Equal("1.5", Serializer.ToString(Factory.CreateConstant(1.5m))));

@@ -598,15 +598,19 @@ namespace LANNOLOR.Math.Expression
 
             var sb = new System.Text.StringBuilder();
             var inString = false;
+            var escaped = false;
             foreach (var ch in str)
             {
-                if (Serializer.HyphenChars.IndexOf(ch) >= 0)
+                if (!inString && Serializer.HyphenChars.IndexOf(ch) >= 0)
                     sb.Append("-");
                 else 
                 { 
-                    // Double quotes switch a protected region in which separators are left alone.
-                    // These quotes are not the single quotes used for string literals.
-                    if (ch == '"')
+                    // Single quotes switch a string literal, in which separators and dashes are
+                    // left alone; there a backslash escapes the next character, so "\'" does not
+                    // end the literal.
+                    if (inString && (escaped || ch == '\\'))
+                        escaped = !escaped;
+                    else if (ch == '\'')
                         inString = !inString;
                     else if (!inString)
                     { 
@@ -634,9 +638,16 @@ namespace LANNOLOR.Math.Expression
         private static string ReplaceHyphens(string inText)
         {
             var sb = new System.Text.StringBuilder();
+            var inString = false;
+            var escaped = false;
             foreach (var ch in inText)
             {
-                if (Serializer.HyphenChars.IndexOf(ch) >= 0)
+                // Dashes inside string literals are left alone, as in ToInvariantCulture.
+                if (inString && (escaped || ch == '\\'))
+                    escaped = !escaped;
+                else if (ch == '\'')
+                    inString = !inString;
+                if (!inString && Serializer.HyphenChars.IndexOf(ch) >= 0)
                     sb.Append("-");
                 else
                     sb.Append(ch);
@@ -659,15 +670,18 @@ namespace LANNOLOR.Math.Expression
 
             var sb = new System.Text.StringBuilder();
             var inString = false;
+            var escaped = false;
 
             foreach (var ch in str)
             {
-                if (ch == '"')
+                // String literals are skipped as in ToInvariantCulture.
+                if (inString && (escaped || ch == '\\'))
+                    escaped = !escaped;
+                else if (ch == '\'')
                     inString = !inString;
                 else if (!inString)
                 {
-                    // Every '.' outside double quotes is replaced, including a '.' inside
-                    // single-quoted literals.
+                    // Every '.' outside string literals is replaced.
                     if (ch == '.')
                     {
                         sb.Append(decSept);
