@@ -221,6 +221,14 @@ namespace LANNOLOR.Tests
         }
 
         [Fact]
+        public void SerializedNestedConditionalKeepsBrackets()
+        {
+            Assert.Equal("true?(false?1:2):3", Serializer.ToString(Compiled("true ? (false ? 1 : 2) : 3")));
+            Assert.Equal("(true?false:true)?1:2", Serializer.ToString(Compiled("(true ? false : true) ? 1 : 2")));
+            Assert.Equal(2, Eval(Serializer.ToString(Compiled("false ? 1 : (true ? 2 : 3)"))));
+        }
+
+        [Fact]
         public void UnescapeExpressionKeepsEscapedQuoteInsideLiteral()
         {
             Assert.Equal("Concat('it's', 'a\\b')", Serializer.UnescapeExpression("Concat('it\\'s', 'a\\\\b')"));

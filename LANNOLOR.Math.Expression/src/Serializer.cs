@@ -408,15 +408,26 @@ namespace LANNOLOR.Math.Expression
 
             public string VisitIfThenElseOperator(IIfThenElseOperator expression)
             {
-                // The branches are written without brackets or spaces. Nesting depends on the ?:
-                // grammar.
-                _operatorStack.Push(_precedenceVisitor.VisitIfThenElseOperator(expression));
+                // The parts are written without spaces. The ?: grammar takes no bare conditional
+                // as a part, so a nested one is put in brackets.
+                var theOp = _precedenceVisitor.VisitIfThenElseOperator(expression);
+                _operatorStack.Push(theOp);
 
+                var addBracketsC = PrecedenceVisitor.NeedsBrackets(theOp, expression.Condition.Accept(false, _precedenceVisitor), true);
+                var addBracketsT = PrecedenceVisitor.NeedsBrackets(theOp, expression.TrueExpression.Accept(false, _precedenceVisitor), false);
+                var addBracketsF = PrecedenceVisitor.NeedsBrackets(theOp, expression.FalseExpression.Accept(false, _precedenceVisitor), false);
+
+                if (addBracketsC) _stringBuilder.Append("(");
                 expression.Condition.Accept(false, this);
+                if (addBracketsC) _stringBuilder.Append(")");
                 _stringBuilder.Append("?");
+                if (addBracketsT) _stringBuilder.Append("(");
                 expression.TrueExpression.Accept(false, this);
+                if (addBracketsT) _stringBuilder.Append(")");
                 _stringBuilder.Append(":");
+                if (addBracketsF) _stringBuilder.Append("(");
                 expression.FalseExpression.Accept(false, this);
+                if (addBracketsF) _stringBuilder.Append(")");
 
                 _operatorStack.Pop();
                 return null;
