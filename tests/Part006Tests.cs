@@ -220,6 +220,55 @@ namespace LANNOLOR.Tests
             Assert.Equal(4, Eval(serialized));
         }
 
+        [Fact]
+        public void SerializedNestedConditionalKeepsBrackets()
+        {
+            Assert.Equal("true?(false?1:2):3", Serializer.ToString(Compiled("true ? (false ? 1 : 2) : 3")));
+            Assert.Equal("(true?false:true)?1:2", Serializer.ToString(Compiled("(true ? false : true) ? 1 : 2")));
+            Assert.Equal(2, Eval(Serializer.ToString(Compiled("false ? 1 : (true ? 2 : 3)"))));
+        }
+
+        [Fact]
+        public void UnescapeExpressionKeepsEscapedQuoteInsideLiteral()
+        {
+            Assert.Equal("Concat('it's', 'a\\b')", Serializer.UnescapeExpression("Concat('it\\'s', 'a\\\\b')"));
+            Assert.Equal("'a\\' + 'b'", Serializer.UnescapeExpression("'a\\\\' + 'b'"));
+        }
+
+        [Fact]
+        public void CultureConversionLeavesStringLiteralsAlone()
+        {
+            InCulture("de-DE", () =>
+            {
+                Assert.Equal("Concat('a,b; c\u2013d', ToString(1.5 - 2), 'it\\'s, \\\\')",
+                    Serializer.ToInvariantCulture("Concat('a,b; c\u2013d'; ToString(1,5 \u2013 2); 'it\\'s, \\\\')"));
+                Assert.Equal("Concat('a.b, c'; 1,5; 'it\\'s. x')",
+                    Serializer.ToLocalCulture("Concat('a.b, c', 1.5, 'it\\'s. x')"));
+            });
+            InCulture("en-US", () =>
+                Assert.Equal("'c\u2013d' + 'e' - 1", Serializer.ToInvariantCulture("'c\u2013d' + 'e' \u2013 1")));
+        }
+
+        [Fact]
+        public void DecimalConstantIsWrittenWithInvariantSeparator()
+        {
+            InCulture("de-DE", () => Assert.Equal("1.5", Serializer.ToString(Factory.CreateConstant(1.5m))));
+        }
+
+        private static void InCulture(string name, Action action)
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+                action();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         private static MathExpression Compiled(string text)
         {
             var expr = new MathExpression(text);

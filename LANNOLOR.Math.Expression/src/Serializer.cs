@@ -212,8 +212,8 @@ namespace LANNOLOR.Math.Expression
                     case TypeCode.UInt64:
                     case TypeCode.Decimal:
 
-                        // These types use the current culture through the parameterless ToString.
-                        _stringBuilder.Append(constant.Evaluate().ToString());
+                        // These types are written with the invariant culture, like the other numbers.
+                        _stringBuilder.Append(System.Convert.ToString(constant.Evaluate(), _culture));
                         break;
 
                     default: throw new System.ArgumentOutOfRangeException();
@@ -408,15 +408,26 @@ namespace LANNOLOR.Math.Expression
 
             public string VisitIfThenElseOperator(IIfThenElseOperator expression)
             {
-                // The branches are written without brackets or spaces. Nesting depends on the ?:
-                // grammar.
-                _operatorStack.Push(_precedenceVisitor.VisitIfThenElseOperator(expression));
+                // The parts are written without spaces. The ?: grammar takes no bare conditional
+                // as a part, so a nested one is put in brackets.
+                var theOp = _precedenceVisitor.VisitIfThenElseOperator(expression);
+                _operatorStack.Push(theOp);
 
+                var addBracketsC = PrecedenceVisitor.NeedsBrackets(theOp, expression.Condition.Accept(false, _precedenceVisitor), true);
+                var addBracketsT = PrecedenceVisitor.NeedsBrackets(theOp, expression.TrueExpression.Accept(false, _precedenceVisitor), false);
+                var addBracketsF = PrecedenceVisitor.NeedsBrackets(theOp, expression.FalseExpression.Accept(false, _precedenceVisitor), false);
+
+                if (addBracketsC) _stringBuilder.Append("(");
                 expression.Condition.Accept(false, this);
+                if (addBracketsC) _stringBuilder.Append(")");
                 _stringBuilder.Append("?");
+                if (addBracketsT) _stringBuilder.Append("(");
                 expression.TrueExpression.Accept(false, this);
+                if (addBracketsT) _stringBuilder.Append(")");
                 _stringBuilder.Append(":");
+                if (addBracketsF) _stringBuilder.Append("(");
                 expression.FalseExpression.Accept(false, this);
+                if (addBracketsF) _stringBuilder.Append(")");
 
                 _operatorStack.Pop();
                 return null;
@@ -529,10 +540,12 @@ namespace LANNOLOR.Math.Expression
                 // The copy includes the opening quote, because the length is one character past
                 // idx.
                 sb.Append(str.Substring(startIdx, idx - startIdx + 1));
-                // The closing quote is found by the next plain quote. An escaped quote inside the
-                // literal therefore ends the literal early here.
-                var endIdx = str.IndexOf("'", idx + 1, System.StringComparison.Ordinal);
-                if (endIdx < 0)
+                // The closing quote is the next quote that no backslash escapes; a backslash
+                // always takes the character after it, so "\\'" still ends the literal.
+                var endIdx = idx + 1;
+                while (endIdx < str.Length && str[endIdx] != '\'')
+                    endIdx += str[endIdx] == '\\' ? 2 : 1;
+                if (endIdx >= str.Length)
                     throw new System.ArgumentException("String is not a well-formed expression", str);
                 var content = str.Substring(idx + 1, endIdx - idx - 1);
                 content = UnescapeString(content);
@@ -596,15 +609,19 @@ namespace LANNOLOR.Math.Expression
 
             var sb = new System.Text.StringBuilder();
             var inString = false;
+            var escaped = false;
             foreach (var ch in str)
             {
-                if (Serializer.HyphenChars.IndexOf(ch) >= 0)
+                if (!inString && Serializer.HyphenChars.IndexOf(ch) >= 0)
                     sb.Append("-");
                 else 
                 { 
-                    // Double quotes switch a protected region in which separators are left alone.
-                    // These quotes are not the single quotes used for string literals.
-                    if (ch == '"')
+                    // Single quotes switch a string literal, in which separators and dashes are
+                    // left alone; there a backslash escapes the next character, so "\'" does not
+                    // end the literal.
+                    if (inString && (escaped || ch == '\\'))
+                        escaped = !escaped;
+                    else if (ch == '\'')
                         inString = !inString;
                     else if (!inString)
                     { 
@@ -632,9 +649,16 @@ namespace LANNOLOR.Math.Expression
         private static string ReplaceHyphens(string inText)
         {
             var sb = new System.Text.StringBuilder();
+            var inString = false;
+            var escaped = false;
             foreach (var ch in inText)
             {
-                if (Serializer.HyphenChars.IndexOf(ch) >= 0)
+                // Dashes inside string literals are left alone, as in ToInvariantCulture.
+                if (inString && (escaped || ch == '\\'))
+                    escaped = !escaped;
+                else if (ch == '\'')
+                    inString = !inString;
+                if (!inString && Serializer.HyphenChars.IndexOf(ch) >= 0)
                     sb.Append("-");
                 else
                     sb.Append(ch);
@@ -657,15 +681,18 @@ namespace LANNOLOR.Math.Expression
 
             var sb = new System.Text.StringBuilder();
             var inString = false;
+            var escaped = false;
 
             foreach (var ch in str)
             {
-                if (ch == '"')
+                // String literals are skipped as in ToInvariantCulture.
+                if (inString && (escaped || ch == '\\'))
+                    escaped = !escaped;
+                else if (ch == '\'')
                     inString = !inString;
                 else if (!inString)
                 {
-                    // Every '.' outside double quotes is replaced, including a '.' inside
-                    // single-quoted literals.
+                    // Every '.' outside string literals is replaced.
                     if (ch == '.')
                     {
                         sb.Append(decSept);
