@@ -322,6 +322,27 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void ModelStateEmptyObjectEndsBeforeNextObject()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteStartObject("Gate");
+      writer.WriteEndObject();
+      writer.WriteValue("A", 1);
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Gate"));
+      reader.ReadEndObject();
+      Assert.Equal(1, reader.ReadInt("A"));
+      reader.ReadEndObject();
+      reader.Close();
+    }
+
+    [Fact]
     public void ModelStateOptionalTimeListIsWrittenWithItsSection()
     {
       string path = TempFile(".xml");

@@ -32,6 +32,12 @@ namespace LANNOLOR.Mike1D.ModelState
 
         private XmlReader _reader;
 
+        /// <summary>
+        /// Set when the last Object token came from a self-closing element, whose ObjectEnd is
+        /// then reported by the next Read.
+        /// </summary>
+        private bool _emptyElement;
+
         #region implementation of IBlockReader
 
         public string TokenName { get; private set; }
@@ -53,6 +59,14 @@ namespace LANNOLOR.Mike1D.ModelState
         {
             TokenType = StateToken.Undefined;
 
+            if (_emptyElement)
+            {
+                _emptyElement = false;
+                TokenType = StateToken.ObjectEnd;
+                TokenName = string.Empty;
+                return;
+            }
+
             while (_reader.Read())
             {
                 switch (_reader.NodeType)
@@ -60,6 +74,7 @@ namespace LANNOLOR.Mike1D.ModelState
                     case XmlNodeType.Element:
                         TokenType = StateToken.Object;
                         TokenName = _reader.Name;
+                        _emptyElement = _reader.IsEmptyElement;
                         return;
                     // TokenName is left unchanged here, so it still holds the name of the element
                     // that encloses the text.
@@ -68,8 +83,8 @@ namespace LANNOLOR.Mike1D.ModelState
                         return;
                     case XmlNodeType.EndElement:
                         TokenType = StateToken.ObjectEnd;
-                        // Elements written in self-closing form produce no EndElement, so no
-                        // ObjectEnd token is reported for them.
+                        // Elements written in self-closing form produce no EndElement; their
+                        // ObjectEnd is reported through _emptyElement instead.
                         TokenName = string.Empty;
                         return;
                 }
@@ -271,6 +286,7 @@ namespace LANNOLOR.Mike1D.ModelState
         public void Skip()
         {
             _reader.Skip();
+            _emptyElement = false;
             TokenType = StateToken.Undefined;
             TokenName = null;
         }
