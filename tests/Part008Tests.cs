@@ -343,6 +343,26 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void ModelStateEmptyAndBlankStringsReadBack()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("Empty", "");
+      writer.WriteValue("Blank", "  ");
+      writer.WriteValue("Name", "R1");
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.Equal("", reader.ReadString("Empty"));
+      Assert.Equal("  ", reader.ReadString("Blank"));
+      Assert.Equal("R1", reader.ReadString("Name"));
+      reader.Close();
+    }
+
+    [Fact]
     public void ModelStateOptionalTimeListIsWrittenWithItsSection()
     {
       string path = TempFile(".xml");

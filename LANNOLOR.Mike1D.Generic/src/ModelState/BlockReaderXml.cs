@@ -38,6 +38,11 @@ namespace LANNOLOR.Mike1D.ModelState
         /// </summary>
         private bool _emptyElement;
 
+        /// <summary>
+        /// Whitespace passed over by the last Read; inside a leaf element it is the value.
+        /// </summary>
+        private string _whitespace = string.Empty;
+
         #region implementation of IBlockReader
 
         public string TokenName { get; private set; }
@@ -58,6 +63,7 @@ namespace LANNOLOR.Mike1D.ModelState
         public void Read()
         {
             TokenType = StateToken.Undefined;
+            _whitespace = string.Empty;
 
             if (_emptyElement)
             {
@@ -87,6 +93,10 @@ namespace LANNOLOR.Mike1D.ModelState
                         // ObjectEnd is reported through _emptyElement instead.
                         TokenName = string.Empty;
                         return;
+                    case XmlNodeType.Whitespace:
+                    case XmlNodeType.SignificantWhitespace:
+                        _whitespace += _reader.Value;
+                        break;
                 }
             }
 
@@ -258,11 +268,18 @@ namespace LANNOLOR.Mike1D.ModelState
 
         /// <summary>
         /// Reads the text of a leaf element and then requires the closing tag directly after it. An
-        /// empty element has no Text node, so it throws here.
+        /// element written with an empty or whitespace-only value has no Text node, and its end
+        /// comes right after its start, so the value is the whitespace passed over, if any.
         /// </summary>
         private string ReadValue()
         {
+            StateToken startToken = TokenType;
             Read();
+            if (TokenType == StateToken.ObjectEnd && startToken == StateToken.Object)
+            {
+              return _whitespace;
+            }
+
             if (TokenType != StateToken.Value)
             {
               throw new InvalidOperationException($"State file does not contain a value for parameter: {TokenName}");
