@@ -343,6 +343,32 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void ModelStateEmptyListsReadBack()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("Ints", new int[0]);
+      writer.WriteValue("Doubles", new double[0]);
+      writer.WriteValue("Times", new DateTime[0]);
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Ints"));
+      Assert.Empty(reader.ReadInts());
+      Assert.Empty(reader.ReadDoubles("Doubles"));
+      Assert.Empty(reader.ReadDateTimes("Times"));
+      reader.Close();
+
+      // The writer has no boolean list, but the reader takes one written the same way
+      var blockReader = new BlockReaderXml(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<Flags>{}</Flags>")));
+      blockReader.Read();
+      Assert.Empty(blockReader.ReadBooleans());
+    }
+
+    [Fact]
     public void ModelStateEmptyAndBlankStringsReadBack()
     {
       string path = TempFile(".xml");

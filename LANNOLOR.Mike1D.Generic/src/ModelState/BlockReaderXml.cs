@@ -184,9 +184,8 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            // An empty array "{}" splits into a single empty string, which gives one false
-            // element.
-            string[] values = v.Split(';');
+            // An empty array "{}" gives no elements.
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             bool[] ret = new bool[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -205,9 +204,8 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            // An empty array "{}" splits into one empty string, which fails to parse, so an empty
-            // integer array always throws.
-            string[] values = v.Split(';');
+            // An empty array "{}" gives no elements.
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             int[] ret = new int[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -230,7 +228,7 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            string[] values = v.Split(';');
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             double[] ret = new double[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -253,7 +251,7 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            string[] values = v.Split(';');
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             DateTime[] ret = new DateTime[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
