@@ -452,12 +452,14 @@ namespace LANNOLOR.Tests
     {
       var provider = new UserUnitProvider();
       provider.Add(eumItem.eumIWaterLevel, eumUnit.eumUfeet);
-      // A leading star gives a StartsWith pattern
-      provider.Add("*Pipe", eumItem.eumIDischarge, eumUnit.eumUliterPerSec);
+      // A leading star gives an EndsWith pattern, a trailing star a StartsWith pattern
+      provider.Add("*Flow", eumItem.eumIDischarge, eumUnit.eumUliterPerSec);
+      provider.Add("Pipe*", eumItem.eumIWaterLevel, eumUnit.eumUmillimeter);
 
       Assert.Equal(eumUnit.eumUfeet, provider.GetUserUnit(eumItem.eumIWaterLevel));
       Assert.Equal(10 / 0.3048, provider.ValueInUserUnit(eumItem.eumIWaterLevel, 10), 6);
       Assert.Equal(eumUnit.eumUliterPerSec, provider.GetUserUnit("PipeFlow", eumItem.eumIDischarge));
+      Assert.Equal(eumUnit.eumUmillimeter, provider.GetUserUnit("PipeLevel", eumItem.eumIWaterLevel));
       // No user unit: value passes unchanged
       Assert.Equal(2.5, provider.ValueInUserUnit(eumItem.eumIDischarge, 2.5));
     }

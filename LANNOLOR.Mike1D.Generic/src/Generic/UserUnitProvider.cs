@@ -19,8 +19,8 @@ namespace LANNOLOR.Mike1D.Generic
         }
 
         /// <summary>
-        /// Ids are classified by their first and last characters: "*abc" is a StartsWith pattern,
-        /// "abc*" is an EndsWith pattern and "[...]" is a regular expression. Any other id is an
+        /// Ids are classified by their first and last characters: "*abc" is an EndsWith pattern,
+        /// "abc*" is a StartsWith pattern and "[...]" is a regular expression. Any other id is an
         /// exact, case-insensitive quantity match. The wildcard or brackets are stripped from the
         /// passed object itself, so the caller's UserUnitInfo.Id changes.
         /// </summary>
@@ -40,12 +40,12 @@ namespace LANNOLOR.Mike1D.Generic
             else if (unitInfo.Id[0] == '*')
             {
                 unitInfo.Id = unitInfo.Id.Substring(1, unitInfo.Id.Length - 1);
-                Add(UnitSearchType.StartsWith, unitInfo);
+                Add(UnitSearchType.EndsWith, unitInfo);
             }
             else if (unitInfo.Id[unitInfo.Id.Length - 1] == '*')
             {
                 unitInfo.Id = unitInfo.Id.Substring(0, unitInfo.Id.Length - 1);
-                Add(UnitSearchType.EndsWith, unitInfo);
+                Add(UnitSearchType.StartsWith, unitInfo);
             }
             else if (unitInfo.Id[0] == '[' && unitInfo.Id[unitInfo.Id.Length - 1] == ']')
             {
@@ -93,13 +93,13 @@ namespace LANNOLOR.Mike1D.Generic
             if (id[0] == '*')
             {
                 unitInfo.Id = id.Substring(1, id.Length - 1);
-                return Update(unitInfo, UnitSearchType.StartsWith);
+                return Update(unitInfo, UnitSearchType.EndsWith);
             }
 
             if (id[id.Length - 1] == '*')
             {
                 unitInfo.Id = id.Substring(0, id.Length - 1);
-                return Update(unitInfo, UnitSearchType.EndsWith);
+                return Update(unitInfo, UnitSearchType.StartsWith);
             }
 
             if (id[0] == '[' && id[id.Length - 1] == ']')
