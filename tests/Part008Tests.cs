@@ -322,6 +322,73 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
+    public void ModelStateEmptyObjectEndsBeforeNextObject()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteStartObject("Gate");
+      writer.WriteEndObject();
+      writer.WriteValue("A", 1);
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Gate"));
+      reader.ReadEndObject();
+      Assert.Equal(1, reader.ReadInt("A"));
+      reader.ReadEndObject();
+      reader.Close();
+    }
+
+    [Fact]
+    public void ModelStateEmptyListsReadBack()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("Ints", new int[0]);
+      writer.WriteValue("Doubles", new double[0]);
+      writer.WriteValue("Times", new DateTime[0]);
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.True(reader.ReadStartObject("Ints"));
+      Assert.Empty(reader.ReadInts());
+      Assert.Empty(reader.ReadDoubles("Doubles"));
+      Assert.Empty(reader.ReadDateTimes("Times"));
+      reader.Close();
+
+      // The writer has no boolean list, but the reader takes one written the same way
+      var blockReader = new BlockReaderXml(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<Flags>{}</Flags>")));
+      blockReader.Read();
+      Assert.Empty(blockReader.ReadBooleans());
+    }
+
+    [Fact]
+    public void ModelStateEmptyAndBlankStringsReadBack()
+    {
+      string path = TempFile(".xml");
+      var writer = new ModelStateWriter(DateTime.Now);
+      writer.Open(path);
+      writer.WriteValue("Empty", "");
+      writer.WriteValue("Blank", "  ");
+      writer.WriteValue("Name", "R1");
+      writer.Close();
+
+      var reader = new ModelStateReader(new Diagnostics());
+      reader.Open(path);
+      Assert.True(reader.ReadStartObject("Mike1DState"));
+      Assert.Equal("", reader.ReadString("Empty"));
+      Assert.Equal("  ", reader.ReadString("Blank"));
+      Assert.Equal("R1", reader.ReadString("Name"));
+      reader.Close();
+    }
+
+    [Fact]
     public void ModelStateOptionalTimeListIsWrittenWithItsSection()
     {
       string path = TempFile(".xml");
@@ -385,12 +452,14 @@ namespace LANNOLOR.Tests
     {
       var provider = new UserUnitProvider();
       provider.Add(eumItem.eumIWaterLevel, eumUnit.eumUfeet);
-      // A leading star gives a StartsWith pattern
-      provider.Add("*Pipe", eumItem.eumIDischarge, eumUnit.eumUliterPerSec);
+      // A leading star gives an EndsWith pattern, a trailing star a StartsWith pattern
+      provider.Add("*Flow", eumItem.eumIDischarge, eumUnit.eumUliterPerSec);
+      provider.Add("Pipe*", eumItem.eumIWaterLevel, eumUnit.eumUmillimeter);
 
       Assert.Equal(eumUnit.eumUfeet, provider.GetUserUnit(eumItem.eumIWaterLevel));
       Assert.Equal(10 / 0.3048, provider.ValueInUserUnit(eumItem.eumIWaterLevel, 10), 6);
       Assert.Equal(eumUnit.eumUliterPerSec, provider.GetUserUnit("PipeFlow", eumItem.eumIDischarge));
+      Assert.Equal(eumUnit.eumUmillimeter, provider.GetUserUnit("PipeLevel", eumItem.eumIWaterLevel));
       // No user unit: value passes unchanged
       Assert.Equal(2.5, provider.ValueInUserUnit(eumItem.eumIDischarge, 2.5));
     }

@@ -32,6 +32,17 @@ namespace LANNOLOR.Mike1D.ModelState
 
         private XmlReader _reader;
 
+        /// <summary>
+        /// Set when the last Object token came from a self-closing element, whose ObjectEnd is
+        /// then reported by the next Read.
+        /// </summary>
+        private bool _emptyElement;
+
+        /// <summary>
+        /// Whitespace passed over by the last Read; inside a leaf element it is the value.
+        /// </summary>
+        private string _whitespace = string.Empty;
+
         #region implementation of IBlockReader
 
         public string TokenName { get; private set; }
@@ -52,6 +63,15 @@ namespace LANNOLOR.Mike1D.ModelState
         public void Read()
         {
             TokenType = StateToken.Undefined;
+            _whitespace = string.Empty;
+
+            if (_emptyElement)
+            {
+                _emptyElement = false;
+                TokenType = StateToken.ObjectEnd;
+                TokenName = string.Empty;
+                return;
+            }
 
             while (_reader.Read())
             {
@@ -60,6 +80,7 @@ namespace LANNOLOR.Mike1D.ModelState
                     case XmlNodeType.Element:
                         TokenType = StateToken.Object;
                         TokenName = _reader.Name;
+                        _emptyElement = _reader.IsEmptyElement;
                         return;
                     // TokenName is left unchanged here, so it still holds the name of the element
                     // that encloses the text.
@@ -68,10 +89,14 @@ namespace LANNOLOR.Mike1D.ModelState
                         return;
                     case XmlNodeType.EndElement:
                         TokenType = StateToken.ObjectEnd;
-                        // Elements written in self-closing form produce no EndElement, so no
-                        // ObjectEnd token is reported for them.
+                        // Elements written in self-closing form produce no EndElement; their
+                        // ObjectEnd is reported through _emptyElement instead.
                         TokenName = string.Empty;
                         return;
+                    case XmlNodeType.Whitespace:
+                    case XmlNodeType.SignificantWhitespace:
+                        _whitespace += _reader.Value;
+                        break;
                 }
             }
 
@@ -159,9 +184,8 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            // An empty array "{}" splits into a single empty string, which gives one false
-            // element.
-            string[] values = v.Split(';');
+            // An empty array "{}" gives no elements.
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             bool[] ret = new bool[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -180,9 +204,8 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            // An empty array "{}" splits into one empty string, which fails to parse, so an empty
-            // integer array always throws.
-            string[] values = v.Split(';');
+            // An empty array "{}" gives no elements.
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             int[] ret = new int[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -205,7 +228,7 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            string[] values = v.Split(';');
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             double[] ret = new double[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -228,7 +251,7 @@ namespace LANNOLOR.Mike1D.ModelState
             }
 
             v = v.Substring(1, v.Length - 2);
-            string[] values = v.Split(';');
+            string[] values = v.Length == 0 ? new string[0] : v.Split(';');
             DateTime[] ret = new DateTime[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
@@ -243,11 +266,18 @@ namespace LANNOLOR.Mike1D.ModelState
 
         /// <summary>
         /// Reads the text of a leaf element and then requires the closing tag directly after it. An
-        /// empty element has no Text node, so it throws here.
+        /// element written with an empty or whitespace-only value has no Text node, and its end
+        /// comes right after its start, so the value is the whitespace passed over, if any.
         /// </summary>
         private string ReadValue()
         {
+            StateToken startToken = TokenType;
             Read();
+            if (TokenType == StateToken.ObjectEnd && startToken == StateToken.Object)
+            {
+              return _whitespace;
+            }
+
             if (TokenType != StateToken.Value)
             {
               throw new InvalidOperationException($"State file does not contain a value for parameter: {TokenName}");
@@ -271,6 +301,7 @@ namespace LANNOLOR.Mike1D.ModelState
         public void Skip()
         {
             _reader.Skip();
+            _emptyElement = false;
             TokenType = StateToken.Undefined;
             TokenName = null;
         }
