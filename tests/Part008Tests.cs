@@ -322,7 +322,7 @@ namespace LANNOLOR.Tests
     }
 
     [Fact]
-    public void ModelStateEmptyObjectEndsBeforeNextObject()
+    public void ModelStateEmptyContentReadsBack()
     {
       string path = TempFile(".xml");
       var writer = new ModelStateWriter(DateTime.Now);
@@ -330,50 +330,9 @@ namespace LANNOLOR.Tests
       writer.WriteStartObject("Gate");
       writer.WriteEndObject();
       writer.WriteValue("A", 1);
-      writer.Close();
-
-      var reader = new ModelStateReader(new Diagnostics());
-      reader.Open(path);
-      Assert.True(reader.ReadStartObject("Mike1DState"));
-      Assert.True(reader.ReadStartObject("Gate"));
-      reader.ReadEndObject();
-      Assert.Equal(1, reader.ReadInt("A"));
-      reader.ReadEndObject();
-      reader.Close();
-    }
-
-    [Fact]
-    public void ModelStateEmptyListsReadBack()
-    {
-      string path = TempFile(".xml");
-      var writer = new ModelStateWriter(DateTime.Now);
-      writer.Open(path);
       writer.WriteValue("Ints", new int[0]);
       writer.WriteValue("Doubles", new double[0]);
       writer.WriteValue("Times", new DateTime[0]);
-      writer.Close();
-
-      var reader = new ModelStateReader(new Diagnostics());
-      reader.Open(path);
-      Assert.True(reader.ReadStartObject("Mike1DState"));
-      Assert.True(reader.ReadStartObject("Ints"));
-      Assert.Empty(reader.ReadInts());
-      Assert.Empty(reader.ReadDoubles("Doubles"));
-      Assert.Empty(reader.ReadDateTimes("Times"));
-      reader.Close();
-
-      // The writer has no boolean list, but the reader takes one written the same way
-      var blockReader = new BlockReaderXml(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<Flags>{}</Flags>")));
-      blockReader.Read();
-      Assert.Empty(blockReader.ReadBooleans());
-    }
-
-    [Fact]
-    public void ModelStateEmptyAndBlankStringsReadBack()
-    {
-      string path = TempFile(".xml");
-      var writer = new ModelStateWriter(DateTime.Now);
-      writer.Open(path);
       writer.WriteValue("Empty", "");
       writer.WriteValue("Blank", "  ");
       writer.WriteValue("Name", "R1");
@@ -382,10 +341,24 @@ namespace LANNOLOR.Tests
       var reader = new ModelStateReader(new Diagnostics());
       reader.Open(path);
       Assert.True(reader.ReadStartObject("Mike1DState"));
+      // An object with no content ends before the next one
+      Assert.True(reader.ReadStartObject("Gate"));
+      reader.ReadEndObject();
+      Assert.Equal(1, reader.ReadInt("A"));
+      Assert.True(reader.ReadStartObject("Ints"));
+      Assert.Empty(reader.ReadInts());
+      Assert.Empty(reader.ReadDoubles("Doubles"));
+      Assert.Empty(reader.ReadDateTimes("Times"));
       Assert.Equal("", reader.ReadString("Empty"));
       Assert.Equal("  ", reader.ReadString("Blank"));
       Assert.Equal("R1", reader.ReadString("Name"));
+      reader.ReadEndObject();
       reader.Close();
+
+      // The writer has no boolean list, but the reader takes one written the same way
+      var blockReader = new BlockReaderXml(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<Flags>{}</Flags>")));
+      blockReader.Read();
+      Assert.Empty(blockReader.ReadBooleans());
     }
 
     [Fact]
