@@ -616,14 +616,8 @@ namespace LANNOLOR.Math.Expression
                     sb.Append("-");
                 else 
                 { 
-                    // Single quotes switch a string literal, in which separators and dashes are
-                    // left alone; there a backslash escapes the next character, so "\'" does not
-                    // end the literal.
-                    if (inString && (escaped || ch == '\\'))
-                        escaped = !escaped;
-                    else if (ch == '\'')
-                        inString = !inString;
-                    else if (!inString)
+                    // Separators and dashes inside string literals are left alone.
+                    if (!StepLiteral(ch, ref inString, ref escaped) && !inString)
                     { 
                         // The decimal separator is checked before the list separator. For example,
                         // under a culture where ',' is decimal and ';' is the list separator,
@@ -646,6 +640,22 @@ namespace LANNOLOR.Math.Expression
             return sb.ToString();
         }
 
+        /// <summary>
+        /// Follows single-quoted string literals one character at a time. A quote starts or ends
+        /// a literal; inside one a backslash escapes the next character, so "\'" does not end it.
+        /// Returns true when the character is such a quote, backslash or escaped character.
+        /// </summary>
+        private static bool StepLiteral(char ch, ref bool inString, ref bool escaped)
+        {
+            if (inString && (escaped || ch == '\\'))
+                escaped = !escaped;
+            else if (ch == '\'')
+                inString = !inString;
+            else
+                return false;
+            return true;
+        }
+
         private static string ReplaceHyphens(string inText)
         {
             var sb = new System.Text.StringBuilder();
@@ -654,10 +664,7 @@ namespace LANNOLOR.Math.Expression
             foreach (var ch in inText)
             {
                 // Dashes inside string literals are left alone, as in ToInvariantCulture.
-                if (inString && (escaped || ch == '\\'))
-                    escaped = !escaped;
-                else if (ch == '\'')
-                    inString = !inString;
+                StepLiteral(ch, ref inString, ref escaped);
                 if (!inString && Serializer.HyphenChars.IndexOf(ch) >= 0)
                     sb.Append("-");
                 else
@@ -686,11 +693,7 @@ namespace LANNOLOR.Math.Expression
             foreach (var ch in str)
             {
                 // String literals are skipped as in ToInvariantCulture.
-                if (inString && (escaped || ch == '\\'))
-                    escaped = !escaped;
-                else if (ch == '\'')
-                    inString = !inString;
-                else if (!inString)
+                if (!StepLiteral(ch, ref inString, ref escaped) && !inString)
                 {
                     // Every '.' outside string literals is replaced.
                     if (ch == '.')
